@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace Fish
+{
+    /// <summary>
+    /// Uses the base boss behaviour unchanged.
+    /// </summary>
+    public class GameEffectFish1502: GameEffectBossBase
+    {
+
+    }
+}

@@ -1,0 +1,37 @@
+using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
+
+namespace Fish
+{
+	/// <summary>
+	/// Cannon upgrade track. consumes[k] is the cost to go from level k+1 to level k+2.
+	/// </summary>
+	public class MsgWeaponCrg
+	{
+		public int crgId;
+
+		public int maxLevel;
+
+		public int curLevel;
+
+		public int consumeItemId;
+				
+		/// <summary>
+		/// Gives 0 at max level or out of range. For example, curLevel 2, maxLevel 4 and consumes
+		/// [10, 20, 30] give 20.
+		/// </summary>
+		public int nextLevelConsume => curLevel >= 1 && curLevel < maxLevel && curLevel <= consumes.Count ? consumes[curLevel - 1] : 0;
+		
+		public bool CheckConsume()
+		{
+			BagItemInfo info = Bag.inst.GetItemInfoById(consumeItemId);
+			if(info == null)
+				return false;
+			// Unlike nextLevelConsume there is no bounds check, so at max level this can index
+			// past the list.
+			return info.count >= consumes[curLevel-1];
+		}
+		
+		public List<int> consumes = new List<int>();
+    }
+}

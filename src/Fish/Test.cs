@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Fish
+{
+    /// <summary>
+    /// Empty component with no behaviour.
+    /// </summary>
+    public class Test : MonoBehaviour
+    {
+    }
+}
