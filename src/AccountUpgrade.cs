@@ -3,7 +3,6 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using UnityEngine.Networking;
 
 public class AccountUpgrade : MonoBehaviour {
     public Text tips;

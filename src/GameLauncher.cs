@@ -270,7 +270,7 @@ public class GameLauncher : MonoBehaviour
 	/// </summary>
 	private RemoteServerInfo GetLocalServerInfo()
 	{
-		string baseUrl = "https://package-inner.talnotia.com/artifacts/unity/fish3d/5.188n/Android/";
+		string baseUrl = Fish.Global.localCdnUrl;
         string checkUrl = Utils.AdjustUrl(Fish.Global.srvUrl) + "fish3d/user/gameinfo?";
 
 		MyWebServerParam remoteParam = new MyWebServerParam();

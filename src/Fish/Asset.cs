@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Fish.UI;
 using MotionFramework.Resource;
-using MotionFramework.Resource.Impl;
 using UnityEngine;
 namespace Fish{
 /// <summary>

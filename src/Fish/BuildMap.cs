@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using MotionFramework.Resource;
-using MotionFramework.Resource.Impl;
 
 namespace Fish
 {

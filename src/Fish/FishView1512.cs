@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using fogs.proto.msg;
 using DG.Tweening;
 
 namespace Fish

@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using fogs.proto.msg;
 using DG.Tweening;
 using System.Collections.Generic;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using fogs.proto.msg;
 using DG.Tweening;
 using System.Collections.Generic;
 

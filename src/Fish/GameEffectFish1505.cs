@@ -1,7 +1,6 @@
 using System;
 using DG.Tweening;
 using UnityEngine;
-using Fish_Message;
 
 namespace Fish
 {

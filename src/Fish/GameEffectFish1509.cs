@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Fish_Message;
 
 namespace Fish
 {

@@ -1,5 +1,3 @@
-using Game;
-using numspace;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,5 +1,3 @@
-using Game;
-using numspace;
 using UnityEngine;
 
 namespace Fish

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Hotfix;
 using Coroutine = FishCoroutine.Coroutine;
-using Code.GBoss;
 
 
 

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Hotfix;
-using Code.GBoss;
 
 namespace Fish
 {

@@ -1,4 +1,3 @@
-using CString;
 using DG.Tweening;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

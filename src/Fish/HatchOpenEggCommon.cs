@@ -1,4 +1,3 @@
-using Config;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -122,7 +121,7 @@ namespace Fish
             {
                 return "icon_diamond4";
             }
-            var item = Config.Config.GetItem(itemId);
+            var item = Config.GetItem(itemId);
             if (item != null)
             {
                 return item.icon;

@@ -1,4 +1,3 @@
-using Config;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -101,7 +100,7 @@ namespace Fish
             {
                 return "icon_diamond4";
             }
-            var item = Config.Config.GetItem(itemId);
+            var item = Config.GetItem(itemId);
             // The 3111–3114 range shares one crystal icon, overriding any config icon.
             if (itemId >= 3111 && itemId <= 3114)
             {

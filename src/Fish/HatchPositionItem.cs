@@ -1,4 +1,3 @@
-using Config;
 using DG.Tweening;
 using System;
 using UnityEngine;
@@ -184,7 +183,7 @@ namespace Fish
         // Token: 0x0600869D RID: 34461 RVA: 0x003F2880 File Offset: 0x003F0A80
         private string GetEggIcon()
         {
-            return Config.Config.GetItemIcon(Config.Config.GetConfigEggId(_hatch.eggId));
+            return Config.GetItemIcon(Config.GetConfigEggId(_hatch.eggId));
         }
 
         // Token: 0x0600869E RID: 34462 RVA: 0x003F28A7 File Offset: 0x003F0AA7

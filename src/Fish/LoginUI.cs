@@ -13,8 +13,6 @@ using System.IO;
 using ICSharpCode.SharpZipLib.Zip;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
-using UnityEngine.Networking;
-using com.ionicframework.startupcdek219315;
 using System.Security.Cryptography;
 using System.Text;
 

@@ -1,6 +1,4 @@
 using Fish;
-using MotionFramework.Debug;
-using MotionFramework.Network;
 using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
 using TMPro;

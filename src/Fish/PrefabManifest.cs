@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using MotionFramework.Resource;
-using MotionFramework.Resource.Impl;
 
 namespace Fish
 {

@@ -1,7 +1,4 @@
-using bbproto;
 using Newtonsoft.Json.Linq;
-using Shop;
-using SimpleJSON;
 using UnityEngine;
 
 namespace Fish

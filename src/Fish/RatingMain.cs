@@ -1,5 +1,3 @@
-using bbproto;
-using Framework;
 using UnityEngine;
 
 namespace Fish

@@ -1,4 +1,3 @@
-using bbproto;
 using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
 using UnityEngine;

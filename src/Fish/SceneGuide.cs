@@ -1,7 +1,4 @@
-using CString;
 using Fish;
-using HotFix;
-using Tyrant.Audio;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;

@@ -1,5 +1,3 @@
-using HotFix;
-using Tyrant.Audio;
 using UnityEngine;
 
 namespace Fish

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using System.Collections.Generic;
-using Protocol.Message;
 
 namespace Fish {
     public class Shop : WindowBase {

@@ -1,4 +1,3 @@
-using Protocol.Message;
 using UnityEngine;
 
 namespace Fish {

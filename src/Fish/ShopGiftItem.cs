@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;
 using DG.Tweening;
-using UnityEngine.Playables;
 
 namespace Fish
 {

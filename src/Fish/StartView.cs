@@ -3,7 +3,6 @@ using Fish;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ICSharpCode.SharpZipLib;
-using com.ionicframework.startupcdek219315;
 using DG.Tweening;
 using MotionFramework.Resource;
 using Debugger;

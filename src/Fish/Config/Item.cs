@@ -1,4 +1,5 @@
-namespace Fish.Config
+namespace Fish {
+public partial class Config
 {
     /// <summary>
     /// 道具配置
@@ -75,4 +76,5 @@ namespace Fish.Config
         /// </summary>
         public int light_effect2;
     }
+}
 }

@@ -1,4 +1,5 @@
-namespace Fish.Config
+namespace Fish {
+public partial class Config
 {
     /// <summary>
     /// 武器
@@ -40,4 +41,5 @@ namespace Fish.Config
         /// </summary>
         public int addition;
     }
+}
 }

@@ -1,0 +1,61 @@
+using System;
+using System.Reflection;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+
+namespace Fish
+{
+    /// <summary>
+    /// The boot scene's script and the game's global settings. The settings are read once from
+    /// the text asset Resources/settings; every address in it points at this machine.
+    /// </summary>
+    public class Global : MonoBehaviour
+    {
+        public static Global inst;
+        public static string currentScene;
+
+        public static string srvUrl;
+        public static string cdnUrl1;
+        public static string cdnUrl2;
+        public static string cdnVer;
+        public static string localCdnUrl;
+        public static string platform;
+        public static string clientId;
+        public static int gameId;
+        public static string signKey;
+        public static string displayVersion;
+        public static string loginTypeAuto;
+        public static string loginTypeLeft;
+        public static string loginTypeRight;
+        public static string realNameSdk;
+        public static bool disableCSButton;
+
+        static Global()
+        {
+            var text = Resources.Load<TextAsset>("settings");
+            if (text == null)
+            {
+                Debug.LogError("Global: Resources/settings is missing");
+                return;
+            }
+            foreach (var prop in JObject.Parse(text.text).Properties())
+            {
+                var field = typeof(Global).GetField(prop.Name, BindingFlags.Public | BindingFlags.Static);
+                if (field != null)
+                    field.SetValue(null, prop.Value.ToObject(field.FieldType));
+            }
+        }
+
+        void Awake()
+        {
+            inst = this;
+            DontDestroyOnLoad(gameObject);
+        }
+
+        void Start()
+        {
+            currentScene = "boot";
+            Debug.Log("boot: " + displayVersion);
+        }
+    }
+}

@@ -1,0 +1,43 @@
+// Part of the game server stand-in (not the real server): the command line entry point.
+using System;
+using System.IO;
+using System.Threading;
+
+namespace GameServer
+{
+    public static class Program
+    {
+        /// <summary>
+        /// GameServer [--http-port N] [--cdn DIR] [--sign-key KEY]
+        /// Defaults: port 8090 (0 = a free port), the "cdn" folder beside the executable,
+        /// the State's sign key. Runs until killed.
+        /// </summary>
+        public static int Main(string[] args)
+        {
+            int httpPort = 8090;
+            string cdnRoot = Path.Combine(AppContext.BaseDirectory, "cdn");
+            string signKey = null;
+            for (int i = 0; i < args.Length; i++)
+            {
+                string a = args[i];
+                string next = i + 1 < args.Length ? args[i + 1] : null;
+                if (a == "--http-port" && next != null && int.TryParse(next, out int p) && p >= 0 && p <= 65535) { httpPort = p; i++; }
+                else if (a == "--cdn" && next != null) { cdnRoot = next; i++; }
+                else if (a == "--sign-key" && next != null) { signKey = next; i++; }
+                else
+                {
+                    Console.Error.WriteLine("usage: GameServer [--http-port N] [--cdn DIR] [--sign-key KEY]");
+                    return 2;
+                }
+            }
+
+            var state = new State();
+            if (signKey != null) state.SignKey = signKey;
+            Server server = Server.Start(httpPort, cdnRoot, state);
+            Console.WriteLine("GameServer listening on http://127.0.0.1:" + server.HttpPort + "/");
+            Console.Out.Flush();
+            new ManualResetEvent(false).WaitOne();
+            return 0;
+        }
+    }
+}

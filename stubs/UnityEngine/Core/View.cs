@@ -1,0 +1,195 @@
+// Part of the Unity engine stand-in, not Unity API: loads a view (a prefab) from its JSON file.
+//   { "name": "login", "active": true, "scripts": ["Fish.LoginUI"],
+//     "fields": { "luafile": "main", "startView": "Panel/StartView", "items": ["A", "B"] },
+//     "children": [ { "name": "Panel", "children": [ ... ] } ] }
+// "scripts" names the scripts on a node (full or short type name); "fields" sets serialized fields
+// of those scripts: an object field takes a path from the view's root ("" is the root), other
+// fields take the JSON value. Art is not drawn, so a serialized field that the view leaves empty
+// gets a blank object of its type: a child named after the field (an existing one with that name
+// is used), a blank sprite, texture or sound, an empty list or text.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using Newtonsoft.Json.Linq;
+
+namespace UnityEngine
+{
+    public static class View
+    {
+        const int MaxBlankDepth = 3;
+        static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
+
+        /// <summary>Loads a view file as a prefab: an asset that Instantiate copies into the scene.</summary>
+        public static GameObject Load(string file)
+        {
+            var json = JObject.Parse(File.ReadAllText(file));
+            var scripts = new List<KeyValuePair<GameObject, JObject>>();
+            var root = Build(json, null, Path.GetFileNameWithoutExtension(file), scripts);
+            foreach (var pair in scripts) SetFields(root, pair.Key, pair.Value);
+            foreach (var pair in scripts)
+                foreach (var c in pair.Key.components.ToArray()) FillBlanks(c, 0);
+            return root;
+        }
+
+        static GameObject Build(JObject node, Transform parent, string defaultName, List<KeyValuePair<GameObject, JObject>> scripts)
+        {
+            var go = new GameObject((string)node["name"] ?? defaultName, false);
+            go.isAsset = true;
+            go.fromView = true;
+            go.ReplaceTransform(new RectTransform());
+            if (parent != null) go.transform.SetParentRaw(parent);
+            go.activeSelfRaw = (bool?)node["active"] ?? true;
+            if (node["tag"] != null) go.tag = (string)node["tag"];
+            if (node["scripts"] is JArray list)
+                foreach (var s in list)
+                {
+                    string typeName = s.Type == JTokenType.String ? (string)s : (string)s["type"];
+                    var type = FindType(typeName);
+                    if (type == null) throw new InvalidDataException("View " + go.name + ": no script " + typeName);
+                    go.AddComponent(type);
+                }
+            scripts.Add(new KeyValuePair<GameObject, JObject>(go, node));
+            if (node["children"] is JArray children)
+                foreach (JObject child in children) Build(child, go.transform, "GameObject", scripts);
+            return go;
+        }
+
+        public static Type FindType(string name)
+        {
+            if (types.TryGetValue(name, out var t)) return t;
+            foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                t = asm.GetType(name);
+                if (t != null) break;
+            }
+            if (t == null)
+                foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+                {
+                    Type[] all;
+                    try { all = asm.GetTypes(); } catch (ReflectionTypeLoadException e) { all = e.Types; }
+                    foreach (var c in all)
+                        if (c != null && c.Name == name && typeof(Component).IsAssignableFrom(c)) { t = c; break; }
+                    if (t != null) break;
+                }
+            types[name] = t;
+            return t;
+        }
+
+        static IEnumerable<FieldInfo> SerializedFields(Type type)
+        {
+            for (Type t = type; t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute))) continue;
+                    if (f.IsPublic || f.IsDefined(typeof(SerializeField))) yield return f;
+                }
+        }
+
+        static void SetFields(GameObject root, GameObject go, JObject node)
+        {
+            if (!(node["fields"] is JObject fields)) return;
+            foreach (var prop in fields.Properties())
+            {
+                bool set = false;
+                foreach (var c in go.components)
+                    foreach (var f in SerializedFields(c.GetType()))
+                        if (f.Name == prop.Name) { f.SetValue(c, Convert(root, prop.Value, f.FieldType)); set = true; }
+                if (!set) throw new InvalidDataException("View " + go.name + ": no field " + prop.Name);
+            }
+        }
+
+        static object Convert(GameObject root, JToken value, Type type)
+        {
+            if (typeof(Object).IsAssignableFrom(type))
+            {
+                if (value.Type == JTokenType.Null) return null;
+                string path = (string)value;
+                var t = path == "" || path == "." ? root.transform : root.transform.FindExisting(path);
+                if (t == null) throw new InvalidDataException("View " + root.name + ": no child " + path);
+                return ObjectOn(t.gameObject, type, path);
+            }
+            if (type.IsArray && value is JArray arr)
+            {
+                var a = Array.CreateInstance(type.GetElementType(), arr.Count);
+                for (int i = 0; i < arr.Count; i++) a.SetValue(Convert(root, arr[i], type.GetElementType()), i);
+                return a;
+            }
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) && value is JArray items)
+            {
+                var list = (IList)Activator.CreateInstance(type);
+                foreach (var item in items) list.Add(Convert(root, item, type.GetGenericArguments()[0]));
+                return list;
+            }
+            return value.ToObject(type);
+        }
+
+        static Object ObjectOn(GameObject go, Type type, string name)
+        {
+            if (type == typeof(GameObject)) return go;
+            if (typeof(Component).IsAssignableFrom(type))
+            {
+                var c = go.GetComponent(type);
+                if (c == null && !type.IsAbstract) c = go.AddComponent(type);
+                return c;
+            }
+            return AssetBundle.Blank(type, name);
+        }
+
+        static void FillBlanks(Component c, int depth)
+        {
+            if (c is Transform || depth > MaxBlankDepth) return;
+            foreach (var f in SerializedFields(c.GetType()))
+            {
+                if (f.IsDefined(typeof(HideInInspector))) continue;
+                object v = f.GetValue(c);
+                Type type = f.FieldType;
+                if (typeof(Object).IsAssignableFrom(type))
+                {
+                    if (v is Object o && o != null) continue;
+                    if (type.IsAbstract || type.IsInterface) continue;
+                    Object blank;
+                    if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+                    {
+                        var child = FindChild(c.transform, f.Name) ?? NewChild(c.transform, f.Name);
+                        bool added = typeof(Component).IsAssignableFrom(type) && child.gameObject.GetComponent(type) == null;
+                        blank = ObjectOn(child.gameObject, type, f.Name);
+                        if (added && blank is Component bc) FillBlanks(bc, depth + 1);
+                    }
+                    else blank = AssetBundle.Blank(type, f.Name);
+                    f.SetValue(c, blank);
+                }
+                else if (v == null && type == typeof(string)) f.SetValue(c, "");
+                else if (v == null && type.IsArray) f.SetValue(c, Array.CreateInstance(type.GetElementType(), 0));
+                else if (v == null && type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(type));
+                else if (v == null && type.IsClass && type.IsDefined(typeof(SerializableAttribute)) && type.GetConstructor(Type.EmptyTypes) != null
+                         && type.Assembly != typeof(object).Assembly && !typeof(Delegate).IsAssignableFrom(type))
+                    f.SetValue(c, Activator.CreateInstance(type));
+            }
+        }
+
+        static Transform FindChild(Transform t, string name)
+        {
+            foreach (var c in t.children)
+                if (string.Equals(c.name, name, StringComparison.OrdinalIgnoreCase)) return c;
+            foreach (var c in t.children)
+            {
+                var r = FindChild(c, name);
+                if (r != null) return r;
+            }
+            return null;
+        }
+
+        static Transform NewChild(Transform parent, string name)
+        {
+            var go = new GameObject(name, false);
+            go.isAsset = parent.gameObject.isAsset;
+            go.fromView = true;
+            go.ReplaceTransform(new RectTransform());
+            if (!go.isAsset) Engine.Register(go);
+            go.transform.SetParentRaw(parent);
+            return go.transform;
+        }
+    }
+}
