@@ -10,7 +10,7 @@ namespace UnityEngine
 
     public sealed class TextMesh : Component
     {
-        public string text { get; set; } = "Hello World";
+        public string text { get; set; } = "";
         public Font font { get; set; }
         public int fontSize { get; set; }
         public FontStyle fontStyle { get; set; }
