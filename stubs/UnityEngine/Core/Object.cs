@@ -148,6 +148,8 @@ namespace UnityEngine
         {
             if (v is Object)
                 return map.TryGetValue(v, out var m) ? m : v;
+            if (v is Events.UnityEventBase ev)
+                return ev.CloneEmpty();
             if (v is Array arr && !(v is string))
             {
                 var copy = (Array)arr.Clone();
