@@ -30,6 +30,20 @@ namespace Fish
         public static string realNameSdk;
         public static bool disableCSButton;
 
+        // Left by the sign-in for the session.
+        public static string token;
+        public static string jwttoken;
+        public static string userPwd;
+        public static string authorCode;
+        public static JArray userList;
+        public static string protocolUrl;
+        public static string privacyUrl;
+
+        // Real-name state: 1 when verified; the next check time and interval are in seconds.
+        public static int verified;
+        public static int nextCheckTime;
+        public static int checkInterval;
+
         static Global()
         {
             var text = Resources.Load<TextAsset>("settings");
