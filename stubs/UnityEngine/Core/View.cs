@@ -1,10 +1,13 @@
 // Part of the Unity engine stand-in, not Unity API: loads a view (a prefab) from its JSON file.
 //   { "name": "login", "active": true, "scripts": ["Fish.LoginUI"],
 //     "fields": { "luafile": "main", "startView": "Panel/StartView", "items": ["A", "B"] },
+//     "events": [ { "event": "onClick", "target": "", "method": "OnBtnPlay", "arg": "1" } ],
 //     "children": [ { "name": "Panel", "children": [ ... ] } ] }
 // "scripts" names the scripts on a node (full or short type name); "fields" sets serialized fields
 // of those scripts: an object field takes a path from the view's root ("" is the root), other
-// fields take the JSON value. Art is not drawn, so a serialized field that the view leaves empty
+// fields take the JSON value. "events" wires an event of the node's components (a button's
+// onClick, a toggle's onValueChanged...) to a method of the script on the target path, with an
+// optional fixed argument, as Unity's inspector does. Art is not drawn, so a serialized field that the view leaves empty
 // gets a blank object of its type: a child named after the field (an existing one with that name
 // is used), a blank sprite, texture or sound, an empty list or text.
 using System;
@@ -28,6 +31,7 @@ namespace UnityEngine
             var scripts = new List<KeyValuePair<GameObject, JObject>>();
             var root = Build(json, null, Path.GetFileNameWithoutExtension(file), scripts);
             foreach (var pair in scripts) SetFields(root, pair.Key, pair.Value);
+            foreach (var pair in scripts) AddEvents(root, pair.Key, pair.Value);
             foreach (var pair in scripts)
                 foreach (var c in pair.Key.components.ToArray()) FillBlanks(c, 0);
             return root;
@@ -97,6 +101,22 @@ namespace UnityEngine
                     foreach (var f in SerializedFields(c.GetType()))
                         if (f.Name == prop.Name) { f.SetValue(c, Convert(root, prop.Value, f.FieldType)); set = true; }
                 if (!set) throw new InvalidDataException("View " + go.name + ": no field " + prop.Name);
+            }
+        }
+
+        static void AddEvents(GameObject root, GameObject go, JObject node)
+        {
+            if (!(node["events"] is JArray list)) return;
+            var calls = go.AddComponent<PersistentCalls>();
+            foreach (JObject e in list)
+            {
+                string path = (string)e["target"] ?? "";
+                var t = path == "" || path == "." ? root.transform : root.transform.FindExisting(path);
+                if (t == null) throw new InvalidDataException("View " + root.name + ": no child " + path);
+                calls.events.Add((string)e["event"]);
+                calls.targets.Add(t.gameObject);
+                calls.methods.Add((string)e["method"]);
+                calls.args.Add((string)e["arg"]);
             }
         }
 
