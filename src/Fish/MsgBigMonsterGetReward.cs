@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
+
+namespace Fish
+{
+    public class MsgBigMonsterGetReward : MsgBase
+    {
+        public int code;
+        public int userId;
+        public List<MsgGiftItem> rewards = new List<MsgGiftItem>();
+
+        public MsgBigMonsterGetReward(JObject obj)
+        {
+            JObject result = (JObject)obj.GetValue("result");
+            code = Int(result, "code");
+            userId = Int(result, "userId");
+            // [{"name":"user:chip","count":1000}, ...]
+            JArray arr = result["rewards"] as JArray;
+            if (arr != null)
+            {
+                for (int i = 0; i < arr.Count; i++)
+                {
+                    JObject r = (JObject)arr[i];
+                    rewards.Add(new MsgGiftItem(Config.GetItemId(String(r, "name")), Long(r, "count")));
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
+
+namespace Fish
+{
+    /// <summary>
+    /// A fish caught by a seat's bullet, with its drops and the direction it dies in.
+    /// </summary>
+    public class MsgCatchSuccess : MsgBase
+    {
+        public int seatId;
+        public int bulletId;
+        public int fishId;
+        public int weaponId;
+        public List<MsgCommonItem> items = new List<MsgCommonItem>();
+        public float dirx;
+        public float diry;
+        public int boxId;
+
+        public MsgCatchSuccess(JObject obj)
+        {
+            JObject result = (JObject)obj.GetValue("result");
+            seatId = Int(result, "seatId");
+            bulletId = Int(result, "bulletId");
+            fishId = Int(result, "fishId");
+            weaponId = Int(result, "weaponId");
+            // [{"itemId":101,"itemCount":500}, ...]
+            JArray arr = result["items"] as JArray;
+            if (arr != null)
+            {
+                for (int i = 0; i < arr.Count; i++)
+                {
+                    JObject item = (JObject)arr[i];
+                    items.Add(new MsgCommonItem(Int(item, "itemId"), Long(item, "itemCount")));
+                }
+            }
+            dirx = Float(result, "dirx");
+            diry = Float(result, "diry");
+            boxId = Int(result, "boxId");
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
+
+namespace Fish
+{
+    /// <summary>
+    /// Reward for real-name certification or phone binding; action tells which.
+    /// </summary>
+    public class MsgCertificationReward : MsgBase
+    {
+        public string action;
+        public int code;
+        public List<MsgGiftItem> giftItems = new List<MsgGiftItem>();
+
+        public MsgCertificationReward(JObject obj)
+        {
+            JObject result = (JObject)obj.GetValue("result");
+            action = String(result, "action");
+            code = Int(result, "code");
+            // [{"name":"user:chip","count":1000}, ...]
+            JArray arr = result["giftItems"] as JArray;
+            if (arr != null)
+            {
+                for (int i = 0; i < arr.Count; i++)
+                {
+                    JObject r = (JObject)arr[i];
+                    giftItems.Add(new MsgGiftItem(Config.GetItemId(String(r, "name")), Long(r, "count")));
+                }
+            }
+        }
+    }
+}
