@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
+
+namespace Fish
+{
+    /// <summary>
+    /// One round of a boss fId: the round's chip and the drops of the fish it took.
+    /// </summary>
+    public class MsgRoundCatchGain : MsgBase
+    {
+        public int fId;
+        public int round;
+        public long chip;
+        public List<MsgCommonItem> catchFishes;
+
+        public MsgRoundCatchGain(JObject obj)
+        {
+            JObject result = (JObject)obj.GetValue("result");
+            fId = Int(result, "fId");
+            round = Int(result, "round");
+            chip = Long(result, "chip");
+            catchFishes = MsgJson.Items(result?.GetValue("catchFishes"));
+        }
+    }
+}
