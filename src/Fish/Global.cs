@@ -15,6 +15,8 @@ namespace Fish
         public static string currentScene;
 
         public static string srvUrl;
+        public static string socketIp;
+        public static int socketPort;
         public static string cdnUrl1;
         public static string cdnUrl2;
         public static string cdnVer;

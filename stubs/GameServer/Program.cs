@@ -8,13 +8,14 @@ namespace GameServer
     public static class Program
     {
         /// <summary>
-        /// GameServer [--http-port N] [--cdn DIR] [--sign-key KEY]
-        /// Defaults: port 8090 (0 = a free port), the "cdn" folder beside the executable,
-        /// the State's sign key. Runs until killed.
+        /// GameServer [--http-port N] [--socket-port N] [--cdn DIR] [--sign-key KEY]
+        /// Defaults: HTTP port 8090, socket port 8091 (0 = a free port), the "cdn" folder beside
+        /// the executable, the State's sign key. Runs until killed.
         /// </summary>
         public static int Main(string[] args)
         {
             int httpPort = 8090;
+            int socketPort = 8091;
             string cdnRoot = Path.Combine(AppContext.BaseDirectory, "cdn");
             string signKey = null;
             for (int i = 0; i < args.Length; i++)
@@ -22,19 +23,20 @@ namespace GameServer
                 string a = args[i];
                 string next = i + 1 < args.Length ? args[i + 1] : null;
                 if (a == "--http-port" && next != null && int.TryParse(next, out int p) && p >= 0 && p <= 65535) { httpPort = p; i++; }
+                else if (a == "--socket-port" && next != null && int.TryParse(next, out int sp) && sp >= 0 && sp <= 65535) { socketPort = sp; i++; }
                 else if (a == "--cdn" && next != null) { cdnRoot = next; i++; }
                 else if (a == "--sign-key" && next != null) { signKey = next; i++; }
                 else
                 {
-                    Console.Error.WriteLine("usage: GameServer [--http-port N] [--cdn DIR] [--sign-key KEY]");
+                    Console.Error.WriteLine("usage: GameServer [--http-port N] [--socket-port N] [--cdn DIR] [--sign-key KEY]");
                     return 2;
                 }
             }
 
             var state = new State();
             if (signKey != null) state.SignKey = signKey;
-            Server server = Server.Start(httpPort, cdnRoot, state);
-            Console.WriteLine("GameServer listening on http://127.0.0.1:" + server.HttpPort + "/");
+            Server server = Server.Start(httpPort, cdnRoot, state, socketPort);
+            Console.WriteLine("GameServer listening on http://127.0.0.1:" + server.HttpPort + "/ and socket 127.0.0.1:" + server.SocketPort);
             Console.Out.Flush();
             new ManualResetEvent(false).WaitOne();
             return 0;
