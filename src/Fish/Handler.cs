@@ -5058,7 +5058,7 @@ namespace Fish
             if (ShopData.inst.CheckIsProductExist(result.prodId))
             {
                 ShopData.CommonProduct product = ShopData.inst.GetProduct(result.prodId);
-                if (product.buyType == ShopData.BuyType.RealMoney)
+                if (product.buyType == ShopData.BuyType.DirectBuy)
                 {
                     DealDirectBuyProduct(result);
                 }

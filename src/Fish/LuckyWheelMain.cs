@@ -125,7 +125,7 @@ namespace Fish
             {
                 return;
             }
-            string str = string.Format(Config.Str("string_dianquanbuzuchongzhichenggonghouzhijiegoumai"), needCoupon, ShopData.inst.GetCouponName(couponProdId), "幸运转转转");
+            string str = string.Format(Config.Str("string_dianquanbuzuchongzhichenggonghouzhijiegoumai"), needCoupon, ShopData.inst.GetProduct(couponProdId).name, "幸运转转转");
             MessageBox.Inst.Show(delegate
             {
                 NetSender.OrderTransaction(couponProdId);

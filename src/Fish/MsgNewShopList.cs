@@ -26,7 +26,7 @@ namespace Fish
 				product.productId = (string)arr[8];
 				product.type = (ShopData.ProductType)(int)arr[9];
 				// Any buy type other than "exchange" is treated as a purchase.
-				product.buyType = ((string)arr[10] == "exchange" ? ShopData.BuyType.Exchange : ShopData.BuyType.Buy);
+				product.buyType = ((string)arr[10] == "exchange" ? ShopData.BuyType.ConchExChange : ShopData.BuyType.DirectBuy);
 				product.price = (int)arr[11];
 				product.number = (int)arr[12];
 				// Products are passed straight to ShopData, and this message keeps none of them.

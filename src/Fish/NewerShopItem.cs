@@ -56,7 +56,7 @@ namespace Fish
 				icon.sprite = Asset.LoadSprite("atlas_icon", item.itemIcon);
 				count.text = item.itemCount;
 
-				if (msg.addition > 0 && productType == ShopData.ProductType.Coin)
+				if (msg.addition > 0 && productType == ShopData.ProductType.Chip)
 				{
 					artifactAddition.SetActive(true);
 					themeAddition.SetActive(true);

@@ -1,6 +1,14 @@
-// Stand-in for the sign-in/payment SDK's interface (an outside SDK): not the real SDK. The device
-// id is made once and kept in PlayerPrefs.
+// Stand-in for the sign-in/payment SDK's interface (an outside SDK): not the real SDK. Sign-in
+// works on a small account table in PlayerPrefs (SdkAccounts); every answer comes back one frame
+// later through the game's own events (SdkEvents). The token it hands out is the user id string,
+// which the game server stand-in takes as the user key. Payments answer unpaid (cancelled) unless
+// a test itself sets payAnswer; SMS codes are not sent anywhere: the latest one is logged and
+// kept in lastSmsCode.
 using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text.RegularExpressions;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 
 namespace Fish
@@ -8,11 +16,35 @@ namespace Fish
     public class DeviceInfo
     {
         public string uuid;
+        public string idfa;
+        public string mac;
+        public string phoneType;
     }
 
     public class SDKInterface
     {
+        public enum PayAnswer { Cancelled, Paid }
+
+        const int TrialSeconds = 3600;          // unverified accounts: one hour from creation
+        const int MinorDailySeconds = 5400;     // verified minors: 1.5 hours a day
+        const int CheckInterval = 300;          // seconds until the game asks again
+
         DeviceInfo device;
+        int currentUserId;
+        readonly Dictionary<string, string> smsCodes = new Dictionary<string, string>();
+        readonly System.Random random = new System.Random();
+
+        /// <summary>How payments are answered; only a test's own code sets it.</summary>
+        public PayAnswer payAnswer { get; set; } = PayAnswer.Cancelled;
+
+        /// <summary>Orders answered as paid, for the one that set payAnswer to deliver.</summary>
+        public List<JObject> paidOrders { get; } = new List<JObject>();
+
+        /// <summary>The last SMS code "sent" (there is no phone here).</summary>
+        public string lastSmsCode { get; private set; }
+
+        /// <summary>What WriteClipboard put on the clipboard.</summary>
+        public string clipboard { get; private set; }
 
         public DeviceInfo deviceInfo
         {
@@ -31,6 +63,388 @@ namespace Fish
                 return device;
             }
             set { device = value; }
+        }
+
+        /// <summary>No carrier one-tap number is available on this device.</summary>
+        public bool ShanyanPregetComplete
+        {
+            get { return false; }
+        }
+
+        public bool CanAppleLogin()
+        {
+            return false;
+        }
+
+        public bool isWXAppInstalled()
+        {
+            return false;
+        }
+
+        // ---- sign-in
+
+        public void loginByType(string type)
+        {
+            switch (type)
+            {
+                case "tyGuest":
+                    string key = "SDK_GUEST_" + deviceInfo.uuid;
+                    int userId = PlayerPrefs.GetInt(key, 0);
+                    if (userId == 0 || SdkAccounts.Get(userId) == null)
+                    {
+                        userId = SdkAccounts.Create("tyGuest", "", "");
+                        PlayerPrefs.SetInt(key, userId);
+                    }
+                    LoginSuccess(userId, "");
+                    break;
+                case "shanyan":
+                    SdkEvents.Raise("shanyan_show_failed", "no phone number on this device");
+                    break;
+                case "weixin":
+                    Fail("WeChat is not installed");
+                    break;
+                case "apple":
+                    Fail("Sign in with Apple is not available");
+                    break;
+                default:
+                    Fail("unknown login type " + type);
+                    break;
+            }
+        }
+
+        public void loginByToken(string token)
+        {
+            int userId;
+            if (int.TryParse(token, out userId) && SdkAccounts.Get(userId) != null)
+                LoginSuccess(userId, "");
+            else
+                Fail("the saved login has expired");
+        }
+
+        public void sdkLoginWithPassword(string mobile, string password, string extra)
+        {
+            if (!IsMobile(mobile))
+            {
+                Fail("bad mobile number");
+                return;
+            }
+            int userId = SdkAccounts.FindByMobile(mobile);
+            var record = userId > 0 ? SdkAccounts.Get(userId) : null;
+            if (record == null || string.IsNullOrEmpty(password) || (string)record["pwd"] != password)
+            {
+                Fail("wrong mobile number or password");
+                return;
+            }
+            LoginSuccess(userId, password);
+        }
+
+        /// <summary>Logs in with an SMS code; a mobile number seen for the first time gets an account.</summary>
+        public void sdkLoginWithCode(string mobile, string code)
+        {
+            if (!IsMobile(mobile) || !TakeCode(mobile, code))
+            {
+                Fail("wrong mobile number or code");
+                return;
+            }
+            int userId = SdkAccounts.FindByMobile(mobile);
+            if (userId == 0)
+                userId = SdkAccounts.Create("tyAccount", mobile, "");
+            LoginSuccess(userId, "");
+        }
+
+        public void getLoginVerifyCode(string mobile, Action sent)
+        {
+            SendCode(mobile, sent);
+        }
+
+        public void getV5LoginVerifyCode(string mobile, Action sent)
+        {
+            SendCode(mobile, sent);
+        }
+
+        /// <summary>Sets a new password with an SMS code, then logs in with it.</summary>
+        public void sdkResetPassword(string mobile, string password, string code)
+        {
+            int userId = IsMobile(mobile) ? SdkAccounts.FindByMobile(mobile) : 0;
+            if (userId == 0 || password == null || password.Length < 6 || password.Length > 20 || !TakeCode(mobile, code))
+            {
+                Fail("the password could not be reset");
+                return;
+            }
+            SdkAccounts.Update(userId, r => r["pwd"] = password);
+            LoginSuccess(userId, password);
+        }
+
+        /// <summary>Binds a mobile number to an account (guest upgrade).</summary>
+        public void bindMobile(string mobile, string code, string userId, Action done)
+        {
+            if (BindPhone(mobile, code, userId))
+                SdkEvents.Post(done);
+        }
+
+        /// <summary>Binds a mobile number for the real-name step 2.</summary>
+        public void binbSnid(string mobile, string code, string userId)
+        {
+            if (BindPhone(mobile, code, userId))
+                SdkEvents.Raise("bind_sns_id_succ", new JObject { ["mobile"] = mobile });
+        }
+
+        /// <summary>Windows 360 channel: one account per channel user id.</summary>
+        public void Game360Login(JObject info)
+        {
+            string channelUid = (string)info["ch_uid"];
+            if (string.IsNullOrEmpty(channelUid) || string.IsNullOrEmpty((string)info["token"]))
+            {
+                Fail("360 login without a user");
+                return;
+            }
+            int userId = SdkAccounts.FindBy("chUid", channelUid);
+            if (userId == 0)
+            {
+                userId = SdkAccounts.Create("360", "", "");
+                SdkAccounts.Update(userId, r => r["chUid"] = channelUid);
+            }
+            LoginSuccess(userId, "");
+        }
+
+        /// <summary>Ends the SDK session; answered with login_out_ret.</summary>
+        public void sdkExit(string from)
+        {
+            currentUserId = 0;
+            SdkEvents.Raise("login_out_ret", from);
+        }
+
+        // ---- real name and anti-addiction
+
+        public void DoUserIdentify(string name, string idCard)
+        {
+            int age = Age(idCard, DateTime.Now);
+            if (currentUserId == 0 || name == null || name.Trim().Length < 2 || age < 0)
+            {
+                Debug.Log("SDK: real-name check refused");
+                return;
+            }
+            SdkAccounts.Update(currentUserId, r => { r["name"] = name.Trim(); r["idCard"] = idCard; });
+            SdkEvents.Raise("do_useridentify_success", new JObject { ["age"] = age });
+            SdkEvents.Raise("check_useridentify_success", IdentifyState(currentUserId));
+        }
+
+        /// <summary>The SDK's own real-name form; this stand-in has none to show.</summary>
+        public void showSDKAuthView(string sdk)
+        {
+            Debug.Log("SDK: real-name form of '" + sdk + "' is not available here");
+        }
+
+        // ---- payment
+
+        public void buyCoinDirect(string productId, string productName, string count, string price, string extra, string orderId, int flag, int userId)
+        {
+            Pay("buyCoinDirect", productId, productName, price, orderId, userId);
+        }
+
+        public void payDiamond(string productId, string count, string productName, string price, string extra, string orderId, int flag, int userId)
+        {
+            Pay("payDiamond", productId, productName, price, orderId, userId);
+        }
+
+        // ---- reports, permissions and platform views: nothing to do here but note them
+
+        public void ReportPay(string productId, int price) { Note("ReportPay " + productId + " " + price); }
+        public void ReportGunUp(int gun) { Note("ReportGunUp " + gun); }
+        public void ReportCertificate() { Note("ReportCertificate"); }
+        public void SetRangerAppLog(int value) { Note("SetRangerAppLog " + value); }
+        public void submitPushToken() { Note("submitPushToken"); }
+        public void RequestStoragePerm() { Note("RequestStoragePerm granted"); }
+        public void RequestATTPerm() { Note("RequestATTPerm granted"); }
+        public void RatePraise() { Note("RatePraise"); }
+        public void ShowElva(string flag, int vipLevel) { Note("ShowElva " + flag + " vip " + vipLevel); }
+
+        public void WriteClipboard(string text)
+        {
+            clipboard = text;
+        }
+
+        public virtual void showSdkLoginUI() { Note("showSdkLoginUI"); }
+        public virtual void CallNativeCommand(string data) { Note("CallNativeCommand " + data); }
+        public virtual void UnInitSdk() { Note("UnInitSdk"); }
+        public virtual void OpenUserProtocl() { Note("OpenUserProtocl"); }
+        public virtual void OpenUserPirvacy() { Note("OpenUserPirvacy"); }
+
+        // ---- helpers
+
+        void LoginSuccess(int userId, string password)
+        {
+            currentUserId = userId;
+            SdkAccounts.Remember(userId);
+            string token = userId.ToString();
+            PlayerPrefs.SetInt("login_userId", userId);
+            PlayerPrefs.SetString("login_token", token);
+
+            var users = new JArray();
+            foreach (int id in SdkAccounts.DeviceUsers())
+                users.Add(new JObject { ["id"] = id, ["token"] = id.ToString() });
+            var args = new JObject
+            {
+                ["userId"] = userId,
+                ["token"] = token,
+                ["jwttoken"] = token,
+                ["userPwd"] = password ?? "",
+                ["authorCode"] = "",
+                ["mobile"] = (string)SdkAccounts.Get(userId)["mobile"] ?? "",
+                ["userList"] = users,
+            };
+            SdkEvents.Raise("login_success_ret", args);
+            SdkEvents.Raise("check_useridentify_success", IdentifyState(userId));
+        }
+
+        void Fail(string reason)
+        {
+            Debug.Log("SDK: login failed: " + reason);
+            SdkEvents.Raise("login_failed_ret", reason);
+        }
+
+        /// <summary>The anti-addiction state the game reads in MsgCheckIdentify.</summary>
+        JObject IdentifyState(int userId)
+        {
+            var record = SdkAccounts.Get(userId);
+            long now = SdkAccounts.Now();
+            string idCard = (string)record["idCard"] ?? "";
+            bool verified = idCard != "";
+            int age = verified ? Age(idCard, DateTime.Now) : 0;
+            long remaining = 0;
+            int loginCode = 0, chargeCode = 0;
+            if (!verified)
+            {
+                remaining = Math.Max(0, TrialSeconds - (now - (long)record["created"]));
+                loginCode = remaining == 0 ? 30003 : 0;
+                chargeCode = 30003;
+            }
+            else if (age < 18)
+            {
+                string today = DateTime.Now.ToString("yyyyMMdd");
+                if ((string)record["playDay"] != today)
+                {
+                    SdkAccounts.Update(userId, r => { r["playDay"] = today; r["dayStart"] = now; });
+                    record = SdkAccounts.Get(userId);
+                }
+                remaining = Math.Max(0, MinorDailySeconds - (now - (long)record["dayStart"]));
+                loginCode = remaining == 0 ? 30004 : 0;
+                chargeCode = age < 8 ? 30301 : 0;
+            }
+            return new JObject
+            {
+                ["verified"] = verified ? 1 : 0,
+                ["age"] = age,
+                ["remaining_time"] = remaining,
+                ["login_limited_code"] = loginCode,
+                ["charge_limited_code"] = chargeCode,
+                ["nextCheckTime"] = CheckInterval,
+            };
+        }
+
+        void SendCode(string mobile, Action sent)
+        {
+            if (!IsMobile(mobile))
+            {
+                Debug.Log("SDK: no code sent to bad mobile number '" + mobile + "'");
+                return;
+            }
+            string code = random.Next(0, 1000000).ToString("D6");
+            smsCodes[mobile] = code;
+            lastSmsCode = code;
+            Debug.Log("SDK: SMS code for " + mobile + ": " + code);
+            SdkEvents.Post(sent);
+        }
+
+        /// <summary>A code is good once, for the number it was sent to.</summary>
+        bool TakeCode(string mobile, string code)
+        {
+            string sent;
+            if (mobile == null || !smsCodes.TryGetValue(mobile, out sent) || sent != code)
+                return false;
+            smsCodes.Remove(mobile);
+            return true;
+        }
+
+        bool BindPhone(string mobile, string code, string userIdText)
+        {
+            int userId;
+            if (!IsMobile(mobile) || !int.TryParse(userIdText, out userId) || SdkAccounts.Get(userId) == null)
+            {
+                Debug.Log("SDK: bind refused");
+                return false;
+            }
+            int owner = SdkAccounts.FindByMobile(mobile);
+            if ((owner != 0 && owner != userId) || !TakeCode(mobile, code))
+            {
+                Debug.Log("SDK: bind refused for " + mobile);
+                return false;
+            }
+            SdkAccounts.Update(userId, r => r["mobile"] = mobile);
+            return true;
+        }
+
+        void Pay(string method, string productId, string productName, string price, string orderId, int userId)
+        {
+            var order = new JObject
+            {
+                ["method"] = method,
+                ["productId"] = productId,
+                ["productName"] = productName,
+                ["price"] = price,
+                ["orderId"] = orderId,
+                ["userId"] = userId,
+            };
+            if (payAnswer == PayAnswer.Paid)
+            {
+                Debug.Log("SDK: order " + orderId + " paid");
+                paidOrders.Add(order);
+            }
+            else
+            {
+                Debug.Log("SDK: order " + orderId + " cancelled");
+                SdkEvents.Raise("buy_cancel_ret", order);
+            }
+        }
+
+        static bool IsMobile(string mobile)
+        {
+            return mobile != null && Regex.IsMatch(mobile, @"^1\d{10}$");
+        }
+
+        /// <summary>Age on a date from a 15- or 18-digit ID number; -1 when the number is not valid.</summary>
+        static int Age(string idCard, DateTime today)
+        {
+            if (idCard == null)
+                return -1;
+            string birth;
+            if (Regex.IsMatch(idCard, @"^\d{15}$"))
+                birth = "19" + idCard.Substring(6, 6);
+            else if (Regex.IsMatch(idCard, @"^\d{17}[\dXx]$") && CheckDigit(idCard) == char.ToUpperInvariant(idCard[17]))
+                birth = idCard.Substring(6, 8);
+            else
+                return -1;
+            DateTime born;
+            if (!DateTime.TryParseExact(birth, "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out born) || born > today)
+                return -1;
+            int age = today.Year - born.Year;
+            if (today < born.AddYears(age))
+                age--;
+            return age;
+        }
+
+        static char CheckDigit(string id)
+        {
+            int[] weights = { 7, 9, 10, 5, 8, 4, 2, 1, 6, 3, 7, 9, 10, 5, 8, 4, 2 };
+            int sum = 0;
+            for (int i = 0; i < 17; i++)
+                sum += (id[i] - '0') * weights[i];
+            return "10X98765432"[sum % 11];
+        }
+
+        static void Note(string text)
+        {
+            Debug.Log("SDK: " + text);
         }
     }
 }

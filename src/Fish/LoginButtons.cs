@@ -1,0 +1,21 @@
+using UnityEngine;
+
+namespace Fish
+{
+    /// <summary>
+    /// The group of login buttons on the login view. LoginUI hides it while an SDK login is
+    /// under way, so repeated taps cannot start several logins, and shows it again afterwards.
+    /// </summary>
+    public class LoginButtons : MonoBehaviour
+    {
+        public void HideLoginButtons()
+        {
+            gameObject.SetActive(false);
+        }
+
+        public void ShowLoginButtons()
+        {
+            gameObject.SetActive(true);
+        }
+    }
+}
