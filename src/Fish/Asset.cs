@@ -739,7 +739,7 @@ public class Asset {
             bundles.Add(bundleName, assetBundleInfo);
 
             string path = System.IO.Path.Combine(Application.persistentDataPath, Global.cdnVer, bundleName);
-            if (File.Exists(path))
+            if (File.Exists(path) || Directory.Exists(path))
             {
                 assetBundleInfo.request = AssetBundle.LoadFromFileAsync(path);
                 yield return StartCoroutine(assetBundleInfo.LoadEnumerator());
@@ -922,7 +922,7 @@ public class Asset {
 
         AssetBundle ab = null;
         // A persistent copy under the cdnVer folder takes priority over the StreamingAssets copy.
-        if (System.IO.File.Exists(System.IO.Path.Combine(Application.persistentDataPath, Global.cdnVer, abname)))
+        if (System.IO.File.Exists(System.IO.Path.Combine(Application.persistentDataPath, Global.cdnVer, abname)) || System.IO.Directory.Exists(System.IO.Path.Combine(Application.persistentDataPath, Global.cdnVer, abname)))
         {
             ab = LoadFromPersistent(abname);
         }
