@@ -9,7 +9,7 @@ namespace Fish
 	/// </summary>
 	public class DockMonster : Dock
 	{
-		public DockMonster() : base("ui_lobby", "btnMonster", Position.Right, dockPrio:9, hideWhenScreenMask:false) {
+		public DockMonster() : base("ui_lobby", "btnMonster", Position.Right, 9, false) {
 		}
 		// Use this for initialization
 		void Start ()

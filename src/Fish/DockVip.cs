@@ -7,7 +7,7 @@ namespace Fish
 	/// </summary>
 	public class DockVip : Dock
 	{
-		public DockVip() : base("ui_lobby", "vip_btn", Position.Left, dockPrio:9, hideWhenScreenMask:true) {
+		public DockVip() : base("ui_lobby", "vip_btn", Position.Left, 9, true) {
 		}
 	}
 }

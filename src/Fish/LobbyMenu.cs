@@ -1,0 +1,36 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Fish
+{
+    /// <summary>
+    /// The lobby's "more" menu. Its buttons are children of list named like the server's menu
+    /// entries ("btn_help", "btn_code", ...); only the listed ones show, in the server's order.
+    /// </summary>
+    public class LobbyMenu : MonoBehaviour
+    {
+        public static List<string> menuLists = new List<string>();
+
+        public Transform list;
+
+        public void InitList()
+        {
+            for (int i = 0; i < list.childCount; i++)
+            {
+                Transform btn = list.GetChild(i);
+                btn.gameObject.SetActive(menuLists.Contains(btn.name));
+            }
+            for (int i = 0; i < menuLists.Count; i++)
+            {
+                Transform btn = list.Find(menuLists[i]);
+                if (btn != null)
+                    btn.SetSiblingIndex(i);
+            }
+        }
+
+        public void ShowMenu(bool show)
+        {
+            list.gameObject.SetActive(show);
+        }
+    }
+}
