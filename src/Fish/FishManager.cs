@@ -37,7 +37,7 @@ namespace Fish {
 		/// waves gives ids 300, 301 and 302. Dead ids and waves whose exit time has already passed
 		/// are skipped.
 		/// </summary>
-		public void Cache(string trackFile, int startFishId, double enterTime, List<int> diedFishes, double frozenTime) {
+		public void Cache(string trackFile, int startFishId, double enterTime, List<int> diedFishes, double frozenTime = 0) {
 			List<Track.Wave> waves = Track.GetWaves (trackFile);
 			if (waves == null) {
 				return;

@@ -319,7 +319,7 @@ namespace Fish
 		/// <summary>
 		/// Bigwin。
 		/// </summary>
-		public void BigWin(long gain, int evtId, int boxId)
+		public void BigWin(long gain, int evtId, int boxId = 0)
 		{
 			GameEffectBigwin trans = Asset.LoadPrefab<GameEffectBigwin>(UI.view, "effect", "gold_bigwin");
 			trans.gain = gain;
@@ -823,7 +823,7 @@ namespace Fish
 			Audio.PlayEffect("effect_firework_blue");
 		}
 		// state = 5 激光 烟花爆炸，注意这里传的位置是屏幕位置 -> view_ui
-		public void Firework_Yellow(Vector2 fishPos, float size)
+		public void Firework_Yellow(Vector2 fishPos, float size = 1)
 		{
 			_InstanceParticleEffectPrefab("firework_yellow", fishPos, size);
 			Audio.PlayEffect("effect_firework_yellow");

@@ -553,7 +553,7 @@ namespace Fish
                     NetSender.DrillHit(fishId, drillFishId, skillId, -1);
                 }
 
-                PlayerBurst player = Game.players.Get(seatId);
+                PlayerInfo player = Game.players.Get(seatId);
                 if (RobotModel.isMyRobot(seatId))
                 {
                     NetSender.DrillHit(fishId, drillFishId, skillId, seatId);
@@ -611,7 +611,7 @@ namespace Fish
         /// <param name="pos"></param>
         void _CalcExploedFish(Vector2 pos)
         {
-            PlayerBurst player = Game.players.Get(seatId);
+            PlayerInfo player = Game.players.Get(seatId);
             if (player == null)
 
                 return;

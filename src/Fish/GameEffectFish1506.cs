@@ -70,7 +70,7 @@ namespace Fish
 		{
 			// roundCounter is counted from 1, so its first value here is 1 and it is compared with
 			// round to find the last round.
-			this.roundCounter += 1L;
+			this.roundCounter += 1;
 			if (this.modelGo != null)
 			{
 				// Only one round model exists at a time; the previous one is destroyed before

@@ -38,7 +38,7 @@ namespace Fish
 
 		protected override void _ModelEffect()
 		{
-			this.roundCounter += 1L;
+			this.roundCounter += 1;
 			string text = "effect_prefab_hl";
 			GameObject gameObject = Asset.LoadPrefab(base.transform, "effect", text, true);
 			if (gameObject == null)
@@ -72,7 +72,7 @@ namespace Fish
 
 		private void _ModelEffectFinal()
 		{
-			this.roundCounter += 1L;
+			this.roundCounter += 1;
 			string text = "effect_prefab_hl01";
 			GameObject gameObject = Asset.LoadPrefab(base.transform, "effect", text, true);
 			if (gameObject == null)

@@ -110,7 +110,7 @@ namespace Fish
 					for (int i = 0; i < ((List<MsgCommonItem>)arr[4]).Count; i++)
 					{
 						MsgCommonItem msgCommonItem = ((List<MsgCommonItem>)arr[4])[i];
-						int[] array = dropItemId;
+						int[] array = dropItemId.ToArray();
 						foreach (int num2 in array)
 						{
 							if (msgCommonItem.itemId == num2)

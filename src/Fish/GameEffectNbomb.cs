@@ -1,0 +1,93 @@
+using System;
+using UnityEngine;
+
+namespace Fish
+{
+    /// <summary>
+    /// A seat's nuke (5110) or super nuke (5111) from "nbomb_use" to "nbomb_explode": the local
+    /// player picks the target with a touch; "nbomb_fire" (seat, target in percent) flies the
+    /// bomb there and "nbomb_explode" (seat, win) blows it up and shows the win.
+    /// </summary>
+    public class GameEffectNbomb : MonoBehaviour
+    {
+        int seatId;
+        TouchListener listener;
+        GameObject bomb;
+        Vector2 target;
+
+        public void Init(int seatId, int skillId)
+        {
+            this.seatId = seatId;
+            bomb = Asset.LoadPrefab(transform, "effect", "nbomb_" + skillId, true);
+            if (bomb != null)
+                bomb.transform.localPosition = Position.GetFirePositionUI(Position.GetRelativeSeat(seatId));
+            if (seatId == Game.seatId)
+            {
+                listener = new TouchListener();
+                listener.swallow = true;
+                listener.onTouchBegin += pt => true;
+                listener.onTouchEnd += OnTouchEnd;
+                TouchEngine.Add(listener);
+            }
+        }
+
+        void OnEnable()
+        {
+            EventCenter.Listen("nbomb_fire", OnEventFire);
+            EventCenter.Listen("nbomb_explode", OnEventExplode);
+        }
+
+        void OnDisable()
+        {
+            EventCenter.Ignore("nbomb_fire", OnEventFire);
+            EventCenter.Ignore("nbomb_explode", OnEventExplode);
+            if (listener != null)
+                TouchEngine.Remove(listener);
+        }
+
+        /// <summary>
+        /// The bomb shot request (Position.Value2PercentUI(pt)) has no NetSender sender yet (see
+        /// the report); the touch is taken once.
+        /// </summary>
+        void OnTouchEnd(Vector2 ptUI)
+        {
+            TouchEngine.Remove(listener);
+            listener = null;
+            FlyTo(ptUI);
+        }
+
+        void OnEventFire(object[] arr)
+        {
+            // The local player's bomb already flew on the touch.
+            if (Convert.ToInt32(arr[0]) != seatId || seatId == Game.seatId)
+                return;
+            Vector2 percent = (Vector2)arr[1];
+            FlyTo(Position.Percent2ValueUI(percent.x, percent.y));
+        }
+
+        void FlyTo(Vector2 ptUI)
+        {
+            target = ptUI;
+            if (bomb != null)
+                bomb.RunAction(GAction.MoveTo(1f, ptUI));
+        }
+
+        void OnEventExplode(object[] arr)
+        {
+            if (Convert.ToInt32(arr[0]) != seatId)
+                return;
+            long win = Convert.ToInt64(arr[1]);
+            GameObject boom = Asset.LoadPrefab(GameEffect.inst.transform, "effect", "fish_explode_custom", true);
+            if (boom != null)
+            {
+                boom.transform.localPosition = target;
+                Destroy(boom, 3f);
+            }
+            GameEffect.inst.ScreenShake_2();
+            Audio.PlayEffect("explode");
+            if (win > 0)
+                GameEffect.inst.GoldNum(seatId, target, win);
+            Destroy(gameObject);
+        }
+    }
+}

@@ -1,0 +1,57 @@
+namespace Fish
+{
+    /// <summary>
+    /// The bonus-fish lottery: bonus fish caught and the points pool. The pool decides the grade
+    /// (1..7) the player may draw at; each grade needs its own pool size from the lottery config.
+    /// </summary>
+    public class Lottery
+    {
+        public static Lottery inst = new Lottery();
+
+        public const int maxGrade = 7;
+
+        /// <summary>Bonus fish needed before a draw is allowed.</summary>
+        public static float lotteryNeedFish = 50;
+
+        public float lotteryFishNum;
+        public long lotteryPool;
+        /// <summary>The lottery set open now ("game_update_lottery_types").</summary>
+        public string lotteryType;
+
+        public void SetLotteryData(MsgGameData msg)
+        {
+            lotteryFishNum = msg.gdata.lotteryFishNum;
+            lotteryPool = msg.gdata.lotteryPool;
+        }
+
+        public void UpdateDataFromTableInfo(MsgTableInfo tableInfo)
+        {
+            // MsgTableInfo carries no lottery fields yet (see the report): the values of the last
+            // game data stay.
+        }
+
+        /// <summary>
+        /// The pool a grade needs (the "score" column of the grade's lottery row).
+        /// </summary>
+        public long GetCurGradeThreshold(int grade)
+        {
+            if (grade > maxGrade)
+                grade = maxGrade;
+            return Config.GetLotteryPrizeNum(grade, "score");
+        }
+
+        /// <summary>
+        /// The highest grade the pool reaches, 0 below grade 1.
+        /// </summary>
+        public int GetCurLotteryGrade(long pool)
+        {
+            int grade = 0;
+            for (int g = 1; g <= maxGrade; g++)
+            {
+                if (pool >= GetCurGradeThreshold(g))
+                    grade = g;
+            }
+            return grade;
+        }
+    }
+}

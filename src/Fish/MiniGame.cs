@@ -1,0 +1,26 @@
+namespace Fish
+{
+    /// <summary>
+    /// The local player's mini-game cards: how many are held and which game the started card
+    /// opens (8101 the mermaid coin game, 8201 the treasure chest).
+    /// </summary>
+    public class MiniGame
+    {
+        public static MiniGame Inst = new MiniGame();
+
+        public int cardId;
+        public int cardNum;
+
+        public void SetMiniGameInfo(MsgMiniGameInfo msg)
+        {
+            // MsgMiniGameInfo lists no fields yet (see the report): the card count stays as the
+            // drops and starts counted it.
+        }
+
+        public void MiniGameStart(MsgMiniGameStart msg)
+        {
+            if (msg.seatId == Game.seatId)
+                cardId = msg.cardId;
+        }
+    }
+}
