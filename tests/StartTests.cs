@@ -5,6 +5,7 @@ using Fish;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using Path = System.IO.Path;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
