@@ -18,22 +18,23 @@ static class Program
 {
     const float Step = 1f / 30f;
 
+    // The scenes: their objects and scripts (format in View.Scene).
     static readonly string[] SceneTable =
     {
-        "boot=Fish.Global",
-        "login=Fish.SceneLogin",
-        "lobby=Fish.SceneLobby",
-        "game=Fish.SceneGame",
-        "guide=Fish.SceneGuide",
-        "preload=ScenePreload",
+        "boot=Global:Fish.Global",
+        "preload=Canvas:ScenePreload",
+        "login=Canvas:Fish.SceneLogin,Fish.UI;Canvas/Popup:Fish.UIPopup;Canvas/Popup/mask",
+        "lobby=Canvas:Fish.SceneLobby,Fish.UI;Canvas/UI;Canvas/Popup:Fish.UIPopup;Canvas/Popup/mask",
+        "game=Canvas:Fish.SceneGame,Fish.UI;Canvas/Popup:Fish.UIPopup;Canvas/Popup/mask",
+        "guide=Canvas:Fish.SceneGuide,Fish.UI;Canvas/Popup:Fish.UIPopup;Canvas/Popup/mask",
     };
 
     static int Main(string[] args)
     {
         foreach (var line in SceneTable)
         {
-            var parts = line.Split('=');
-            SceneManager.scenes[parts[0]] = typeof(GameLauncher).Assembly.GetType(parts[1]);
+            var parts = line.Split('=', 2);
+            SceneManager.scenes[parts[0]] = parts[1];
         }
         var commands = new BlockingCollection<string>();
         var reader = new Thread(() =>

@@ -22,7 +22,7 @@ namespace Tests
             Application.persistentDataPath = persistent;
             Global.srvUrl = "http://127.0.0.1:" + server.HttpPort + "/";
             Global.localCdnUrl = Global.srvUrl + "cdn/";
-            SceneManager.scenes["boot"] = typeof(Global);
+            SceneManager.scenes["boot"] = "Global:Fish.Global";
             new GameObject("GameLauncher").AddComponent<GameLauncher>();
             return log;
         }

@@ -68,10 +68,27 @@ namespace Fish
             DontDestroyOnLoad(gameObject);
         }
 
+        /// <summary>
+        /// What the boot scene does once: registers the server message handlers, starts Lua with
+        /// its bundles, then goes to the login scene.
+        /// </summary>
         void Start()
         {
             currentScene = "boot";
             Debug.Log("boot: " + displayVersion);
+            Handler.inst.Init();
+            LuaUtils.InitBundle();
+            gameObject.AddComponent<LuaUtils>();
+            SceneLoading.LoadScene("login");
+        }
+
+        /// <summary>
+        /// Delivers, on the main loop, the posted events and what the network received.
+        /// </summary>
+        void Update()
+        {
+            EventCenter.Dispatch();
+            NetMonitor.Inst.Update();
         }
     }
 }

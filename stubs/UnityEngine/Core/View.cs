@@ -27,9 +27,57 @@ namespace UnityEngine
         /// <summary>Loads a view file as a prefab: an asset that Instantiate copies into the scene.</summary>
         public static GameObject Load(string file)
         {
-            var json = JObject.Parse(File.ReadAllText(file));
+            return Build(JObject.Parse(File.ReadAllText(file)), Path.GetFileNameWithoutExtension(file));
+        }
+
+        /// <summary>
+        /// Creates a scene's objects from its line in the scene table: objects separated by ";",
+        /// each "path[#tag][:Script,Script]" with "/" between names, e.g.
+        /// "Canvas:Fish.SceneLogin,Fish.UI;Canvas/Popup:Fish.UIPopup". They are made like a view,
+        /// so their empty serialized fields get blank objects.
+        /// </summary>
+        public static List<GameObject> Scene(string spec)
+        {
+            var roots = new List<JObject>();
+            var nodes = new Dictionary<string, JObject>();
+            foreach (var item in spec.Split(';', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
+            {
+                string[] parts = item.Split(':', 2);
+                string[] pathTag = parts[0].Split('#', 2);
+                var node = Node(pathTag[0], roots, nodes);
+                if (pathTag.Length > 1) node["tag"] = pathTag[1];
+                if (parts.Length > 1) node["scripts"] = new JArray(parts[1].Split(',', StringSplitOptions.TrimEntries));
+            }
+            var made = new List<GameObject>();
+            foreach (var json in roots)
+            {
+                var go = Object.Instantiate(Build(json, (string)json["name"]));
+                go.name = (string)json["name"];
+                made.Add(go);
+            }
+            return made;
+        }
+
+        static JObject Node(string path, List<JObject> roots, Dictionary<string, JObject> nodes)
+        {
+            if (nodes.TryGetValue(path, out var node)) return node;
+            int slash = path.LastIndexOf('/');
+            node = new JObject { ["name"] = path.Substring(slash + 1) };
+            nodes[path] = node;
+            if (slash < 0) roots.Add(node);
+            else
+            {
+                var parent = Node(path.Substring(0, slash), roots, nodes);
+                if (!(parent["children"] is JArray list)) parent["children"] = list = new JArray();
+                list.Add(node);
+            }
+            return node;
+        }
+
+        static GameObject Build(JObject json, string name)
+        {
             var scripts = new List<KeyValuePair<GameObject, JObject>>();
-            var root = Build(json, null, Path.GetFileNameWithoutExtension(file), scripts);
+            var root = Build(json, null, name, scripts);
             foreach (var pair in scripts) SetFields(root, pair.Key, pair.Value);
             foreach (var pair in scripts) AddEvents(root, pair.Key, pair.Value);
             foreach (var pair in scripts)

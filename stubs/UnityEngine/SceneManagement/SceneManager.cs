@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.SceneManagement (Unity engine). Scenes are not written: a scene is a
-// name whose root script the host lists in SceneManager.scenes; loading one destroys the current
-// scene's objects (not the DontDestroyOnLoad ones) and creates that script's object.
+// name whose objects and scripts the host lists in SceneManager.scenes (the format is in
+// View.Scene); loading one destroys the current scene's objects (not the DontDestroyOnLoad ones)
+// and creates those objects.
 using System;
 using System.Collections.Generic;
 
@@ -19,8 +20,8 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
-        /// <summary>The scene table: scene name to the script on its root object.</summary>
-        public static readonly Dictionary<string, Type> scenes = new Dictionary<string, Type>();
+        /// <summary>The scene table: scene name to its objects and their scripts (see View.Scene).</summary>
+        public static readonly Dictionary<string, string> scenes = new Dictionary<string, string>();
 
         static Scene active;
         static string pending;
@@ -67,7 +68,7 @@ namespace UnityEngine.SceneManagement
             active = new Scene { name = name };
             Time.LevelLoaded();
             Debug.Log("Scene loaded: " + name);
-            if (script != null) new GameObject(name).AddComponent(script);
+            View.Scene(script);
             activeSceneChanged?.Invoke(old, active);
             sceneLoaded?.Invoke(active, LoadSceneMode.Single);
             op?.Complete();
