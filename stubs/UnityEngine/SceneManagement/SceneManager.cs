@@ -23,6 +23,19 @@ namespace UnityEngine.SceneManagement
         /// <summary>The scene table: scene name to its objects and their scripts (see View.Scene).</summary>
         public static readonly Dictionary<string, string> scenes = new Dictionary<string, string>();
 
+        /// <summary>Stand-in only: fills the scene table from a file of "name=objects" lines ("#" starts a comment).</summary>
+        public static void LoadTable(string file)
+        {
+            scenes.Clear();
+            foreach (var line in System.IO.File.ReadAllLines(file))
+            {
+                string l = line.Trim();
+                if (l.Length == 0 || l.StartsWith("#")) continue;
+                var parts = l.Split('=', 2);
+                scenes[parts[0].Trim()] = parts[1].Trim();
+            }
+        }
+
         static Scene active;
         static string pending;
         static AsyncOperation pendingOp;

@@ -1,0 +1,97 @@
+// Part of the Unity engine stand-in, not Unity API: the user's way in. The host's typed commands
+// and the tests go through these: find an object by its path of names from a root, press the
+// control on it, type into its input field, or describe what it shows.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Text;
+
+namespace UnityEngine
+{
+    public static class HostInput
+    {
+        /// <summary>The object at a path of names from a root object ("Canvas/Popup/ui_login_login/..."), or null.</summary>
+        public static GameObject Find(string path)
+        {
+            var parts = path.Split('/', 2);
+            foreach (var root in Engine.Roots())
+            {
+                if (root.name != parts[0]) continue;
+                var t = parts.Length == 1 ? root.transform : root.transform.FindExisting(parts[1]);
+                if (t != null) return t.gameObject;
+            }
+            return null;
+        }
+
+        /// <summary>Presses the button, toggle or field at path; false when there is nothing to press.</summary>
+        public static bool Click(string path)
+        {
+            var go = Find(path);
+            if (go == null) return false;
+            foreach (var c in go.GetComponents<Component>())
+            {
+                var press = c.GetType().GetMethod("Press", System.Type.EmptyTypes);
+                if (press != null && press.DeclaringType.Name != "Selectable")
+                {
+                    press.Invoke(c, null);
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>Types text into the input field at path and ends the edit; false when there is none.</summary>
+        public static bool Type(string path, string text)
+        {
+            var go = Find(path);
+            if (go == null) return false;
+            foreach (var c in go.GetComponents<Component>())
+            {
+                var endEdit = c.GetType().GetMethod("EndEdit", new[] { typeof(bool) });
+                var prop = c.GetType().GetProperty("text", BindingFlags.Public | BindingFlags.Instance);
+                if (endEdit == null || prop == null) continue;
+                c.GetType().GetMethod("Press", System.Type.EmptyTypes)?.Invoke(c, null);
+                prop.SetValue(c, text);
+                endEdit.Invoke(c, new object[] { true });
+                return true;
+            }
+            return false;
+        }
+
+        static readonly string[] Shown = { "text", "isOn", "value", "interactable", "sprite", "fillAmount" };
+
+        /// <summary>The object at path and its children, with what their components hold.</summary>
+        public static string Describe(string path)
+        {
+            var sb = new StringBuilder();
+            if (string.IsNullOrEmpty(path))
+            {
+                foreach (var root in Engine.Roots()) sb.AppendLine(root.name + (root.activeSelf ? "" : " (inactive)"));
+                return sb.ToString();
+            }
+            var go = Find(path);
+            if (go != null) Describe(go.transform, "", sb);
+            return sb.ToString();
+        }
+
+        static void Describe(Transform t, string indent, StringBuilder sb)
+        {
+            sb.AppendLine(indent + t.name + (t.gameObject.activeSelf ? "" : " (inactive)"));
+            foreach (var c in t.GetComponents<Component>())
+            {
+                if (c is Transform) continue;
+                var parts = new List<string>();
+                foreach (var name in Shown)
+                {
+                    var p = c.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance);
+                    if (p == null || p.GetIndexParameters().Length > 0) continue;
+                    object v = p.GetValue(c);
+                    if (v is Object o) v = o == null ? "null" : o.name;
+                    parts.Add(name + "=" + v);
+                }
+                sb.AppendLine(indent + "  [" + c.GetType().Name + "] " + string.Join(" ", parts));
+            }
+            foreach (var child in t.children) Describe(child, indent + "  ", sb);
+        }
+    }
+}

@@ -1,0 +1,73 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Fish;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Path = System.IO.Path;
+
+namespace Tests
+{
+    /// <summary>
+    /// The program as the host runs it, against the server stand-in on free loopback ports: the
+    /// scene table, GameLauncher, frames, typed input, and the log.
+    /// </summary>
+    public sealed class Harness : IDisposable
+    {
+        public const float Step = 1f / 30f;
+        public readonly GameServer.Server Server;
+        public readonly List<string> Log = new List<string>();
+        public readonly string Persistent;
+
+        public Harness(Action<GameServer.State> setup = null)
+        {
+            Engine.Reset();
+            var state = new GameServer.State();
+            setup?.Invoke(state);
+            Server = GameServer.Server.Start(0, Path.Combine(AppContext.BaseDirectory, "cdn"), state);
+            Persistent = Path.Combine(Path.GetTempPath(), "fish-test-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Persistent);
+            Application.persistentDataPath = Persistent;
+            Application.logMessageReceived += OnLog;
+            Global.srvUrl = "http://127.0.0.1:" + Server.HttpPort + "/";
+            Global.localCdnUrl = Global.srvUrl + "cdn/";
+            Global.socketPort = Server.SocketPort;
+            SceneManager.LoadTable(Path.Combine(AppContext.BaseDirectory, "Assets", "Scenes.txt"));
+        }
+
+        void OnLog(string text, string stack, LogType type)
+        {
+            lock (Log) Log.Add(type + ": " + text);
+        }
+
+        public bool Logged(string part)
+        {
+            lock (Log) return Log.Exists(l => l.Contains(part));
+        }
+
+        /// <summary>Creates the first scene's object, as the host does.</summary>
+        public void Launch()
+        {
+            new GameObject("GameLauncher").AddComponent<GameLauncher>();
+        }
+
+        /// <summary>Runs frames until the condition holds (at most about ten seconds of frames).</summary>
+        public bool RunUntil(Func<bool> condition, int maxFrames = 3000)
+        {
+            return Engine.RunUntil(condition, maxFrames, Step);
+        }
+
+        public void Frames(int n)
+        {
+            for (int i = 0; i < n; i++) Engine.Frame(Step);
+        }
+
+        public void Dispose()
+        {
+            Application.logMessageReceived -= OnLog;
+            NetMonitor.Inst.Close();
+            Engine.Reset();
+            Server.Dispose();
+        }
+    }
+}
