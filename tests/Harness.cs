@@ -68,6 +68,7 @@ namespace Tests
             NetMonitor.Inst.Close();
             Engine.Reset();
             Server.Dispose();
+            try { Directory.Delete(Persistent, true); } catch (IOException) { }
         }
     }
 }
