@@ -14,7 +14,8 @@ using Newtonsoft.Json.Linq;
 namespace GameServer
 {
     /// <summary>
-    /// Answers GET /fish3d/user/gameinfo?..., GET /cdn/manifest.json and GET /cdn/&lt;file&gt;.
+    /// Answers GET /fish3d/user/gameinfo?..., GET /fish3d/sales/getUserInfo?..., GET
+    /// /cdn/manifest.json and GET /cdn/&lt;file&gt;.
     /// One request per connection (the reply says "Connection: close").
     /// </summary>
     public sealed class HttpFront : IDisposable
@@ -87,6 +88,8 @@ namespace GameServer
             string path = req.Path;
             if (path == "/fish3d/user/gameinfo")
                 return Response.Json(GameInfo(req.Query));
+            if (path == "/fish3d/sales/getUserInfo")
+                return Response.Json(SalesUserInfo.Answer(state, req.Query));
             if (path == "/cdn/manifest.json")
             {
                 int version;
@@ -120,17 +123,8 @@ namespace GameServer
                 signKey = s.SignKey; resourceVersion = s.ResourceVersion;
             }
 
-            query = query ?? "";
-            int at = query.IndexOf("&code=", StringComparison.Ordinal);
-            if (at < 0) return BadSign();
-            string signed = query.Substring(0, at);
-            string code = query.Substring(at + "&code=".Length);
-            int amp = code.IndexOf('&');
-            if (amp >= 0) code = code.Substring(0, amp);
-            if (!string.Equals(code, Sign.CodeFor(signed, signKey), StringComparison.OrdinalIgnoreCase))
-                return BadSign();
-
-            Dictionary<string, string> args = ParseQuery(signed);
+            Dictionary<string, string> args = SignedArgs(query, signKey);
+            if (args == null) return BadSign();
             args.TryGetValue("appVersion", out string appVersion);
             return new JObject
             {
@@ -146,7 +140,26 @@ namespace GameServer
             };
         }
 
-        static JObject BadSign() => new JObject { ["code"] = 1001, ["msg"] = "bad sign" };
+        public static JObject BadSign() => new JObject { ["code"] = 1001, ["msg"] = "bad sign" };
+
+        /// <summary>
+        /// The arguments of a signed query (sorted key=value pairs, values escaped with
+        /// Uri.EscapeDataString, then "&amp;code=md5(text before &amp;code= + signKey)"), or null
+        /// when the code is missing or wrong.
+        /// </summary>
+        public static Dictionary<string, string> SignedArgs(string query, string signKey)
+        {
+            query = query ?? "";
+            int at = query.IndexOf("&code=", StringComparison.Ordinal);
+            if (at < 0) return null;
+            string signed = query.Substring(0, at);
+            string code = query.Substring(at + "&code=".Length);
+            int amp = code.IndexOf('&');
+            if (amp >= 0) code = code.Substring(0, amp);
+            if (!string.Equals(code, Sign.CodeFor(signed, signKey), StringComparison.OrdinalIgnoreCase))
+                return null;
+            return ParseQuery(signed);
+        }
 
         /// <summary>key=value&amp;key=value, keys and values unescaped; a later key wins.</summary>
         public static Dictionary<string, string> ParseQuery(string query)

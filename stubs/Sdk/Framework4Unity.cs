@@ -1,5 +1,9 @@
 // Stand-in for the sign-in/payment SDK's entry object (Framework4Unity, an outside SDK): not the
-// real SDK. It holds the SDK interface the game calls.
+// real SDK. It holds the SDK interface the game calls, made for the platform the game runs on:
+// on Windows the game's own WindowsInterface (Assembly-CSharp, found by name), which reaches the
+// native PC sign-in library; elsewhere the plain SDKInterface.
+using System;
+using System.Runtime.InteropServices;
 using UnityEngine;
 
 namespace Fish
@@ -8,11 +12,40 @@ namespace Fish
     {
         static Framework4Unity instance;
 
+        SDKInterface iface;
+        RuntimePlatform madeFor;
+        // The callback the game handed to the native library; held so the collector keeps it.
+        static Delegate nativeCallBack;
+
+        [DllImport("JallaZo", EntryPoint = "GetCallBack")]
+        static extern IntPtr GetNativeCallBack();
+
         public static Framework4Unity Instance
         {
             get { return instance ?? (instance = new Framework4Unity()); }
         }
 
-        public SDKInterface sdkInterface { get; } = new SDKInterface();
+        public SDKInterface sdkInterface
+        {
+            get
+            {
+                if (iface == null || madeFor != Application.platform)
+                {
+                    madeFor = Application.platform;
+                    iface = madeFor == RuntimePlatform.WindowsPlayer ? MakeWindowsInterface() : new SDKInterface();
+                }
+                return iface;
+            }
+        }
+
+        static SDKInterface MakeWindowsInterface()
+        {
+            Type type = Type.GetType("Fish.WindowsInterface, Assembly-CSharp", true);
+            var made = (SDKInterface)Activator.CreateInstance(type);
+            IntPtr callBack = GetNativeCallBack();
+            if (callBack != IntPtr.Zero)
+                nativeCallBack = Marshal.GetDelegateForFunctionPointer(callBack, type.GetNestedType("CallBack"));
+            return made;
+        }
     }
 }

@@ -31,6 +31,7 @@ namespace Fish
 
         DeviceInfo device;
         int currentUserId;
+        bool exitAnswered;
         readonly Dictionary<string, string> smsCodes = new Dictionary<string, string>();
         readonly System.Random random = new System.Random();
 
@@ -99,6 +100,9 @@ namespace Fish
                     break;
                 case "shanyan":
                     SdkEvents.Raise("shanyan_show_failed", "no phone number on this device");
+                    break;
+                case "360":
+                    showSdkLoginUI();
                     break;
                 case "weixin":
                     Fail("WeChat is not installed");
@@ -207,10 +211,21 @@ namespace Fish
             LoginSuccess(userId, "");
         }
 
-        /// <summary>Ends the SDK session; answered with login_out_ret.</summary>
+        /// <summary>
+        /// Ends the SDK session; answered with login_out_ret. Asked again before any sign-in (the
+        /// lobby asks once to leave and once more after its own logout), the SDK takes the game
+        /// back to its login scene.
+        /// </summary>
         public void sdkExit(string from)
         {
+            if (exitAnswered)
+            {
+                exitAnswered = false;
+                SdkEvents.Post(() => UnityEngine.SceneManagement.SceneManager.LoadScene("login"));
+                return;
+            }
             currentUserId = 0;
+            exitAnswered = true;
             SdkEvents.Raise("login_out_ret", from);
         }
 
@@ -264,7 +279,8 @@ namespace Fish
             clipboard = text;
         }
 
-        public virtual void showSdkLoginUI() { Note("showSdkLoginUI"); }
+        /// <summary>The PC sign-in window (WindowsInterface shows the native one); there is none here.</summary>
+        public virtual void showSdkLoginUI() { Fail("no PC sign-in window on this platform"); }
         public virtual void CallNativeCommand(string data) { Note("CallNativeCommand " + data); }
         public virtual void UnInitSdk() { Note("UnInitSdk"); }
         public virtual void OpenUserProtocl() { Note("OpenUserProtocl"); }
@@ -275,6 +291,7 @@ namespace Fish
         void LoginSuccess(int userId, string password)
         {
             currentUserId = userId;
+            exitAnswered = false;
             SdkAccounts.Remember(userId);
             string token = userId.ToString();
             PlayerPrefs.SetInt("login_userId", userId);
@@ -300,6 +317,7 @@ namespace Fish
         void Fail(string reason)
         {
             Debug.Log("SDK: login failed: " + reason);
+            exitAnswered = false;
             SdkEvents.Raise("login_failed_ret", reason);
         }
 

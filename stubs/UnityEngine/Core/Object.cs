@@ -104,6 +104,7 @@ namespace UnityEngine
         static GameObject CopyHierarchy(GameObject src, Dictionary<object, object> map)
         {
             var go = new GameObject(src.name, true);
+            if (src.transform is RectTransform) go.ReplaceTransform(new RectTransform());
             go.activeSelfRaw = src.activeSelfRaw;
             go.tag = src.tag;
             go.layer = src.layer;

@@ -5,11 +5,13 @@
 //     "children": [ { "name": "Panel", "children": [ ... ] } ] }
 // "scripts" names the scripts on a node (full or short type name); "fields" sets serialized fields
 // of those scripts: an object field takes a path from the view's root ("" is the root), other
-// fields take the JSON value. "events" wires an event of the node's components (a button's
-// onClick, a toggle's onValueChanged...) to a method of the script on the target path, with an
-// optional fixed argument, as Unity's inspector does. Art is not drawn, so a serialized field that the view leaves empty
-// gets a blank object of its type: a child named after the field (an existing one with that name
-// is used), a blank sprite, texture or sound, an empty list or text.
+// fields take the JSON value; a name that no script has sets a property of an engine component of
+// the node (an input field's "textComponent", a text's "text"). "events" wires an event of the
+// node's components (a button's onClick, a toggle's onValueChanged...) to a method of the script on
+// the target path, with an optional fixed argument, as Unity's inspector does. Art is not drawn, so
+// a serialized field that the view leaves empty gets a blank object of its type: a child named
+// after the field (an existing one with that name is used), a blank sprite, texture or sound, an
+// empty list or text.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -148,6 +150,13 @@ namespace UnityEngine
                 foreach (var c in go.components)
                     foreach (var f in SerializedFields(c.GetType()))
                         if (f.Name == prop.Name) { f.SetValue(c, Convert(root, prop.Value, f.FieldType)); set = true; }
+                // An engine component's own settings (an input field's textComponent, a text's text...).
+                if (!set)
+                    foreach (var c in go.components)
+                    {
+                        var p = c.GetType().Assembly == typeof(Object).Assembly ? c.GetType().GetProperty(prop.Name) : null;
+                        if (p != null && p.CanWrite) { p.SetValue(c, Convert(root, prop.Value, p.PropertyType)); set = true; break; }
+                    }
                 if (!set) throw new InvalidDataException("View " + go.name + ": no field " + prop.Name);
             }
         }
