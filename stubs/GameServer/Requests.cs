@@ -1,6 +1,8 @@
-// Part of the game server stand-in (not the real server): the answers to the socket requests.
+// Part of the game server stand-in (not the real server): the answers to the socket requests,
+// the shared helpers; the requests of each area are in Requests.*.cs.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -10,28 +12,26 @@ namespace GameServer
     /// One method per request, found in <see cref="table"/> by "cmd/action" (or "cmd" when the
     /// request has no action). A method gets the request's "params" and sends its replies
     /// through the session; it runs under State.SyncRoot. Unknown requests are logged and get no
-    /// answer. Every reply's result carries gameId and userId.
+    /// answer. Every reply's result carries gameId and userId. When a request changed the
+    /// player's wallet or bag, a "chg" with the new totals follows its reply.
     /// </summary>
-    public sealed class Requests
+    public sealed partial class Requests
     {
         readonly State state;
-        readonly Dictionary<string, Action<Session, JObject>> table;
+        readonly Dictionary<string, Action<Session, JObject>> table = new Dictionary<string, Action<Session, JObject>>();
 
         public Requests(State state)
         {
             this.state = state;
-            table = new Dictionary<string, Action<Session, JObject>>
-            {
-                ["bind_user"] = Login,
-                ["user_info"] = UserInfo,
-                ["game/data"] = GameData,
-                ["item/list"] = ItemList,
-                ["message/list"] = MessageList,
-                ["update_notify"] = UpdateNotify,
-                ["user/hallNotice"] = HallNotice,
-                ["game/update_lottery_types"] = LotteryTypes,
-            };
+            AddAccount();
+            AddSocial();
+            AddBag();
+            AddShop();
+            AddActivity();
+            AddPlay();
         }
+
+        void On(string key, Action<Session, JObject> handler) => table[key] = handler;
 
         public void Handle(Session session, JObject msg)
         {
@@ -51,7 +51,11 @@ namespace GameServer
             }
             try
             {
-                lock (state.SyncRoot) handler(session, p);
+                lock (state.SyncRoot)
+                {
+                    handler(session, p);
+                    if (session.User != null) Flush(session.User);
+                }
             }
             catch (Exception e)
             {
@@ -59,139 +63,146 @@ namespace GameServer
             }
         }
 
-        JObject Result(Session session)
+        /// <summary>The connection ended: the player leaves its table and goes offline.</summary>
+        public void Disconnect(Session session)
         {
-            return new JObject { ["gameId"] = state.GameId, ["userId"] = session.User.UserId };
-        }
-
-        // ---- session ----
-
-        /// <summary>bind_user {token}: loads or makes the player, then pushes what the client
-        /// needs to finish its login: user_info, game_data, item_list, room_list.</summary>
-        void Login(Session session, JObject p)
-        {
-            string token = (string)p["token"];
-            if (string.IsNullOrEmpty(token))
+            lock (state.SyncRoot)
             {
-                Console.Error.WriteLine("GameServer: socket: bind_user without a token");
-                return;
+                User u = session.User;
+                if (u == null || !state.Online.TryGetValue(u.UserId, out Session s) || s != session) return;
+                LeaveTable(u, false);
+                state.Online.Remove(u.UserId);
             }
-            session.User = state.Login(token);
-            Console.WriteLine("GameServer: socket: user " + session.User.UserId + " logged in");
-            UserInfo(session, p);
-            GameData(session, p);
-            ItemList(session, p);
-            RoomList(session);
         }
 
-        void UserInfo(Session session, JObject p)
+        /// <summary>Once a second (and whenever a test calls it): tables bring in the fish groups
+        /// due by the state's clock.</summary>
+        public void Tick()
         {
-            User u = session.User;
-            JObject result = Result(session);
-            result["udata"] = new JObject
+            try
             {
-                ["name"] = u.Name,
-                ["sex"] = u.Sex,
-                ["purl"] = u.Purl,
-                ["chip"] = u.Gold,
-                ["diamond"] = u.Diamond,
-                ["conch"] = u.Conch,
-                ["exp"] = u.Exp,
-                ["level"] = u.Level,
-                ["vipLevel"] = u.Vip,
-            };
-            session.Send("user_info", null, result);
-        }
-
-        void GameData(Session session, JObject p)
-        {
-            User u = session.User;
-            JObject result = Result(session);
-            result["gdata"] = new JObject
-            {
-                ["exp"] = u.Exp,
-                ["level"] = u.Level,
-                ["new_exp"] = u.Exp,
-                ["new_level"] = u.Level,
-                ["gunCrgId"] = u.GunCrgId,
-                ["gunLevel"] = u.GunLevel,
-                ["nowServerTime"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() / 1000.0,
-            };
-            session.Send("game", "data", result);
-        }
-
-        void ItemList(Session session, JObject p)
-        {
-            var items = new JArray();
-            foreach (var kv in session.User.Items)
-            {
-                if (kv.Value <= 0) continue;
-                items.Add(new JObject
+                lock (state.SyncRoot)
                 {
-                    ["id"] = kv.Key,
-                    ["kindId"] = kv.Key,
-                    ["name"] = "item:" + kv.Key,
-                    ["count"] = kv.Value,
-                    ["actions"] = new JArray(),
-                });
+                    foreach (Table t in state.Tables.Values.ToList())
+                        AdvanceTable(t);
+                }
             }
-            JObject result = Result(session);
-            result["tabs"] = new JArray { new JObject { ["name"] = "bag", ["items"] = items } };
-            session.Send("item", "list", result);
-        }
-
-        void RoomList(Session session)
-        {
-            var rooms = new JArray();
-            foreach (Room r in state.Rooms)
+            catch (Exception e)
             {
-                rooms.Add(new JObject
-                {
-                    ["roomId"] = r.RoomId,
-                    ["roomName"] = r.Name,
-                    ["minGold"] = r.MinGold,
-                    ["minWeapon"] = r.MinWeapon,
-                });
+                Console.Error.WriteLine("GameServer: socket: error on tick: " + e);
             }
-            JObject result = Result(session);
-            result["rooms"] = rooms;
-            session.Send("room", "list", result);
         }
 
-        /// <summary>update_notify: what changed since the last ask ("udata", "gdata", "item",
-        /// "message"); the client asks again for each.</summary>
-        void UpdateNotify(Session session, JObject p)
+        // ---- replies ----
+
+        /// <summary>A result body: gameId, userId (of the actor), then the fields (an anonymous
+        /// object or a JObject).</summary>
+        JObject Body(User actor, object fields, int gameId = 0)
         {
-            JObject result = Result(session);
-            result["changes"] = new JArray(session.User.Changes.ToArray());
-            session.User.Changes.Clear();
-            session.Send("update_notify", null, result);
+            var r = new JObject { ["gameId"] = gameId == 0 ? state.GameId : gameId, ["userId"] = actor.UserId };
+            if (fields != null)
+                r.Merge(fields as JObject ?? JObject.FromObject(fields));
+            return r;
         }
 
-        void MessageList(Session session, JObject p)
+        void Reply(Session s, string cmd, string action, object fields, int gameId = 0) =>
+            s.Send(cmd, action, Body(s.User, fields, gameId));
+
+        /// <summary>Sends to a player if it is connected.</summary>
+        void Push(User to, string cmd, string action, JObject body)
         {
-            JObject result = Result(session);
-            result["typeid"] = (int?)p["typeid"] ?? 1;
-            result["code"] = 0;
-            result["msgCnt"] = 0;
-            result["recvCnt"] = 0;
-            result["readid"] = 0;
-            result["msgs"] = new JArray();
-            session.Send("message", "list", result);
+            if (state.Online.TryGetValue(to.UserId, out Session s))
+                s.Send(cmd, action, body);
         }
 
-        void HallNotice(Session session, JObject p)
+        /// <summary>"chg": the player's wallet and changed bag counts, after a change.</summary>
+        void Flush(User u)
         {
-            JObject result = Result(session);
-            result["notice"] = state.HallNotice;
-            session.Send("user", "hallNotice", result);
+            if (!u.Dirty) return;
+            var itm = new JObject();
+            foreach (int id in u.DirtyItems) itm[id.ToString()] = u.ItemCount(id);
+            u.Dirty = false;
+            u.DirtyItems.Clear();
+            Push(u, "chg", null, Body(u, new { ud = new { chip = u.Gold, diamond = u.Diamond, conch = u.Conch }, itm }));
         }
 
-        void LotteryTypes(Session session, JObject p)
+        static JArray List(IEnumerable<Reward> rewards) =>
+            new JArray(rewards.Select(r => new JObject { ["name"] = r.Name, ["count"] = r.Count }));
+
+        /// <summary>Rewards as {"chip":n,"item:13106":n} (the shop's content2).</summary>
+        static JObject Content(IEnumerable<Reward> rewards)
         {
-            JObject result = Result(session);
-            result["openType"] = state.LotteryType;
-            session.Send("game", "update_lottery_types", result);
+            var o = new JObject();
+            foreach (Reward r in rewards)
+            {
+                string key = r.Name.StartsWith("user:") ? r.Name.Substring(5) : r.Name;
+                o[key] = ((long?)o[key] ?? 0) + r.Count;
+            }
+            return o;
+        }
+
+        // ---- wallet and bag ----
+
+        static int ItemId(string name) => name.StartsWith("item:") && int.TryParse(name.Substring(5), out int id) ? id : 0;
+
+        long Balance(User u, string name) => name switch
+        {
+            "user:chip" => u.Gold,
+            "user:diamond" => u.Diamond,
+            "user:conch" => u.Conch,
+            "user:medal" => u.Medal,
+            _ => u.ItemCount(ItemId(name)),
+        };
+
+        /// <summary>Adds (or with a negative count takes) to the wallet or bag and marks the
+        /// change for the "chg" and the next update_notify. A new stack of a limited-life item
+        /// gets its expiry.</summary>
+        void Add(User u, string name, long count)
+        {
+            if (count == 0) return;
+            switch (name)
+            {
+                case "user:chip": u.Gold += count; break;
+                case "user:diamond": u.Diamond += count; break;
+                case "user:conch": u.Conch += count; break;
+                case "user:medal": u.Medal += count; break;
+                default:
+                    int id = ItemId(name);
+                    if (id == 0) return;
+                    int n = (int)Math.Min(Catalog.MaxItemCount, Math.Max(0, u.ItemCount(id) + count));
+                    if (n == 0) { u.Items.Remove(id); u.ItemExpiry.Remove(id); }
+                    else u.Items[id] = n;
+                    if (n > 0 && !u.ItemExpiry.ContainsKey(id) && Catalog.ItemLifeDays.TryGetValue(id, out int days))
+                        u.ItemExpiry[id] = state.Now + days * 86400L;
+                    u.DirtyItems.Add(id);
+                    Changed(u, "item");
+                    break;
+            }
+            u.Dirty = true;
+            Changed(u, "udata");
+        }
+
+        static void Changed(User u, string what)
+        {
+            if (!u.Changes.Contains(what)) u.Changes.Add(what);
+        }
+
+        /// <summary>Gives the rewards; returns them as a reward list.</summary>
+        JArray Give(User u, IEnumerable<Reward> rewards)
+        {
+            var list = rewards.ToList();
+            foreach (Reward r in list) Add(u, r.Name, r.Count);
+            return List(list);
+        }
+
+        bool Has(User u, string name, long count) => Balance(u, name) >= count;
+
+        /// <summary>Takes the cost when the player has all of it.</summary>
+        bool Pay(User u, params Reward[] cost)
+        {
+            if (cost.Any(c => !Has(u, c.Name, c.Count))) return false;
+            foreach (Reward c in cost) Add(u, c.Name, -c.Count);
+            return true;
         }
     }
 }

@@ -43,6 +43,13 @@ namespace GameServer
             return new Server(state, cdn, http, socket);
         }
 
+        /// <summary>
+        /// Delivers a real-money order once the SDK stand-in reported it paid: the goods, VIP and
+        /// recharge totals, and the "prod_delivery" push to the player. False for an unknown,
+        /// finished or conch order.
+        /// </summary>
+        public bool DeliverPaidOrder(int userId, string orderId) => Socket.Requests.DeliverPaidOrder(userId, orderId);
+
         public void Dispose()
         {
             Http.Dispose();

@@ -24,10 +24,14 @@ namespace GameServer
 
         readonly Requests requests;
         readonly TcpListener listener;
+        readonly Timer tick;
         readonly CancellationTokenSource stop = new CancellationTokenSource();
         readonly Task acceptLoop;
 
         public int Port { get; }
+
+        /// <summary>The request answers (and the server's own pushes, such as a paid delivery).</summary>
+        public Requests Requests => requests;
 
         public SocketFront(State state, int port)
         {
@@ -36,6 +40,7 @@ namespace GameServer
             listener.Start();
             Port = ((IPEndPoint)listener.LocalEndpoint).Port;
             acceptLoop = Task.Run(AcceptLoop);
+            tick = new Timer(_ => requests.Tick(), null, 1000, 1000);
         }
 
         async Task AcceptLoop()
@@ -78,6 +83,7 @@ namespace GameServer
                 catch (SocketException) { }
                 catch (ObjectDisposedException) { }
                 catch (InvalidDataException e) { Console.Error.WriteLine("GameServer: socket: " + e.Message); }
+                finally { requests.Disconnect(session); }
             }
         }
 
@@ -107,6 +113,7 @@ namespace GameServer
         {
             if (stop.IsCancellationRequested) return;
             stop.Cancel();
+            tick.Dispose();
             try { listener.Stop(); } catch (Exception) { }
             try { acceptLoop.Wait(2000); } catch (Exception) { }
         }

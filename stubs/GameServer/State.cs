@@ -1,4 +1,5 @@
 // Part of the game server stand-in (not the real server): the server's own state.
+using System;
 using System.Collections.Generic;
 
 namespace GameServer
@@ -46,11 +47,73 @@ namespace GameServer
             new Room { RoomId = 28006, Name = "至尊场", MinGold = 5000000, MinWeapon = 1000 },
         };
 
+        /// <summary>Seed of every random roll (fish hit points, lotteries, forge): the same seed
+        /// gives the same game.</summary>
+        public int Seed = 20240101;
+
+        /// <summary>Unix time in seconds; a test may set its own clock.</summary>
+        public Func<double> Clock = () => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() / 1000.0;
+
+        public long Now => (long)Clock();
+        public long Today => Now / 86400;
+        public string Month => DateTimeOffset.FromUnixTimeSeconds(Now).ToString("yyyyMM");
+
+        /// <summary>The game id of the hall (lobby-wide) replies.</summary>
+        public int HallGameId = 9999;
+
+        /// <summary>The connected players by user id.</summary>
+        public readonly Dictionary<int, Session> Online = new Dictionary<int, Session>();
+
+        /// <summary>The open tables by table id.</summary>
+        public readonly Dictionary<long, Table> Tables = new Dictionary<long, Table>();
+        public long NextTableId = 1;
+
+        /// <summary>The next order number ("store_fish_order_transaction").</summary>
+        public long NextOrderId = 1;
+
+        /// <summary>Open activities ("new_activity_update") and lobby menu buttons ("menu_list").</summary>
+        public readonly List<string> Activities = new List<string> { "artifact", "peal_present_gift", "monopoly", "theme_task" };
+        public readonly List<string> Menus = new List<string> { "btn_help", "btn_code", "btn_setting", "btn_mail", "btn_notice" };
+
+        /// <summary>Game configs ("game_get_game_config").</summary>
+        public readonly Dictionary<int, string> VipDesc = new Dictionary<int, string>
+        {
+            [1] = "VIP1: 救济金+1000", [2] = "VIP2: 可购买核弹", [3] = "VIP3: 可购买狂暴", [4] = "VIP4: 可购买号角",
+            [5] = "VIP5: 可购买超级核弹", [6] = "VIP6: 专属炮台", [7] = "VIP7: 专属客服",
+        };
+        public readonly List<int> DisplayGuns = new List<int> { 1, 2, 3 };
+
+        /// <summary>End of the pearl gift activity (unix seconds; 0 = a week after start-up).</summary>
+        public long PearlEnd;
+
+        /// <summary>The rating page opened by "get_tu_cao_url"; the chip the rating pays.</summary>
+        public string RatingUrl = "http://127.0.0.1/rating";
+        public long RatingChip = 2000;
+
+        /// <summary>Arena rooms ("match_list"): entered with 100000 gold and the 1000x weapon.</summary>
+        public readonly List<Room> Arenas = new List<Room>
+        {
+            new Room { RoomId = 28010, Name = "arena_day", Type = "day", MinGold = 100000, MinWeapon = 1000 },
+            new Room { RoomId = 28011, Name = "arena_week", Type = "week", MinGold = 100000, MinWeapon = 1000 },
+        };
+
+        /// <summary>Newbie 3-day gift claims by everyone (the LED list), newest last.</summary>
+        public readonly List<(string name, string reward)> ThreeDayLeds = new List<(string, string)>();
+
         /// <summary>The lobby notice ("user_hallNotice").</summary>
         public string HallNotice = "";
 
         /// <summary>The open in-room lottery type ("game_update_lottery_types").</summary>
         public string LotteryType = "";
+
+        public User FindUser(int userId)
+        {
+            foreach (User u in Users.Values)
+                if (u.UserId == userId) return u;
+            return null;
+        }
+
+        public Room FindRoom(int roomId) => Rooms.Find(r => r.RoomId == roomId) ?? Arenas.Find(r => r.RoomId == roomId);
 
         /// <summary>
         /// The player of a sign-in token, made on first use: a numeric token is the user id
@@ -62,7 +125,15 @@ namespace GameServer
                 return user;
             if (!int.TryParse(token, out int id) || id <= 0)
                 id = NextUserId++;
-            user = new User { Token = token, UserId = id, Name = "渔夫" + id };
+            user = new User { Token = token, UserId = id, Name = "渔夫" + id, CreatedDay = Today };
+            user.Rng = new Random(Seed ^ id);
+            user.Items[13104] = 5;
+            user.Items[13726] = 1;
+            user.Mails.Add(new Mail
+            {
+                Id = user.NextMailId++, Time = Now, Text = "欢迎来到捕鱼世界！",
+                Assets = new[] { Reward.Chip(5000), Reward.Item(13106, 1) },
+            });
             Users[token] = user;
             return user;
         }
@@ -70,9 +141,13 @@ namespace GameServer
 
     public sealed class Room
     {
+        /// <summary>Fish hit points are the fish multiple times this (the room's usual bet).</summary>
+        public int HpScale => Math.Max(1, MinWeapon);
         public int RoomId;
         public string Name;
         public long MinGold;
         public int MinWeapon;
+        /// <summary>Arena type ("day", "week"); null for a fishing room.</summary>
+        public string Type;
     }
 }

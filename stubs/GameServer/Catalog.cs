@@ -1,0 +1,260 @@
+// Part of the game server stand-in (not the real server): the fixed game tables (weapons, fish,
+// fish groups, items, products, eggs...) the requests compute their answers from.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameServer
+{
+    /// <summary>A reward or a cost: a server name ("user:chip", "user:diamond", "user:conch",
+    /// "item:13106") and a count.</summary>
+    public readonly record struct Reward(string Name, long Count)
+    {
+        public static Reward Chip(long n) => new Reward("user:chip", n);
+        public static Reward Diamond(long n) => new Reward("user:diamond", n);
+        public static Reward Conch(long n) => new Reward("user:conch", n);
+        public static Reward Item(int serverId, long n) => new Reward("item:" + serverId, n);
+    }
+
+    public sealed class FishKind
+    {
+        public int Id;
+        public int Multiple;
+        /// <summary>"", "drill", "hammer", "palm", "phoenix" or "boss".</summary>
+        public string Special = "";
+        /// <summary>Explosion rounds of a boss.</summary>
+        public int Rounds;
+    }
+
+    /// <summary>One fish of a group: its kind and when it enters and leaves, in seconds after the
+    /// group's enter time.</summary>
+    public readonly record struct Wave(int Kind, double Enter, double Exit);
+
+    public sealed class Product
+    {
+        public string Id;
+        public string Name;
+        /// <summary>The client's ShopData.ProductType number.</summary>
+        public int Type;
+        /// <summary>True: bought with real money through the SDK; false: exchanged for conch.</summary>
+        public bool RealMoney;
+        /// <summary>Yuan for real money, conch for an exchange.</summary>
+        public int Price;
+        public Reward[] Content;
+        /// <summary>Gift store limit: "perDay", "perWeek", "perMonth" or null; AllCount per period.</summary>
+        public string Limit;
+        public int AllCount;
+        /// <summary>Extra for the dole gifts: the gold and the lottery multiples.</summary>
+        public float[] Multiples;
+    }
+
+    public static class Catalog
+    {
+        // Product types (ShopData.ProductType order).
+        public const int Chip = 0, Diamond = 1, Conch = 2, Member = 3, GrowthFund = 5, ShopGift = 6, BruptGift = 7,
+            GunGift = 8, PearlGift = 9, DailyGift = 14, WeeklyGift = 15, MonthGift = 16;
+
+        public const int FirstWeapon = 2101, ForgeWeapon = 2136, MaxWeapon = 2157, MaxWeaponNoForge = 2149;
+
+        /// <summary>Gun multiple of weapon 2101 + i.</summary>
+        static readonly int[] weaponMultiples =
+        {
+            1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 20, 30, 40, 50, 60, 70, 80, 90, 100, 150, 200, 250, 300, 350, 400,
+            450, 500, 550, 600, 650, 700, 750, 800, 850, 900, 1000, 1500, 2000, 2500, 3000, 3500, 4000, 4500,
+            5000, 6000, 7000, 8000, 9000, 10000, 12000, 14000, 16000, 18000, 20000, 25000, 30000, 40000,
+        };
+
+        public static int WeaponMultiple(int weaponId)
+        {
+            int i = weaponId - FirstWeapon;
+            return i >= 0 && i < weaponMultiples.Length ? weaponMultiples[i] : 1;
+        }
+
+        public static readonly Dictionary<int, FishKind> Fish = new[]
+        {
+            new FishKind { Id = 1101, Multiple = 2 }, new FishKind { Id = 1102, Multiple = 3 },
+            new FishKind { Id = 1103, Multiple = 4 }, new FishKind { Id = 1104, Multiple = 5 },
+            new FishKind { Id = 1105, Multiple = 6 }, new FishKind { Id = 1106, Multiple = 8 },
+            new FishKind { Id = 1107, Multiple = 10 }, new FishKind { Id = 1108, Multiple = 12 },
+            new FishKind { Id = 1109, Multiple = 15 }, new FishKind { Id = 1110, Multiple = 20 },
+            new FishKind { Id = 1206, Multiple = 50 },
+            new FishKind { Id = 1401, Multiple = 100, Special = "drill" },
+            new FishKind { Id = 1402, Multiple = 100, Special = "hammer" },
+            new FishKind { Id = 1409, Multiple = 120, Special = "palm", Rounds = 1 },
+            new FishKind { Id = 1501, Multiple = 300, Special = "phoenix", Rounds = 1 },
+            new FishKind { Id = 1502, Multiple = 300, Special = "boss", Rounds = 3 },
+        }.ToDictionary(k => k.Id);
+
+        static Wave[] Line(int kind, int count, double gap, double life) =>
+            Enumerable.Range(0, count).Select(i => new Wave(kind, i * gap, i * gap + life)).ToArray();
+
+        /// <summary>The fish groups by id, in the order tables bring them in. The client's track of
+        /// the same id must list the same fish (fish id = the group's start id + index).</summary>
+        public static readonly Dictionary<string, Wave[]> Groups = new Dictionary<string, Wave[]>
+        {
+            ["group_1"] = Line(1101, 6, 1.0, 20),
+            ["group_2"] = Line(1102, 4, 1.5, 22).Concat(Line(1104, 3, 2.0, 24)).ToArray(),
+            ["group_3"] = Line(1106, 3, 2.0, 25).Concat(Line(1107, 2, 3.0, 25)).ToArray(),
+            ["group_4"] = Line(1108, 2, 2.0, 26).Concat(Line(1110, 1, 0, 30)).Concat(Line(1206, 1, 0, 30)).ToArray(),
+            ["special_1401"] = Line(1401, 1, 0, 30),
+            ["special_1402"] = Line(1402, 1, 0, 30),
+            ["special_1409"] = Line(1409, 1, 0, 30),
+            ["boss_1501"] = Line(1501, 1, 0, 40),
+            ["boss_1502"] = Line(1502, 1, 0, 40),
+        };
+
+        /// <summary>Seconds between two groups entering a table.</summary>
+        public const double GroupInterval = 10;
+
+        /// <summary>Diamond price of the bag items that can be bought (server id).</summary>
+        public static readonly Dictionary<int, int> ItemPrices = new Dictionary<int, int>
+        {
+            [13101] = 2, [13102] = 2, [13103] = 5, [13104] = 10, [13110] = 20, [13126] = 200,
+        };
+
+        /// <summary>VIP level needed to buy (UserBag's gates).</summary>
+        public static readonly Dictionary<int, int> ItemVip = new Dictionary<int, int>
+        {
+            [13110] = 2, [13126] = 5, [13104] = 3, [13135] = 4,
+        };
+
+        /// <summary>Chip paid per item sold back (game data "sell_items").</summary>
+        public static readonly Dictionary<int, int> SellPrices = new Dictionary<int, int>
+        {
+            [13106] = 50000, [13107] = 100000, [13108] = 200000, [13109] = 500000,
+            [13111] = 2000, [13112] = 2000, [13113] = 2000, [13114] = 2000,
+        };
+
+        public const int MaxItemCount = 999999;
+
+        /// <summary>Items that expire this many days after a new stack is given (theme tokens,
+        /// phone-credit cards).</summary>
+        public static readonly Dictionary<int, int> ItemLifeDays = new Dictionary<int, int> { [13801] = 7, [13701] = 30 };
+
+        // Bag item ids (server ids).
+        public const int Laser1 = 13106, Bomb = 13110, SuperBomb = 13126, RawCrystal = 13115,
+            MechHeart = 13590, ArtifactPiece = 13564, ArtifactBox = 13565, PhoneCard = 13701;
+        public static readonly int[] Crystals = { 13111, 13112, 13113, 13114 };
+        public static readonly int[] Eggs = { 13726, 13727, 13728, 13729, 13730, 13731, 13732 };
+
+        /// <summary>Artifacts (client item id) and the piece item they are composed from.</summary>
+        public static readonly int[] Artifacts = { 3554, 3555, 3556 };
+        public const int ArtifactMaxLevel = 5;
+
+        /// <summary>Laser box action name -> its reward.</summary>
+        public static readonly Dictionary<string, Reward[]> LaserBoxes = new Dictionary<string, Reward[]>
+        {
+            ["jiguangbaoxiang1"] = new[] { Reward.Item(13106, 1), Reward.Chip(5000) },
+            ["jiguangbaoxiang2"] = new[] { Reward.Item(13107, 1), Reward.Chip(10000) },
+            ["jiguangbaoxiang3"] = new[] { Reward.Item(13108, 1), Reward.Chip(20000) },
+            ["jiguangbaoxiang4"] = new[] { Reward.Item(13109, 1), Reward.Chip(50000) },
+        };
+
+        /// <summary>Wing box (server item id) -> wing id and days (0 = permanent).</summary>
+        public static readonly Dictionary<int, (int wing, int days)> WingBoxes = new Dictionary<int, (int, int)>
+        {
+            [13621] = (3601, 7), [13622] = (3602, 7), [13623] = (3603, 0),
+        };
+        public static readonly int[] Wings = { 3601, 3602, 3603 };
+
+        /// <summary>New-battery cannons: id -> per-level raw crystal costs (levels = costs + 1),
+        /// and the bag item that unlocks it.</summary>
+        public static readonly Dictionary<int, int[]> CannonCosts = new Dictionary<int, int[]>
+        {
+            [1] = new int[0], [2] = new[] { 10, 20 }, [3] = new[] { 10, 20 },
+        };
+        public static readonly Dictionary<int, int> CannonItems = new Dictionary<int, int> { [2] = 13511, [3] = 13513 };
+
+        /// <summary>Egg tier (1..7) -> hatch seconds, conch to hatch at once, reward.</summary>
+        public static int HatchSeconds(int tier) => 600 * tier;
+        public static int HatchConch(int tier) => 5 * tier;
+        public static Reward[] EggReward(int tier) => new[] { Reward.Chip(20000L * tier * tier), Reward.Item(Crystals[(tier - 1) % 4], tier) };
+        public static readonly int[] HatchUnlockConch = { 0, 0, 50, 100, 200 };
+
+        public static readonly List<Product> Products = new List<Product>
+        {
+            Money("TY28C000610101", "60点券", Conch, 6, Reward.Conch(60)),
+            Money("TY28C001210102", "120点券", Conch, 12, Reward.Conch(120)),
+            Money("TY28C003010103", "300点券", Conch, 30, Reward.Conch(300)),
+            Money("TY28C009810104", "980点券", Conch, 98, Reward.Conch(980)),
+            Money("TY28C019810105", "1980点券", Conch, 198, Reward.Conch(1980)),
+            Money("TY28C032810106", "3280点券", Conch, 328, Reward.Conch(3280)),
+            Money("TY28C064810107", "6480点券", Conch, 648, Reward.Conch(6480)),
+            Exchange("TY28CHIP000010", "10万金币", Chip, 10, Reward.Chip(100000)),
+            Exchange("TY28CHIP000050", "55万金币", Chip, 50, Reward.Chip(550000)),
+            Exchange("TY28CHIP000100", "120万金币", Chip, 100, Reward.Chip(1200000)),
+            Exchange("TY28DMD0000010", "100钻石", Diamond, 10, Reward.Diamond(100)),
+            Exchange("TY28DMD0000050", "550钻石", Diamond, 50, Reward.Diamond(550)),
+            Money("TY28P000110102", "首充礼包", ShopGift, 6, Reward.Chip(60000), Reward.Item(13104, 5)),
+            Money("TY28MEMBER0030", "月卡", Member, 30, Reward.Chip(300000)),
+            Money("TY28GROWUPFUND", "成长基金", GrowthFund, 98),
+            Money("TY28GUNGIFT001", "炮台特权礼包", GunGift, 30, Reward.Item(13511, 1), Reward.Chip(100000)),
+            Gift("TY28GIFTSTORE12209", "门票礼包", ShopGift, 10, "perDay", 1, Reward.Chip(120000), Reward.Item(13104, 2)),
+            Gift("TY28TEXGIFTSTORE12209", "特惠礼包", ShopGift, 30, "perWeek", 1, Reward.Chip(400000), Reward.Item(13110, 1)),
+            Gift("TY28DAYGIFT001", "每日礼包", DailyGift, 6, "perDay", 1, Reward.Chip(80000), Reward.Item(13106, 1)),
+            Gift("TY28WEEKGIFT01", "每周礼包", WeeklyGift, 30, "perWeek", 1, Reward.Chip(450000), Reward.Item(13111, 10)),
+            Gift("TY28MONTHGIFT1", "每月礼包", MonthGift, 98, "perMonth", 1, Reward.Chip(1600000), Reward.Item(13126, 1)),
+            Gift("TY28FREEGIFT01", "免费礼包", ShopGift, 0, "perDay", 1, Reward.Chip(5000)),
+            Dole("TY28DOLEGIFT01", 6, 50000, 1.2f, 1.5f, 2f, 3f),
+            Dole("TY28DOLEGIFT02", 30, 300000, 1.2f, 1.5f, 2f, 5f),
+            Exchange("TY28PEARLGIFT1", "珍珠礼包", PearlGift, 12, Reward.Chip(150000), Reward.Item(13106, 1)),
+        };
+
+        static Product Money(string id, string name, int type, int yuan, params Reward[] content) =>
+            new Product { Id = id, Name = name, Type = type, RealMoney = true, Price = yuan, Content = content };
+
+        static Product Exchange(string id, string name, int type, int conch, params Reward[] content) =>
+            new Product { Id = id, Name = name, Type = type, Price = conch, Content = content };
+
+        static Product Gift(string id, string name, int type, int conch, string limit, int count, params Reward[] content) =>
+            new Product { Id = id, Name = name, Type = type, Price = conch, Limit = limit, AllCount = count, Content = content };
+
+        static Product Dole(string id, int conch, long gold, params float[] multiples) =>
+            new Product { Id = id, Name = "救济礼包", Type = BruptGift, Price = conch, Content = new[] { Reward.Chip(gold) }, Multiples = multiples };
+
+        public static Product FindProduct(string id) => Products.Find(p => p.Id == id);
+
+        /// <summary>Chip given by the bankruptcy relief, and under how much gold a player is broke.</summary>
+        public const long BenefitChip = 3000, BankruptLine = 1000;
+        public const int BenefitTimes = 3;
+
+        /// <summary>Daily quests: id, goal, active value; the reward boxes open at 20, 40...100.</summary>
+        public static readonly (string id, int goal, int value)[] Quests =
+        {
+            ("1", 500, 20), ("2", 50, 20), ("3", 3, 20), ("4", 1, 20), ("5", 10, 20),
+        };
+        public static Reward[] QuestBox(int box) => new[] { Reward.Chip(5000L * box), Reward.Diamond(box) };
+
+        /// <summary>The check-in reward of the n-th day checked in this month.</summary>
+        public static Reward[] CheckinReward(int n) => n % 7 == 0
+            ? new[] { Reward.Chip(5000L * n), Reward.Item(13110, 1) }
+            : new[] { Reward.Chip(1000L * n) };
+
+        /// <summary>The lucky wheel: three rings of bonus percents; -1 moves on to the next ring.</summary>
+        public static readonly int[][] Wheels =
+        {
+            new[] { 5, 10, 5, 15, 5, 20, -1, 10, 5, 15, 5, 10, 5, 20, 10, 5, 15, 5, 10, 5, 25, 5, 10, 15 },
+            new[] { 30, 40, 30, 50, -1, 40, 30, 60, 30, 40, 50, 30 },
+            new[] { 80, 100, 80, 120, 80, 150, 100, 200 },
+        };
+        public const int WheelConch = 60;
+        public const long WheelBaseChip = 600000;
+
+        /// <summary>Magic box: 30 positions; the reward of each.</summary>
+        public static Reward MagicReward(int pos) => pos % 10 == 0 ? Reward.Item(13126, 1)
+            : pos % 5 == 0 ? Reward.Diamond(10 * pos) : Reward.Chip(2000L * pos);
+
+        /// <summary>VIP level by the yuan recharged in total.</summary>
+        public static readonly int[] VipYuan = { 0, 6, 30, 100, 300, 1000, 3000, 10000 };
+
+        /// <summary>Room lottery: the prize of each grade, as the client's lottery table keys.</summary>
+        public static Reward LotteryPrize(int grade, int prize) => prize switch
+        {
+            1 => Reward.Chip(2000L * grade),
+            2 => Reward.Diamond(5 * grade),
+            3 => Reward.Item(13106, grade),
+            4 => Reward.Item(13104, grade),
+            5 => Reward.Item(13110, grade),
+            _ => new Reward("user:medal", grade),
+        };
+    }
+}

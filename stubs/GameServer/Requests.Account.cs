@@ -1,0 +1,241 @@
+// Part of the game server stand-in (not the real server): login, profile, session upkeep, lobby
+// configs, real-name rewards, relief, share and rating.
+using System;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+    public sealed partial class Requests
+    {
+        void AddAccount()
+        {
+            On("bind_user", Login);
+            On("user_info", (s, p) => UserInfo(s));
+            On("game/data", (s, p) => GameData(s));
+            On("update_notify", UpdateNotify);
+            On("menu/list", (s, p) => Reply(s, "menu", "list", new { menus = state.Menus }));
+            On("game/get_game_config", GameConfig);
+            On("user/hallNotice", (s, p) => Reply(s, "user", "hallNotice", new { notice = state.HallNotice }));
+            On("module_tip/report", ModuleTipReport);
+            On("game/update_lottery_types", (s, p) => Reply(s, "game", "update_lottery_types", new { openType = state.LotteryType }));
+            On("game/new_activity", (s, p) => NewActivity(s));
+            On("game/certificationReward", CertificationReward);
+            On("game/bindPhoneReward", BindPhoneReward);
+            On("fish_benefits/yesterday_send", LoginBenefit);
+            On("get_share_info/get", ShareInfo);
+            On("game/five_star_praise", Praise);
+            On("game/get_tu_cao_url", (s, p) => Reply(s, "game", "get_tu_cao_url", new { code = 0, res = new { url = state.RatingUrl } }));
+            On("game/reward_tu_cao", RatingReward);
+        }
+
+        /// <summary>bind_user {token}: loads or makes the player, then pushes what the client
+        /// needs to finish its login: user_info, game_data, item_list, room_list, the red dots
+        /// and the open activities.</summary>
+        void Login(Session s, JObject p)
+        {
+            string token = (string)p["token"];
+            if (string.IsNullOrEmpty(token))
+            {
+                Console.Error.WriteLine("GameServer: socket: bind_user without a token");
+                return;
+            }
+            s.User = state.Login(token);
+            state.Online[s.User.UserId] = s;
+            Console.WriteLine("GameServer: socket: user " + s.User.UserId + " logged in");
+            UserInfo(s);
+            GameData(s);
+            ItemList(s);
+            RoomList(s);
+            ModuleTips(s, "update");
+            NewActivity(s);
+            WheelPush(s);
+        }
+
+        void UserInfo(Session s)
+        {
+            User u = s.User;
+            int next = Catalog.VipYuan.FirstOrDefault(y => y > u.RechargeTotal);
+            Reply(s, "user_info", null, new
+            {
+                udata = new
+                {
+                    name = u.Name, sex = u.Sex, purl = u.Purl, chip = u.Gold, diamond = u.Diamond, conch = u.Conch,
+                    charm = 0, exp = u.Exp, level = u.Level, vipLevel = u.Vip, vipExp = u.RechargeTotal, vipExpNext = next,
+                },
+            });
+        }
+
+        /// <summary>game_data, once as the fish game's (28) and once as the hall's (9999).</summary>
+        void GameData(Session s)
+        {
+            User u = s.User;
+            var gdata = JObject.FromObject(new
+            {
+                exp = u.Exp, level = u.Level, new_exp = u.Exp, new_level = u.Level, new_total_exp = u.Exp,
+                gunCrgId = u.GunCrgId, gunLevel = u.WeaponId, nowServerTime = state.Clock(),
+                memCard = u.MemCardDays, checkIn = u.MemCardDays > 0 ? 0 : 1, dressWing = u.DressWing,
+                rareGunIds = u.RareGuns.Keys.Select(int.Parse), rareGunLevelInfo = u.RareGuns,
+                sell_items = Catalog.SellPrices.ToDictionary(kv => kv.Key.ToString(), kv => kv.Value),
+                artifact = u.Artifacts.Where(kv => kv.Value > 0).Select(kv => kv.Key.ToString()),
+                artifact_detail = u.Artifacts.ToDictionary(kv => kv.Key.ToString(), kv => kv.Value),
+                firstRecharge = new { isFirstRecharged = u.RechargeTotal > 0, reward = 0 },
+                certificationStatus = u.Verified, isNewStoreOpen = true, isNewWeaponForgeOpen = 1,
+                laserSaleStatus = true, canChatWithFriends = true, isShowGrowUPFund = !u.GrowthFund,
+                lotteryFishNum = u.LotteryFish, lotteryPool = u.LotteryPool,
+                is_need_new_user_guide = u.Exp == 0 ? 1 : 0, isNeedNewUserGuide = u.Exp == 0,
+                newUser3GiftDays = (int)Math.Max(0, 3 - (state.Today - u.CreatedDay)),
+            });
+            Reply(s, "game", "data", new { gdata });
+            Reply(s, "game", "data", new { gdata }, state.HallGameId);
+        }
+
+        void RoomList(Session s)
+        {
+            var rooms = state.Rooms.Select(r => new { roomId = r.RoomId, roomName = r.Name, minGold = r.MinGold, minWeapon = r.MinWeapon });
+            Reply(s, "room", "list", new { rooms });
+        }
+
+        /// <summary>update_notify: what changed since the last ask ("udata", "gdata", "item",
+        /// "message"); the client asks again for each.</summary>
+        void UpdateNotify(Session s, JObject p)
+        {
+            Reply(s, "update_notify", null, new { changes = s.User.Changes.ToArray() });
+            s.User.Changes.Clear();
+        }
+
+        void GameConfig(Session s, JObject p)
+        {
+            string type = (string)p["configType"] ?? "";
+            var r = new JObject { ["configType"] = type };
+            switch (type)
+            {
+                case "vip_desc": r["configs"] = JObject.FromObject(state.VipDesc); break;
+                case "display_gun_crg": r["guns"] = new JArray(state.DisplayGuns); break;
+                case "display_wing": r["wings"] = new JArray(Catalog.Wings); break;
+                case "big_nian": r["nianRewards"] = List(new[] { Reward.Chip(1000000), Reward.Item(Catalog.SuperBomb, 1) }); break;
+            }
+            Reply(s, "game", "get_game_config", r);
+        }
+
+        /// <summary>The module red dots: count of things waiting (mail, check-in, daily boxes,
+        /// ripe eggs); report stays true until the module was reported seen.</summary>
+        void ModuleTips(Session s, string action)
+        {
+            User u = s.User;
+            long now = state.Now;
+            var counts = new (string name, int count)[]
+            {
+                ("mail", u.Mails.Count(m => !m.Read || (!m.Received && m.Assets.Length > 0))),
+                ("sign", CheckedToday(u) ? 0 : 1),
+                ("daily_task", QuestBoxesReady(u)),
+                ("hatch", u.Pits.Values.Count(pit => pit.Egg > 0 && now >= pit.Start + pit.Seconds)),
+            };
+            var notifyList = counts.Select(c => new { name = c.name, type = 1, count = c.count, report = c.count > 0 && !u.TipsSeen.Contains(c.name) });
+            Reply(s, "module_tip", action, new { notifyList });
+        }
+
+        void ModuleTipReport(Session s, JObject p)
+        {
+            string module = (string)p["module"];
+            if (!string.IsNullOrEmpty(module)) s.User.TipsSeen.Add(module);
+            ModuleTips(s, "report");
+        }
+
+        void NewActivity(Session s) => Reply(s, "new_activity", "update", new { openNewAct = state.Activities });
+
+        /// <summary>certificationReward: the client reports the SDK's real-name check passed
+        /// (optional "age" or "idCard" give the age); the first report pays the reward.</summary>
+        void CertificationReward(Session s, JObject p)
+        {
+            User u = s.User;
+            u.Verified = true;
+            int age = (int?)p["age"] ?? AgeOf((string)p["idCard"]);
+            if (age >= 0) u.Age = age;
+            Changed(u, "gdata");
+            if (u.CertRewarded)
+            {
+                Reply(s, "game", "certificationReward", new { code = 1, giftItems = new JArray() });
+                return;
+            }
+            u.CertRewarded = true;
+            Reply(s, "game", "certificationReward", new { code = 0, giftItems = Give(u, new[] { Reward.Chip(10000), Reward.Diamond(10) }) });
+        }
+
+        /// <summary>bindPhoneReward: paid once, to a verified player.</summary>
+        void BindPhoneReward(Session s, JObject p)
+        {
+            User u = s.User;
+            if (!u.Verified || u.PhoneRewarded)
+            {
+                Reply(s, "game", "bindPhoneReward", new { code = u.Verified ? 1 : 2, giftItems = new JArray() });
+                return;
+            }
+            u.PhoneRewarded = true;
+            Reply(s, "game", "bindPhoneReward", new { code = 0, giftItems = Give(u, new[] { Reward.Chip(5000) }) });
+        }
+
+        /// <summary>Age on today from a 15- or 18-digit ID number; -1 when there is none.</summary>
+        int AgeOf(string idCard)
+        {
+            if (idCard == null || (idCard.Length != 15 && idCard.Length != 18)) return -1;
+            string birth = idCard.Length == 15 ? "19" + idCard.Substring(6, 6) : idCard.Substring(6, 8);
+            if (!DateTime.TryParseExact(birth, "yyyyMMdd", null, System.Globalization.DateTimeStyles.None, out DateTime born)) return -1;
+            DateTime today = DateTimeOffset.FromUnixTimeSeconds(state.Now).UtcDateTime;
+            int age = today.Year - born.Year;
+            return today < born.AddYears(age) ? age - 1 : age;
+        }
+
+        /// <summary>fish_benefits_yesterday_send: the relief a broke player gets on login
+        /// (BenefitTimes a day); chip 0 when none is due.</summary>
+        void LoginBenefit(Session s, JObject p)
+        {
+            Reply(s, "fish_benefits", "yesterday_send", new { chip = Relief(s.User) });
+        }
+
+        long Relief(User u)
+        {
+            if (u.BenefitDay != state.Today) { u.BenefitDay = state.Today; u.BenefitUsed = 0; }
+            if (u.Gold >= Catalog.BankruptLine || u.BenefitUsed >= Catalog.BenefitTimes) return 0;
+            u.BenefitUsed++;
+            long chip = Catalog.BenefitChip + 1000L * u.Vip;
+            Add(u, "user:chip", chip);
+            return chip;
+        }
+
+        /// <summary>get_share_info_get: what to share (the boss multiple for a boss share) and the
+        /// daily "share" quest counts it.</summary>
+        void ShareInfo(Session s, JObject p)
+        {
+            string shareType = (string)p["shareType"] ?? "";
+            int bossId = (int?)p["bossId"] ?? 0;
+            int multiple = Catalog.Fish.TryGetValue(bossId, out FishKind k) ? k.Multiple : 0;
+            Quest(s.User, "4", 1);
+            Reply(s, "get_share_info", "get", new
+            {
+                code = 0, shareType, from = p["from"], bossId, multiple,
+                title = "捕鱼达人", url = "http://127.0.0.1/share?u=" + s.User.UserId,
+            });
+        }
+
+        /// <summary>five_star_praise {type 1 rating, 2 feedback}: counted; answered with game_tu_cao.</summary>
+        void Praise(Session s, JObject p)
+        {
+            s.User.Feedbacks++;
+            Reply(s, "game", "tu_cao", new { type = (int?)p["type"] ?? 1, count = s.User.Feedbacks });
+        }
+
+        void RatingReward(Session s, JObject p)
+        {
+            User u = s.User;
+            if (u.RatingRewarded)
+            {
+                Reply(s, "game", "reward_tu_cao", new { code = 1, reward_chip = 0 });
+                return;
+            }
+            u.RatingRewarded = true;
+            Add(u, "user:chip", state.RatingChip);
+            Reply(s, "game", "reward_tu_cao", new { code = 0, reward_chip = state.RatingChip });
+        }
+    }
+}

@@ -1,0 +1,499 @@
+// Part of the game server stand-in (not the real server): the activities: dole, pearl gift, magic
+// box, lucky wheel, pinball, hatching, arena, hunt-shark, lucky strike, themes and small buys.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+    public sealed partial class Requests
+    {
+        void AddActivity()
+        {
+            On("game/discount_gift_bkrpt", (s, p) => DoleInfo(s, "game"));
+            On("table_call2/discount_gift_bkrpt", (s, p) => DoleInfo(s, "table_call2"));
+            On("game/discount_gift_lottery", (s, p) => DoleLottery(s, "game"));
+            On("table_call2/discount_gift_lottery", (s, p) => DoleLottery(s, "table_call2"));
+            On("game/peal_present_reward", PearlReward);
+            On("game/peal_present_notice", (s, p) => Reply(s, "game", "peal_present_notice", new { notice_info = new { countdown_sec = PearlLeft() } }));
+            On("table_call2/peal_present_discount_gift_info", PearlBankruptGift);
+            On("game/get_magicbox_info", (s, p) => MagicInfo(s));
+            On("game/get_magicbox_rewards", (s, p) => MagicRewards(s));
+            On("game/luck_roulette_buy", WheelBuy);
+            On("game/close_luck_roulette_settle_tip", WheelClose);
+            On("game/abandon_luck_roulette", WheelAbandon);
+            On("game/get_pinball_info", (s, p) => PinballInfo(s));
+            On("game/get_pinball_v1_info", PinballProInfo);
+            On("egg_collect/get_total_info", (s, p) => HatchInfo(s));
+            On("egg_collect/start_hatch", StartHatch);
+            On("egg_collect/get_hatch_rewards", HatchRewards);
+            On("egg_collect/destroy_position", DestroyPit);
+            On("match/list", (s, p) => Reply(s, "match", "list", new { rooms = state.Arenas.Select(r => new { rid = r.RoomId, sceneName = r.Name, type = r.Type }) }));
+            On("match/reward_list", ArenaRewardList);
+            On("match/enter", ArenaEnter);
+            On("match/famous", (s, p) => Reply(s, "match", "famous", new { roomId = (int?)p["roomId"] ?? 0, lst = new JArray() }));
+            On("match/info_ystd", (s, p) => Reply(s, "match", "info_ystd", new { roomId = (int?)p["roomId"] ?? 0, score = 0, rank = 0, nm = "", s = 0, rkLst = new JArray() }));
+            On("game/enterCNYDefend", (s, p) => CnyInfo(s));
+            On("table_call2/enterCNYDefend", (s, p) => CnyInfo(s));
+            On("game/getCNYRank", (s, p) => CnyRank(s));
+            On("game/getCNYSingleDamageRank", (s, p) => CnyDayRank(s));
+            On("game/second_anniversary_lottery", LuckyStrike);
+            On("game/second_anniversary_lottery_lock_box_reward", LuckyStrikeBox);
+            On("game/second_anniversary_buy_egg", BuyEgg);
+            On("game/disturb_sky_buy_peach", BuyPeach);
+            On("game/baicaishen_put_in", Baicaishen);
+            On("activity_fish/theme_set_moduletip", ThemeRemind);
+            On("activity_fish/theme_get_task_reward", ThemeTask);
+            On("activity_fish/theme_exchange_reward", ThemeExchange);
+        }
+
+        // ---- dole (discount gift wheel for broke players) ----
+
+        JObject DoleGift(string id)
+        {
+            Product pr = Catalog.FindProduct(id);
+            return JObject.FromObject(new { gold = pr.Content[0].Count, price = pr.Price, prodId = pr.Id, maxMultiple = (int)pr.Multiples.Max(), multiples = pr.Multiples });
+        }
+
+        /// <summary>The two dole gifts; shown (showType 1) to a broke player; needLottery once one
+        /// was bought.</summary>
+        void DoleInfo(Session s, string cmd)
+        {
+            User u = s.User;
+            Reply(s, cmd, "discount_gift_bkrpt", new
+            {
+                gift1 = DoleGift("TY28DOLEGIFT01"), gift2 = DoleGift("TY28DOLEGIFT02"), endTime = (state.Today + 1) * 86400,
+                needLottery = u.DolePending != null, showType = u.Gold < Catalog.BankruptLine ? 1 : 0, wheelShowType = 0,
+                leftAddItemCount = 0, rightAddItemCount = 0,
+            });
+        }
+
+        /// <summary>The bought gift's gold times a multiple rolled from its list (code 1 and no
+        /// gold when nothing was bought).</summary>
+        void DoleLottery(Session s, string cmd)
+        {
+            User u = s.User;
+            Product pr = u.DolePending == null ? null : Catalog.FindProduct(u.DolePending);
+            if (pr == null)
+            {
+                Reply(s, cmd, "discount_gift_lottery", new { code = 1, index = new int[0], multiple = new float[0], goldTotal = 0 });
+                return;
+            }
+            u.DolePending = null;
+            int i = u.Rng.Next(pr.Multiples.Length);
+            long gold = (long)(pr.Content[0].Count * pr.Multiples[i]);
+            Add(u, "user:chip", gold);
+            Reply(s, cmd, "discount_gift_lottery", new { code = 0, index = new[] { i }, multiple = new[] { pr.Multiples[i] }, goldTotal = gold, addItemCount = 0, addItemName = "" });
+        }
+
+        // ---- pearl gift ----
+
+        int PearlLeft()
+        {
+            if (state.PearlEnd == 0) state.PearlEnd = state.Now + 7 * 86400;
+            return (int)Math.Max(0, state.PearlEnd - state.Now);
+        }
+
+        static int PearlsNeeded(int task) => 10 * task;
+        static Reward[] PearlRewards(int task) => new[] { Reward.Chip(20000L * task), Reward.Item(Catalog.Laser1, 1) };
+
+        object PearlTask(User u) => new
+        {
+            task_id = u.PearlTask, current_peal_count = u.Pearls, require_peal_count = PearlsNeeded(u.PearlTask),
+            items = PearlRewards(u.PearlTask).Select(r => new { name = r.Name, count = r.Count }),
+        };
+
+        /// <summary>Pearls dropped by a catch in a room: a tenth of the fish multiple.</summary>
+        void PearlDrop(User u, Table.Fish fish)
+        {
+            double drop = fish.Kind.Multiple / 10;
+            if (drop <= 0 || !state.Activities.Contains("peal_present_gift") || PearlLeft() == 0) return;
+            u.Pearls += drop;
+            Push(u, "game", "notify_peal_task_info", Body(u, new { task_info = PearlTask(u), countdown_sec = PearlLeft(), fish_id = fish.Id, drop_num = drop }));
+        }
+
+        /// <summary>peal_present_reward {task_id}: the current task with enough pearls pays and
+        /// the next task starts (success false otherwise).</summary>
+        void PearlReward(Session s, JObject p)
+        {
+            User u = s.User;
+            bool success = ((int?)p["task_id"] ?? 0) == u.PearlTask && u.Pearls >= PearlsNeeded(u.PearlTask) && PearlLeft() > 0;
+            JArray rewards = new JArray();
+            if (success)
+            {
+                rewards = Give(u, PearlRewards(u.PearlTask));
+                u.Pearls -= PearlsNeeded(u.PearlTask);
+                u.PearlTask++;
+            }
+            Reply(s, "game", "peal_present_reward", new { success, rewards, task_info = PearlTask(u), countdown_sec = PearlLeft() });
+        }
+
+        /// <summary>The pearl gift for a broke player in a room (answered under game_).</summary>
+        void PearlBankruptGift(Session s, JObject p)
+        {
+            Product pr = Catalog.FindProduct("TY28PEARLGIFT1");
+            Reply(s, "game", "peal_present_discount_gift_info", new
+            {
+                isOpen = s.User.Gold < Catalog.BankruptLine, countdown = PearlLeft(),
+                giftList = new[] { new { prodId = pr.Id, price = pr.Price, items = List(pr.Content) } },
+            });
+        }
+
+        // ---- magic box ----
+
+        void MagicDay(User u)
+        {
+            if (u.MagicDay == state.Today) return;
+            u.MagicDay = state.Today;
+            u.MagicSlots = 1;
+        }
+
+        void MagicInfo(Session s)
+        {
+            User u = s.User;
+            MagicDay(u);
+            Reply(s, "game", "get_magicbox_info", new
+            {
+                res = new
+                {
+                    usedPositions = u.MagicUsed, isRoundEnd = u.MagicUsed.Count >= 30 ? 1 : 0, slotTimes = u.MagicSlots,
+                    hasGotSlotTime = 1, dayLeftSeconds = (int)((state.Today + 1) * 86400 - state.Now),
+                },
+            });
+        }
+
+        void MagicRewards(Session s)
+        {
+            var res = Enumerable.Range(1, 30).Select(pos => new { pos, unlockday = (pos - 1) / 10 + 1, reward = new { name = Catalog.MagicReward(pos).Name, count = Catalog.MagicReward(pos).Count } });
+            Reply(s, "game", "get_magicbox_rewards", new { res });
+        }
+
+        // ---- lucky wheel ----
+
+        /// <summary>Pushed at login: the open wheel, or the result not yet closed.</summary>
+        void WheelPush(Session s)
+        {
+            User u = s.User;
+            if (!u.WheelOpen) return;
+            if (u.WheelRound >= 0)
+                Reply(s, "game", "recharge_luck_roulette_settle_info", new { info = new { wheel_deep = u.WheelRound, wheel_index = u.WheelIndex, other_addition = WheelAddition(u), base_chip = Catalog.WheelBaseChip, wheels = Catalog.Wheels } });
+            else
+                Reply(s, "game", "recharge_luck_roulette_info", new { info = new { wheels = Catalog.Wheels, base_chip = Catalog.WheelBaseChip, conch = Catalog.WheelConch } });
+        }
+
+        static int WheelAddition(User u) => (int)(Catalog.WheelBaseChip * u.Vip / 100);
+
+        /// <summary>luck_roulette_buy: pays the conch, spins from the outer ring inwards (an arrow
+        /// slot moves on) and pays base × (100 + bonus)% plus 1% a VIP level (code 1: conch short
+        /// or a result still open, 2: closed).</summary>
+        void WheelBuy(Session s, JObject p)
+        {
+            User u = s.User;
+            int code = !u.WheelOpen ? 2 : u.WheelRound >= 0 || !Pay(u, Reward.Conch(Catalog.WheelConch)) ? 1 : 0;
+            if (code == 0)
+            {
+                int ring = 0, index = u.Rng.Next(Catalog.Wheels[0].Length);
+                while (Catalog.Wheels[ring][index] < 0 && ring < 2)
+                    index = u.Rng.Next(Catalog.Wheels[++ring].Length);
+                u.WheelRound = ring;
+                u.WheelIndex = index;
+                u.WheelBonus = Catalog.Wheels[ring][index];
+                Add(u, "user:chip", Catalog.WheelBaseChip * (100 + u.WheelBonus) / 100 + WheelAddition(u));
+            }
+            Reply(s, "game", "luck_roulette_buy", new { ret = new { code, info = new { wheel_deep = Math.Max(0, u.WheelRound), wheel_index = u.WheelIndex, other_addition = WheelAddition(u) } } });
+        }
+
+        void WheelClose(Session s, JObject p)
+        {
+            int code = s.User.WheelRound >= 0 ? 0 : 1;
+            s.User.WheelRound = -1;
+            Reply(s, "game", "close_luck_roulette_settle_tip", new { ret = new { code } });
+        }
+
+        void WheelAbandon(Session s, JObject p)
+        {
+            int code = s.User.WheelOpen && s.User.WheelRound < 0 ? 0 : 1;
+            if (code == 0) s.User.WheelOpen = false;
+            Reply(s, "game", "abandon_luck_roulette", new { ret = new { code } });
+        }
+
+        // ---- pinball ----
+
+        static readonly long[] Buckets = { 2000, 5000, 10000, 50000, 10000, 5000, 2000 };
+
+        void PinballInfo(Session s)
+        {
+            User u = s.User;
+            Reply(s, "game", "get_pinball_info", new { ballNum = u.Balls, chipNum = u.Balls * Buckets.Max(), bucketPool = Buckets, gameType = 0, is_buy_exchange = false, price = 6, product_id = "TY28C000610101" });
+        }
+
+        void PinballProInfo(Session s, JObject p)
+        {
+            User u = s.User;
+            object Rewards(int k) => new[] { new { itemId = 101, itemCount = 100000L * k }, new { itemId = 3110, itemCount = (long)k } };
+            Reply(s, "game", "get_pinball_v1_info", new
+            {
+                ballNum = u.BallsPro, chipNum = u.BallsPro * Buckets.Max() * 10, bucketPool = Buckets.Select(b => b * 10), gameType = 0,
+                is_buy_exchange = false, isReconnect = (bool?)p["isReconnect"] ?? false, price = 30, product_id = "TY28C003010103",
+                remain_buy_count = 3, ballAHit = 0, ballAMaxHit = 10, ballBHit = 0, ballBMaxHit = 20, ballCHit = 0, ballCMaxHit = 30,
+                rewardA = Rewards(1), rewardB = Rewards(2), rewardC = Rewards(3),
+            });
+        }
+
+        // ---- hatching eggs ----
+
+        static int EggTier(int eggId) => Array.IndexOf(Catalog.Eggs, eggId) + 1;
+
+        Pit PitAt(User u, int pos) => u.Pits.TryGetValue(pos, out Pit pit) && pit.Egg > 0 ? pit : null;
+
+        void HatchInfo(Session s)
+        {
+            User u = s.User;
+            var positions = Enumerable.Range(1, u.PitsUnlocked).Select(pos => PitAt(u, pos) is Pit pit
+                ? new { pos, egg = pit.Egg, left = pit.Seconds, sts = pit.Start }
+                : new { pos, egg = 0, left = 0L, sts = 0L });
+            Reply(s, "egg_collect", "get_total_info", new { code = 0, res = new { max_unlock = u.PitsUnlocked, now_ts = state.Now, sts = u.CreatedDay * 86400, ets = (u.CreatedDay + 30) * 86400, positions } });
+        }
+
+        /// <summary>start_hatch {position, eggId, useConch}: an egg from the bag goes into a free
+        /// unlocked pit; with useConch it is ripe at once (code 1: bad or busy pit, 2: no such egg,
+        /// 3: conch short).</summary>
+        void StartHatch(Session s, JObject p)
+        {
+            User u = s.User;
+            int pos = (int?)p["position"] ?? 0, egg = Sid(p["eggId"]);
+            int tier = EggTier(egg);
+            bool now = (bool?)p["useConch"] ?? false;
+            int code = pos < 1 || pos > u.PitsUnlocked || PitAt(u, pos) != null ? 1 : tier < 1 || u.ItemCount(egg) == 0 ? 2
+                : now && !Pay(u, Reward.Conch(Catalog.HatchConch(tier))) ? 3 : 0;
+            if (code == 0)
+            {
+                Add(u, "item:" + egg, -1);
+                u.Pits[pos] = new Pit { Egg = egg, Start = state.Now, Seconds = now ? 0 : Catalog.HatchSeconds(tier) };
+            }
+            Pit pit = PitAt(u, pos);
+            Reply(s, "egg_collect", "start_hatch", new { code, res = new { egg = pit?.Egg ?? 0, left = pit?.Seconds ?? 0, position = pos, sts = pit?.Start ?? 0 } });
+        }
+
+        /// <summary>get_hatch_rewards {position, useConch}: a ripe egg's rewards; an unripe one
+        /// only with useConch, for a diamond a started minute left (code 1: empty pit, 2: not
+        /// ripe, 3: diamonds short).</summary>
+        void HatchRewards(Session s, JObject p)
+        {
+            User u = s.User;
+            int pos = (int?)p["position"] ?? 0;
+            Pit pit = PitAt(u, pos);
+            long left = pit == null ? 0 : Math.Max(0, pit.Start + pit.Seconds - state.Now);
+            bool speed = left > 0 && ((bool?)p["useConch"] ?? false);
+            int cost = (int)((left + 59) / 60);
+            int code = pit == null ? 1 : left > 0 && !speed ? 2 : speed && !Pay(u, Reward.Diamond(cost)) ? 3 : 0;
+            if (code != 0)
+            {
+                Reply(s, "egg_collect", "get_hatch_rewards", new { code });
+                return;
+            }
+            u.Pits.Remove(pos);
+            var rewards = Catalog.EggReward(EggTier(pit.Egg));
+            Give(u, rewards);
+            Reply(s, "egg_collect", "get_hatch_rewards", new
+            {
+                code, res = new { position = pos, egg = pit.Egg, is_accelerate = speed, cost_diamond = speed ? cost : 0, rewards = List(rewards) },
+            });
+        }
+
+        void DestroyPit(Session s, JObject p)
+        {
+            int pos = (int?)p["position"] ?? 0;
+            bool ok = PitAt(s.User, pos) != null && s.User.Pits.Remove(pos);
+            Reply(s, "egg_collect", "destroy_position", new { code = ok ? 0 : 1, res = new { position = pos, del_success = ok } });
+        }
+
+        // ---- arena ----
+
+        int ArenaReason(User u, Room r) => r == null ? 3 : Catalog.WeaponMultiple(u.WeaponId) < r.MinWeapon ? 7 : u.Gold < r.MinGold ? 8 : 0;
+
+        void ArenaRewardList(Session s, JObject p)
+        {
+            User u = s.User;
+            var go = state.Arenas.Select(r => new
+            {
+                canEnter = ArenaReason(u, r) == 0, type = r.Type, score = 0, rank = 0, state = 1,
+                stime = (int)(state.Today * 86400 + 9 * 3600), etime = (int)((state.Today + 1) * 86400), fee = 0,
+            });
+            Reply(s, "match", "reward_list", new JObject { ["goto"] = JArray.FromObject(go), ["lst"] = new JArray() });
+        }
+
+        /// <summary>match/enter {roomId}: seats the player at an arena table (reason 3: no such
+        /// arena, 7: weapon under 1000x, 8: gold under 100000).</summary>
+        void ArenaEnter(Session s, JObject p)
+        {
+            Room r = state.Arenas.Find(a => a.RoomId == ((int?)p["roomId"] ?? 0));
+            int reason = ArenaReason(s.User, r);
+            if (reason != 0) Reply(s, "match", "enter", new { reason });
+            else Sit(s, r);
+        }
+
+        // ---- hunt the shark (CNY) ----
+
+        const long NianHp = 10000000;
+
+        void CnyInfo(Session s)
+        {
+            User u = s.User;
+            long damage = state.Users.Values.Sum(x => x.CnyDayDamage);
+            Reply(s, "game", "enterCNYDefend", new
+            {
+                small_firecrackers = u.Firecrackers, big_firecrackers = u.BigFirecrackers, can_get_sfirecracker = 0, can_get_bfirecracker = 0,
+                nian_type = "shark", nian_hp = Math.Max(0, NianHp - damage % NianHp), nian_full_hp = NianHp, reason = 0, isReceived = 0,
+                is_last_day = 0, isUndead = 0, vipPrivilege = new { vip = u.Vip, addition = 5 * u.Vip },
+                fishDrop = new JObject { ["1206"] = 1, ["1401"] = 2 }, dead_award = new { name = "user:chip", count = 1000000 },
+            });
+        }
+
+        List<User> CnyRanked(Func<User, long> score) => state.Users.Values.Where(x => score(x) > 0).OrderByDescending(score).ThenBy(x => x.UserId).ToList();
+
+        void CnyRank(Session s)
+        {
+            var ranked = CnyRanked(x => x.CnyDamage);
+            int mine = ranked.IndexOf(s.User) + 1;
+            Reply(s, "game", "getCNYRank", new
+            {
+                myself = new { rank = mine, score = s.User.CnyDamage },
+                rankDatas = ranked.Take(20).Select((x, i) => new { rank = i + 1, detail = new { name = x.Name, headUrl = x.Purl, vip = x.Vip, rankValue = x.CnyDamage } }),
+                rankRewardForClientShow = new[] { 1, 2, 3 }.Select(i => new[] { new { name = "user:chip", count = 1000000 / i } }),
+            });
+        }
+
+        void CnyDayRank(Session s)
+        {
+            var ranked = CnyRanked(x => x.CnyDayDamage).Take(10).ToList();
+            Reply(s, "game", "getCNYSingleDamageRank", new
+            {
+                res = new
+                {
+                    nowTs = state.Now, ownRank = ranked.IndexOf(s.User) + 1, ownScore = s.User.CnyDayDamage,
+                    nowRanks = ranked.Select(x => new { un = x.Name, score = x.CnyDayDamage }), ysRanks = new object[0],
+                    everydaySuperRewardForClientShow = ranked.Select((x, i) => new { name = "user:chip", count = 200000 / (i + 1) }),
+                },
+            });
+        }
+
+        // ---- lucky strike, eggs, peaches, baicaishen (answered to Lua) ----
+
+        /// <summary>second_anniversary_lottery {type 1 free once a day, 2 for 20 conch}: a reward
+        /// rolled from the table; every 10 draws open a lock box (res_code 1: conch short, 2: free
+        /// draw used, -2: bad type).</summary>
+        void LuckyStrike(Session s, JObject p)
+        {
+            User u = s.User;
+            int type = (int?)p["type"] ?? 0;
+            string freeKey = "strike_free_" + state.Today;
+            int code = type == 1 ? (u.Counter(freeKey) > 0 ? 2 : 0) : type == 2 ? (Pay(u, Reward.Conch(20)) ? 0 : 1) : -2;
+            JArray rewards = new JArray();
+            if (code == 0)
+            {
+                if (type == 1) u.Bump(freeKey);
+                u.Bump("strike_draws");
+                var table = new[] { Reward.Chip(20000), Reward.Diamond(5), Reward.Item(Catalog.Laser1, 1), Reward.Item(13110, 1) };
+                rewards = Give(u, new[] { table[u.Rng.Next(table.Length)] });
+            }
+            Reply(s, "game", "second_anniversary_lottery", new { res_code = code, type, draws = u.Counter("strike_draws"), rewards });
+        }
+
+        void LuckyStrikeBox(Session s, JObject p)
+        {
+            User u = s.User;
+            int index = (int?)p["index"] ?? 0;
+            string key = "strike_box_" + index;
+            int code = index < 1 || index > 3 ? 1 : u.Counter("strike_draws") < 10 * index ? 2 : u.Counter(key) > 0 ? 3 : 0;
+            JArray rewards = new JArray();
+            if (code == 0)
+            {
+                u.Bump(key);
+                rewards = Give(u, new[] { Reward.Chip(100000L * index) });
+            }
+            Reply(s, "game", "second_anniversary_lottery_lock_box_reward", new { code, index, rewards });
+        }
+
+        /// <summary>second_anniversary_buy_egg {buyCount}: 10 conch an egg, each egg gives a raw
+        /// crystal (code 1: bad count, 2: conch short).</summary>
+        void BuyEgg(Session s, JObject p)
+        {
+            User u = s.User;
+            int n = (int?)p["buyCount"] ?? 0;
+            int code = n < 1 || n > 100 ? 1 : !Pay(u, Reward.Conch(10L * n)) ? 2 : 0;
+            if (code == 0) Add(u, "item:" + Catalog.RawCrystal, n);
+            Reply(s, "game", "second_anniversary_buy_egg", new { code, res = new { eggCount = u.Bump("eggs", code == 0 ? n : 0), rewards = new JObject { [(Catalog.RawCrystal - 10000).ToString()] = code == 0 ? n : 0 } } });
+        }
+
+        void BuyPeach(Session s, JObject p)
+        {
+            User u = s.User;
+            int n = (int?)p["count"] ?? 0;
+            int code = n < 1 || n > 100 ? 1 : !Pay(u, Reward.Conch(10L * n)) ? 2 : 0;
+            Reply(s, "game", "disturb_sky_buy_peach", new { code, count = n, peaches = u.Bump("peaches", code == 0 ? n : 0) });
+        }
+
+        /// <summary>baicaishen_put_in {is_free, put_in_indexs}: 10000 chip a slot (one free bet a
+        /// day); one of six slots wins, paying 5× its bet (code 1: no slot, 2: free bet used, 3:
+        /// gold short).</summary>
+        void Baicaishen(Session s, JObject p)
+        {
+            User u = s.User;
+            var slots = (p["put_in_indexs"] as JArray)?.Select(t => (int)t).Where(i => i >= 0 && i < 6).Distinct().ToList() ?? new List<int>();
+            bool free = (bool?)p["is_free"] ?? false;
+            string freeKey = "baicaishen_free_" + state.Today;
+            int code = slots.Count == 0 ? 1 : free ? (u.Counter(freeKey) > 0 ? 2 : 0) : (Pay(u, Reward.Chip(10000L * slots.Count)) ? 0 : 3);
+            int win = -1;
+            long gain = 0;
+            if (code == 0)
+            {
+                if (free) u.Bump(freeKey);
+                win = u.Rng.Next(6);
+                gain = slots.Contains(win) ? 50000 : 0;
+                Add(u, "user:chip", gain);
+            }
+            Reply(s, "game", "baicaishen_put_in", new { code, win_index = win, gain, put_in_indexs = slots });
+        }
+
+        // ---- theme tasks and exchange ----
+
+        const int ThemeToken = 13801;
+
+        void ThemeRemind(Session s, JObject p)
+        {
+            int id = (int?)p["theme_exchange_id"] ?? 0;
+            bool on = (bool?)p["isOn"] ?? false;
+            s.User.Counters["theme_remind_" + id] = on ? 1 : 0;
+            Reply(s, "activity_fish", "theme_set_moduletip", new { code = 0, theme_exchange_id = id, isOn = on });
+        }
+
+        /// <summary>theme_get_task_reward {theme_task_id k}: done after 100×k catches; pays k theme
+        /// tokens (code 1: not done, 2: taken).</summary>
+        void ThemeTask(Session s, JObject p)
+        {
+            User u = s.User;
+            int k = (int?)p["theme_task_id"] ?? 0;
+            int code = k < 1 || u.Counter("theme_catch") < 100 * k ? 1 : u.Counter("theme_task_" + k) > 0 ? 2 : 0;
+            JArray rewards = new JArray();
+            if (code == 0)
+            {
+                u.Bump("theme_task_" + k);
+                rewards = Give(u, new[] { Reward.Item(ThemeToken, k) });
+            }
+            Reply(s, "activity_fish", "theme_get_task_reward", new { code, theme_task_id = k, rewards });
+        }
+
+        /// <summary>theme_exchange_reward {theme_exchange_id k}: 10×k tokens for 50000×k chip (code 1:
+        /// tokens short).</summary>
+        void ThemeExchange(Session s, JObject p)
+        {
+            User u = s.User;
+            int k = Math.Max(1, (int?)p["theme_exchange_id"] ?? 1);
+            bool ok = Pay(u, Reward.Item(ThemeToken, 10 * k));
+            JArray rewards = ok ? Give(u, new[] { Reward.Chip(50000L * k) }) : new JArray();
+            Reply(s, "activity_fish", "theme_exchange_reward", new { code = ok ? 0 : 1, theme_exchange_id = k, rewards });
+        }
+    }
+}

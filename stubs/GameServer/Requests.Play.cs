@@ -1,0 +1,375 @@
+// Part of the game server stand-in (not the real server): rooms and tables: seating, fish groups,
+// firing and catching, the special fish skills, room lottery, mini game and chat.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+    public sealed partial class Requests
+    {
+        void AddPlay()
+        {
+            On("game/quick_start", QuickStart);
+            On("table_call/leave", (s, p) => LeaveTable(s.User, true));
+            On("table_call/table_chat", Chat);
+            On("table_call/fire", Fire);
+            On("table_call/catch", Catch);
+            On("table_call/lottery_task", (s, p) => LotteryTask(s));
+            On("table_call/mini_game_start", (s, p) => MiniGameStart(s));
+            On("table_call/miniGame_draw", MiniGameDraw);
+            On("table_call/drill_fire", DrillFire);
+            On("table_call/drill_hit", DrillHit);
+            On("table_call/drill_explode", (s, p) => Explode(s, p, "drill", "drill_explode"));
+            On("table_call/drammer_fire", (s, p) => Explode(s, p, "hammer", "drammer_fire"));
+            On("table_call/rulaishenzhang_fire", (s, p) => Explode(s, p, "palm", "rulaishenzhang_fire"));
+            On("table_call/boss_explode", (s, p) => Explode(s, p, "boss", "round_catch_gain"));
+            On("table_call/phoenix_explode", (s, p) => Explode(s, p, "phoenix", "fire_phoenix_dead"));
+        }
+
+        Table TableOf(User u) => u.TableId != 0 && state.Tables.TryGetValue(u.TableId, out Table t) ? t : null;
+
+        void Broadcast(Table t, string cmd, string action, JObject body, User except = null)
+        {
+            foreach (User u in t.Players.Where(u => u != except)) Push(u, cmd, action, body);
+        }
+
+        void AdvanceTable(Table t)
+        {
+            var added = t.Advance(state.Clock());
+            if (added.Count == 0 || !t.Players.Any()) return;
+            var groups = added.Select(g => new { grpId = g.GrpId, enT = g.EnT, fStartId = g.StartId });
+            Broadcast(t, "add_group", null, Body(t.Players.First(), new { groups }));
+        }
+
+        static object PlayerInfo(User u) => new
+        {
+            uid = u.UserId, sid = u.SeatId, nm = u.Name, purl = u.Purl, sex = u.Sex, uLv = u.Level, vipLv = u.Vip, charm = 0,
+            chip = u.Gold, dmd = u.Diamond, gLv = u.WeaponId, gLvNow = u.WeaponId, crgId = u.GunCrgId, crgLevel = u.GunCrgLevel,
+            leftBullet = -1, score = -1, dailyTask = new int[0], dressWing = u.DressWing, wingInfo = new { }, rareGunDict = u.RareGuns,
+        };
+
+        /// <summary>quick_start {roomId}: reason 1 no such room, 2 gold under the room's minimum,
+        /// 3 weapon under the room's minimum multiple; else seated.</summary>
+        void QuickStart(Session s, JObject p)
+        {
+            User u = s.User;
+            Room room = state.FindRoom((int?)p["roomId"] ?? 0);
+            int reason = room == null ? 1 : u.Gold < room.MinGold ? 2 : Catalog.WeaponMultiple(u.WeaponId) < room.MinWeapon ? 3 : 0;
+            if (reason != 0) Reply(s, "quick_start", null, new { reason, roomId = room?.RoomId ?? 0 });
+            else Sit(s, room);
+        }
+
+        /// <summary>Seats the player at a table of the room with a free seat (a new table when
+        /// none): quick_start and table_info to it, sit to the others.</summary>
+        void Sit(Session s, Room room)
+        {
+            User u = s.User;
+            LeaveTable(u, false);
+            Table t = state.Tables.Values.FirstOrDefault(x => x.Room == room && x.FreeSeat() >= 0);
+            if (t == null)
+            {
+                t = new Table(room, state.NextTableId++, state.Clock(), state.Seed);
+                state.Tables[t.TableId] = t;
+                t.Advance(state.Clock());
+            }
+            else AdvanceTable(t);
+            u.SeatId = t.FreeSeat();
+            t.Seats[u.SeatId] = u;
+            u.RoomId = room.RoomId;
+            u.TableId = t.TableId;
+            u.Bullets.Clear();
+            Reply(s, "quick_start", null, new { reason = 0, roomId = room.RoomId, tableId = t.TableId, seatId = u.SeatId });
+            Reply(s, "table_info", null, new
+            {
+                roomId = room.RoomId, tableId = t.TableId, seatId = u.SeatId, minGunLevel = room.MinWeapon, isNewbiePlayer = u.Exp == 0,
+                fireCount = u.FireCount, nowServerTime = state.Clock(), tStartTime = t.StartTime, frozenTime = 0,
+                groups = t.Groups.Select(g => new { grpId = g.GrpId, fishesStartId = g.StartId, enT = g.EnT, died = g.Died }),
+                players = t.Players.Select(PlayerInfo),
+            });
+            Broadcast(t, "sit", null, Body(u, new { player = PlayerInfo(u) }), u);
+        }
+
+        /// <summary>Leaves the table: bullets in flight are refunded, the others hear "leave"; the
+        /// leaver (when it asked) gets it with isForce so it goes back to the lobby.</summary>
+        void LeaveTable(User u, bool reply)
+        {
+            Table t = TableOf(u);
+            if (t == null) return;
+            u.Gold += u.Bullets.Values.Sum();
+            u.Bullets.Clear();
+            t.Seats[u.SeatId] = null;
+            Broadcast(t, "leave", null, Body(u, new { seatId = u.SeatId, isForce = false }));
+            if (reply) Push(u, "leave", null, Body(u, new { seatId = u.SeatId, isForce = true }));
+            if (!t.Players.Any()) state.Tables.Remove(t.TableId);
+            u.RoomId = 0;
+            u.TableId = 0;
+            u.SeatId = 0;
+        }
+
+        void Chat(Session s, JObject p)
+        {
+            if (TableOf(s.User) is Table t)
+                Broadcast(t, "table_chat", null, Body(s.User, new { seatId = s.User.SeatId, isFace = (int?)p["isFace"] ?? 0, msg = (string)p["msg"] ?? "" }));
+        }
+
+        // ---- firing and catching ----
+
+        /// <summary>table_call/fire {bulletId, x, y}: takes the gun multiple in gold for the bullet
+        /// (reason 1: gold short, 2: bullet id in use, 3: not at a table, 4: too many bullets in
+        /// flight); fire_response to the shooter, fire_broadcast to the table.</summary>
+        void Fire(Session s, JObject p)
+        {
+            User u = s.User;
+            Table t = TableOf(u);
+            int bulletId = (int?)p["bulletId"] ?? 0;
+            int bet = Catalog.WeaponMultiple(u.WeaponId);
+            int reason = t == null ? 3 : u.Bullets.ContainsKey(bulletId) ? 2 : u.Bullets.Count >= 50 ? 4 : u.Gold < bet ? 1 : 0;
+            if (reason == 0)
+            {
+                u.Gold -= bet;
+                u.Bullets[bulletId] = bet;
+                u.FireCount++;
+                Quest(u, "1", 1);
+                GainExp(u, t, bet);
+            }
+            Reply(s, "fire_response", null, new { reason, bulletId, weaponId = u.WeaponId, gold = reason == 0 ? bet : 0, totalGold = u.Gold });
+            if (reason == 0)
+                Broadcast(t, "fire_broadcast", null, Body(u, new { seatId = u.SeatId, bulletId, x = (float?)p["x"] ?? 0, y = (float?)p["y"] ?? 0, gold = u.Gold }), u);
+        }
+
+        static long ExpToLevel(int level) => 1000L * level * level;
+
+        void GainExp(User u, Table t, long exp)
+        {
+            u.Exp += exp;
+            while (u.Exp >= ExpToLevel(u.Level))
+            {
+                u.Level++;
+                long chip = 1000L * u.Level;
+                u.Gold += chip;
+                Broadcast(t, "lvup", null, Body(u, new { uLv = u.Level, gain = new { chip, dmd = 0 } }));
+            }
+        }
+
+        /// <summary>table_call/catch {bulletId, fishId, dirx, diry}: the bullet takes its gun
+        /// multiple from the fish's hit points; at 0 the fish dies and pays its multiple × that
+        /// bet (catch_success, or catch_boss for a boss, to the table; a special fish first gives
+        /// its skill). catch_failed to the shooter: reason 1 the fish lives, 2 unknown bullet, 3
+        /// no such fish.</summary>
+        void Catch(Session s, JObject p)
+        {
+            User u = s.User;
+            Table t = TableOf(u);
+            int bulletId = (int?)p["bulletId"] ?? 0, fishId = (int?)p["fishId"] ?? 0;
+            Table.Fish fish = t?.Alive(fishId, state.Clock());
+            int bet = 0;
+            int reason = t == null || !u.Bullets.TryGetValue(bulletId, out bet) ? 2 : fish == null ? 3 : 0;
+            if (reason == 2)
+            {
+                Reply(s, "catch_failed", null, new { reason, fishId, bulletId });
+                return;
+            }
+            u.Bullets.Remove(bulletId);
+            if (reason == 0 && (fish.Hp -= bet) > 0) reason = 1;
+            if (reason != 0)
+            {
+                Reply(s, "catch_failed", null, new { reason, fishId, bulletId });
+                return;
+            }
+            long gain = KillFish(u, t, fish, bet);
+            var items = new[] { new { itemId = 101, itemCount = gain } };
+            FishKind kind = fish.Kind;
+            if (kind.Special != "")
+                t.Specials[fish.Id] = new Table.Special { Kind = kind, SeatId = u.SeatId, Bet = bet, WeaponId = u.WeaponId };
+            switch (kind.Special)
+            {
+                case "drill": Broadcast(t, "drill_get", null, Body(u, new { seatId = u.SeatId, fishId })); break;
+                case "hammer": Broadcast(t, "drammer_get", null, Body(u, new { seatId = u.SeatId, fishId })); break;
+                case "palm": Broadcast(t, "rulaishenzhang_get", null, Body(u, new { seatId = u.SeatId, fishId, rounds = kind.Rounds, chip = gain })); break;
+            }
+            if (kind.Special == "boss" || kind.Special == "phoenix")
+                Broadcast(t, "catch_boss", null, Body(u, new
+                {
+                    seatId = u.SeatId, fId = fishId, weaponId = u.WeaponId, gain, items, rounds = kind.Rounds, awake_round = 0,
+                    max_rounds = kind.Rounds, isCarrierBall = false, boxId = 0,
+                }));
+            else
+                Broadcast(t, "catch_success", null, Body(u, new
+                {
+                    seatId = u.SeatId, bulletId, fishId, weaponId = u.WeaponId, items,
+                    dirx = (float?)p["dirx"] ?? 0, diry = (float?)p["diry"] ?? 0, boxId = 0,
+                }));
+        }
+
+        /// <summary>A fish dies by the player: pays multiple × bet and counts the catch for the
+        /// quests, room lottery, mini-game cards, pearls, hunt-shark damage and themes.</summary>
+        long KillFish(User u, Table t, Table.Fish fish, int bet)
+        {
+            t.Kill(fish);
+            long gain = (long)fish.Kind.Multiple * bet;
+            u.Gold += gain;
+            Quest(u, "2", 1);
+            if (fish.Kind.Multiple >= 10) { u.LotteryFish++; u.LotteryPool += gain / 10; }
+            if (fish.Kind.Multiple >= 50) u.MiniGameCards++;
+            u.CnyDamage += gain;
+            u.CnyDayDamage += gain;
+            u.Bump("theme_catch");
+            PearlDrop(u, fish);
+            return gain;
+        }
+
+        // ---- special fish skills ----
+
+        /// <summary>The seat's caught special of that skill: by its fish id, or any when fId is 0.</summary>
+        Table.Special SpecialOf(User u, Table t, int fId, string skill)
+        {
+            if (t == null) return null;
+            if (fId != 0) return t.Specials.TryGetValue(fId, out var sp) && sp.Kind.Special == skill && sp.SeatId == u.SeatId ? sp : null;
+            return t.Specials.Values.FirstOrDefault(sp => sp.Kind.Special == skill && sp.SeatId == u.SeatId);
+        }
+
+        void DrillFire(Session s, JObject p)
+        {
+            User u = s.User;
+            Table t = TableOf(u);
+            int fId = (int?)p["fId"] ?? 0;
+            int reason = SpecialOf(u, t, fId, "drill") == null ? 1 : 0;
+            JObject body = Body(u, new { reason, seatId = u.SeatId, drillFishId = fId, x = (float?)p["x"] ?? 0, y = (float?)p["y"] ?? 0 });
+            if (reason == 0) Broadcast(t, "drill_fire", null, body);
+            else s.Send("drill_fire", null, body);
+        }
+
+        /// <summary>drill_hit {hitFishId, fId}: the drill kills a fish of multiple 20 or less on its
+        /// way; bigger fish are only hit.</summary>
+        void DrillHit(Session s, JObject p)
+        {
+            User u = s.User;
+            Table t = TableOf(u);
+            var sp = SpecialOf(u, t, (int?)p["fId"] ?? 0, "drill");
+            int fishId = (int?)p["hitFishId"] ?? 0;
+            Table.Fish fish = sp == null ? null : t.Alive(fishId, state.Clock());
+            bool caught = fish != null && fish.Kind.Special == "" && fish.Kind.Multiple <= 20;
+            long gain = caught ? KillFish(u, t, fish, sp.Bet) : 0;
+            JObject body = Body(u, new { seatId = u.SeatId, fishId, weaponId = sp?.WeaponId ?? u.WeaponId, isCatched = caught ? 1 : 0, items = caught ? new[] { new { itemId = 101, itemCount = gain } } : new object[0] });
+            if (caught) Broadcast(t, "drill_hit", null, body);
+            else s.Send("drill_hit", null, body);
+        }
+
+        /// <summary>The explosions of the caught specials (drill, hammer, palm, boss rounds,
+        /// phoenix): every listed ordinary fish still alive dies and pays its multiple × the bet
+        /// the special was caught with. The special is used up (a boss after its last round).</summary>
+        void Explode(Session s, JObject p, string skill, string reply)
+        {
+            User u = s.User;
+            Table t = TableOf(u);
+            int fId = (int?)p["fId"] ?? 0;
+            var sp = SpecialOf(u, t, fId, skill);
+            var gains = new Dictionary<int, long>();
+            if (sp != null)
+            {
+                fId = t.Specials.First(kv => kv.Value == sp).Key;
+                foreach (int id in (p["fishes"] as JArray)?.Select(x => (int)x).Distinct() ?? Enumerable.Empty<int>())
+                    if (t.Alive(id, state.Clock()) is Table.Fish f && f.Kind.Special == "")
+                        gains[id] = KillFish(u, t, f, sp.Bet);
+                sp.Round++;
+                sp.Total += gains.Values.Sum();
+                Quest(u, "3", 1);
+                if (sp.Round >= Math.Max(1, sp.Kind.Rounds))
+                    t.Specials.Remove(fId);
+            }
+            long gain = gains.Values.Sum();
+            int weaponId = sp?.WeaponId ?? u.WeaponId;
+            var items = gains.ToDictionary(kv => kv.Key.ToString(), kv => kv.Value);
+            var chip = new[] { new { name = "user:chip", count = gain } };
+            object fields = reply switch
+            {
+                "drill_explode" => new { seatId = u.SeatId, drillFishId = fId, weaponId, x = (float?)p["x"] ?? 0, y = (float?)p["y"] ?? 0, gain, items },
+                "round_catch_gain" => new { seatId = u.SeatId, fId, round = sp?.Round ?? 0, chip = gain, catchFishes = chip },
+                "fire_phoenix_dead" => new { seatId = u.SeatId, fId, round = 1, chip = gain, catchFishes = gains.ToDictionary(kv => kv.Key.ToString(), kv => new[] { new { name = "user:chip", count = kv.Value } }) },
+                _ => (object)new { seatId = u.SeatId, weaponId, gain, items },
+            };
+            JObject body = Body(u, fields);
+            if (sp == null) { s.Send(reply, null, body); return; }
+            Broadcast(t, reply, null, body);
+            if (skill == "boss" && sp.Round >= sp.Kind.Rounds)
+                Broadcast(t, "catch_boss", null, Body(u, new
+                {
+                    seatId = u.SeatId, fId, weaponId, gain = sp.Total, items = new[] { new { itemId = 101, itemCount = sp.Total } },
+                    rounds = 0, awake_round = 0, max_rounds = sp.Kind.Rounds, isCarrierBall = false, boxId = 0,
+                }));
+        }
+
+        // ---- room lottery and mini game ----
+
+        /// <summary>lottery_task: after 10 catches of 10x fish a draw; the grade grows with the
+        /// pool those catches filled (reason 1: not enough catches).</summary>
+        void LotteryTask(Session s)
+        {
+            User u = s.User;
+            Table t = TableOf(u);
+            if (t == null || u.LotteryFish < 10)
+            {
+                Reply(s, "lottery_task", null, new { reason = 1, seatId = u.SeatId });
+                return;
+            }
+            int grade = (int)Math.Min(6, 1 + u.LotteryPool / 20000);
+            int prize = 1 + u.Rng.Next(6);
+            Give(u, new[] { Catalog.LotteryPrize(grade, prize) });
+            u.LotteryFish = 0;
+            u.LotteryPool = 0;
+            Broadcast(t, "lottery_task", null, Body(u, new { reason = 0, seatId = u.SeatId, reward = new { level = grade, prize = "prize" + prize } }));
+        }
+
+        /// <summary>mini_game_start: a card (one per catch of a 50x fish) opens the mermaid game:
+        /// nine coins, one witch that ends it, two mermaids (20× the bet), the rest gold (5-10×).</summary>
+        void MiniGameStart(Session s)
+        {
+            User u = s.User;
+            Table t = TableOf(u);
+            if (t == null || u.MiniGameCards == 0 || u.MiniGame != null)
+            {
+                Reply(s, "mini_game_start", null, new { reason = 1, seatId = u.SeatId, cardId = 0 });
+                return;
+            }
+            u.MiniGameCards--;
+            int bet = Catalog.WeaponMultiple(u.WeaponId);
+            var round = new MiniGameRound { CardId = 8101, Bet = bet, Types = new int[9], Wins = new int[9] };
+            var order = Enumerable.Range(0, 9).OrderBy(_ => u.Rng.Next()).ToList();
+            for (int i = 0; i < 9; i++)
+            {
+                int loc = order[i];
+                round.Types[loc] = i == 0 ? 3 : i < 3 ? 1 : 2;
+                round.Wins[loc] = i == 0 ? 0 : i < 3 ? 20 * bet : (5 + u.Rng.Next(6)) * bet;
+            }
+            u.MiniGame = round;
+            Broadcast(t, "mini_game_start", null, Body(u, new { reason = 0, seatId = u.SeatId, cardId = round.CardId }));
+        }
+
+        /// <summary>miniGame_draw {index, cardId}: turns a coin; the witch or the last gold coin
+        /// ends the game and pays the total (reason 1: no game, 2: bad or turned coin).</summary>
+        void MiniGameDraw(Session s, JObject p)
+        {
+            User u = s.User;
+            Table t = TableOf(u);
+            MiniGameRound g = u.MiniGame;
+            int loc = int.TryParse((string)p["index"], out int i) ? i : -1;
+            int reason = t == null || g == null ? 1 : loc < 0 || loc > 8 || g.Drawn.Contains(loc) ? 2 : 0;
+            if (reason != 0)
+            {
+                Reply(s, "miniGame_draw", null, new { reason, seatId = u.SeatId });
+                return;
+            }
+            g.Drawn.Add(loc);
+            g.Total += g.Wins[loc];
+            bool end = g.Types[loc] == 3 || g.Drawn.Count == 8 && !g.Drawn.Any(d => g.Types[d] == 3);
+            if (end)
+            {
+                u.Gold += g.Total;
+                u.MiniGame = null;
+            }
+            Broadcast(t, "miniGame_draw", null, Body(u, new { reason, seatId = u.SeatId, isEnd = end ? 1 : 0, loc, win = g.Wins[loc], totalWin = g.Total, reward = g.Types[loc] }));
+        }
+    }
+}
