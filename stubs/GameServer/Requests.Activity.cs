@@ -16,10 +16,11 @@ namespace GameServer
             On("game/discount_gift_lottery", (s, p) => DoleLottery(s, "game"));
             On("table_call2/discount_gift_lottery", (s, p) => DoleLottery(s, "table_call2"));
             On("game/peal_present_reward", PearlReward);
-            On("game/peal_present_notice", (s, p) => Reply(s, "game", "peal_present_notice", new { notice_info = new { countdown_sec = PearlLeft() } }));
+            On("game/peal_present_notice", PearlNotice);
             On("table_call2/peal_present_discount_gift_info", PearlBankruptGift);
             On("game/get_magicbox_info", (s, p) => MagicInfo(s));
             On("game/get_magicbox_rewards", (s, p) => MagicRewards(s));
+            On("game/magicbox_slot", (s, p) => MagicSlot(s));
             On("game/luck_roulette_buy", WheelBuy);
             On("game/close_luck_roulette_settle_tip", WheelClose);
             On("game/abandon_luck_roulette", WheelAbandon);
@@ -29,6 +30,7 @@ namespace GameServer
             On("egg_collect/start_hatch", StartHatch);
             On("egg_collect/get_hatch_rewards", HatchRewards);
             On("egg_collect/destroy_position", DestroyPit);
+            On("egg_collect/unlock_position", UnlockPit);
             On("match/list", (s, p) => Reply(s, "match", "list", new { rooms = state.Arenas.Select(r => new { rid = r.RoomId, sceneName = r.Name, type = r.Type }) }));
             On("match/reward_list", ArenaRewardList);
             On("match/enter", ArenaEnter);
@@ -50,10 +52,15 @@ namespace GameServer
 
         // ---- dole (discount gift wheel for broke players) ----
 
+        /// <summary>The wheel pays the gift's gold once more times one of these extras (the
+        /// catalog lists the multiples of the gold in all).</summary>
+        static double[] DoleExtras(Product pr) => pr.Multiples.Select(m => Math.Round(m - 1, 2)).ToArray();
+
         JObject DoleGift(string id)
         {
             Product pr = Catalog.FindProduct(id);
-            return JObject.FromObject(new { gold = pr.Content[0].Count, price = pr.Price, prodId = pr.Id, maxMultiple = (int)pr.Multiples.Max(), multiples = pr.Multiples });
+            double[] extras = DoleExtras(pr);
+            return JObject.FromObject(new { gold = pr.Content[0].Count, price = pr.Price, prodId = pr.Id, maxMultiple = (int)extras.Max(), multiples = extras });
         }
 
         /// <summary>The two dole gifts; shown (showType 1) to a broke player; needLottery once one
@@ -69,8 +76,9 @@ namespace GameServer
             });
         }
 
-        /// <summary>The bought gift's gold times a multiple rolled from its list (code 1 and no
-        /// gold when nothing was bought).</summary>
+        /// <summary>The bought gift's gold plus that gold times an extra rolled from its list, on
+        /// one reel (the second index -1: no second reel); code 1 and no gold when nothing was
+        /// bought.</summary>
         void DoleLottery(Session s, string cmd)
         {
             User u = s.User;
@@ -81,10 +89,11 @@ namespace GameServer
                 return;
             }
             u.DolePending = null;
-            int i = u.Rng.Next(pr.Multiples.Length);
-            long gold = (long)(pr.Content[0].Count * pr.Multiples[i]);
+            double[] extras = DoleExtras(pr);
+            int i = u.Rng.Next(extras.Length);
+            long gold = pr.Content[0].Count + (long)Math.Round(pr.Content[0].Count * extras[i]);
             Add(u, "user:chip", gold);
-            Reply(s, cmd, "discount_gift_lottery", new { code = 0, index = new[] { i }, multiple = new[] { pr.Multiples[i] }, goldTotal = gold, addItemCount = 0, addItemName = "" });
+            Reply(s, cmd, "discount_gift_lottery", new { code = 0, index = new[] { i, -1 }, multiple = new[] { extras[i], 0 }, goldTotal = gold, addItemCount = 0, addItemName = "" });
         }
 
         // ---- pearl gift ----
@@ -103,6 +112,13 @@ namespace GameServer
             task_id = u.PearlTask, current_peal_count = u.Pearls, require_peal_count = PearlsNeeded(u.PearlTask),
             items = PearlRewards(u.PearlTask).Select(r => new { name = r.Name, count = r.Count }),
         };
+
+        /// <summary>peal_present_notice: the time left, and the current task (fish_id 0).</summary>
+        void PearlNotice(Session s, JObject p)
+        {
+            Reply(s, "game", "peal_present_notice", new { notice_info = new { countdown_sec = PearlLeft() } });
+            Reply(s, "game", "notify_peal_task_info", new { task_info = PearlTask(s.User), countdown_sec = PearlLeft(), fish_id = 0, drop_num = 0 });
+        }
 
         /// <summary>Pearls dropped by a catch in a room: a tenth of the fish multiple.</summary>
         void PearlDrop(User u, Table.Fish fish)
@@ -169,7 +185,36 @@ namespace GameServer
             Reply(s, "game", "get_magicbox_rewards", new { res });
         }
 
+        /// <summary>magicbox_slot: opens a random unopened box and pays its reward; the thirtieth
+        /// ends the round and the boxes close again (code 1: no spin left today).</summary>
+        void MagicSlot(Session s)
+        {
+            User u = s.User;
+            MagicDay(u);
+            if (u.MagicSlots <= 0)
+            {
+                Reply(s, "game", "magicbox_slot", new { code = 1 });
+                return;
+            }
+            var closed = Enumerable.Range(1, 30).Where(pos => !u.MagicUsed.Contains(pos)).ToList();
+            int pos = closed[u.Rng.Next(closed.Count)];
+            u.MagicSlots--;
+            u.MagicUsed.Add(pos);
+            bool roundEnd = u.MagicUsed.Count >= 30;
+            if (roundEnd) u.MagicUsed.Clear();
+            Reply(s, "game", "magicbox_slot", new { code = 0, res = new { pos, isRoundEnd = roundEnd ? 1 : 0, rewards = Give(u, new[] { Catalog.MagicReward(pos) }) } });
+        }
+
         // ---- lucky wheel ----
+
+        /// <summary>The wheel as the client draws it: the catalog's three rings, the inner one's
+        /// top slot an arrow on (-1) to the jackpot row, which holds that slot's bonus.</summary>
+        static readonly int[][] Wheel =
+        {
+            Catalog.Wheels[0], Catalog.Wheels[1],
+            Catalog.Wheels[2].Take(Catalog.Wheels[2].Length - 1).Append(-1).ToArray(),
+            new[] { Catalog.Wheels[2].Last() },
+        };
 
         /// <summary>Pushed at login: the open wheel, or the result not yet closed.</summary>
         void WheelPush(Session s)
@@ -177,28 +222,28 @@ namespace GameServer
             User u = s.User;
             if (!u.WheelOpen) return;
             if (u.WheelRound >= 0)
-                Reply(s, "game", "recharge_luck_roulette_settle_info", new { info = new { wheel_deep = u.WheelRound, wheel_index = u.WheelIndex, other_addition = WheelAddition(u), base_chip = Catalog.WheelBaseChip, wheels = Catalog.Wheels } });
+                Reply(s, "game", "recharge_luck_roulette_settle_info", new { info = new { wheel_deep = u.WheelRound, wheel_index = u.WheelIndex, other_addition = WheelAddition(u), base_chip = Catalog.WheelBaseChip, wheels = Wheel } });
             else
-                Reply(s, "game", "recharge_luck_roulette_info", new { info = new { wheels = Catalog.Wheels, base_chip = Catalog.WheelBaseChip, conch = Catalog.WheelConch } });
+                Reply(s, "game", "recharge_luck_roulette_info", new { info = new { wheels = Wheel, base_chip = Catalog.WheelBaseChip, conch = Catalog.WheelConch } });
         }
 
         static int WheelAddition(User u) => (int)(Catalog.WheelBaseChip * u.Vip / 100);
 
         /// <summary>luck_roulette_buy: pays the conch, spins from the outer ring inwards (an arrow
-        /// slot moves on) and pays base × (100 + bonus)% plus 1% a VIP level (code 1: conch short
-        /// or a result still open, 2: closed).</summary>
+        /// slot moves on, past the inner ring to the jackpot) and pays base × (100 + bonus)% plus
+        /// 1% a VIP level (code 1: conch short or a result still open, 2: closed).</summary>
         void WheelBuy(Session s, JObject p)
         {
             User u = s.User;
             int code = !u.WheelOpen ? 2 : u.WheelRound >= 0 || !Pay(u, Reward.Conch(Catalog.WheelConch)) ? 1 : 0;
             if (code == 0)
             {
-                int ring = 0, index = u.Rng.Next(Catalog.Wheels[0].Length);
-                while (Catalog.Wheels[ring][index] < 0 && ring < 2)
-                    index = u.Rng.Next(Catalog.Wheels[++ring].Length);
+                int ring = 0, index = u.Rng.Next(Wheel[0].Length);
+                while (Wheel[ring][index] < 0)
+                    index = u.Rng.Next(Wheel[++ring].Length);
                 u.WheelRound = ring;
                 u.WheelIndex = index;
-                u.WheelBonus = Catalog.Wheels[ring][index];
+                u.WheelBonus = Wheel[ring][index];
                 Add(u, "user:chip", Catalog.WheelBaseChip * (100 + u.WheelBonus) / 100 + WheelAddition(u));
             }
             Reply(s, "game", "luck_roulette_buy", new { ret = new { code, info = new { wheel_deep = Math.Max(0, u.WheelRound), wheel_index = u.WheelIndex, other_addition = WheelAddition(u) } } });
@@ -243,17 +288,57 @@ namespace GameServer
 
         // ---- hatching eggs ----
 
+        /// <summary>The client shows at most this many pits.</summary>
+        const int MaxPits = 8;
+
         static int EggTier(int eggId) => Array.IndexOf(Catalog.Eggs, eggId) + 1;
+
+        /// <summary>An egg in a pit as the client knows it: tier × 1000 + its kind (one kind a tier;
+        /// the seventh tier is the mystical egg 7000).</summary>
+        static int EggCode(Pit pit)
+        {
+            int tier = EggTier(pit.Egg);
+            return tier == 7 ? 7000 : tier * 1000 + 1;
+        }
+
+        /// <summary>Conch to unlock pit n (the catalog's prices, doubling past its list).</summary>
+        static long UnlockConch(int n) => n <= Catalog.HatchUnlockConch.Length ? Catalog.HatchUnlockConch[n - 1] : Catalog.HatchUnlockConch.Last() << (n - Catalog.HatchUnlockConch.Length);
 
         Pit PitAt(User u, int pos) => u.Pits.TryGetValue(pos, out Pit pit) && pit.Egg > 0 ? pit : null;
 
+        long PitLeft(Pit pit) => Math.Max(0, pit.Start + pit.Seconds - state.Now);
+
+        /// <summary>get_total_info: the hatch tables (get_static_info: hatch seconds and merge cost
+        /// by star, the unlock prices from the third pit on, what each egg gives) and then the
+        /// pits, each with its egg and the seconds left.</summary>
         void HatchInfo(Session s)
         {
             User u = s.User;
+            Reply(s, "egg_collect", "get_static_info", new
+            {
+                code = 0,
+                res = new
+                {
+                    egg_drop_times = u.Counter("egg_drops"),
+                    mature = Enumerable.Range(1, Catalog.Eggs.Length).Select(t => new { star = t, cost_count = Catalog.HatchSeconds(t), cost_type = "currency", synthesize_cost = 0 }),
+                    unlock_prices = Enumerable.Range(3, MaxPits - 2).Select(n => new { count = UnlockConch(n) }),
+                    egg_tips = Catalog.Eggs.ToDictionary(id => (id - 10000).ToString(), id => string.Join("|", Catalog.EggReward(EggTier(id)).Select(r => (r.Name == "user:chip" ? "金币" : "水晶") + "x" + r.Count + "：100%"))),
+                },
+            });
             var positions = Enumerable.Range(1, u.PitsUnlocked).Select(pos => PitAt(u, pos) is Pit pit
-                ? new { pos, egg = pit.Egg, left = pit.Seconds, sts = pit.Start }
+                ? new { pos, egg = EggCode(pit), left = PitLeft(pit), sts = pit.Start }
                 : new { pos, egg = 0, left = 0L, sts = 0L });
             Reply(s, "egg_collect", "get_total_info", new { code = 0, res = new { max_unlock = u.PitsUnlocked, now_ts = state.Now, sts = u.CreatedDay * 86400, ets = (u.CreatedDay + 30) * 86400, positions } });
+        }
+
+        /// <summary>unlock_position: opens the next pit for its conch (code 1: all open, 2: conch
+        /// short).</summary>
+        void UnlockPit(Session s, JObject p)
+        {
+            User u = s.User;
+            int code = u.PitsUnlocked >= MaxPits ? 1 : !Pay(u, Reward.Conch(UnlockConch(u.PitsUnlocked + 1))) ? 2 : 0;
+            if (code == 0) u.PitsUnlocked++;
+            Reply(s, "egg_collect", "unlock_position", new { code, res = new { max_unlock = u.PitsUnlocked } });
         }
 
         /// <summary>start_hatch {position, eggId, useConch}: an egg from the bag goes into a free
@@ -273,20 +358,20 @@ namespace GameServer
                 u.Pits[pos] = new Pit { Egg = egg, Start = state.Now, Seconds = now ? 0 : Catalog.HatchSeconds(tier) };
             }
             Pit pit = PitAt(u, pos);
-            Reply(s, "egg_collect", "start_hatch", new { code, res = new { egg = pit?.Egg ?? 0, left = pit?.Seconds ?? 0, position = pos, sts = pit?.Start ?? 0 } });
+            Reply(s, "egg_collect", "start_hatch", new { code, res = new { egg = pit == null ? 0 : EggCode(pit), left = pit == null ? 0 : PitLeft(pit), position = pos, sts = pit?.Start ?? 0 } });
         }
 
         /// <summary>get_hatch_rewards {position, useConch}: a ripe egg's rewards; an unripe one
-        /// only with useConch, for a diamond a started minute left (code 1: empty pit, 2: not
-        /// ripe, 3: diamonds short).</summary>
+        /// only with useConch, for a diamond a whole minute left and one more (code 1: empty pit,
+        /// 2: not ripe, 3: diamonds short).</summary>
         void HatchRewards(Session s, JObject p)
         {
             User u = s.User;
             int pos = (int?)p["position"] ?? 0;
             Pit pit = PitAt(u, pos);
-            long left = pit == null ? 0 : Math.Max(0, pit.Start + pit.Seconds - state.Now);
+            long left = pit == null ? 0 : PitLeft(pit);
             bool speed = left > 0 && ((bool?)p["useConch"] ?? false);
-            int cost = (int)((left + 59) / 60);
+            int cost = (int)(left / 60 + 1);
             int code = pit == null ? 1 : left > 0 && !speed ? 2 : speed && !Pay(u, Reward.Diamond(cost)) ? 3 : 0;
             if (code != 0)
             {
@@ -298,7 +383,7 @@ namespace GameServer
             Give(u, rewards);
             Reply(s, "egg_collect", "get_hatch_rewards", new
             {
-                code, res = new { position = pos, egg = pit.Egg, is_accelerate = speed, cost_diamond = speed ? cost : 0, rewards = List(rewards) },
+                code, res = new { position = pos, egg = EggCode(pit), is_accelerate = speed, cost_diamond = speed ? cost : 0, rewards = List(rewards) },
             });
         }
 
