@@ -236,7 +236,7 @@ namespace Fish
             return map;
         }
 
-        static T Find<K, T>(Dictionary<K, T> map, K key) where T : class
+        static T Find<K, T>(ref Dictionary<K, T> map, K key) where T : class
         {
             Load();
             return key != null && map.TryGetValue(key, out T row) ? row : null;
@@ -253,7 +253,7 @@ namespace Fish
 
         public static Item GetItem(int itemId)
         {
-            return Find(items, itemId);
+            return Find(ref items, itemId);
         }
 
         /// <summary>
@@ -309,7 +309,7 @@ namespace Fish
 
         public static Weapon GetWeapon(int weaponId)
         {
-            return Find(weapons, weaponId);
+            return Find(ref weapons, weaponId);
         }
 
         /// <summary>The gold one shot of the weapon costs; 0 for an unknown weapon.</summary>
@@ -322,19 +322,19 @@ namespace Fish
         /// <summary>How the weapon unlocks the next one; null for the last one.</summary>
         public static WeaponUnlock GetWeaponUnlock(int weaponId)
         {
-            return Find(weaponUnlocks, weaponId);
+            return Find(ref weaponUnlocks, weaponId);
         }
 
         /// <summary>Forging from the weapon; null when it cannot be forged.</summary>
         public static Forge GetForge(int weaponId)
         {
-            return Find(forges, weaponId);
+            return Find(ref forges, weaponId);
         }
 
         /// <summary>The bonus of a weapon made by forging; null for a weapon not made so.</summary>
         public static WeaponForge GetWeaponForge(int weaponId)
         {
-            return Find(weaponForges, weaponId);
+            return Find(ref weaponForges, weaponId);
         }
 
         public static List<Cannon> GetCannons()
@@ -351,7 +351,7 @@ namespace Fish
 
         public static Fish GetFish(int fishId)
         {
-            return Find(fishes, fishId);
+            return Find(ref fishes, fishId);
         }
 
         public static List<Paotai> GetAllPaotai()
@@ -380,29 +380,29 @@ namespace Fish
 
         public static ConfigAchievement GetAchievement(string id)
         {
-            return Find(achievements, id);
+            return Find(ref achievements, id);
         }
 
         /// <summary>The reward of an arena reward tier (1-3 the top ranks, then 4, 5, 6).</summary>
         public static ConfigCompetitionReward GetArenaReward(int rank)
         {
-            return Find(arenaRewards, rank);
+            return Find(ref arenaRewards, rank);
         }
 
         public static DailyQuest GetDailyQuest(int questId)
         {
-            return Find(dailyQuests, questId);
+            return Find(ref dailyQuests, questId);
         }
 
         /// <summary>The reward box of that number (1-5) with the activeness it needs.</summary>
         public static DailyQuest GetDailyQuestReward(int box)
         {
-            return Find(dailyQuestRewards, box);
+            return Find(ref dailyQuestRewards, box);
         }
 
         public static ConfigLottery GetLottery(int grade)
         {
-            return Find(lotteries, grade);
+            return Find(ref lotteries, grade);
         }
 
         static ConfigLotteryPrize GetLotteryPrize(int grade, string prize)
@@ -434,13 +434,13 @@ namespace Fish
 
         public static ConfigBossEffect GetConfigBossEffect(int fishResId)
         {
-            return Find(bossEffects, fishResId);
+            return Find(ref bossEffects, fishResId);
         }
 
         /// <summary>The egg item of a hatch egg id (its tier is the id / 1000); 0 if unknown.</summary>
         public static int GetConfigEggId(int eggId)
         {
-            ConfigEgg egg = Find(eggs, eggId / 1000);
+            ConfigEgg egg = Find(ref eggs, eggId / 1000);
             return egg != null ? egg.itemId : 0;
         }
     }

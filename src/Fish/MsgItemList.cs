@@ -33,9 +33,9 @@ namespace Fish{
 				itemsArr.kindId = Int(itemsObj, "kindId");
 				itemsArr.name = String(itemsObj, "name");
 				itemsArr.count = Int(itemsObj, "count");
-				// actions keeps the raw array; expireConf, expires and singleMode are never filled
-				// here.
+				// actions keeps the raw array; expireConf and singleMode are never filled here.
 				itemsArr.actions = (JArray)itemsObj.GetValue("actions");
+				itemsArr.expires = Int(itemsObj, "expires");
 				itemsArr.special = String(itemsObj, "special");
 				val.items.Add(itemsArr);
 			}

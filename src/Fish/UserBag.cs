@@ -190,7 +190,7 @@ namespace Fish
             // Seconds left until expiry, measured against server time rather than the device
             // clock. Zero or negative gives an empty string, so an expired item shows its
             // description with nothing appended.
-            int timeDiff = (int)(expires - Utils.GetServerNowTime());
+            int timeDiff = (int)(expires - Utils.GetServerNowTime() / 1000);
             if (timeDiff <= 0)
             {
                 return "";

@@ -5,7 +5,8 @@
 //     "children": [ { "name": "Panel", "children": [ ... ] } ] }
 // "scripts" names the scripts on a node (full or short type name); "fields" sets serialized fields
 // of those scripts: an object field takes a path from the view's root ("" is the root), other
-// fields take the JSON value. "events" wires an event of the node's components (a button's
+// fields take the JSON value; null leaves an object field empty (no blank is made for it); an
+// engine component's settable property (a ScrollRect's "content") may be named like a field. "events" wires an event of the node's components (a button's
 // onClick, a toggle's onValueChanged...) to a method of the script on the target path, with an
 // optional fixed argument, as Unity's inspector does. Art is not drawn, so a serialized field that the view leaves empty
 // gets a blank object of its type: a child named after the field (an existing one with that name
@@ -77,11 +78,12 @@ namespace UnityEngine
         static GameObject Build(JObject json, string name)
         {
             var scripts = new List<KeyValuePair<GameObject, JObject>>();
+            var nulls = new HashSet<(Component, FieldInfo)>();
             var root = Build(json, null, name, scripts);
-            foreach (var pair in scripts) SetFields(root, pair.Key, pair.Value);
+            foreach (var pair in scripts) SetFields(root, pair.Key, pair.Value, nulls);
             foreach (var pair in scripts) AddEvents(root, pair.Key, pair.Value);
             foreach (var pair in scripts)
-                foreach (var c in pair.Key.components.ToArray()) FillBlanks(c, 0);
+                foreach (var c in pair.Key.components.ToArray()) FillBlanks(c, 0, nulls);
             return root;
         }
 
@@ -139,15 +141,27 @@ namespace UnityEngine
                 }
         }
 
-        static void SetFields(GameObject root, GameObject go, JObject node)
+        static void SetFields(GameObject root, GameObject go, JObject node, HashSet<(Component, FieldInfo)> nulls)
         {
             if (!(node["fields"] is JObject fields)) return;
             foreach (var prop in fields.Properties())
             {
                 bool set = false;
                 foreach (var c in go.components)
+                {
                     foreach (var f in SerializedFields(c.GetType()))
-                        if (f.Name == prop.Name) { f.SetValue(c, Convert(root, prop.Value, f.FieldType)); set = true; }
+                        if (f.Name == prop.Name)
+                        {
+                            f.SetValue(c, Convert(root, prop.Value, f.FieldType));
+                            if (prop.Value.Type == JTokenType.Null) nulls.Add((c, f));
+                            set = true;
+                        }
+                    if (!set && c.GetType().Assembly == typeof(Object).Assembly && c.GetType().GetProperty(prop.Name) is PropertyInfo p && p.CanWrite)
+                    {
+                        p.SetValue(c, Convert(root, prop.Value, p.PropertyType));
+                        set = true;
+                    }
+                }
                 if (!set) throw new InvalidDataException("View " + go.name + ": no field " + prop.Name);
             }
         }
@@ -205,12 +219,12 @@ namespace UnityEngine
             return AssetBundle.Blank(type, name);
         }
 
-        static void FillBlanks(Component c, int depth)
+        static void FillBlanks(Component c, int depth, HashSet<(Component, FieldInfo)> nulls)
         {
             if (c is Transform || depth > MaxBlankDepth) return;
             foreach (var f in SerializedFields(c.GetType()))
             {
-                if (f.IsDefined(typeof(HideInInspector))) continue;
+                if (f.IsDefined(typeof(HideInInspector)) || nulls.Contains((c, f))) continue;
                 object v = f.GetValue(c);
                 Type type = f.FieldType;
                 if (typeof(Object).IsAssignableFrom(type))
@@ -223,7 +237,7 @@ namespace UnityEngine
                         var child = FindChild(c.transform, f.Name) ?? NewChild(c.transform, f.Name);
                         bool added = typeof(Component).IsAssignableFrom(type) && child.gameObject.GetComponent(type) == null;
                         blank = ObjectOn(child.gameObject, type, f.Name);
-                        if (added && blank is Component bc) FillBlanks(bc, depth + 1);
+                        if (added && blank is Component bc) FillBlanks(bc, depth + 1, nulls);
                     }
                     else blank = AssetBundle.Blank(type, f.Name);
                     f.SetValue(c, blank);

@@ -1,0 +1,322 @@
+using System;
+using System.Linq;
+using Fish;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Issue 10: the bag (view, use, buy, sell, phone card), cannons (change, upgrade) and forge.
+    /// </summary>
+    public class BagTests
+    {
+        const string BagPath = "Canvas/Popup/bag/anchor/";
+        const string GunPath = "Canvas/Popup/gun/anchor/changeGun/";
+
+        /// <summary>
+        /// Signs in through the program's own code until the login view lands: the SDK stand-in's
+        /// guest sign-in, then SDK.GetConn and NetMonitor.Inst.Connect as LoginUI.OnSdkLoginSuccess
+        /// and OnGetConnResponse do. setup changes the server's player before it logs in.
+        /// </summary>
+        static void LogIn(Harness h, Action<GameServer.User> setup = null)
+        {
+            h.Launch();
+            Assert.True(h.RunUntil(() => Global.currentScene == "login"));
+            bool finished = false;
+            Action<object[]> onLogin = arr =>
+            {
+                var args = (JObject)arr[0];
+                Me.userId = (int)args["userId"];
+                Global.token = (string)args["token"];
+                lock (h.Server.State.SyncRoot) setup?.Invoke(h.Server.State.Login(Global.token));
+                SDK.GetConn((code, json) =>
+                {
+                    var body = JObject.Parse(json);
+                    NetMonitor.Inst.Connect((string)body["ip"], (int)body["port"]);
+                });
+            };
+            Action<object[]> onFinish = arr => finished = true;
+            EventCenter.Listen("login_success_ret", onLogin);
+            EventCenter.Listen("login_finish", onFinish);
+            Framework4Unity.Instance.sdkInterface.loginByType("tyGuest");
+            bool done = h.RunUntil(() => finished);
+            EventCenter.Ignore("login_success_ret", onLogin);
+            EventCenter.Ignore("login_finish", onFinish);
+            Assert.True(done);
+            h.Frames(2);
+        }
+
+        /// <summary>LobbyUI.OnBtnPack's code (the lobby view has not landed yet).</summary>
+        static void OpenBag(Harness h)
+        {
+            UIPopup.Load("ui_bag", "bag");
+            h.Frames(2);
+        }
+
+        /// <summary>LobbyUI.OnBtnGun's code: the equip window opens on the server's battery info.</summary>
+        static void OpenEquip(Harness h)
+        {
+            Equip.showForge = true;
+            NetSender.SendFishMsg("game", "get_new_battery_upgarde_info");
+            Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/gun") != null));
+            h.Frames(2);
+        }
+
+        /// <summary>Clicks the bag cell of an item (the cells follow Bag.itemArr's order).</summary>
+        static void ClickCell(int itemId)
+        {
+            int index = Bag.itemArr.FindIndex(i => i.itemId == itemId);
+            Assert.True(index >= 0, "no cell for " + itemId);
+            HostInput.Find(BagPath + "scroll/content").transform.GetChild(index).GetComponent<Button>().Press();
+        }
+
+        static string Text(string path)
+        {
+            var go = HostInput.Find(path);
+            return go.GetComponent<Text>()?.text ?? go.GetComponent<TMPro.TMP_Text>().text;
+        }
+
+        static bool BoxShows(string text) =>
+            UnityEngine.Object.FindObjectsOfType<MessageBox>().Any(b => b.textContent.text == text);
+
+        static int Count(int itemId) => Bag.inst.GetItemInfoById(itemId)?.count ?? 0;
+
+        static int ServerCount(Harness h, int serverId)
+        {
+            lock (h.Server.State.SyncRoot) return h.Server.State.FindUser(Me.userId).ItemCount(serverId);
+        }
+
+        // ---- jobs ----
+
+        [Fact]
+        public void BagShowsTheServersItems()
+        {
+            using var h = new Harness();
+            LogIn(h, u => { u.Items[13111] = 12; u.Items[13106] = 3; });
+            OpenBag(h);
+
+            Assert.Equal(Bag.itemArr.Count, HostInput.Find(BagPath + "scroll/content").transform.childCount);
+            ClickCell(3111);
+            Assert.Equal("紫水晶", Text(BagPath + "detail/item_name"));
+            Assert.Equal("分解", Text(BagPath + "detail/btn_left/text"));
+            Assert.Equal("出售", Text(BagPath + "detail/btn_right/text"));
+            Assert.Equal(12, Count(3111));
+        }
+
+        [Fact]
+        public void ResolvingCrystalsTakesTheServersCounts()
+        {
+            using var h = new Harness();
+            LogIn(h, u => u.Items[13111] = 12);
+            OpenBag(h);
+            ClickCell(3111);
+
+            Assert.True(HostInput.Click(BagPath + "detail/btn_left"));
+            Assert.True(BoxShows("是否分解10个紫水晶？"));
+            Assert.True(HostInput.Click("Canvas/Popup/message_box/anchor/btn_ok"));
+            Assert.True(h.RunUntil(() => BoxShows("分解成功，获得5个原晶石")));
+            Assert.True(h.RunUntil(() => Count(3111) == ServerCount(h, 13111) && Count(3115) == ServerCount(h, 13115)));
+            Assert.Equal(2, Count(3111));
+        }
+
+        [Fact]
+        public void SellingAWholeStackEmptiesItsCell()
+        {
+            using var h = new Harness();
+            LogIn(h, u => { u.Items[13112] = 4; u.Gold = 1000; });
+            OpenBag(h);
+            int cells = Bag.itemArr.Count;
+            ClickCell(3112);
+
+            Assert.True(HostInput.Click(BagPath + "detail/btn_right"));
+            Assert.True(HostInput.Click("Canvas/bag_sell/anchor/btn_max"));
+            Assert.Equal("4", Text("Canvas/bag_sell/anchor/number"));
+            Assert.Equal("8000", Text("Canvas/bag_sell/anchor/gain"));
+            Assert.True(HostInput.Click("Canvas/bag_sell/anchor/btn_ok"));
+
+            Assert.True(h.RunUntil(() => Bag.inst.GetItemInfoById(3112) == null));
+            Assert.Equal(9000, Me.HandlerGetGold());
+            h.Frames(2);
+            Assert.Equal(cells - 1, HostInput.Find(BagPath + "scroll/content").transform.childCount);
+        }
+
+        [Fact]
+        public void BuyingABombBelowVip2IsRefused()
+        {
+            using var h = new Harness();
+            LogIn(h, u => u.Items[13110] = 1);
+            OpenBag(h);
+            ClickCell(3110);
+
+            Assert.True(HostInput.Click(BagPath + "detail/btn_left"));
+            Assert.True(BoxShows("需要VIP2才能购买核弹技能哦"));
+            Assert.Null(HostInput.Find("Canvas/bag_buy"));
+        }
+
+        [Fact]
+        public void PhoneCardIsExchangedForTheTypedNumber()
+        {
+            using var h = new Harness();
+            LogIn(h, u => u.Items[13701] = 1);
+            OpenBag(h);
+            ClickCell(3701);
+
+            Assert.True(HostInput.Click(BagPath + "detail/btn_left"));
+            Assert.True(HostInput.Type("Canvas/bag_card_use/anchor/mobile", "13800138000"));
+            Assert.True(HostInput.Type("Canvas/bag_card_use/anchor/mobile_again", "13800138000"));
+            Assert.True(HostInput.Click("Canvas/bag_card_use/anchor/btn_ok"));
+
+            Assert.True(h.RunUntil(() => UnityEngine.Object.FindObjectsOfType<MessageBox>().Any(b => b.textContent.text.Contains("3个工作日"))));
+            Assert.True(h.RunUntil(() => Bag.inst.GetItemInfoById(3701) == null));
+            Assert.Equal(0, ServerCount(h, 13701));
+        }
+
+        [Fact]
+        public void ChangingTheCannonEquipsIt()
+        {
+            using var h = new Harness();
+            LogIn(h, u => u.Cannons[2] = 1);
+            OpenEquip(h);
+            var list = HostInput.Find(GunPath + "list/content").transform;
+            int index = Weapon.allGunList.IndexOf(2);
+
+            list.GetChild(index).GetComponent<Toggle>().Press();
+            Assert.Equal("装备", Text(GunPath + "btn/text"));
+            Assert.True(HostInput.Click(GunPath + "btn"));
+
+            Assert.True(h.RunUntil(() => Weapon.inst.gunCrgId == 2));
+            Assert.Equal("已装备", Text(GunPath + "btn/text"));
+            lock (h.Server.State.SyncRoot) Assert.Equal(2, h.Server.State.FindUser(Me.userId).GunCrgId);
+        }
+
+        [Fact]
+        public void ForgingWithRawCrystalsRaisesTheWeapon()
+        {
+            using var h = new Harness();
+            LogIn(h, u =>
+            {
+                u.WeaponId = 2136;
+                u.Diamond = 100;
+                foreach (int c in new[] { 13111, 13112, 13113, 13114, 13115 }) u.Items[c] = 5;
+            });
+            OpenEquip(h);
+            const string forge = "Canvas/Popup/gun/anchor/forge/";
+            Assert.NotNull(HostInput.Find(forge));
+
+            Assert.True(HostInput.Click(forge + "raw"));
+            Assert.True(HostInput.Click(forge + "btn_forge"));
+
+            Assert.True(h.RunUntil(() => Me.weaponId == 2137));
+            Assert.True(h.RunUntil(() => Count(3111) == 0 && Count(3115) == 0));
+            Assert.True(HostInput.Click(forge + "btn_skip"));
+            Assert.Equal(Config.GetWeapon(2137).multiple.ToString(), Text(forge + "cur_weapon"));
+        }
+
+        // ---- rules ----
+
+        [Fact]
+        public void ExpiryShowsTheLargestWholeUnitLeft()
+        {
+            using var h = new Harness();
+            LogIn(h, u =>
+            {
+                long now = h.Server.State.Now;
+                u.Items[13111] = 1; u.ItemExpiry[13111] = now + 129600;
+                u.Items[13112] = 1; u.ItemExpiry[13112] = now + 5000;
+                u.Items[13113] = 1; u.ItemExpiry[13113] = now + 200;
+                u.Items[13114] = 1;
+            });
+            OpenBag(h);
+
+            string Des(int id) { ClickCell(id); return Text(BagPath + "detail/item_des"); }
+            Assert.EndsWith("（1天后自动销毁）", Des(3111));
+            Assert.EndsWith("（1小时后自动销毁）", Des(3112));
+            Assert.EndsWith("（3分钟后自动销毁）", Des(3113));
+            Assert.Equal(Config.Str("string_item_3114_miaoshu"), Des(3114));
+        }
+
+        [Fact]
+        public void BuyWindowCountsCostAndResults()
+        {
+            using var h = new Harness();
+            LogIn(h, u => { u.Items[13103] = 1; u.Items[13101] = 999999; u.Diamond = 20; });
+            OpenBag(h);
+
+            ClickCell(3101);
+            Assert.True(HostInput.Click(BagPath + "detail/btn_left"));
+            Assert.True(BoxShows("道具数量已达上限"));
+
+            ClickCell(3103);
+            Assert.True(HostInput.Click(BagPath + "detail/btn_left"));
+            Assert.True(HostInput.Click("Canvas/bag_buy/anchor/btn_add"));
+            Assert.Equal("10", Text("Canvas/bag_buy/anchor/cost"));
+            Assert.True(HostInput.Click("Canvas/bag_buy/anchor/btn_ok"));
+            Assert.True(h.RunUntil(() => BoxShows("购买成功") && Count(3103) == 3));
+
+            Assert.True(HostInput.Click(BagPath + "detail/btn_left"));
+            for (int i = 0; i < 2; i++) HostInput.Click("Canvas/bag_buy/anchor/btn_add");
+            Assert.Equal("15", Text("Canvas/bag_buy/anchor/cost"));
+            Assert.True(HostInput.Click("Canvas/bag_buy/anchor/btn_ok"));
+            Assert.True(h.RunUntil(() => BoxShows("钻石不足")));
+            Assert.Equal(3, Count(3103));
+        }
+
+        [Fact]
+        public void ActionSwitchBranches()
+        {
+            using var h = new Harness();
+            LogIn(h, u => { u.Items[13113] = 9; u.Items[13110] = 3; u.Items[13511] = 1; u.Items[13554] = 1; });
+            OpenBag(h);
+
+            ClickCell(3113);
+            HostInput.Click(BagPath + "detail/btn_left");
+            Assert.True(BoxShows("您的黄水晶不足10个"));
+
+            ClickCell(3110);
+            HostInput.Click(BagPath + "detail/btn_right");
+            Assert.True(BoxShows("您的核弹不足10个"));
+
+            ClickCell(3511);
+            HostInput.Click(BagPath + "detail/btn_left");
+            Assert.True(h.RunUntil(() => BoxShows("恭喜您解锁了此绝版炮台") && Bag.inst.GetItemInfoById(3511) == null));
+
+            ClickCell(3554);
+            HostInput.Click(BagPath + "detail/btn_left");
+            Assert.Equal("lianjinlu", Artifact.initArtifact);
+            Assert.NotNull(HostInput.Find("Canvas/Popup/main"));
+            Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/bag") == null));
+        }
+
+        [Fact]
+        public void CannonButtonFollowsOwnershipLevelAndCrystals()
+        {
+            using var h = new Harness();
+            LogIn(h, u => { u.Cannons[2] = 1; u.Items[13115] = 10; });
+            OpenEquip(h);
+            var list = HostInput.Find(GunPath + "list/content").transform;
+            var levels = HostInput.Find(GunPath + "levels/content").transform;
+
+            list.GetChild(Weapon.allGunList.IndexOf(3)).GetComponent<Toggle>().Press();
+            Assert.Equal("获取", Text(GunPath + "btn/text"));
+
+            list.GetChild(Weapon.allGunList.IndexOf(2)).GetComponent<Toggle>().Press();
+            levels.GetChild(2).GetComponent<Toggle>().Press();
+            HostInput.Click(GunPath + "btn");
+            Assert.True(BoxShows("请先升到2阶"));
+
+            levels.GetChild(1).GetComponent<Toggle>().Press();
+            Assert.Equal("升阶", Text(GunPath + "btn/text"));
+            HostInput.Click(GunPath + "btn");
+            Assert.True(h.RunUntil(() => BoxShows("升阶成功，当前2阶")));
+            Assert.True(h.RunUntil(() => Count(3115) == 0));
+
+            levels.GetChild(2).GetComponent<Toggle>().Press();
+            Assert.Equal("获取", Text(GunPath + "btn/text"));
+            HostInput.Click(GunPath + "btn");
+            Assert.True(BoxShows("升阶需要原晶石×20"));
+        }
+    }
+}
