@@ -5,12 +5,13 @@
 //     "children": [ { "name": "Panel", "children": [ ... ] } ] }
 // "scripts" names the scripts on a node (full or short type name); "fields" sets serialized fields
 // of those scripts: an object field takes a path from the view's root ("" is the root), other
-// fields take the JSON value; null leaves an object field empty (no blank is made for it); an
-// engine component's settable property (a ScrollRect's "content") may be named like a field. "events" wires an event of the node's components (a button's
+// fields take the JSON value (null leaves an object field empty: no blank is made for it); a name
+// that no script has sets a property of an engine component of the node (an input field's
+// "textComponent", a text's "text"). "events" wires an event of the node's components (a button's
 // onClick, a toggle's onValueChanged...) to a method of the script on the target path, with an
-// optional fixed argument, as Unity's inspector does. Art is not drawn, so a serialized field that the view leaves empty
-// gets a blank object of its type: a child named after the field (an existing one with that name
-// is used), a blank sprite, texture or sound, an empty list or text.
+// optional fixed argument, as Unity's inspector does. Art is not drawn, so a serialized field that
+// the view leaves empty gets a blank object of its type: a child named after the field (an
+// existing one with that name is used), a blank sprite, texture or sound, an empty list or text.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -148,7 +149,6 @@ namespace UnityEngine
             {
                 bool set = false;
                 foreach (var c in go.components)
-                {
                     foreach (var f in SerializedFields(c.GetType()))
                         if (f.Name == prop.Name)
                         {
@@ -156,12 +156,13 @@ namespace UnityEngine
                             if (prop.Value.Type == JTokenType.Null) nulls.Add((c, f));
                             set = true;
                         }
-                    if (!set && c.GetType().Assembly == typeof(Object).Assembly && c.GetType().GetProperty(prop.Name) is PropertyInfo p && p.CanWrite)
+                // An engine component's own settings (an input field's textComponent, a text's text...).
+                if (!set)
+                    foreach (var c in go.components)
                     {
-                        p.SetValue(c, Convert(root, prop.Value, p.PropertyType));
-                        set = true;
+                        var p = c.GetType().Assembly == typeof(Object).Assembly ? c.GetType().GetProperty(prop.Name) : null;
+                        if (p != null && p.CanWrite) { p.SetValue(c, Convert(root, prop.Value, p.PropertyType)); set = true; break; }
                     }
-                }
                 if (!set) throw new InvalidDataException("View " + go.name + ": no field " + prop.Name);
             }
         }
