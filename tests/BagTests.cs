@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Fish;
-using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -17,36 +16,24 @@ namespace Tests
         const string GunPath = "Canvas/Popup/gun/anchor/changeGun/";
 
         /// <summary>
-        /// Signs in through the program's own code until the login view lands: the SDK stand-in's
-        /// guest sign-in, then SDK.GetConn and NetMonitor.Inst.Connect as LoginUI.OnSdkLoginSuccess
-        /// and OnGetConnResponse do. setup changes the server's player before it logs in.
+        /// Starts the program and signs in as a guest through the login view, as a user clicks it,
+        /// into the lobby. setup changes the server's player (10001, the guest's id) before that;
+        /// it has played before (exp), so the lobby does not start the tutorial.
         /// </summary>
-        static void LogIn(Harness h, Action<GameServer.User> setup = null)
+        static Harness LogIn(Action<GameServer.User> setup = null)
         {
+            const string login = "Canvas/Popup/login/";
+            Me.ForceLogout();
+            var h = new Harness(s => { var u = s.Login("10001"); u.Exp = 100; setup?.Invoke(u); });
             h.Launch();
-            Assert.True(h.RunUntil(() => Global.currentScene == "login"));
-            bool finished = false;
-            Action<object[]> onLogin = arr =>
-            {
-                var args = (JObject)arr[0];
-                Me.userId = (int)args["userId"];
-                Global.token = (string)args["token"];
-                lock (h.Server.State.SyncRoot) setup?.Invoke(h.Server.State.Login(Global.token));
-                SDK.GetConn((code, json) =>
-                {
-                    var body = JObject.Parse(json);
-                    NetMonitor.Inst.Connect((string)body["ip"], (int)body["port"]);
-                });
-            };
-            Action<object[]> onFinish = arr => finished = true;
-            EventCenter.Listen("login_success_ret", onLogin);
-            EventCenter.Listen("login_finish", onFinish);
-            Framework4Unity.Instance.sdkInterface.loginByType("tyGuest");
-            bool done = h.RunUntil(() => finished);
-            EventCenter.Ignore("login_success_ret", onLogin);
-            EventCenter.Ignore("login_finish", onFinish);
-            Assert.True(done);
-            h.Frames(2);
+            Assert.True(h.RunUntil(() => HostInput.Find(login + "PrivacyTip") != null));
+            Assert.True(HostInput.Click(login + "PrivacyTip/normal/btnAgree"));
+            Assert.True(h.RunUntil(() => HostInput.Find(login + "LoginView/LoginButtons").activeSelf));
+            Assert.True(HostInput.Click(login + "privacy/toggle"));
+            Assert.True(HostInput.Click(login + "LoginView/LoginButtons/btnRight"));
+            Assert.True(h.RunUntil(() => Global.currentScene == "lobby" && HostInput.Find("Canvas/Popup") != null));
+            h.Frames(5);
+            return h;
         }
 
         /// <summary>LobbyUI.OnBtnPack's code (the lobby view has not landed yet).</summary>
@@ -94,8 +81,7 @@ namespace Tests
         [Fact]
         public void BagShowsTheServersItems()
         {
-            using var h = new Harness();
-            LogIn(h, u => { u.Items[13111] = 12; u.Items[13106] = 3; });
+            using var h = LogIn(u => { u.Items[13111] = 12; u.Items[13106] = 3; });
             OpenBag(h);
 
             Assert.Equal(Bag.itemArr.Count, HostInput.Find(BagPath + "scroll/content").transform.childCount);
@@ -109,8 +95,7 @@ namespace Tests
         [Fact]
         public void ResolvingCrystalsTakesTheServersCounts()
         {
-            using var h = new Harness();
-            LogIn(h, u => u.Items[13111] = 12);
+            using var h = LogIn(u => u.Items[13111] = 12);
             OpenBag(h);
             ClickCell(3111);
 
@@ -125,8 +110,7 @@ namespace Tests
         [Fact]
         public void SellingAWholeStackEmptiesItsCell()
         {
-            using var h = new Harness();
-            LogIn(h, u => { u.Items[13112] = 4; u.Gold = 1000; });
+            using var h = LogIn(u => { u.Items[13112] = 4; u.Gold = 1000; });
             OpenBag(h);
             int cells = Bag.itemArr.Count;
             ClickCell(3112);
@@ -146,8 +130,7 @@ namespace Tests
         [Fact]
         public void BuyingABombBelowVip2IsRefused()
         {
-            using var h = new Harness();
-            LogIn(h, u => u.Items[13110] = 1);
+            using var h = LogIn(u => u.Items[13110] = 1);
             OpenBag(h);
             ClickCell(3110);
 
@@ -159,8 +142,7 @@ namespace Tests
         [Fact]
         public void PhoneCardIsExchangedForTheTypedNumber()
         {
-            using var h = new Harness();
-            LogIn(h, u => u.Items[13701] = 1);
+            using var h = LogIn(u => u.Items[13701] = 1);
             OpenBag(h);
             ClickCell(3701);
 
@@ -177,8 +159,7 @@ namespace Tests
         [Fact]
         public void ChangingTheCannonEquipsIt()
         {
-            using var h = new Harness();
-            LogIn(h, u => u.Cannons[2] = 1);
+            using var h = LogIn(u => u.Cannons[2] = 1);
             OpenEquip(h);
             var list = HostInput.Find(GunPath + "list/content").transform;
             int index = Weapon.allGunList.IndexOf(2);
@@ -195,8 +176,7 @@ namespace Tests
         [Fact]
         public void ForgingWithRawCrystalsRaisesTheWeapon()
         {
-            using var h = new Harness();
-            LogIn(h, u =>
+            using var h = LogIn(u =>
             {
                 u.WeaponId = 2136;
                 u.Diamond = 100;
@@ -220,10 +200,9 @@ namespace Tests
         [Fact]
         public void ExpiryShowsTheLargestWholeUnitLeft()
         {
-            using var h = new Harness();
-            LogIn(h, u =>
+            using var h = LogIn(u =>
             {
-                long now = h.Server.State.Now;
+                long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
                 u.Items[13111] = 1; u.ItemExpiry[13111] = now + 129600;
                 u.Items[13112] = 1; u.ItemExpiry[13112] = now + 5000;
                 u.Items[13113] = 1; u.ItemExpiry[13113] = now + 200;
@@ -241,8 +220,7 @@ namespace Tests
         [Fact]
         public void BuyWindowCountsCostAndResults()
         {
-            using var h = new Harness();
-            LogIn(h, u => { u.Items[13103] = 1; u.Items[13101] = 999999; u.Diamond = 20; });
+            using var h = LogIn(u => { u.Items[13103] = 1; u.Items[13101] = 999999; u.Diamond = 20; });
             OpenBag(h);
 
             ClickCell(3101);
@@ -267,8 +245,7 @@ namespace Tests
         [Fact]
         public void ActionSwitchBranches()
         {
-            using var h = new Harness();
-            LogIn(h, u => { u.Items[13113] = 9; u.Items[13110] = 3; u.Items[13511] = 1; u.Items[13554] = 1; });
+            using var h = LogIn(u => { u.Items[13113] = 9; u.Items[13110] = 3; u.Items[13511] = 1; u.Items[13554] = 1; });
             OpenBag(h);
 
             ClickCell(3113);
@@ -293,8 +270,7 @@ namespace Tests
         [Fact]
         public void CannonButtonFollowsOwnershipLevelAndCrystals()
         {
-            using var h = new Harness();
-            LogIn(h, u => { u.Cannons[2] = 1; u.Items[13115] = 10; });
+            using var h = LogIn(u => { u.Cannons[2] = 1; u.Items[13115] = 10; });
             OpenEquip(h);
             var list = HostInput.Find(GunPath + "list/content").transform;
             var levels = HostInput.Find(GunPath + "levels/content").transform;
