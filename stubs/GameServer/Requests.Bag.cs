@@ -50,7 +50,7 @@ namespace GameServer
             var items = u.Items.Where(kv => kv.Value > 0).Select(kv => new
             {
                 id = kv.Key, kindId = kv.Key, name = "item:" + kv.Key, count = kv.Value, actions = new string[0],
-                expires = u.ItemExpiry.TryGetValue(kv.Key, out long end) ? end - now : 0, special = "",
+                expires = u.ItemExpiry.TryGetValue(kv.Key, out long end) ? end : 0, special = "",
             });
             Reply(s, "item", "list", new { tabs = new[] { new { name = "bag", items } } });
         }
@@ -62,10 +62,10 @@ namespace GameServer
             User u = s.User;
             int id = Sid(p["itemId"]);
             int count = Math.Max(1, (int?)p["count"] ?? 1);
-            int code = !Catalog.ItemPrices.TryGetValue(id, out int price) ? 1
-                : Catalog.ItemVip.TryGetValue(id, out int vip) && u.Vip < vip ? 4
-                : u.ItemCount(id) + count > Catalog.MaxItemCount ? 3
-                : !Pay(u, Reward.Diamond((long)price * count)) ? 2 : 0;
+            int code = !Catalog.ItemPrices.TryGetValue(id, out int price) ? 4
+                : Catalog.ItemVip.TryGetValue(id, out int vip) && u.Vip < vip ? 2
+                : u.ItemCount(id) + count > Catalog.MaxItemCount ? 6
+                : !Pay(u, Reward.Diamond((long)price * count)) ? 1 : 0;
             if (code == 0) Add(u, "item:" + id, count);
             Reply(s, "item", "fish_buy", new { code, itemId = id, count = u.ItemCount(id) });
         }
