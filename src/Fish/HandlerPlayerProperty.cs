@@ -141,6 +141,8 @@ namespace Fish
                 return;
             SetGold(data.chip);
             SetDiamond(data.diamond);
+            conch = data.conch;
+            EventCenter.Trigger("conch_info_chg", conch);
         }
 
         /// <summary>Takes the counts of the items shown here from the bag (on "item_list_recive" and "bag_item_change").</summary>

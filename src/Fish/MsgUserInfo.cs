@@ -8,7 +8,7 @@ namespace Fish
     public class MsgUserInfo : MsgBase
     {
         /// <summary>
-        /// Profile and wallet; super_vip stays -1 when not sent.
+        /// Profile and wallet (chip, diamond, conch = vouchers); super_vip stays -1 when not sent.
         /// </summary>
         public class UData
         {
@@ -17,6 +17,7 @@ namespace Fish
             public int sex;
             public long chip;
             public long diamond;
+            public int conch;
             public int charm;
             public int exp;
             public int level;

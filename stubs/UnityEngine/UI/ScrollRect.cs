@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.UI.ScrollRect (Unity UI package): no layout runs, so the normalized
 // positions are kept as set (0..1 expected) and reported through onValueChanged when they change.
-// A drag sent to it moves the content by the drag's delta on the axes that scroll.
+// A drag sent to it moves the content by the drag's delta on the axes that scroll. A view cannot
+// set a stand-in's fields, so an unset content is the child "Viewport/Content" (Unity's default).
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -19,7 +20,13 @@ namespace UnityEngine.UI
         PerInstance<ScrollRectEvent> m_OnValueChanged;
         bool m_Dragging;
 
-        public RectTransform content { get; set; }
+        RectTransform m_Content;
+
+        public RectTransform content
+        {
+            get { return m_Content != null ? m_Content : (m_Content = transform.Find("Viewport/Content") as RectTransform); }
+            set { m_Content = value; }
+        }
         public RectTransform viewport { get; set; }
         public bool horizontal { get; set; } = true;
         public bool vertical { get; set; } = true;

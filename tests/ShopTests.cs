@@ -1,0 +1,342 @@
+using System;
+using System.Linq;
+using Fish;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Shop, payment and currency (jobs 40-52). The login and lobby views are not written yet, so
+    /// LogIn signs in through the program's own calls as LoginUI does (the SDK stand-in's guest
+    /// login, SDK.GetConn, NetMonitor.Inst.Connect), stays in the login scene and asks for the shop
+    /// data as the lobby's start does; the shop then opens through its entry, Shop.ShowWindow (what
+    /// LobbyUI's buttons call). The balance the screens show is HandlerPlayerProperty's.
+    /// </summary>
+    public class ShopTests
+    {
+        const string NewerShop = "Canvas/Popup/newer_shop/anchor/";
+        const string Cancelled = "哎～～充值未能成功！渔场里又少了一个高富帅了！";
+
+        /// <summary>Logs in a guest; account sets up the server's player before the socket login.</summary>
+        static GameServer.User LogIn(Harness h, Action<GameServer.User> account = null)
+        {
+            h.Launch();
+            Assert.True(h.RunUntil(() => Global.currentScene == "login"));
+            GameServer.User user = null;
+            bool finished = false, giftStore = false;
+            Action<object[]> onLogin = a =>
+            {
+                // LoginUI.OnSdkLoginSuccess and OnGetConnResponse.
+                var args = (JObject)a[0];
+                Me.userId = (int)args["userId"];
+                Global.token = (string)args["token"];
+                Global.jwttoken = (string)args["jwttoken"];
+                lock (h.Server.State.SyncRoot)
+                {
+                    user = h.Server.State.Login(Global.token);
+                    // The lucky-wheel activity (another job's views) is not running for this player.
+                    user.WheelOpen = false;
+                    account?.Invoke(user);
+                }
+                SDK.GetConn((code, json) =>
+                {
+                    var body = JObject.Parse(json);
+                    NetMonitor.Inst.Connect((string)body["ip"], (int)body["port"]);
+                });
+            };
+            Action<object[]> onIdentify = a =>
+            {
+                // LoginUI.OnSDKCheckUserIdentifySucess.
+                var check = new MsgCheckIdentify((JObject)a[0]);
+                Certificate.inst.SetLoginCertificationData(check.remaining_time, check.verified, check.login_limited_code);
+            };
+            Action<object[]> onFinish = a => finished = true;
+            Action<object[]> onGiftStore = a => giftStore = true;
+            EventCenter.Listen("login_success_ret", onLogin);
+            EventCenter.Listen("check_useridentify_success", onIdentify);
+            EventCenter.Listen("login_finish", onFinish);
+            EventCenter.Listen("get_new_gift_store", onGiftStore);
+            try
+            {
+                Framework4Unity.Instance.sdkInterface.loginByType("tyGuest");
+                Assert.True(h.RunUntil(() => finished));
+                // SceneLobby.Start and LobbyUI.Start ask for the products and the gift store.
+                NetSender.SendNewShopData();
+                NetSender.RequestStoreConfig();
+                NetSender.RequestNewGiftStoreConfig();
+                Assert.True(h.RunUntil(() => ShopData.inst.chipList.Count > 0 && giftStore));
+            }
+            finally
+            {
+                EventCenter.Ignore("login_success_ret", onLogin);
+                EventCenter.Ignore("check_useridentify_success", onIdentify);
+                EventCenter.Ignore("login_finish", onFinish);
+                EventCenter.Ignore("get_new_gift_store", onGiftStore);
+            }
+            return user;
+        }
+
+        static NewerShopItem[] Items()
+        {
+            return UnityEngine.Object.FindObjectsOfType<NewerShopItem>();
+        }
+
+        static NewerShopItem Item(int price)
+        {
+            return Items().First(i => ShopData.inst.GetProduct(i.id).price == price);
+        }
+
+        static int Boxes(string text)
+        {
+            return UnityEngine.Object.FindObjectsOfType<MessageBox>().Count(b => b.textContent.text == text);
+        }
+
+        static MessageBox LastBox()
+        {
+            return UnityEngine.Object.FindObjectsOfType<MessageBox>().Last();
+        }
+
+        static T Locked<T>(Harness h, Func<T> read)
+        {
+            lock (h.Server.State.SyncRoot) return read();
+        }
+
+        [Fact]
+        public void ShopOpensOnTheChipTabAndTheVoucherTabSellsForMoney()
+        {
+            using var h = new Harness();
+            LogIn(h);
+
+            Fish.Shop.ShowWindow("chip");
+            h.Frames(1);
+            Assert.Equal(ShopData.inst.chipList.Select(p => p.productId), Items().Select(i => i.id));
+            Assert.Equal(ShopData.inst.chipList[0].price + "点券", Items()[0].textPrice.text);
+
+            Assert.True(HostInput.Click(NewerShop + "tabs/btn_coupon"));
+            h.Frames(1);
+            Assert.Equal(ShopData.inst.conchList.Select(p => p.productId), Items().Select(i => i.id));
+            Assert.Equal("￥" + ShopData.inst.conchList[0].price, Items()[0].textPrice.text);
+        }
+
+        [Fact]
+        public void BuyingGoldWithVouchersShowsTheServersBalance()
+        {
+            using var h = new Harness();
+            var user = LogIn(h, u => u.Conch = 100);
+            Assert.Equal(100, HandlerPlayerProperty.inst.conch);
+            long goldBefore = Locked(h, () => user.Gold);
+
+            Fish.Shop.ShowWindow("chip");
+            h.Frames(1);
+            var product = ShopData.inst.GetProduct(Items()[0].id);
+            Items()[0].btnItem.Press();
+            Assert.Contains(product.name, LastBox().textContent.text);
+            LastBox().btnOk.Press();
+
+            Assert.True(h.RunUntil(() => Boxes(string.Format(Config.Str("string_jinbihaoqi"), Locked(h, () => user.Gold) - goldBefore)) == 1
+                && HandlerPlayerProperty.inst.conch == 100 - product.price));
+            Assert.True(h.RunUntil(() => HandlerPlayerProperty.inst.gold == Locked(h, () => user.Gold)));
+            Assert.Equal(Locked(h, () => user.Conch), HandlerPlayerProperty.inst.conch);
+            Assert.True(Locked(h, () => user.Gold) > goldBefore);
+        }
+
+        [Fact]
+        public void TooFewVouchersAskToRechargeAndToCertify()
+        {
+            using var h = new Harness();
+            var user = LogIn(h);
+            int tip = 0;
+            Action<object[]> onTip = a => tip = (int)a[0];
+            EventCenter.Listen("certification_tip", onTip);
+            try
+            {
+                Fish.Shop.ShowWindow("chip");
+                h.Frames(1);
+                Items()[0].btnItem.Press();
+                Assert.Equal("点券不足，请充值", LastBox().textContent.text);
+                LastBox().btnOk.Press();
+                h.Frames(2);
+
+                Assert.Equal(2, tip);
+                Assert.Equal(Fish.NewerShop.ShopType.Conch, Fish.NewerShop.shopType);
+                Assert.Empty(Locked(h, () => user.Orders));
+            }
+            finally
+            {
+                EventCenter.Ignore("certification_tip", onTip);
+            }
+        }
+
+        [Fact]
+        public void RealMoneyPurchaseEndsCancelledByTheSdk()
+        {
+            using var h = new Harness();
+            var user = LogIn(h, u => u.Verified = true);
+
+            Fish.Shop.ShowWindow("conch");
+            h.Frames(1);
+            string prodId = Items()[0].id;
+            Items()[0].btnItem.Press();
+
+            Assert.True(h.RunUntil(() => Boxes(Cancelled) == 1));
+            Assert.True(Locked(h, () => user.Orders.ContainsKey(ShopData.inst.GetProduct(prodId).orderId)));
+            Assert.Equal(0, HandlerPlayerProperty.inst.conch);
+            Assert.Equal(0, Locked(h, () => user.Conch));
+        }
+
+        [Fact]
+        public void FreeGiftIsClaimedOnceAndTheGoldComesFromTheServer()
+        {
+            using var h = new Harness();
+            var user = LogIn(h);
+            long goldBefore = Locked(h, () => user.Gold);
+
+            Fish.Shop.ShowWindow("gift");
+            Assert.True(HostInput.Click(NewerShop + "tabs/btn_day"));
+            h.Frames(1);
+            int index = ShopData.inst.dayLists.FindIndex(p => p.price == 0);
+            Assert.True(index >= 0, "the server lists a free daily gift");
+            string prodId = ShopData.inst.dayLists[index].prodId;
+            var content = UnityEngine.Object.FindObjectOfType<NewerGift>().scrollView.transform;
+            content.GetChild(index).Find("btn").GetComponent<UnityEngine.UI.Button>().Press();
+
+            Assert.True(h.RunUntil(() => ShopData.inst.dayLists.Find(p => p.prodId == prodId).soldOut
+                && HandlerPlayerProperty.inst.gold == Locked(h, () => user.Gold)));
+            Assert.True(Locked(h, () => user.Gold) > goldBefore);
+            Assert.True(content.GetChild(index).GetComponent<NewerShopGiftItem>().soldOut.activeSelf);
+        }
+
+        [Fact]
+        public void ShowWindowOffersTheFirstChargeBeforeTheShop()
+        {
+            using var h = new Harness();
+            h.Launch();
+            Assert.True(h.RunUntil(() => Global.currentScene == "login"));
+            var data = ShopData.inst;
+            ActivityLuckyWheelModel.activityStep = 0;
+            try
+            {
+                data.isNewerFirstCharge = true;
+                data.isBuyNewerFirstCharge = false;
+                Fish.Shop.ShowWindow("diamond");
+                data.isNewerFirstCharge = false;
+                data.pennyType = 2;
+                data.isPenny = 0;
+                Fish.Shop.ShowWindow("diamond");
+                data.pennyType = 1;
+                Fish.Shop.ShowWindow("diamond");
+                data.isNewStoreOpen = false;
+                Fish.Shop.ShowWindow("diamond", false);
+                data.pennyType = 0;
+                data.isNewStoreOpen = true;
+                Fish.Shop.ShowWindow("diamond");
+                h.Frames(1);
+
+                Assert.Equal("diamond", UnityEngine.Object.FindObjectOfType<FirstChargeNewer>().shopType);
+                Assert.Equal("chip", UnityEngine.Object.FindObjectOfType<FirstChargeCtrl>().shopType);
+                var penny = UnityEngine.Object.FindObjectsOfType<FirstCharge>().Single(f => !(f is FirstChargeCtrl));
+                Assert.Equal("diamond", penny.shopType);
+                Assert.Single(UnityEngine.Object.FindObjectsOfType<Fish.Shop>());
+                Assert.Equal(Fish.NewerShop.ShopType.Diamond, Fish.NewerShop.shopType);
+
+                // Closing the penny offer goes on to the shop it was opened for.
+                data.isNewStoreOpen = false;
+                penny.OnBtnClose();
+                h.Frames(1);
+                Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<Fish.Shop>().Length);
+            }
+            finally
+            {
+                data.isNewerFirstCharge = false;
+                data.pennyType = 0;
+                data.isNewStoreOpen = false;
+            }
+        }
+
+        [Fact]
+        public void StoreExBuysVouchersForMoneyOnlyForCertifiedPlayersThenTheProduct()
+        {
+            using var h = new Harness();
+            var user = LogIn(h, u => u.Verified = true);
+            var sdk = Framework4Unity.Instance.sdkInterface;
+            var gold = ShopData.inst.chipList[0];
+            var pack = ShopData.inst.conchList[0];
+            long goldBefore = Locked(h, () => user.Gold);
+            int tip = 0;
+            Action<object[]> onTip = a => tip = (int)a[0];
+            EventCenter.Listen("certification_tip", onTip);
+            try
+            {
+                // The SDK's check says unverified: no order, the certification tip.
+                Certificate.inst.SetLoginCertificationData(3600, 0, 30003);
+                StoreEx.inst.Buy(gold.productId, gold.name, gold.price);
+                h.Frames(2);
+                Assert.Equal(2, tip);
+                Assert.Empty(Locked(h, () => user.Orders));
+
+                Certificate.inst.SetLoginCertificationData(0, 1, 0);
+                sdk.payAnswer = SDKInterface.PayAnswer.Paid;
+                StoreEx.inst.Buy(gold.productId, gold.name, gold.price);
+                Assert.Equal(string.Format(Config.Str("string_dianquanbuzuchongzhichenggonghouzhijiegoumai"), gold.price, pack.name, gold.name),
+                    LastBox().textContent.text);
+                LastBox().btnOk.Press();
+                Assert.True(h.RunUntil(() => sdk.paidOrders.Count > 0));
+                var order = sdk.paidOrders.Last();
+                Assert.Equal(pack.productId, (string)order["productId"]);
+
+                Assert.True(h.Server.DeliverPaidOrder(Me.userId, (string)order["orderId"]));
+                Assert.True(h.RunUntil(() => Locked(h, () => user.Gold) > goldBefore && HandlerPlayerProperty.inst.gold == Locked(h, () => user.Gold)));
+                Assert.True(h.RunUntil(() => HandlerPlayerProperty.inst.conch == Locked(h, () => user.Conch)));
+                Assert.Equal(pack.number - gold.price, HandlerPlayerProperty.inst.conch);
+            }
+            finally
+            {
+                sdk.payAnswer = SDKInterface.PayAnswer.Cancelled;
+                sdk.paidOrders.Clear();
+                EventCenter.Ignore("certification_tip", onTip);
+            }
+        }
+
+        [Fact]
+        public void MinorPaymentLimitsStopTheOrderWithTheirMessages()
+        {
+            using var h = new Harness();
+            var user = LogIn(h);
+            const string under18 = "根据国家新闻出版署《关于防止未成年人沉迷网络游戏的通知》要求，您未满18周岁，无法进行充值";
+            const string capped = "根据国家新闻出版署《关于防止未成年人沉迷网络游戏的通知》要求，您的充值金额已达上限，无法继续充值";
+            int tip = 0;
+            Action<object[]> onTip = a => tip = (int)a[0];
+            EventCenter.Listen("certification_tip", onTip);
+            try
+            {
+                Fish.Shop.ShowWindow("conch");
+                h.Frames(1);
+
+                Item(6).btnItem.Press();                       // 30300: not certified
+                Assert.True(h.RunUntil(() => tip == 2));
+
+                lock (h.Server.State.SyncRoot) { user.Verified = true; user.Age = 7; }
+                Item(6).btnItem.Press();                       // 30301: under 8
+                Assert.True(h.RunUntil(() => Boxes(under18) == 1));
+
+                lock (h.Server.State.SyncRoot) user.Age = 15;
+                Item(98).btnItem.Press();                      // 30302: over the single payment cap
+                Assert.True(h.RunUntil(() => Boxes(capped) == 1));
+
+                lock (h.Server.State.SyncRoot) { user.Age = 17; user.RechargeMonth = h.Server.State.Month; user.RechargeMonthTotal = 390; }
+                Item(12).btnItem.Press();                      // 30303: over the month cap
+                Assert.True(h.RunUntil(() => Boxes(capped) == 2));
+
+                Item(6).btnItem.Press();                       // within the caps: on to the SDK
+                Assert.True(h.RunUntil(() => Boxes(Cancelled) == 1));
+                Assert.Equal(1, Boxes(under18));
+            }
+            finally
+            {
+                EventCenter.Ignore("certification_tip", onTip);
+            }
+        }
+    }
+}
