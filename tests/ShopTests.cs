@@ -16,7 +16,7 @@ namespace Tests
     /// </summary>
     public class ShopTests
     {
-        const string NewerShop = "Canvas/Popup/newer_shop/anchor/";
+        const string ShopPath = "Canvas/Popup/newer_shop/anchor/";
         const string Cancelled = "哎～～充值未能成功！渔场里又少了一个高富帅了！";
 
         /// <summary>Logs in a guest; account sets up the server's player before the socket login.</summary>
@@ -109,12 +109,12 @@ namespace Tests
             using var h = new Harness();
             LogIn(h);
 
-            Fish.Shop.ShowWindow("chip");
+            Shop.ShowWindow("chip");
             h.Frames(1);
             Assert.Equal(ShopData.inst.chipList.Select(p => p.productId), Items().Select(i => i.id));
             Assert.Equal(ShopData.inst.chipList[0].price + "点券", Items()[0].textPrice.text);
 
-            Assert.True(HostInput.Click(NewerShop + "tabs/btn_coupon"));
+            Assert.True(HostInput.Click(ShopPath + "tabs/btn_coupon"));
             h.Frames(1);
             Assert.Equal(ShopData.inst.conchList.Select(p => p.productId), Items().Select(i => i.id));
             Assert.Equal("￥" + ShopData.inst.conchList[0].price, Items()[0].textPrice.text);
@@ -128,7 +128,7 @@ namespace Tests
             Assert.Equal(100, HandlerPlayerProperty.inst.conch);
             long goldBefore = Locked(h, () => user.Gold);
 
-            Fish.Shop.ShowWindow("chip");
+            Shop.ShowWindow("chip");
             h.Frames(1);
             var product = ShopData.inst.GetProduct(Items()[0].id);
             Items()[0].btnItem.Press();
@@ -152,7 +152,7 @@ namespace Tests
             EventCenter.Listen("certification_tip", onTip);
             try
             {
-                Fish.Shop.ShowWindow("chip");
+                Shop.ShowWindow("chip");
                 h.Frames(1);
                 Items()[0].btnItem.Press();
                 Assert.Equal("点券不足，请充值", LastBox().textContent.text);
@@ -160,7 +160,7 @@ namespace Tests
                 h.Frames(2);
 
                 Assert.Equal(2, tip);
-                Assert.Equal(Fish.NewerShop.ShopType.Conch, Fish.NewerShop.shopType);
+                Assert.Equal(NewerShop.ShopType.Conch, NewerShop.shopType);
                 Assert.Empty(Locked(h, () => user.Orders));
             }
             finally
@@ -175,7 +175,7 @@ namespace Tests
             using var h = new Harness();
             var user = LogIn(h, u => u.Verified = true);
 
-            Fish.Shop.ShowWindow("conch");
+            Shop.ShowWindow("conch");
             h.Frames(1);
             string prodId = Items()[0].id;
             Items()[0].btnItem.Press();
@@ -187,14 +187,14 @@ namespace Tests
         }
 
         [Fact]
-        public void FreeGiftIsClaimedOnceAndTheGoldComesFromTheServer()
+        public void FreeGiftClaimSellsItOutAndTheGoldComesFromTheServer()
         {
             using var h = new Harness();
             var user = LogIn(h);
             long goldBefore = Locked(h, () => user.Gold);
 
-            Fish.Shop.ShowWindow("gift");
-            Assert.True(HostInput.Click(NewerShop + "tabs/btn_day"));
+            Shop.ShowWindow("gift");
+            Assert.True(HostInput.Click(ShopPath + "tabs/btn_day"));
             h.Frames(1);
             int index = ShopData.inst.dayLists.FindIndex(p => p.price == 0);
             Assert.True(index >= 0, "the server lists a free daily gift");
@@ -220,32 +220,32 @@ namespace Tests
             {
                 data.isNewerFirstCharge = true;
                 data.isBuyNewerFirstCharge = false;
-                Fish.Shop.ShowWindow("diamond");
+                Shop.ShowWindow("diamond");
                 data.isNewerFirstCharge = false;
                 data.pennyType = 2;
                 data.isPenny = 0;
-                Fish.Shop.ShowWindow("diamond");
+                Shop.ShowWindow("diamond");
                 data.pennyType = 1;
-                Fish.Shop.ShowWindow("diamond");
+                Shop.ShowWindow("diamond");
                 data.isNewStoreOpen = false;
-                Fish.Shop.ShowWindow("diamond", false);
+                Shop.ShowWindow("diamond", false);
                 data.pennyType = 0;
                 data.isNewStoreOpen = true;
-                Fish.Shop.ShowWindow("diamond");
+                Shop.ShowWindow("diamond");
                 h.Frames(1);
 
                 Assert.Equal("diamond", UnityEngine.Object.FindObjectOfType<FirstChargeNewer>().shopType);
                 Assert.Equal("chip", UnityEngine.Object.FindObjectOfType<FirstChargeCtrl>().shopType);
                 var penny = UnityEngine.Object.FindObjectsOfType<FirstCharge>().Single(f => !(f is FirstChargeCtrl));
                 Assert.Equal("diamond", penny.shopType);
-                Assert.Single(UnityEngine.Object.FindObjectsOfType<Fish.Shop>());
-                Assert.Equal(Fish.NewerShop.ShopType.Diamond, Fish.NewerShop.shopType);
+                Assert.Single(UnityEngine.Object.FindObjectsOfType<Shop>());
+                Assert.Equal(NewerShop.ShopType.Diamond, NewerShop.shopType);
 
                 // Closing the penny offer goes on to the shop it was opened for.
                 data.isNewStoreOpen = false;
                 penny.OnBtnClose();
                 h.Frames(1);
-                Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<Fish.Shop>().Length);
+                Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<Shop>().Length);
             }
             finally
             {
@@ -311,7 +311,7 @@ namespace Tests
             EventCenter.Listen("certification_tip", onTip);
             try
             {
-                Fish.Shop.ShowWindow("conch");
+                Shop.ShowWindow("conch");
                 h.Frames(1);
 
                 Item(6).btnItem.Press();                       // 30300: not certified
