@@ -38,6 +38,7 @@ namespace Tests
                     user = h.Server.State.Login(Global.token);
                     // The lucky-wheel activity (another job's views) is not running for this player.
                     user.WheelOpen = false;
+                    ActivityLuckyWheelModel.activityStep = 0;
                     account?.Invoke(user);
                 }
                 SDK.GetConn((code, json) =>
@@ -192,20 +193,22 @@ namespace Tests
             using var h = new Harness();
             var user = LogIn(h);
             long goldBefore = Locked(h, () => user.Gold);
+            // The server stand-in's free gift is on the older gift store, which the shop shows
+            // when the hall data turns the new store off.
+            ShopData.inst.isNewStoreOpen = false;
 
             Shop.ShowWindow("gift");
-            Assert.True(HostInput.Click(ShopPath + "tabs/btn_day"));
-            h.Frames(1);
-            int index = ShopData.inst.dayLists.FindIndex(p => p.price == 0);
-            Assert.True(index >= 0, "the server lists a free daily gift");
-            string prodId = ShopData.inst.dayLists[index].prodId;
-            var content = UnityEngine.Object.FindObjectOfType<NewerGift>().scrollView.transform;
+            Assert.True(h.RunUntil(() => UnityEngine.Object.FindObjectsOfType<ShopGiftItem>().Length == ShopGiftData.inst.packages?.Count));
+            int index = ShopGiftData.inst.packages.FindIndex(p => p.price == 0);
+            string prodId = ShopGiftData.inst.packages[index].prodId;
+            var content = UnityEngine.Object.FindObjectOfType<Shop>().gift.scrollView.transform;
             content.GetChild(index).Find("btn").GetComponent<UnityEngine.UI.Button>().Press();
 
-            Assert.True(h.RunUntil(() => ShopData.inst.dayLists.Find(p => p.prodId == prodId).soldOut
+            Assert.True(h.RunUntil(() => ShopGiftData.inst.packages.Find(p => p.prodId == prodId).soldOut
                 && HandlerPlayerProperty.inst.gold == Locked(h, () => user.Gold)));
             Assert.True(Locked(h, () => user.Gold) > goldBefore);
-            Assert.True(content.GetChild(index).GetComponent<NewerShopGiftItem>().soldOut.activeSelf);
+            h.Frames(1);
+            Assert.True(content.GetChild(index).GetComponent<ShopGiftItem>().soldOut.activeSelf);
         }
 
         [Fact]
