@@ -1,82 +1,61 @@
 using System;
 using System.Linq;
 using Fish;
-using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
 namespace Tests
 {
     /// <summary>
-    /// Shop, payment and currency (jobs 40-52). The login and lobby views are not written yet, so
-    /// LogIn signs in through the program's own calls as LoginUI does (the SDK stand-in's guest
-    /// login, SDK.GetConn, NetMonitor.Inst.Connect), stays in the login scene and asks for the shop
-    /// data as the lobby's start does; the shop then opens through its entry, Shop.ShowWindow (what
-    /// LobbyUI's buttons call). The balance the screens show is HandlerPlayerProperty's.
+    /// Shop, payment and currency (jobs 40-52). LogIn signs in as a guest through the login view
+    /// into the lobby scene. The lobby views are not written yet, so the test asks for the products
+    /// as LobbyUI.Start does and opens the shop through its entry, Shop.ShowWindow (what LobbyUI's
+    /// buttons call). The balance the screens show is HandlerPlayerProperty's.
     /// </summary>
     public class ShopTests
     {
+        const string Login = "Canvas/Popup/login/";
         const string ShopPath = "Canvas/Popup/newer_shop/anchor/";
         const string Cancelled = "哎～～充值未能成功！渔场里又少了一个高富帅了！";
 
-        /// <summary>Logs in a guest; account sets up the server's player before the socket login.</summary>
-        static GameServer.User LogIn(Harness h, Action<GameServer.User> account = null)
+        /// <summary>
+        /// Starts the program and logs in as a guest (the SDK's first guest is player 10001, made
+        /// on the server first: a returning player, so the lobby is not left for the tutorial, and
+        /// no lucky-wheel activity, whose views are another job's); account sets the player up.
+        /// </summary>
+        static Harness LogIn(out GameServer.User user, Action<GameServer.User> account = null)
         {
-            h.Launch();
-            Assert.True(h.RunUntil(() => Global.currentScene == "login"));
-            GameServer.User user = null;
-            bool finished = false, giftStore = false;
-            Action<object[]> onLogin = a =>
+            GameServer.User made = null;
+            var h = new Harness(s =>
             {
-                // LoginUI.OnSdkLoginSuccess and OnGetConnResponse.
-                var args = (JObject)a[0];
-                Me.userId = (int)args["userId"];
-                Global.token = (string)args["token"];
-                Global.jwttoken = (string)args["jwttoken"];
-                lock (h.Server.State.SyncRoot)
-                {
-                    user = h.Server.State.Login(Global.token);
-                    // The lucky-wheel activity (another job's views) is not running for this player.
-                    user.WheelOpen = false;
-                    ActivityLuckyWheelModel.activityStep = 0;
-                    account?.Invoke(user);
-                }
-                SDK.GetConn((code, json) =>
-                {
-                    var body = JObject.Parse(json);
-                    NetMonitor.Inst.Connect((string)body["ip"], (int)body["port"]);
-                });
-            };
-            Action<object[]> onIdentify = a =>
-            {
-                // LoginUI.OnSDKCheckUserIdentifySucess.
-                var check = new MsgCheckIdentify((JObject)a[0]);
-                Certificate.inst.SetLoginCertificationData(check.remaining_time, check.verified, check.login_limited_code);
-            };
-            Action<object[]> onFinish = a => finished = true;
+                made = s.Login("10001");
+                made.Exp = 1000;
+                made.WheelOpen = false;
+                account?.Invoke(made);
+            });
+            user = made;
+            Me.ForceLogout();
+            ActivityLuckyWheelModel.activityStep = 0;
+            bool giftStore = false;
             Action<object[]> onGiftStore = a => giftStore = true;
-            EventCenter.Listen("login_success_ret", onLogin);
-            EventCenter.Listen("check_useridentify_success", onIdentify);
-            EventCenter.Listen("login_finish", onFinish);
             EventCenter.Listen("get_new_gift_store", onGiftStore);
             try
             {
-                Framework4Unity.Instance.sdkInterface.loginByType("tyGuest");
-                Assert.True(h.RunUntil(() => finished));
-                // SceneLobby.Start and LobbyUI.Start ask for the products and the gift store.
+                h.Launch();
+                Assert.True(h.RunUntil(() => HostInput.Find(Login + "PrivacyTip") != null));
+                Assert.True(HostInput.Click(Login + "PrivacyTip/normal/btnAgree"));
+                Assert.True(h.RunUntil(() => HostInput.Find(Login + "LoginView/LoginButtons").activeSelf));
+                Assert.True(HostInput.Click(Login + "privacy/toggle"));
+                Assert.True(HostInput.Click(Login + "LoginView/LoginButtons/btnRight"));
+                Assert.True(h.RunUntil(() => Global.currentScene == "lobby" && giftStore));
                 NetSender.SendNewShopData();
-                NetSender.RequestStoreConfig();
-                NetSender.RequestNewGiftStoreConfig();
-                Assert.True(h.RunUntil(() => ShopData.inst.chipList.Count > 0 && giftStore));
+                Assert.True(h.RunUntil(() => ShopData.inst.chipList.Count > 0));
             }
             finally
             {
-                EventCenter.Ignore("login_success_ret", onLogin);
-                EventCenter.Ignore("check_useridentify_success", onIdentify);
-                EventCenter.Ignore("login_finish", onFinish);
                 EventCenter.Ignore("get_new_gift_store", onGiftStore);
             }
-            return user;
+            return h;
         }
 
         static NewerShopItem[] Items()
@@ -107,8 +86,7 @@ namespace Tests
         [Fact]
         public void ShopOpensOnTheChipTabAndTheVoucherTabSellsForMoney()
         {
-            using var h = new Harness();
-            LogIn(h);
+            using var h = LogIn(out _);
 
             Shop.ShowWindow("chip");
             h.Frames(1);
@@ -124,8 +102,7 @@ namespace Tests
         [Fact]
         public void BuyingGoldWithVouchersShowsTheServersBalance()
         {
-            using var h = new Harness();
-            var user = LogIn(h, u => u.Conch = 100);
+            using var h = LogIn(out var user, u => u.Conch = 100);
             Assert.Equal(100, HandlerPlayerProperty.inst.conch);
             long goldBefore = Locked(h, () => user.Gold);
 
@@ -146,8 +123,7 @@ namespace Tests
         [Fact]
         public void TooFewVouchersAskToRechargeAndToCertify()
         {
-            using var h = new Harness();
-            var user = LogIn(h);
+            using var h = LogIn(out var user);
             int tip = 0;
             Action<object[]> onTip = a => tip = (int)a[0];
             EventCenter.Listen("certification_tip", onTip);
@@ -173,8 +149,7 @@ namespace Tests
         [Fact]
         public void RealMoneyPurchaseEndsCancelledByTheSdk()
         {
-            using var h = new Harness();
-            var user = LogIn(h, u => u.Verified = true);
+            using var h = LogIn(out var user, u => u.Verified = true);
 
             Shop.ShowWindow("conch");
             h.Frames(1);
@@ -190,8 +165,7 @@ namespace Tests
         [Fact]
         public void FreeGiftClaimSellsItOutAndTheGoldComesFromTheServer()
         {
-            using var h = new Harness();
-            var user = LogIn(h);
+            using var h = LogIn(out var user);
             long goldBefore = Locked(h, () => user.Gold);
             // The server stand-in's free gift is on the older gift store, which the shop shows
             // when the hall data turns the new store off.
@@ -261,8 +235,7 @@ namespace Tests
         [Fact]
         public void StoreExBuysVouchersForMoneyOnlyForCertifiedPlayersThenTheProduct()
         {
-            using var h = new Harness();
-            var user = LogIn(h, u => u.Verified = true);
+            using var h = LogIn(out var user, u => u.Verified = true);
             var sdk = Framework4Unity.Instance.sdkInterface;
             var gold = ShopData.inst.chipList[0];
             var pack = ShopData.inst.conchList[0];
@@ -305,8 +278,7 @@ namespace Tests
         [Fact]
         public void MinorPaymentLimitsStopTheOrderWithTheirMessages()
         {
-            using var h = new Harness();
-            var user = LogIn(h);
+            using var h = LogIn(out var user);
             const string under18 = "根据国家新闻出版署《关于防止未成年人沉迷网络游戏的通知》要求，您未满18周岁，无法进行充值";
             const string capped = "根据国家新闻出版署《关于防止未成年人沉迷网络游戏的通知》要求，您的充值金额已达上限，无法继续充值";
             int tip = 0;
