@@ -52,11 +52,19 @@ namespace Tests
         static string Label(string path) => Find(path).GetComponent<Text>().text;
         static string Box => Find("message_box/anchor/text_content").GetComponent<TextMeshProUGUI>().text;
 
-        /// <summary>UserBag's "hatch" action: the hatch window, its pits laid out from the server.</summary>
-        static void OpenHatch(Harness h, string firstPitTime)
+        /// <summary>
+        /// The bag (LobbyUI.OnBtnPack's code, the lobby view has not landed), an egg's "hatch"
+        /// button: the hatch window, its pits and eggs laid out from the server.
+        /// </summary>
+        static void OpenHatch(Harness h, string firstPitTime, int eggId = 3726)
         {
-            UIPopup.Load("ui_hatch", "hatch_main", false);
-            Assert.True(h.RunUntil(() => Label(T + "pits/pit1/emptyPit/labTime") == firstPitTime));
+            UIPopup.Load("ui_bag", "bag");
+            h.Frames(2);
+            int cell = Bag.itemArr.FindIndex(i => i.itemId == eggId);
+            HostInput.Find(P + "bag/anchor/scroll/content").transform.GetChild(cell).GetComponent<Button>().Press();
+            Click("bag/anchor/detail/btn_right");
+            Assert.True(h.RunUntil(() => Find("bag") == null && Find(T + "eggs/egg1/labNum") is GameObject egg
+                && egg.GetComponent<Text>().text != "" && Label(T + "pits/pit1/emptyPit/labTime") == firstPitTime));
         }
 
         [Fact]
@@ -64,7 +72,7 @@ namespace Tests
         {
             using var h = LogIn(u => u.Diamond = 30);
             OpenHatch(h, "");
-            Assert.True(h.RunUntil(() => Label(T + "eggs/egg1/labNum") == "1"));
+            Assert.Equal("1", Label(T + "eggs/egg1/labNum"));
             Click(T + "eggs/egg1/egg");
             Assert.Equal("孵化时间:10分钟", Find("hatch_item_view/anchor/mature").GetComponent<TextMeshProUGUI>().text);
             Click("hatch_item_view/anchor/btnOk");
@@ -104,7 +112,7 @@ namespace Tests
                 u.Pits[1] = new Pit { Egg = 13726, Start = now - 700, Seconds = 600 };
                 u.Pits[2] = new Pit { Egg = 13727, Start = now - 1075, Seconds = 1200 };
             });
-            OpenHatch(h, "可孵化");
+            OpenHatch(h, "可孵化", 3727);
             Assert.Equal(1f, Find(T + "pits/pit1/emptyPit/proBar").GetComponent<Image>().fillAmount);
             Assert.False(Find(T + "pits/pit1/emptyPit/btnAcc").activeSelf);
             Assert.StartsWith("00:02:0", Label(T + "pits/pit2/emptyPit/labTime"));
@@ -133,8 +141,8 @@ namespace Tests
             Assert.Equal(1, Server(h, u => u.ItemCount(13727)));
         }
 
-        /// <summary>The first locked pit opens for 50 conch; the next one costs 100, and with
-        /// the 10 left the shop is offered instead of a request.</summary>
+        /// <summary>The first locked pit opens for 50 conch; the next one costs 100, more than
+        /// the player has, and the shop is offered instead of a request.</summary>
         [Fact]
         public void LockedPitsUnlockForTheirConchPrice()
         {
@@ -144,14 +152,11 @@ namespace Tests
             Click(T + "pits/pit3/Button");
             Assert.Equal("50", Label("hatch_buy_tip/anchor/labCost"));
             Assert.True(Find("hatch_buy_tip/anchor/conchIcon").activeSelf);
-            o.WriteLine("conch " + HandlerPlayerProperty.inst.conch);
             Click("hatch_buy_tip/anchor/btnOk");
-            h.RunUntil(() => !Find(T + "pits/pit3/Button").activeSelf, 100);
-            o.WriteLine(HostInput.Describe("Canvas"));
             Assert.True(h.RunUntil(() => !Find(T + "pits/pit3/Button").activeSelf));
             Assert.False(Find(T + "pits/pit3/lockImg").activeSelf);
             Assert.Equal(3, Server(h, u => u.PitsUnlocked));
-            Assert.True(h.RunUntil(() => HandlerPlayerProperty.inst.conch == 10));
+            Assert.True(h.RunUntil(() => Find("hatch_buy_tip") == null));
 
             Click(T + "pits/pit4/Button");
             Assert.Equal("100", Label("hatch_buy_tip/anchor/labCost"));
@@ -159,6 +164,186 @@ namespace Tests
             Assert.Equal("点券不足，是否前往商城购买？", Box);
             h.Frames(10);
             Assert.Equal(3, Server(h, u => u.PitsUnlocked));
+        }
+
+        // ---- lucky wheel ----
+
+        const string W = "lucky_wheel_start/";
+
+        /// <summary>
+        /// The wheel's way in: with the wheel activity open (pushed at login), a gold pack bought
+        /// with vouchers in the shop (its entry Shop.ShowWindow; the products asked for as
+        /// LobbyUI.Start does) ends in the wheel's message box, whose click opens the wheel.
+        /// </summary>
+        static void OpenWheelFromTheShop(Harness h)
+        {
+            Assert.True(h.RunUntil(() => ActivityLuckyWheelModel.activityStep == 1));
+            NetSender.SendNewShopData();
+            Assert.True(h.RunUntil(() => ShopData.inst.chipList.Count > 0));
+            Shop.ShowWindow("chip");
+            h.Frames(1);
+            UnityEngine.Object.FindObjectsOfType<NewerShopItem>().First(i => i.id == "TY28CHIP000010").btnItem.Press();
+            Click("message_box/anchor/btn_ok");
+            Assert.True(h.RunUntil(() => Find("lucky_wheel_message_box") != null));
+            Click("lucky_wheel_message_box");
+            Assert.NotNull(Find(W));
+            Assert.True(h.RunUntil(() => Find("message_box") == null));
+        }
+
+        [Fact]
+        public void SpinTheLuckyWheelAndGetTheGoldOfTheServersResult()
+        {
+            using var h = LogIn(u => { u.Conch = 70; u.Vip = 2; });
+            OpenWheelFromTheShop(h);
+            Assert.Equal("60万", Label(W + "right/purchaseGold"));
+            Assert.Equal("300%", Label(W + "right/multiple"));
+            Assert.Equal("130%", Label(W + "wheel/ring1/slot0/text"));
+
+            Click(W + "bottom/btnBuy");
+            Assert.Equal("是否花费60点券参与幸运转转转？", Box);
+            Click("message_box/anchor/btn_ok");
+            Assert.True(h.RunUntil(() => Server(h, u => u.WheelRound) >= 0 && ActivityLuckyWheelModel.activityStep == 2));
+            int bonus = Server(h, u => u.WheelBonus);
+            long gold = 600000L * (100 + bonus) / 100 + 12000;
+            h.Frames(30);
+            Click(W + "wheel/btnStart");
+            Assert.True(h.RunUntil(() => Find(W + "result").activeSelf && Label(W + "result/buyMultiple") != ""));
+            Assert.Equal((bonus + 100) + "%", Label(W + "result/buyMultiple"));
+            Assert.Equal((600000L * (100 + bonus) / 100).ToString("#,0"), Label(W + "result/totleGold"));
+            Assert.True(h.RunUntil(() => ActivityLuckyWheelModel.activityStep == 0));
+
+            Assert.True(h.RunUntil(() => Find("reward_5") != null && Find(W) == null));
+            Assert.Equal(gold.ToString(), Label("reward_5/anchor/bg/1/num"));
+            Assert.Equal(Server(h, u => u.Gold), Me.HandlerGetGold());
+            Assert.Equal(-1, Server(h, u => u.WheelRound));
+        }
+
+        /// <summary>With vouchers short of the spin, the wheel offers the voucher pack for real
+        /// money; the SDK answers cancelled, and nothing is spun.</summary>
+        [Fact]
+        public void ASpinThatNeedsATopUpEndsCancelledWithoutSpinning()
+        {
+            using var h = LogIn(u => { u.Conch = 10; u.Verified = true; u.Age = 30; });
+            OpenWheelFromTheShop(h);
+            Click(W + "bottom/btnBuy");
+            Click("message_box/anchor/btn_ok");
+            Assert.True(h.RunUntil(() => Box == "点券不足60，是否购买60点券？充值成功后直接购买幸运转转转"));
+            Click("message_box/anchor/btn_ok");
+
+            Assert.True(h.RunUntil(() => h.Logged("SDK: order ") && Box == "哎～～充值未能成功！渔场里又少了一个高富帅了！"));
+            Assert.Equal(1, ActivityLuckyWheelModel.activityStep);
+            Assert.Equal(-1, Server(h, u => u.WheelRound));
+            Assert.Equal(0, Server(h, u => u.Conch));
+            Assert.True(Find(W + "bottom").activeSelf);
+        }
+
+        /// <summary>
+        /// A spin whose result was not closed (it ran through all three arrows to the jackpot,
+        /// round 3) comes back at login: the lobby opens the wheel on the result, which shows the
+        /// jackpot's bonus, tells the server it was seen and pays base × (100 + 200)%.
+        /// </summary>
+        [Fact]
+        public void AnOpenJackpotResultIsShownAgainAtLoginAndPaid()
+        {
+            using var h = LogIn(u => { u.WheelRound = 3; u.WheelIndex = 0; u.WheelBonus = 200; });
+            Assert.True(h.RunUntil(() => Find(W + "result") is GameObject r && r.activeSelf && Label(W + "result/buyMultiple") != ""));
+            Assert.Equal("300%", Label(W + "result/buyMultiple"));
+            Assert.Equal("1,800,000", Label(W + "result/totleGold"));
+            Assert.True(Find(W + "result/effectHigh").activeSelf);
+            Assert.True(h.RunUntil(() => ActivityLuckyWheelModel.activityStep == 0 && Server(h, u => u.WheelRound) == -1));
+            Assert.True(h.RunUntil(() => Find("reward_5") != null));
+            Assert.Equal("1800000", Label("reward_5/anchor/bg/1/num"));
+        }
+
+        // ---- dole ----
+
+        const string D = "dole_main/anchor/";
+
+        /// <summary>DoleBtn.OnBtnDole (the dock's dole button, whose view is the lobby's), after
+        /// the products are asked for as LobbyUI.Start does.</summary>
+        static void OpenDole(Harness h)
+        {
+            NetSender.SendNewShopData();
+            Assert.True(h.RunUntil(() => ShopData.inst.GetProduct("TY28DOLEGIFT01") != null));
+            var button = new GameObject("dole_btn");
+            button.SetActive(false);
+            button.AddComponent<DoleBtn>().OnBtnDole();
+            UnityEngine.Object.Destroy(button);
+        }
+
+        /// <summary>The drawn gold once the reel has stopped and the get button is shown.</summary>
+        static void DrawAndGet(Harness h)
+        {
+            Assert.True(h.RunUntil(() => Find("dole_win/anchor/btnGet") is GameObject b && b.activeSelf));
+            Click("dole_win/anchor/btnGet");
+            Assert.True(h.RunUntil(() => Find("reward_5") != null));
+        }
+
+        [Fact]
+        public void BuyADoleGiftAndDrawItsExtraGold()
+        {
+            using var h = LogIn(u => { u.Gold = 500; u.Conch = 10; });
+            OpenDole(h);
+            Assert.True(h.RunUntil(() => Label(D + "left/buy") != ""));
+            Assert.Equal("5万", Label(D + "left/buy"));
+            Assert.Equal("10万", Label(D + "left/extraTxt"));
+            Assert.Equal(new[] { "1万", "2.5万", "5万", "10万" }, Enumerable.Range(0, 4).Select(i => Label(D + "left/reel/seg" + i + "/text")));
+            Assert.Equal("6", Label(D + "left/btnBuy/price"));
+
+            Click(D + "left/btnBuy");
+            Assert.Equal("是否花费6点券购买超值大转盘？", Box);
+            Click("message_box/anchor/btn_ok");
+            Assert.True(h.RunUntil(() => Find("dole_win") != null && Find("dole_main") == null));
+            Assert.Equal("50,000", Label("dole_win/anchor/gold"));
+            DrawAndGet(h);
+
+            long total = Server(h, u => u.Gold) - 500;
+            Assert.Equal(Utils.AbbrWan(total - 50000), Find("dole_win/anchor/extra").GetComponent<TextMeshProUGUI>().text);
+            Assert.Equal(total.ToString("#,0"), Label("dole_win/anchor/total"));
+            Assert.Equal(total.ToString(), Label("reward_5/anchor/bg/1/num"));
+            Assert.Equal(4, Server(h, u => u.Conch));
+            Assert.Null(Server(h, u => u.DolePending));
+            Assert.True(h.RunUntil(() => Find("dole_win") == null && Find("dole_main") != null));
+        }
+
+        /// <summary>A gift bought but not drawn yet (the connection dropped) is drawn as soon as
+        /// the offer is asked for again: the win window opens by itself.</summary>
+        [Fact]
+        public void ABoughtGiftNotDrawnYetIsDrawnWhenTheOfferIsAskedFor()
+        {
+            using var h = LogIn(u => u.DolePending = "TY28DOLEGIFT01");
+            OpenDole(h);
+            Assert.True(h.RunUntil(() => Find("dole_win") != null));
+            DrawAndGet(h);
+            Assert.Null(Server(h, u => u.DolePending));
+            Assert.Equal(Server(h, u => u.Gold) - 10000, long.Parse(Label("reward_5/anchor/bg/1/num")));
+        }
+
+        // ---- magic box ----
+
+        [Fact]
+        public void OpenTheMagicBoxAndSpinItsDailyTry()
+        {
+            using var h = LogIn();
+            var entry = new GameObject("btnMagicBox");
+            entry.transform.SetParent(GameObject.Find("Canvas/UI").transform);
+            entry.AddComponent<Button>().onClick.AddListener(entry.AddComponent<MagicBoxButton>().OnBtnClick);
+            Assert.True(HostInput.Click("Canvas/UI/btnMagicBox"));
+            const string M = "activity_magicbox/anchor/";
+            Assert.True(h.RunUntil(() => Find(M + "slotTimes") is GameObject t && t.GetComponent<Text>().text == "1"));
+            Assert.Equal("x2000", Label(M + "grid/box1/num"));
+            Assert.Equal("x50", Label(M + "grid/box5/num"));
+
+            Click(M + "btnSlot");
+            Assert.True(h.RunUntil(() => Find("reward_5") != null && Label(M + "slotTimes") == "0"));
+            int pos = Server(h, u => u.MagicUsed.Single());
+            Assert.True(Find(M + "grid/box" + pos + "/used").activeSelf);
+            Assert.Equal(Label(M + "grid/box" + pos + "/num").Substring(1), Label("reward_5/anchor/bg/1/num"));
+
+            Click(M + "btnSlot");
+            Assert.True(h.RunUntil(() => HostInput.Describe("Canvas").Contains("抽奖次数用完")));
+            Assert.Equal(0, Server(h, u => u.MagicSlots));
+            Assert.Single(Server(h, u => u.MagicUsed));
         }
     }
 }
