@@ -166,6 +166,33 @@ namespace Tests
             Assert.Equal(3, Server(h, u => u.PitsUnlocked));
         }
 
+        /// <summary>On the merge tab two 1-star eggs picked from the stock merge; the tip and
+        /// the stock follow the server's result (a 2-star egg, or one 1-star egg back).</summary>
+        [Fact]
+        public void TwoEggsOfOneStarMergeOnTheMergeTab()
+        {
+            using var h = LogIn(u => u.Items[13726] = 2);
+            OpenHatch(h, "");
+            const string S = "hatch_main/anchor/synthesizeTab/";
+            Click("hatch_main/anchor/toggles/toggle2");
+            Assert.True(Find(S).activeSelf);
+            Assert.Equal("2", Label(S + "eggs/egg1/labNum"));
+            Click(S + "eggs/egg1/egg");
+            Click(S + "eggs/egg1/egg");
+            Assert.Equal("0", Label(S + "eggs/egg1/labNum"));
+            Assert.True(Find(S + "slot2/egg").activeSelf);
+
+            Click(S + "btnSynthesize");
+            bool up = false;
+            Assert.True(h.RunUntil(() => (up = Server(h, u => u.ItemCount(13727)) == 1) || Server(h, u => u.ItemCount(13726)) == 1));
+            Assert.True(h.RunUntil(() => HostInput.Describe("Canvas").Contains(up ? "合成成功，获得2星蛋" : "合成失败")));
+            Assert.False(Find(S + "slot1/egg").activeSelf);
+            Click("hatch_main/anchor/toggles/toggle1");
+            Assert.True(Find(T).activeSelf);
+            Click("hatch_main/anchor/toggles/toggle2");
+            Assert.Equal("1", Label(S + "eggs/egg1/labNum"));
+        }
+
         // ---- lucky wheel ----
 
         const string W = "lucky_wheel_start/";

@@ -30,5 +30,12 @@ namespace Fish
             Hatch.Instance.synthesizeData.AddItem(item.itemId, Hatch.Instance.eggLists.IndexOf(item.itemId) + 1);
             EventCenter.Trigger("hatch_synthesize_put_egg", item);
         }
+
+        /// <summary>Empties the slot after a merge.</summary>
+        public void Clear()
+        {
+            info = null;
+            egg.gameObject.SetActive(false);
+        }
     }
 }

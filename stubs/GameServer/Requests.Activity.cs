@@ -31,6 +31,7 @@ namespace GameServer
             On("egg_collect/get_hatch_rewards", HatchRewards);
             On("egg_collect/destroy_position", DestroyPit);
             On("egg_collect/unlock_position", UnlockPit);
+            On("egg_collect/egg_synthesize", MergeEggs);
             On("match/list", (s, p) => Reply(s, "match", "list", new { rooms = state.Arenas.Select(r => new { rid = r.RoomId, sceneName = r.Name, type = r.Type }) }));
             On("match/reward_list", ArenaRewardList);
             On("match/enter", ArenaEnter);
@@ -385,6 +386,28 @@ namespace GameServer
             {
                 code, res = new { position = pos, egg = EggCode(pit), is_accelerate = speed, cost_diamond = speed ? cost : 0, rewards = List(rewards) },
             });
+        }
+
+        /// <summary>egg_synthesize {eggs: two eggs of one tier under 7}: both are used; the merge
+        /// succeeds with (100 - 10 × tier)% and gives an egg of the next tier, else one of the same
+        /// tier comes back (code 1: not two eggs of one tier, 2: not in the bag). res: the two
+        /// used and the got egg as tier × 1000 + kind.</summary>
+        void MergeEggs(Session s, JObject p)
+        {
+            User u = s.User;
+            var eggs = (p["eggs"] as JArray)?.Select(Sid).ToList() ?? new List<int>();
+            int tier = eggs.Count == 2 && eggs[0] == eggs[1] ? EggTier(eggs[0]) : 0;
+            int code = tier < 1 || tier >= 7 ? 1 : u.ItemCount(eggs[0]) < 2 ? 2 : 0;
+            if (code != 0)
+            {
+                Reply(s, "egg_collect", "egg_synthesize", new { code });
+                return;
+            }
+            Add(u, "item:" + eggs[0], -2);
+            int got = u.Rng.Next(100) < 100 - 10 * tier ? tier + 1 : tier;
+            Add(u, "item:" + Catalog.Eggs[got - 1], 1);
+            int Code(int t) => EggCode(new Pit { Egg = Catalog.Eggs[t - 1] });
+            Reply(s, "egg_collect", "egg_synthesize", new { code, res = new[] { Code(tier), Code(tier), Code(got) } });
         }
 
         void DestroyPit(Session s, JObject p)
