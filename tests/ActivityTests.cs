@@ -6,21 +6,17 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace Tests
 {
     /// <summary>
     /// Activities (issue 12): hatching eggs, the lucky wheel, the dole wheel, the pearl gift and the
-    /// magic box, through their windows as a user clicks them. The lobby views are not in main yet:
-    /// each activity is opened by its entry code (UserBag's "hatch" action, Shop.OnEnable's wheel
-    /// start, DoleBtn, MagicBoxButton) after logging in by the login view's clicks.
+    /// magic box, through their windows as a user clicks them, after logging in by the login view's
+    /// clicks. The lobby views are not in main yet: each activity is reached through its entry code
+    /// (the bag's "hatch" action, the shop's gold buy, DoleBtn, MagicBoxButton).
     /// </summary>
     public class ActivityTests
     {
-        readonly ITestOutputHelper o;
-        public ActivityTests(ITestOutputHelper o) { this.o = o; }
-
         const string P = "Canvas/Popup/";
         const string T = "hatch_main/anchor/hatchTab/";
 
