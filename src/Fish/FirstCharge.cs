@@ -2,8 +2,8 @@ namespace Fish
 {
     /// <summary>
     /// The first-charge (penny) offer window of the older shop (ui_shop/charge). Buying orders
-    /// the penny product, a real-money order paid through the SDK; the window closes when the
-    /// charge succeeds. When opened from the shop, closing it goes on to that shop tab.
+    /// the penny product, paid as the catalogue sells it (vouchers or real money); the window
+    /// closes when the charge succeeds. When opened from the shop, closing it goes on to that shop tab.
     /// </summary>
     public class FirstCharge : WindowBase
     {

@@ -97,11 +97,11 @@ namespace Fish
             }
         }
 
-        /// <summary>Whether the wing is held and not expired.</summary>
+        /// <summary>Whether the wing is held and not expired (expiry 0: permanent, as bag items).</summary>
         public bool InEffect(int wingId)
         {
             WingInfo info;
-            return wings.TryGetValue(wingId, out info) && (info.expire < 0 || info.expire > Utils.GetTimeStamp());
+            return wings.TryGetValue(wingId, out info) && (info.expire == 0 || info.expire > Utils.GetTimeStamp());
         }
 
         /// <summary>Seconds the wing still lasts: 0 when not in effect, -1 when it lasts for ever.</summary>
@@ -112,7 +112,7 @@ namespace Fish
                 return 0;
             }
             WingInfo info = wings[wingId];
-            return info.expire < 0 ? -1 : (int)(info.expire - Utils.GetTimeStamp());
+            return info.expire == 0 ? -1 : (int)(info.expire - Utils.GetTimeStamp());
         }
 
         public WingInfo GetWing(int wingId)

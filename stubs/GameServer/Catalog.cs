@@ -37,10 +37,14 @@ namespace GameServer
         public int Type;
         /// <summary>True: bought with real money through the SDK; false: exchanged for conch.</summary>
         public bool RealMoney;
-        /// <summary>Yuan for real money, conch for an exchange.</summary>
+        /// <summary>Yuan for real money, conch for an exchange; yuan for a gift store card.</summary>
         public int Price;
+        /// <summary>A gift store card: the client shows its price × 10 as vouchers.</summary>
+        public bool Card;
+        /// <summary>What the product lists and an order takes: yuan for real money, else conch.</summary>
+        public int Cost => Card ? Price * 10 : Price;
         public Reward[] Content;
-        /// <summary>Gift store limit: "perDay", "perWeek", "perMonth" or null; AllCount per period.</summary>
+        /// <summary>Purchase limit: "perDay", "perWeek", "perMonth", "life" or null; AllCount per period.</summary>
         public string Limit;
         public int AllCount;
         /// <summary>Extra for the dole gifts: the gold and the lottery multiples.</summary>
@@ -50,8 +54,11 @@ namespace GameServer
     public static class Catalog
     {
         // Product types (ShopData.ProductType order).
-        public const int Chip = 0, Diamond = 1, Conch = 2, Member = 3, GrowthFund = 5, ShopGift = 6, BruptGift = 7,
+        public const int Chip = 0, Diamond = 1, Conch = 2, Member = 3, Pnnney = 4, GrowthFund = 5, ShopGift = 6, BruptGift = 7,
             GunGift = 8, PearlGift = 9, DailyGift = 14, WeeklyGift = 15, MonthGift = 16;
+
+        /// <summary>The first-charge pack the first-charge windows buy, once.</summary>
+        public const string FirstCharge = "TY28P000110102";
 
         public const int FirstWeapon = 2101, ForgeWeapon = 2136, MaxWeapon = 2157, MaxWeaponNoForge = 2149;
 
@@ -184,12 +191,13 @@ namespace GameServer
             Exchange("TY28CHIP000100", "120万金币", Chip, 100, Reward.Chip(1200000)),
             Exchange("TY28DMD0000010", "100钻石", Diamond, 10, Reward.Diamond(100)),
             Exchange("TY28DMD0000050", "550钻石", Diamond, 50, Reward.Diamond(550)),
-            Money("TY28P000110102", "首充礼包", ShopGift, 6, Reward.Chip(60000), Reward.Item(13104, 5)),
+            Once(FirstCharge, "首充礼包", Pnnney, 10, Reward.Chip(60000), Reward.Item(13104, 5)),
             Money("TY28MEMBER0030", "月卡", Member, 30, Reward.Chip(300000)),
             Money("TY28GROWUPFUND", "成长基金", GrowthFund, 98),
-            Money("TY28GUNGIFT001", "炮台特权礼包", GunGift, 30, Reward.Item(13511, 1), Reward.Chip(100000)),
+            Exchange("TY28GUNGIFT001", "炮台特权礼包", GunGift, 300, Reward.Item(13511, 1), Reward.Chip(100000)),
             Gift("TY28GIFTSTORE12209", "门票礼包", ShopGift, 10, "perDay", 1, Reward.Chip(120000), Reward.Item(13104, 2)),
             Gift("TY28TEXGIFTSTORE12209", "特惠礼包", ShopGift, 30, "perWeek", 1, Reward.Chip(400000), Reward.Item(13110, 1)),
+            Gift("TY28DAYFREE001", "每日免费礼包", DailyGift, 0, "perDay", 1, Reward.Chip(5000)),
             Gift("TY28DAYGIFT001", "每日礼包", DailyGift, 6, "perDay", 1, Reward.Chip(80000), Reward.Item(13106, 1)),
             Gift("TY28WEEKGIFT01", "每周礼包", WeeklyGift, 30, "perWeek", 1, Reward.Chip(450000), Reward.Item(13111, 10)),
             Gift("TY28MONTHGIFT1", "每月礼包", MonthGift, 98, "perMonth", 1, Reward.Chip(1600000), Reward.Item(13126, 1)),
@@ -205,8 +213,11 @@ namespace GameServer
         static Product Exchange(string id, string name, int type, int conch, params Reward[] content) =>
             new Product { Id = id, Name = name, Type = type, Price = conch, Content = content };
 
-        static Product Gift(string id, string name, int type, int conch, string limit, int count, params Reward[] content) =>
-            new Product { Id = id, Name = name, Type = type, Price = conch, Limit = limit, AllCount = count, Content = content };
+        static Product Once(string id, string name, int type, int conch, params Reward[] content) =>
+            new Product { Id = id, Name = name, Type = type, Price = conch, Limit = "life", AllCount = 1, Content = content };
+
+        static Product Gift(string id, string name, int type, int yuan, string limit, int count, params Reward[] content) =>
+            new Product { Id = id, Name = name, Type = type, Price = yuan, Card = true, Limit = limit, AllCount = count, Content = content };
 
         static Product Dole(string id, int conch, long gold, params float[] multiples) =>
             new Product { Id = id, Name = "救济礼包", Type = BruptGift, Price = conch, Content = new[] { Reward.Chip(gold) }, Multiples = multiples };

@@ -70,6 +70,7 @@ namespace GameServer
         void GameData(Session s)
         {
             User u = s.User;
+            int firstCharge = Bought(u, Catalog.FindProduct(Catalog.FirstCharge));
             var gdata = JObject.FromObject(new
             {
                 exp = u.Exp, level = u.Level, new_exp = u.Exp, new_level = u.Level, new_total_exp = u.Exp,
@@ -80,6 +81,8 @@ namespace GameServer
                 artifact = u.Artifacts.Where(kv => kv.Value > 0).Select(kv => kv.Key.ToString()),
                 artifact_detail = u.Artifacts.ToDictionary(kv => kv.Key.ToString(), kv => kv.Value),
                 firstRecharge = new { isFirstRecharged = u.RechargeTotal > 0, reward = 0 },
+                penny = firstCharge > 0 ? 1 : 0, firstRechargeBuyTimes = firstCharge,
+                luck_roulette_pids = u.WheelOpen ? Catalog.Products.Where(pr => pr.Type == Catalog.Chip).Select(pr => pr.Id) : Enumerable.Empty<string>(),
                 certificationStatus = u.Verified, isNewStoreOpen = true, isNewWeaponForgeOpen = 1,
                 laserSaleStatus = true, canChatWithFriends = true, isShowGrowUPFund = !u.GrowthFund,
                 lotteryFishNum = u.LotteryFish, lotteryPool = u.LotteryPool,

@@ -41,31 +41,34 @@ namespace GameServer
             var items = Catalog.Products.Select((pr, i) => new JArray
             {
                 pr.Name, pr.Name, "shop_icon_" + pr.Type, i + 1, "", "", "", 0f, pr.Id, pr.Type,
-                pr.RealMoney ? "buy" : "exchange", pr.Price, pr.Content.Select(c => c.Count).FirstOrDefault(),
+                pr.RealMoney ? "buy" : "exchange", pr.Cost, pr.Content.Select(c => c.Count).FirstOrDefault(),
             });
             Reply(s, "game", "u3d_prod_list", new { tabs = new[] { new { name = "shop", items } } });
         }
 
         void StoreConfig(Session s)
         {
-            var products = Catalog.Products.Select(pr => new { prodId = pr.Id, price = pr.Price, buyType = pr.RealMoney ? "buy" : "exchange", type = pr.Type });
+            var products = Catalog.Products.Select(pr => new { prodId = pr.Id, price = pr.Cost, buyType = pr.RealMoney ? "buy" : "exchange", type = pr.Type });
             Reply(s, "game", "prod_list", new { conch = s.User.Conch, products });
         }
 
         string GiftKey(Product pr)
         {
             var day = DateTimeOffset.FromUnixTimeSeconds(state.Now);
-            string period = pr.Limit == "perDay" ? day.ToString("yyyyMMdd") : pr.Limit == "perWeek" ? (state.Today + 3) / 7 + "w" : day.ToString("yyyyMM");
+            string period = pr.Limit == "life" ? "life" : pr.Limit == "perDay" ? day.ToString("yyyyMMdd")
+                : pr.Limit == "perWeek" ? (state.Today + 3) / 7 + "w" : day.ToString("yyyyMM");
             return pr.Id + ":" + period;
         }
 
         int Bought(User u, Product pr) => pr.Limit != null && u.GiftBought.TryGetValue(GiftKey(pr), out int n) ? n : 0;
 
+        /// <summary>A gift store card. label_value names the card's value sprite; empty marks a
+        /// free gift (the client's free label and red dots).</summary>
         JObject GiftRow(User u, Product pr) => JObject.FromObject(new
         {
             productId = pr.Id, desc = pr.Name, pic = "gift_" + pr.Id, price = pr.Price, limit_type = pr.Limit,
             all_count = pr.AllCount, bought_count = Bought(u, pr), soldOut = Bought(u, pr) >= pr.AllCount ? 1 : 0,
-            addition_chip = 0, tips = new { key = "", type = 0 }, label_value = "", countdown = 0,
+            addition_chip = 0, tips = new { key = "", type = 0 }, label_value = pr.Price > 0 ? "value_" + pr.Id : "", countdown = 0,
             buy_type = pr.RealMoney ? "buy" : "exchange",
             items = pr.Content.Select(c => new { itemId = c.Name, count = c.Count, special = 0 }),
         });
@@ -146,14 +149,14 @@ namespace GameServer
             string prodId = (string)p["prodId"] ?? "";
             Product pr = Catalog.FindProduct(prodId);
             int code = pr == null ? 1 : pr.Limit != null && Bought(u, pr) >= pr.AllCount ? 3
-                : pr.RealMoney ? PaymentLimit(u, pr.Price) : u.Conch < pr.Price ? 2 : 0;
+                : pr.RealMoney ? PaymentLimit(u, pr.Price) : u.Conch < pr.Cost ? 2 : 0;
             string orderId = "";
             if (code == 0)
             {
                 orderId = "TY" + state.Now + "-" + (state.NextOrderId++).ToString("D6");
                 u.Orders[orderId] = new Order { Id = orderId, ProdId = prodId };
             }
-            Reply(s, "store_fish", "order_transaction", new { code, prodId, orderId, price = pr?.Price ?? 0, errorInfo = OrderErrors });
+            Reply(s, "store_fish", "order_transaction", new { code, prodId, orderId, price = pr?.Cost ?? 0, errorInfo = OrderErrors });
         }
 
         /// <summary>store_fish/buy {prodId, orderId}: finishes a conch exchange (code 4: no such
@@ -167,7 +170,7 @@ namespace GameServer
             int code = pr == null ? 1
                 : !u.Orders.TryGetValue((string)p["orderId"] ?? "", out order) || order.Done || order.ProdId != prodId ? 4
                 : pr.RealMoney ? 5 : pr.Limit != null && Bought(u, pr) >= pr.AllCount ? 3
-                : !Pay(u, Reward.Conch(pr.Price)) ? 2 : 0;
+                : !Pay(u, Reward.Conch(pr.Cost)) ? 2 : 0;
             if (code != 0)
             {
                 Reply(s, "store_fish", "buy", new { code, prodId, errorInfo = OrderErrors });

@@ -87,8 +87,9 @@ namespace GameServer
         public readonly Dictionary<int, Pit> Pits = new Dictionary<int, Pit>();
         public int PitsUnlocked = 2;
 
-        /// <summary>Lucky wheel: spun and not closed (ring and slot of the result), or none.</summary>
-        public bool WheelOpen = true;
+        /// <summary>Lucky wheel: offered (off for a new player; the wheel's gold products go out as
+        /// luck_roulette_pids while it is), spun and not closed (ring and slot of the result), or none.</summary>
+        public bool WheelOpen;
         public int WheelRound = -1, WheelIndex, WheelBonus;
 
         /// <summary>Dole: the bought gift waiting for its lottery.</summary>
