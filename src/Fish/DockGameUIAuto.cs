@@ -1,10 +1,50 @@
+using UnityEngine;
+using UnityEngine.UI;
+
 namespace Fish
 {
     /// <summary>
-    /// Auto fire button (AutoFire); only at regular tables.
+    /// Auto fire button (AutoFire); only at regular tables. Auto fire is a month-card privilege
+    /// that lasts until Me.auto_fire_end_ts (seconds): a press turns it on or off while the
+    /// privilege lasts, and it stops by itself when the privilege ends.
     /// </summary>
     public class DockGameUIAuto : Dock
     {
         public DockGameUIAuto() : base("ui_dock", "btnAuto", Position.Right, 4, true) { }
+
+        /// <summary>The button's press is wired when the dock shows.</summary>
+        public override void Show(Transform parent)
+        {
+            base.Show(parent);
+            Button button = go != null ? go.GetComponent<Button>() : null;
+            if (button != null)
+            {
+                button.onClick.RemoveListener(OnClick);
+                button.onClick.AddListener(OnClick);
+            }
+        }
+
+        static bool HasPrivilege()
+        {
+            return Me.auto_fire_end_ts > Utils.GetServerNowTime() / 1000;
+        }
+
+        void OnClick()
+        {
+            if (Game.play == null)
+                return;
+            if (Game.play.isSkillAuto)
+                AutoFire.inst.StopAutoFire(false);
+            else if (HasPrivilege())
+                AutoFire.inst.StartAutoFire();
+            else if (AutoFireTipView.inst != null)
+                AutoFireTipView.inst.Show();
+        }
+
+        void Update()
+        {
+            if (Game.play != null && Game.play.isSkillAuto && !HasPrivilege())
+                AutoFire.inst.StopAutoFire(true);
+        }
     }
 }

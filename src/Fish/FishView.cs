@@ -4,9 +4,9 @@ using UnityEngine;
 namespace Fish
 {
     /// <summary>
-    /// Root script of a fish prefab. Keeps the fish's server timeline (enter time, freeze) and
-    /// reports a timeout to GameView once its path has run out; subclasses override the death,
-    /// hit and freeze effects.
+    /// Root script of a fish prefab. Keeps the fish's server timeline (enter time, freeze), swims
+    /// it along its path (Path) and reports a timeout to GameView once the path has run out;
+    /// subclasses override the death, hit and freeze effects.
     /// </summary>
     public class FishView : MonoBehaviour
     {
@@ -34,6 +34,7 @@ namespace Fish
 
         protected bool frozen;
         private double duration;
+        private Path path;
 
         public virtual void Init(int fishResId, int fishId, double enterTime, double frozenTime, int pathId)
         {
@@ -41,19 +42,37 @@ namespace Fish
             this.fishId = fishId;
             this.enterTime = enterTime;
             this.frozenTime = frozenTime;
-            var path = Path.Get(pathId);
+            path = Path.Get(pathId);
             duration = path != null && path.times.Count > 0 ? path.times[path.times.Count - 1] : 0;
+            Swim(Utils.GetServerTimeElapse(frozenTime) - enterTime);
         }
 
         protected virtual void LateUpdate()
         {
-            // A fish whose path has run out leaves the table; the freeze stops its clock.
-            if (frozen || duration <= 0 || GameView.inst == null)
+            // The freeze stops the fish and its clock; a dead fish (no longer GameView's) stays
+            // where it died.
+            if (frozen || GameView.inst == null || GameView.inst.GetFishByFishId(fishId) != this)
                 return;
-            if (Utils.GetServerTimeElapse(frozenTime) >= enterTime + duration)
+            double t = Utils.GetServerTimeElapse(frozenTime) - enterTime;
+            Swim(t);
+            // A fish whose path has run out leaves the table.
+            if (duration > 0 && t >= duration)
             {
                 GameView.inst.FishDie(fishId, Fish.FISH_DIE_REASON_TIMEOUT, 0);
             }
+        }
+
+        /// <summary>
+        /// Puts the fish where its path is t seconds after its entry, heading the way it swims.
+        /// </summary>
+        void Swim(double t)
+        {
+            if (path == null)
+                return;
+            Vector2 dir;
+            Vector2 pos = path.GetPosition(t, out dir);
+            transform.localPosition = new Vector3(pos.x, pos.y, transform.localPosition.z);
+            transform.localEulerAngles = new Vector3(0, 0, Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg);
         }
 
         public virtual void Die(int reason, int seatId = 0, List<MsgCommonItem> items = null)

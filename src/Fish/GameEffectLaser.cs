@@ -46,12 +46,13 @@ namespace Fish
         }
 
         /// <summary>
-        /// The local shot shows at once; the laser shot request (Position.Value2PercentUI(pt))
-        /// has no NetSender sender yet (see the report). Other seats come through "laser_fire".
+        /// The local shot shows at once and goes to the server (laser_shot); other seats come
+        /// through "laser_fire".
         /// </summary>
         void OnTouchEnd(Vector2 ptUI)
         {
             Shoot(ptUI);
+            NetSender.LaserShot(Position.Value2PercentUI(ptUI), seatId);
         }
 
         void OnEventLaserFire(object[] arr)

@@ -11,6 +11,7 @@ namespace Fish
     public class GameEffectNbomb : MonoBehaviour
     {
         int seatId;
+        int skillId;
         TouchListener listener;
         GameObject bomb;
         Vector2 target;
@@ -18,6 +19,7 @@ namespace Fish
         public void Init(int seatId, int skillId)
         {
             this.seatId = seatId;
+            this.skillId = skillId;
             bomb = Asset.LoadPrefab(transform, "effect", "nbomb_" + skillId, true);
             if (bomb != null)
                 bomb.transform.localPosition = Position.GetFirePositionUI(Position.GetRelativeSeat(seatId));
@@ -28,6 +30,11 @@ namespace Fish
                 listener.onTouchBegin += pt => true;
                 listener.onTouchEnd += OnTouchEnd;
                 TouchEngine.Add(listener);
+            }
+            else if (RobotModel.isMyRobot(seatId))
+            {
+                // A robot hosted here throws its bomb at a random point.
+                Shoot(Robot.GetRandomFirePos());
             }
         }
 
@@ -46,20 +53,25 @@ namespace Fish
         }
 
         /// <summary>
-        /// The bomb shot request (Position.Value2PercentUI(pt)) has no NetSender sender yet (see
-        /// the report); the touch is taken once.
+        /// The touch is taken once: the bomb flies there and the shot goes to the server.
         /// </summary>
         void OnTouchEnd(Vector2 ptUI)
         {
             TouchEngine.Remove(listener);
             listener = null;
+            Shoot(ptUI);
+        }
+
+        void Shoot(Vector2 ptUI)
+        {
             FlyTo(ptUI);
+            NetSender.NbombShot(skillId, Position.Value2PercentUI(ptUI), seatId);
         }
 
         void OnEventFire(object[] arr)
         {
-            // The local player's bomb already flew on the touch.
-            if (Convert.ToInt32(arr[0]) != seatId || seatId == Game.seatId)
+            // The local player's (or hosted robot's) bomb already flew on the shot.
+            if (Convert.ToInt32(arr[0]) != seatId || seatId == Game.seatId || RobotModel.isMyRobot(seatId))
                 return;
             Vector2 percent = (Vector2)arr[1];
             FlyTo(Position.Percent2ValueUI(percent.x, percent.y));

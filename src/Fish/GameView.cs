@@ -246,12 +246,23 @@ namespace Fish
 
         // ---------------------------------------------------------------- firing
 
+        /// <summary>
+        /// While the lock or fury skill is on, a touch on a fish makes it the seat's target.
+        /// </summary>
         bool OnTouchBegin(Vector2 ptUI)
         {
             if (!Game.playing)
                 return false;
             touching = true;
             touchPt = ptUI;
+            Play play = Game.play;
+            PlayerInfo me = Game.players != null ? Game.players.me : null;
+            if (play != null && me != null && (play.isSkillLock || play.isSkillFury))
+            {
+                int fishId = GetFishAtPosition(Position.UI2View(ptUI));
+                if (fishId > 0 && fishId != me.lockFishId)
+                    NetSender.LockFish(fishId, !play.isSkillLock);
+            }
             return true;
         }
 
@@ -311,8 +322,7 @@ namespace Fish
             Game.isFirstBullet = false;
             EventCenter.Trigger("rotate_battery", Me.userId, targetUI);
             AddBullet(Game.seatId, bulletId, me.cannonId, me.lockFishId, targetUI);
-            // The fire request (bullet id, Position.Value2PercentUI(targetUI), lock fish) goes out
-            // here; NetSender has no fire sender yet (see the report).
+            NetSender.Fire(bulletId, Position.Value2PercentUI(targetUI), me.lockFishId, Game.seatId);
         }
 
         // ---------------------------------------------------------------- bullets
@@ -424,8 +434,9 @@ namespace Fish
             }
             Destroy(b.go);
             // The owner (or the host of a robot seat) asks the server whether the bullet caught
-            // the fish (bullet id, fish id, direction b.dir); the reply is catch_success or
-            // catch_failed. NetSender has no sender for it yet (see the report).
+            // the fish; the reply is catch_success or catch_failed.
+            if (b.seatId == Game.seatId || RobotModel.isMyRobot(b.seatId))
+                NetSender.Catch(b.bulletId, fishId, b.dir, b.seatId);
         }
     }
 }

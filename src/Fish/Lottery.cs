@@ -26,8 +26,11 @@ namespace Fish
 
         public void UpdateDataFromTableInfo(MsgTableInfo tableInfo)
         {
-            // MsgTableInfo carries no lottery fields yet (see the report): the values of the last
-            // game data stay.
+            // A value the table info does not carry keeps the one of the last game data.
+            if (tableInfo.lotteryFishNum >= 0)
+                lotteryFishNum = tableInfo.lotteryFishNum;
+            if (tableInfo.lotteryPool >= 0)
+                lotteryPool = tableInfo.lotteryPool;
         }
 
         /// <summary>

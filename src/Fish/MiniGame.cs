@@ -13,8 +13,10 @@ namespace Fish
 
         public void SetMiniGameInfo(MsgMiniGameInfo msg)
         {
-            // MsgMiniGameInfo lists no fields yet (see the report): the card count stays as the
-            // drops and starts counted it.
+            // The server's count replaces the one the drops and starts kept; the card button
+            // follows it.
+            cardNum = msg.cardNum;
+            EventCenter.Trigger("mini_game_refresh");
         }
 
         public void MiniGameStart(MsgMiniGameStart msg)

@@ -3,12 +3,16 @@ using Newtonsoft.Json.Linq;
 namespace Fish
 {
     /// <summary>
-    /// Mini game info; MiniGame.SetMiniGameInfo takes it, nothing in it is read yet.
+    /// The local player's mini-game cards: how many are held (cardNum).
     /// </summary>
     public class MsgMiniGameInfo : MsgBase
     {
+        public int cardNum;
+
         public MsgMiniGameInfo(JObject obj)
         {
+            JObject result = (JObject)obj.GetValue("result");
+            cardNum = Int(result, "cardNum");
         }
     }
 }

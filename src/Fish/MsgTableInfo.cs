@@ -5,7 +5,8 @@ namespace Fish
 {
     /// <summary>
     /// The table joined: room, table and own seat, the server clock (seconds), the fish groups on
-    /// their way and the seated players. Game.Init builds the play state from it.
+    /// their way, the seated players and the local player's lottery progress (bonus fish and
+    /// points pool; -1 when not sent). Game.Init builds the play state from it.
     /// </summary>
     public class MsgTableInfo : MsgBase
     {
@@ -60,6 +61,8 @@ namespace Fish
         public double nowServerTime;
         public double tStartTime;
         public double frozenTime;
+        public int lotteryFishNum;
+        public long lotteryPool;
         public List<Group> groups;
         public List<Player> players;
 
@@ -75,6 +78,8 @@ namespace Fish
             nowServerTime = Double(result, "nowServerTime", 0);
             tStartTime = Double(result, "tStartTime", 0);
             frozenTime = Double(result, "frozenTime", 0);
+            lotteryFishNum = Int(result, "lotteryFishNum", -1);
+            lotteryPool = Long(result, "lotteryPool", -1);
             groups = MsgJson.Get<List<Group>>(result, "groups");
             players = MsgJson.Get<List<Player>>(result, "players");
         }

@@ -451,6 +451,84 @@ namespace Fish
             TableCall("leave");
         }
 
+        /// <summary>
+        /// fire_response (to the shooter), fire_broadcast (to the table): a bullet toward the
+        /// point (screen percent), locked on fishId (0: none); seatId is the shooter's seat (a
+        /// robot's when its host fires for it).
+        /// </summary>
+        public static void Fire(long bulletId, Vector2 percent, int lockFishId, int seatId)
+        {
+            TableCall("fire", "bulletId", bulletId, "x", percent.x, "y", percent.y, "fId", lockFishId, "robot_seatId", seatId);
+        }
+
+        /// <summary>catch_success (to the table) or catch_failed: the bullet hit the fish, flying
+        /// along dir.</summary>
+        public static void Catch(long bulletId, int fishId, Vector2 dir, int seatId)
+        {
+            TableCall("catch", "bulletId", bulletId, "fishId", fishId, "dirx", dir.x, "diry", dir.y, "robot_seatId", seatId);
+        }
+
+        /// <summary>gchg: the gun multiple (weapon id) to fire with, up to the best unlocked.</summary>
+        public static void ChangeMultiple(int weaponId)
+        {
+            TableCall("gchg", "gLv", weaponId);
+        }
+
+        /// <summary>gup: unlocks the next weapon for diamonds.</summary>
+        public static void WeaponUpgrade()
+        {
+            TableCall("gup");
+        }
+
+        /// <summary>focus_use: the lock skill (an item, or diamonds without one).</summary>
+        public static void SkillLock()
+        {
+            TableCall("focus_use");
+        }
+
+        /// <summary>storm_use: the fury skill.</summary>
+        public static void SkillFury()
+        {
+            TableCall("storm_use");
+        }
+
+        /// <summary>skill_freeze: freezes the table's fish.</summary>
+        public static void SkillFreeze()
+        {
+            TableCall("skill_freeze");
+        }
+
+        /// <summary>magicLamp: summons a fish group.</summary>
+        public static void SkillSummon()
+        {
+            TableCall("magicLamp");
+        }
+
+        /// <summary>focus_fish (storm_fish while fury is on): the fish the seat's bullets follow.</summary>
+        public static void LockFish(int fishId, bool fury)
+        {
+            TableCall(fury ? "storm_fish" : "focus_fish", "fId", fishId);
+        }
+
+        /// <summary>laser_shot: the laser fires toward the point (screen percent).</summary>
+        public static void LaserShot(Vector2 percent, int seatId)
+        {
+            TableCall("laser_shot", "x", percent.x, "y", percent.y, "robot_seatId", seatId);
+        }
+
+        /// <summary>nbomb_use (5110) or supper_nbomb_use (5111): takes the bomb up.</summary>
+        public static void NbombUse(int skillId, int seatId)
+        {
+            TableCall(skillId == 5111 ? "supper_nbomb_use" : "nbomb_use", "robot_seatId", seatId);
+        }
+
+        /// <summary>nbomb_shot (5110) or supper_nbomb_shot (5111): the bomb flies to the point
+        /// (screen percent) and explodes there (nbomb_explode).</summary>
+        public static void NbombShot(int skillId, Vector2 percent, int seatId)
+        {
+            TableCall(skillId == 5111 ? "supper_nbomb_shot" : "nbomb_shot", "x", percent.x, "y", percent.y, "robot_seatId", seatId);
+        }
+
         /// <summary>table_chat</summary>
         public static void SendChatMsg(string text)
         {

@@ -15,6 +15,7 @@ namespace Fish
         public long hostUserId;
 
         private Coroutine firing;
+        private long bulletId;
 
         public Robot(long robotId, int seatId)
         {
@@ -57,18 +58,19 @@ namespace Fish
                     continue;
                 Vector2 target = GetRandomFirePos();
                 EventCenter.Trigger("rotate_battery", robotId, target);
-                // The fire request for this seat (Position.Value2PercentUI(target), seatId) goes
-                // out here; NetSender has no fire sender yet (see the report). The bullet is
-                // shown from the server's fire_broadcast.
+                // The bullet is shown from the server's fire_broadcast.
+                NetSender.Fire(++bulletId, Position.Value2PercentUI(target), player.lockFishId, seatId);
             }
         }
 
         /// <summary>
-        /// Uses a skill for the robot ("send_robot_skill_msg", e.g. 5110 nuke).
+        /// Uses a skill for the robot ("send_robot_skill_msg": 5110 nuke, 5111 super nuke); the
+        /// bomb then flies to a random point (GameEffectNbomb).
         /// </summary>
         public void UseSkill(int skillType)
         {
-            // NetSender has no skill-use sender yet (see the report).
+            if (skillType == 5110 || skillType == 5111)
+                NetSender.NbombUse(skillType, seatId);
         }
     }
 }
