@@ -1,5 +1,9 @@
 using System;
+using System.Buffers.Binary;
+using System.Collections.Concurrent;
 using System.Linq;
+using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using Fish;
 using Newtonsoft.Json.Linq;
@@ -119,11 +123,13 @@ namespace Tests
                     if (f != null) Aim(GameView.inst.GetFishPosUI(f.fishId));
                     return caught != null;
                 }));
-                Input.SetMouseButton(0, false);
             }
             finally
             {
                 NetCenter.Ignore("catch_success", onCatch);
+                // Engine.Reset does not reset the input: a press left behind would come back in
+                // the next test's frame of that number.
+                Input.ResetInputAxes();
             }
 
             // The fish dies, its gold flies to the seat and lands on the shown gold: that is then
@@ -154,5 +160,219 @@ namespace Tests
             Vector2 seat = Position.GetSeatPositionUI(Position.GetRelativeSeat(Game.seatId));
             Assert.Equal(seat.y + 200, bubble.localPosition.y, 1);
         }
-    }
+    
+        /// <summary>
+        /// Another player at the same table: a bare socket client of the server stand-in that
+        /// speaks the client's protocol (4-byte big-endian length, JSON).
+        /// </summary>
+        sealed class Peer : IDisposable
+        {
+            readonly TcpClient client;
+            readonly NetworkStream stream;
+            public readonly BlockingCollection<JObject> Received = new BlockingCollection<JObject>();
+
+            public Peer(int port, string token)
+            {
+                client = new TcpClient("127.0.0.1", port);
+                stream = client.GetStream();
+                new Thread(Read) { IsBackground = true }.Start();
+                Send("bind_user", null, new JObject { ["token"] = token });
+            }
+
+            public void Send(string cmd, string action, JObject param)
+            {
+                if (action != null) param["action"] = action;
+                byte[] body = Encoding.UTF8.GetBytes(new JObject { ["cmd"] = cmd, ["params"] = param }.ToString());
+                var frame = new byte[4 + body.Length];
+                BinaryPrimitives.WriteInt32BigEndian(frame, body.Length);
+                body.CopyTo(frame, 4);
+                stream.Write(frame, 0, frame.Length);
+            }
+
+            /// <summary>The next message of that name ("cmd" or "cmd_action").</summary>
+            public JObject Next(string name)
+            {
+                while (Received.TryTake(out JObject msg, 5000))
+                {
+                    string cmd = (string)msg["cmd"], action = (string)msg["result"]?["action"];
+                    if (cmd == name || cmd + "_" + action == name) return msg;
+                }
+                throw new TimeoutException("no " + name);
+            }
+
+            void Read()
+            {
+                var head = new byte[4];
+                try
+                {
+                    while (true)
+                    {
+                        stream.ReadExactly(head);
+                        var body = new byte[BinaryPrimitives.ReadInt32BigEndian(head)];
+                        stream.ReadExactly(body);
+                        Received.Add(JObject.Parse(Encoding.UTF8.GetString(body)));
+                    }
+                }
+                catch (Exception)
+                {
+                    // closed
+                }
+            }
+
+            public void Dispose()
+            {
+                client.Dispose();
+            }
+        }
+
+        static UnityEngine.UI.Text SeatText(int seatId, string name)
+        {
+            return GameObject.Find("Canvas/RootUI/player/battery" + Position.GetRelativeSeat(seatId) + "/seat/" + name).GetComponent<UnityEngine.UI.Text>();
+        }
+
+        static int Bullets()
+        {
+            int n = 0;
+            for (int i = 0; i < GameEffect.inst.transform.childCount; i++)
+                if (GameEffect.inst.transform.GetChild(i).name.StartsWith("bullet_")) n++;
+            return n;
+        }
+
+        [Fact]
+        public void AnotherSeatsShotsAndCatchesShowButPayOnlyThem()
+        {
+            using var h = new Harness();
+            EnterRoom(h);
+            long myGold = HandlerPlayerProperty.inst.gold;
+            using var peer = new Peer(h.Server.SocketPort, "777");
+            peer.Send("game", "quick_start", new JObject { ["roomId"] = 28001 });
+            int peerSeat = (int)peer.Next("table_info")["result"]["seatId"];
+
+            // The newcomer takes a seat on our table.
+            Assert.True(Wait(h, () => Game.players.Get(peerSeat) != null && SeatText(peerSeat, "name").text != ""));
+            Assert.Equal("渔夫777", SeatText(peerSeat, "name").text);
+
+            // Its shot flies from its seat, and its gold after the shot shows at its seat.
+            Assert.True(Wait(h, () => FishOnScreen() != null));
+            int fishId = FishOnScreen().fishId;
+            peer.Send("table_call", "fire", new JObject { ["bulletId"] = 1, ["x"] = 0, ["y"] = 0 });
+            long peerGold = (long)peer.Next("fire_response")["result"]["totalGold"];
+            Assert.True(Wait(h, () => Bullets() == 1));
+            Assert.Equal(peerGold.ToString(), SeatText(peerSeat, "gold").text);
+
+            // Its catch takes the fish off our table too, but our gold stays.
+            JObject caught = null;
+            for (int bullet = 2; caught == null && bullet < 10; bullet++)
+            {
+                peer.Send("table_call", "fire", new JObject { ["bulletId"] = bullet, ["x"] = 0, ["y"] = 0 });
+                peer.Send("table_call", "catch", new JObject { ["bulletId"] = bullet, ["fishId"] = fishId });
+                while (caught == null && peer.Received.TryTake(out JObject m, 5000) && (string)m["cmd"] != "catch_failed")
+                    if ((string)m["cmd"] == "catch_success") caught = m;
+            }
+            Assert.NotNull(caught);
+            Assert.True(Wait(h, () => GameView.inst.GetFishByFishId(fishId) == null));
+            h.Frames(120);
+            Assert.Equal(myGold, HandlerPlayerProperty.inst.gold);
+
+            // When it leaves, its seat empties and its bullets go.
+            peer.Send("table_call", "leave", new JObject());
+            Assert.True(Wait(h, () => Game.players.Get(peerSeat) == null));
+            h.Frames(1);
+            Assert.False(GameObject.Find("Canvas/RootUI/player/battery" + Position.GetRelativeSeat(peerSeat)).transform.Find("seat").gameObject.activeSelf);
+            Assert.Equal(0, Bullets());
+        }
+
+        [Fact]
+        public void ARefusedShotIsTakenBack()
+        {
+            GameServer.State state = null;
+            using var h = new Harness(s => state = s);
+            EnterRoom(h);
+            lock (state.SyncRoot) state.Users.Values.Single().Gold = 0;
+
+            // The client still thinks it has gold and fires; the server refuses the bullet.
+            MsgFireResponse response = null;
+            Action<object> onFire = m => response = (MsgFireResponse)m;
+            NetCenter.Listen("fire_response", onFire);
+            try
+            {
+                Aim(new Vector2(0, Position.halfUIHeight - 10));
+                Input.SetMouseButton(0, true);
+                Assert.True(Wait(h, () => response != null));
+            }
+            finally
+            {
+                NetCenter.Ignore("fire_response", onFire);
+                Input.ResetInputAxes();
+            }
+            Assert.Equal(1, response.reason);
+            h.Frames(2);
+            Assert.Equal(0, Bullets());
+        }
+
+        [Fact]
+        public void FishManagerQueuesFishByEntryTimeAndDropsDeadGoneAndDeleted()
+        {
+            using var h = new Harness();
+            Utils.SetServerTime(1000, 1000);
+            // group_2: 1102 x4 entering 0, 1.5, 3, 4.5 (ids 100-103, 101 dead), then 1104 x3
+            // entering 0, 2, 4 (ids 104-106); group_1 entered 30 s ago and its fish have all
+            // swum off.
+            var info = new MsgTableInfo(JObject.Parse(@"{""result"":{""groups"":[
+                {""grpId"":""group_2"",""fishesStartId"":100,""enT"":0,""died"":[101]},
+                {""grpId"":""group_1"",""fishesStartId"":200,""enT"":-30,""died"":[]}],""players"":[]}}"));
+            var fm = new FishManager(info);
+
+            Assert.Null(fm.GetByFishId(101));
+            Assert.Null(fm.GetByFishId(200));
+            // Equal entry times: the later wave comes first.
+            Assert.Equal(104, fm.Fetch(0).fishId);
+            Assert.Equal(100, fm.Fetch(0).fishId);
+            Assert.Null(fm.Fetch(0));
+            Assert.Null(fm.Fetch(1.9));
+            Assert.Equal(105, fm.Fetch(2).fishId);
+
+            fm.DeleteByFishIds(new[] { 103, 999 });
+            Assert.Null(fm.GetByFishId(103));
+            Assert.Equal(106, fm.GetByFishResId(1104).Single().fishId);
+
+            // A 3 s freeze moves every waiting fish 3 s later: 102 from 3 to 6, 106 from 4 to 7.
+            fm.Unfreeze(10, 13);
+            Assert.Equal(7, fm.GetByFishId(106).enterTime);
+            Assert.Null(fm.Fetch(5.9));
+            Assert.Equal(102, fm.Fetch(6).fishId);
+        }
+
+        [Fact]
+        public void SeatsAreSeenFromTheLocalPlayersSide()
+        {
+            int saved = Game.seatId;
+            try
+            {
+                Position.Init();
+                // Seats 1 and 2 see the table as the server does.
+                Game.seatId = 2;
+                Assert.Equal(new[] { 1, 2, 3, 4 }, new[] { 1, 2, 3, 4 }.Select(Position.GetRelativeSeat));
+                Vector2 ui = Position.Percent2ValueUI(0.25f, -0.5f);
+                Assert.Equal(new Vector2(0.25f * Position.uiWidth, -Position.halfUIHeight), ui);
+
+                // Seats 3 and 4 sit across: they see themselves at the bottom and the table turned.
+                Game.seatId = 3;
+                Assert.Equal(new[] { 3, 4, 1, 2 }, new[] { 1, 2, 3, 4 }.Select(Position.GetRelativeSeat));
+                Assert.Equal(-ui, Position.Percent2ValueUI(0.25f, -0.5f));
+                Assert.Equal(new Vector2(0.25f, -0.5f), Position.Value2PercentUI(Position.Percent2ValueUI(0.25f, -0.5f)));
+
+                // Relative seats 1, 2 at the bottom, 3, 4 at the top; 1 and 4 on the left.
+                Vector2 s1 = Position.GetCannonPositionUI(1), s2 = Position.GetCannonPositionUI(2);
+                Vector2 s3 = Position.GetCannonPositionUI(3), s4 = Position.GetCannonPositionUI(4);
+                Assert.True(s1.y < 0 && s2.y < 0 && s3.y > 0 && s4.y > 0);
+                Assert.True(s1.x < 0 && s4.x < 0 && s2.x > 0 && s3.x > 0);
+                Assert.True(Position.GetFirePositionUI(1).y > s1.y && Position.GetFirePositionUI(3).y < s3.y);
+            }
+            finally
+            {
+                Game.seatId = saved;
+            }
+        }
+}
 }
