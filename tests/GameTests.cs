@@ -23,7 +23,7 @@ namespace Tests
         /// code as LoginUI does it (the SDK's guest sign-in, SDK.GetConn, NetMonitor.Connect; the
         /// login view is not there yet), then Logic.EnterRoom as LobbyModeNew's room button does.
         /// </summary>
-        static void EnterRoom(Harness h, int roomId = 28001)
+        static void EnterRoom(Harness h, int roomId = 28001, Action<GameServer.User> beforeRoom = null)
         {
             h.Launch();
             Assert.True(h.RunUntil(() => Global.currentScene == "login"));
@@ -52,6 +52,8 @@ namespace Tests
                 EventCenter.Ignore("login_success_ret", onLogin);
                 EventCenter.Ignore("login_finish", onFinish);
             }
+            if (beforeRoom != null)
+                lock (h.Server.State.SyncRoot) beforeRoom(h.Server.State.Users.Values.Single());
             Logic.EnterRoom(roomId);
             Assert.True(h.RunUntil(() => Game.playing && DockManager.inst != null && GameObject.Find("Canvas/loading") == null));
         }
@@ -84,6 +86,15 @@ namespace Tests
         static void Aim(Vector2 ui)
         {
             Input.mousePosition = new Vector3((ui.x / Position.uiWidth + 0.5f) * Screen.width, (ui.y / Position.uiHeight + 0.5f) * Screen.height, 0);
+        }
+
+        /// <summary>Presses the button named so (the first one found).</summary>
+        static void Press(string name)
+        {
+            Transform t = GameObject.Find(name).transform;
+            string path = t.name;
+            for (Transform p = t.parent; p != null; p = p.parent) path = p.name + "/" + path;
+            Assert.True(HostInput.Click(path));
         }
 
         /// <summary>The first child whose name starts so, or null.</summary>
@@ -373,6 +384,130 @@ namespace Tests
             {
                 Game.seatId = saved;
             }
+        }
+
+        [Fact]
+        public void SeatButtonsStepTheGunMultipleRoundTheUnlockedOnes()
+        {
+            using var h = new Harness();
+            EnterRoom(h, beforeRoom: u => u.WeaponId = 2110);
+            string seat = "Canvas/RootUI/player/battery" + Position.GetRelativeSeat(Game.seatId) + "/seat/";
+            Assert.Equal("10", SeatText(Game.seatId, "multiple").text);
+
+            Assert.True(HostInput.Click(seat + "buttons/btnSub"));
+            Assert.True(Wait(h, () => SeatText(Game.seatId, "multiple").text == "9"));
+            Assert.Equal(2109, Game.players.me.curWeapon.weaponId);
+            Assert.True(HostInput.Click(seat + "buttons/btnAdd"));
+            Assert.True(Wait(h, () => SeatText(Game.seatId, "multiple").text == "10"));
+            // Above the best unlocked weapon the multiple goes round to the table's lowest.
+            Assert.True(HostInput.Click(seat + "buttons/btnAdd"));
+            Assert.True(Wait(h, () => SeatText(Game.seatId, "multiple").text == "1"));
+            Assert.Equal(2110, Game.players.me.maxWeapon.weaponId);
+        }
+
+        [Fact]
+        public void LockSkillTakesTheTouchedFishAsTarget()
+        {
+            using var h = new Harness();
+            EnterRoom(h);
+            Assert.True(HostInput.Click("Canvas/RootUI/dock_game/right/1/btnLock"));
+            Assert.True(Wait(h, () => Game.play.isSkillLock));
+
+            Assert.True(Wait(h, () => FishOnScreen() != null));
+            int fishId = FishOnScreen().fishId;
+            try
+            {
+                Aim(GameView.inst.GetFishPosUI(fishId));
+                Input.SetMouseButton(0, true);
+                Assert.True(Wait(h, () => Game.players.me.lockFishId == fishId));
+            }
+            finally
+            {
+                Input.ResetInputAxes();
+            }
+        }
+
+        [Fact]
+        public void LotteryDrawShowsAndPaysThePrizeTheServerGave()
+        {
+            using var h = new Harness();
+            // 50 bonus fish caught and a pool of grade 2 (from 20000).
+            EnterRoom(h, beforeRoom: u => { u.LotteryFish = 50; u.LotteryPool = 30000; });
+            MsgLotteryTask task = null;
+            Action<object> onTask = m => task = (MsgLotteryTask)m;
+            Press("btnLottery");
+            Assert.True(Wait(h, () => GameObject.Find("Canvas/Popup/lottery") != null));
+            h.Frames(2);
+            const string window = "Canvas/Popup/lottery/anchor/";
+            Assert.Equal(Config.Str("string_dianjichoujiang"), GameObject.Find(window + "btnMain/text").GetComponent<UnityEngine.UI.Text>().text);
+
+            // Draw, confirm, pick a card when they open, take the prize.
+            NetCenter.Listen("lottery_task", onTask);
+            try
+            {
+                Assert.True(HostInput.Click(window + "btnMain"));
+                Assert.True(Wait(h, () => GameObject.Find("Canvas/Popup/message_box") != null));
+                Assert.True(HostInput.Click("Canvas/Popup/message_box/anchor/btn_ok"));
+                Assert.True(Wait(h, () => task != null && GameObject.Find(window + "count") != null));
+            }
+            finally
+            {
+                NetCenter.Ignore("lottery_task", onTask);
+            }
+            Assert.True(HostInput.Click(window + "cards/card1/btn"));
+            Assert.True(Wait(h, () => GameObject.Find(window + "btnContinue") != null));
+            Assert.True(HostInput.Click(window + "btnContinue"));
+
+            // The prize card shows what the server gave (its level counts from 0), and once it
+            // has flown to the seat the shown gold and diamonds are the server's.
+            GameServer.Reward prize = GameServer.Catalog.LotteryPrize(task.reward.level + 1, int.Parse(task.reward.prize.Substring(5)));
+            Assert.True(Wait(h, () => GameObject.Find("Canvas/View/lottery_card") != null));
+            Assert.Equal(Utils.MoneyFormat(prize.Count), GameObject.Find("Canvas/View/lottery_card/num").GetComponent<UnityEngine.UI.Text>().text);
+            GameServer.User user = h.Server.State.Users.Values.Single();
+            Assert.True(Wait(h, () => GameObject.Find("Canvas/View/lottery_card") == null));
+            lock (h.Server.State.SyncRoot)
+            {
+                Assert.Equal(user.Gold, HandlerPlayerProperty.inst.gold);
+                Assert.Equal(user.Diamond, HandlerPlayerProperty.inst.diamond);
+            }
+        }
+
+        [Fact]
+        public void MiniGameCardOpensTheMermaidGameThatPaysTheServersTotal()
+        {
+            using var h = new Harness();
+            EnterRoom(h, beforeRoom: u => u.MiniGameCards = 1);
+            MsgMiniGameDraw last = null;
+            Action<object> onDraw = m => last = (MsgMiniGameDraw)m;
+
+            // The held card shows as a button; playing it opens the mermaid coins.
+            Assert.True(Wait(h, () => GameObject.Find("btnMiniGame") != null));
+            Press("btnMiniGame");
+            Assert.True(Wait(h, () => GameObject.Find("Canvas/Popup/mermaid_game") != null));
+            Assert.Equal(0, MiniGame.Inst.cardNum);
+            var game = GameObject.Find("Canvas/Popup/mermaid_game").GetComponent<MermaidGame>();
+
+            // Coins are turned one by one until the witch or the last gold coin ends the game.
+            NetCenter.Listen("miniGame_draw", onDraw);
+            try
+            {
+                for (int coin = 0; !game.isEnd; coin++)
+                {
+                    int turned = game._coinFliped.Count;
+                    Assert.True(HostInput.Click("Canvas/Popup/mermaid_game/anchor/coins/coin" + coin + "/btn"));
+                    Assert.True(Wait(h, () => game._coinFliped.Count > turned));
+                }
+            }
+            finally
+            {
+                NetCenter.Ignore("miniGame_draw", onDraw);
+            }
+            Assert.Equal(1, last.isEnd);
+            Assert.Equal(last.totalWin, game.curScore);
+
+            // The total lands on the shown gold after the big win.
+            Assert.True(Wait(h, () => GameObject.Find("Canvas/Popup/mermaid_game") == null && HandlerPlayerProperty.inst.evtLists.Count == 0));
+            lock (h.Server.State.SyncRoot) Assert.Equal(h.Server.State.Users.Values.Single().Gold, HandlerPlayerProperty.inst.gold);
         }
 }
 }
