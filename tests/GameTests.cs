@@ -516,5 +516,34 @@ namespace Tests
             Assert.True(Wait(h, () => GameObject.Find("Canvas/Popup/mermaid_game") == null && HandlerPlayerProperty.inst.evtLists.Count == 0));
             lock (h.Server.State.SyncRoot) Assert.Equal(h.Server.State.Users.Values.Single().Gold, HandlerPlayerProperty.inst.gold);
         }
+
+        [Fact]
+        public void LotteryWindowShowsTheBonusFishUntilEnoughAreCaught()
+        {
+            using var h = new Harness();
+            EnterRoom(h);
+            Press("btnLottery");
+            Assert.True(Wait(h, () => GameObject.Find("Canvas/Popup/lottery") != null));
+            h.Frames(2);
+            const string window = "Canvas/Popup/lottery/anchor/";
+
+            // No bonus fish yet: the window counts them and offers the fish book instead of a draw.
+            Assert.NotNull(GameObject.Find(window + "unenough"));
+            Assert.Equal("0/50", GameObject.Find(window + "unenough/sliderText").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.True(HostInput.Click(window + "btnMain"));
+            Assert.True(Wait(h, () => GameObject.Find("Canvas/Popup/fish_book/anchor/pages/page1") != null));
+        }
+
+        [Fact(Skip = Waits + Seats)]
+        public void ArenaRoomShowsTheMatchAndEachSeatsScore()
+        {
+            using var h = new Harness();
+            EnterRoom(h, 28010, u => { u.WeaponId = 2136; u.Gold = 200000; });
+
+            Assert.True(Arena.inArena);
+            Assert.NotNull(GameObject.Find("Canvas/View/arena_game"));
+            var panel = GameObject.Find("Canvas/View/arena_player_properties");
+            Assert.Equal(Position.GetPropertyPositionUI(Position.GetRelativeSeat(Game.seatId)), (Vector2)panel.transform.localPosition);
+        }
 }
 }
