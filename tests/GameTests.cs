@@ -545,5 +545,59 @@ namespace Tests
             var panel = GameObject.Find("Canvas/View/arena_player_properties");
             Assert.Equal(Position.GetPropertyPositionUI(Position.GetRelativeSeat(Game.seatId)), (Vector2)panel.transform.localPosition);
         }
+
+        [Fact]
+        public void AutoFireLastsAsLongAsTheMonthCardPrivilege()
+        {
+            using var h = new Harness();
+            // Auto fire is for players past the newbie tables.
+            EnterRoom(h, beforeRoom: u => u.Exp = 100);
+
+            // Without the privilege the button only tells so.
+            Press("btnAuto");
+            Assert.True(Wait(h, () => GameObject.Find("Canvas/Popup/auto_fire_tip") != null));
+            Assert.False(Game.play.isSkillAuto);
+            Assert.True(HostInput.Click("Canvas/Popup/auto_fire_tip/anchor/btnClose"));
+            Assert.True(Wait(h, () => GameObject.Find("Canvas/Popup/auto_fire_tip") == null));
+
+            // The server grants it for 2 s (as it does for a month card): the cannon fires by
+            // itself, then stops and says so when the time is up.
+            long end = Utils.GetServerNowTime() / 1000 + 2;
+            NetCenter.Dispatch(JObject.Parse("{\"cmd\":\"game\",\"result\":{\"action\":\"update_auto_fire_end_ts\",\"userId\":" + Me.userId + ",\"auto_fire_end_ts\":" + end + "}}"));
+            Press("btnAuto");
+            Assert.True(Game.play.isSkillAuto);
+            Assert.True(Wait(h, () => Bullets() > 0));
+            Assert.True(Wait(h, () => !Game.play.isSkillAuto));
+            Assert.True(Utils.GetServerNowTime() / 1000 >= end);
+            Assert.True(Wait(h, () => GameObject.Find("Canvas/Popup/auto_fire_tip") != null));
+        }
+
+        [Fact]
+        public void GraphicsSettingsApplyOnTheirEvent()
+        {
+            using var h = new Harness();
+            EnterRoom(h);
+            try
+            {
+                PlayerPrefs.SetInt("quality_level", 0);
+                PlayerPrefs.SetInt("fps_level", 2);
+                EventCenter.Trigger("set_graphic_quality");
+                Assert.Equal(1, QualitySettings.GetQualityLevel());
+                Assert.Equal(150, Shader.globalMaximumLOD);
+                Assert.Equal(60, Application.targetFrameRate);
+
+                // A level out of range changes nothing.
+                PlayerPrefs.SetInt("quality_level", 7);
+                PlayerPrefs.SetInt("fps_level", 7);
+                EventCenter.Trigger("set_graphic_quality");
+                Assert.Equal(1, QualitySettings.GetQualityLevel());
+                Assert.Equal(60, Application.targetFrameRate);
+            }
+            finally
+            {
+                PlayerPrefs.DeleteKey("quality_level");
+                PlayerPrefs.DeleteKey("fps_level");
+            }
+        }
 }
 }
