@@ -26,39 +26,22 @@ namespace Tests
         const string Seats = "seats numbered 1-4 (it gives 0-3); ";
 
         /// <summary>
-        /// Start → login → the game scene of room 28001. The login goes through the program's own
-        /// code as LoginUI does it (the SDK's guest sign-in, SDK.GetConn, NetMonitor.Connect; the
-        /// login view is not there yet), then Logic.EnterRoom as LobbyModeNew's room button does.
+        /// Start → guest login through the login view → lobby → the game scene of the room, as
+        /// LobbyModeNew's room buttons enter it (Logic.EnterRoom; the lobby view is not there
+        /// yet). beforeRoom may change the player on the server before the room is entered.
         /// </summary>
         static void EnterRoom(Harness h, int roomId = 28001, Action<GameServer.User> beforeRoom = null)
         {
+            const string login = "Canvas/Popup/login/";
+            Me.ForceLogout();
             h.Launch();
-            Assert.True(h.RunUntil(() => Global.currentScene == "login"));
-            bool finished = false;
-            Action<object[]> onLogin = arr =>
-            {
-                var args = (JObject)arr[0];
-                Me.userId = (int)args["userId"];
-                Global.token = (string)args["token"];
-                SDK.GetConn((code, json) =>
-                {
-                    var body = JObject.Parse(json);
-                    NetMonitor.Inst.Connect((string)body["ip"], (int)body["port"]);
-                });
-            };
-            Action<object[]> onFinish = arr => finished = true;
-            EventCenter.Listen("login_success_ret", onLogin);
-            EventCenter.Listen("login_finish", onFinish);
-            try
-            {
-                Framework4Unity.Instance.sdkInterface.loginByType("tyGuest");
-                Assert.True(h.RunUntil(() => finished));
-            }
-            finally
-            {
-                EventCenter.Ignore("login_success_ret", onLogin);
-                EventCenter.Ignore("login_finish", onFinish);
-            }
+            Assert.True(h.RunUntil(() => HostInput.Find(login + "PrivacyTip") != null));
+            Assert.True(HostInput.Click(login + "PrivacyTip/normal/btnAgree"));
+            Assert.True(h.RunUntil(() => HostInput.Find(login + "LoginView/LoginButtons").activeSelf));
+            Assert.True(HostInput.Click(login + "privacy/toggle"));
+            Assert.True(HostInput.Click(login + "LoginView/LoginButtons/btnRight"));
+            Assert.True(h.RunUntil(() => Global.currentScene == "lobby"));
+
             if (beforeRoom != null)
                 lock (h.Server.State.SyncRoot) beforeRoom(h.Server.State.Users.Values.Single());
             Logic.EnterRoom(roomId);
