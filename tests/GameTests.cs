@@ -28,12 +28,19 @@ namespace Tests
         /// <summary>
         /// Start → guest login through the login view → lobby → the game scene of the room, as
         /// LobbyModeNew's room buttons enter it (Logic.EnterRoom; the lobby view is not there
-        /// yet). beforeRoom may change the player on the server before the room is entered.
+        /// yet). The guest is the server's player 10001, past the newbie guide (the lobby would
+        /// start it); player may change it further.
         /// </summary>
-        static void EnterRoom(Harness h, int roomId = 28001, Action<GameServer.User> beforeRoom = null)
+        static Harness EnterRoom(int roomId = 28001, Action<GameServer.User> player = null)
         {
             const string login = "Canvas/Popup/login/";
             Me.ForceLogout();
+            var h = new Harness(s =>
+            {
+                GameServer.User u = s.Login("10001");
+                u.Exp = 100;
+                player?.Invoke(u);
+            });
             h.Launch();
             Assert.True(h.RunUntil(() => HostInput.Find(login + "PrivacyTip") != null));
             Assert.True(HostInput.Click(login + "PrivacyTip/normal/btnAgree"));
@@ -41,11 +48,12 @@ namespace Tests
             Assert.True(HostInput.Click(login + "privacy/toggle"));
             Assert.True(HostInput.Click(login + "LoginView/LoginButtons/btnRight"));
             Assert.True(h.RunUntil(() => Global.currentScene == "lobby"));
+            h.Frames(5);
+            Assert.Equal("lobby", Global.currentScene);
 
-            if (beforeRoom != null)
-                lock (h.Server.State.SyncRoot) beforeRoom(h.Server.State.Users.Values.Single());
             Logic.EnterRoom(roomId);
             Assert.True(h.RunUntil(() => Game.playing && DockManager.inst != null && GameObject.Find("Canvas/loading") == null));
+            return h;
         }
 
         /// <summary>Frames until the condition holds; fish swim on the wall clock, so each frame
@@ -103,9 +111,8 @@ namespace Tests
         [Fact(Skip = Waits + Seats + "catch_success items with the drop kind 1 for gold (it sends 101)")]
         public void FiresAtAFishAndCatchesItForTheGoldTheServerSent()
         {
-            GameServer.State state = null;
-            using var h = new Harness(s => state = s);
-            EnterRoom(h);
+            using var h = EnterRoom();
+            GameServer.State state = h.Server.State;
             MsgCatchSuccess caught = null;
             Action<object> onCatch = m =>
             {
@@ -145,8 +152,7 @@ namespace Tests
         [Fact]
         public void ChatTextShowsOverTheSendersSeat()
         {
-            using var h = new Harness();
-            EnterRoom(h);
+            using var h = EnterRoom();
             const string chat = "Canvas/RootUI/dock_game/left/1/btnChat";
 
             Assert.True(HostInput.Click(chat));
@@ -242,8 +248,7 @@ namespace Tests
         [Fact]
         public void AnotherSeatsShotsAndCatchesShowButPayOnlyThem()
         {
-            using var h = new Harness();
-            EnterRoom(h);
+            using var h = EnterRoom();
             long myGold = HandlerPlayerProperty.inst.gold;
             using var peer = new Peer(h.Server.SocketPort, "777");
             peer.Send("game", "quick_start", new JObject { ["roomId"] = 28001 });
@@ -286,9 +291,8 @@ namespace Tests
         [Fact]
         public void ARefusedShotIsTakenBack()
         {
-            GameServer.State state = null;
-            using var h = new Harness(s => state = s);
-            EnterRoom(h);
+            using var h = EnterRoom();
+            GameServer.State state = h.Server.State;
             lock (state.SyncRoot) state.Users.Values.Single().Gold = 0;
 
             // The client still thinks it has gold and fires; the server refuses the bullet.
@@ -379,8 +383,7 @@ namespace Tests
         [Fact(Skip = Waits + Seats + "an answer to table_call/gchg {gLv}: gchg {seatId, gLv, reason} to the table")]
         public void SeatButtonsStepTheGunMultipleRoundTheUnlockedOnes()
         {
-            using var h = new Harness();
-            EnterRoom(h, beforeRoom: u => u.WeaponId = 2110);
+            using var h = EnterRoom(player: u => u.WeaponId = 2110);
             string seat = "Canvas/RootUI/player/battery" + Position.GetRelativeSeat(Game.seatId) + "/seat/";
             Assert.Equal("10", SeatText(Game.seatId, "multiple").text);
 
@@ -398,8 +401,7 @@ namespace Tests
         [Fact(Skip = Waits + "answers to table_call/focus_use and focus_fish {fId}: focus_use {seatId, reason, useDmd}, focus_fish {seatId, fId} to the table")]
         public void LockSkillTakesTheTouchedFishAsTarget()
         {
-            using var h = new Harness();
-            EnterRoom(h);
+            using var h = EnterRoom();
             Assert.True(HostInput.Click("Canvas/RootUI/dock_game/right/1/btnLock"));
             Assert.True(Wait(h, () => Game.play.isSkillLock));
 
@@ -420,9 +422,8 @@ namespace Tests
         [Fact(Skip = Waits + "lotteryFishNum and lotteryPool in table_info; lottery_task reward level counted from 0 (it sends the grade)")]
         public void LotteryDrawShowsAndPaysThePrizeTheServerGave()
         {
-            using var h = new Harness();
             // 50 bonus fish caught and a pool of grade 2 (from 20000).
-            EnterRoom(h, beforeRoom: u => { u.LotteryFish = 50; u.LotteryPool = 30000; });
+            using var h = EnterRoom(player: u => { u.LotteryFish = 50; u.LotteryPool = 30000; });
             MsgLotteryTask task = null;
             Action<object> onTask = m => task = (MsgLotteryTask)m;
             Press("btnLottery");
@@ -465,8 +466,7 @@ namespace Tests
         [Fact(Skip = Waits + "miniGame_info {cardNum} (the cards held) when the player sits down")]
         public void MiniGameCardOpensTheMermaidGameThatPaysTheServersTotal()
         {
-            using var h = new Harness();
-            EnterRoom(h, beforeRoom: u => u.MiniGameCards = 1);
+            using var h = EnterRoom(player: u => u.MiniGameCards = 1);
             MsgMiniGameDraw last = null;
             Action<object> onDraw = m => last = (MsgMiniGameDraw)m;
 
@@ -503,8 +503,7 @@ namespace Tests
         [Fact]
         public void LotteryWindowShowsTheBonusFishUntilEnoughAreCaught()
         {
-            using var h = new Harness();
-            EnterRoom(h);
+            using var h = EnterRoom();
             Press("btnLottery");
             Assert.True(Wait(h, () => GameObject.Find("Canvas/Popup/lottery") != null));
             h.Frames(2);
@@ -520,8 +519,7 @@ namespace Tests
         [Fact(Skip = Waits + Seats)]
         public void ArenaRoomShowsTheMatchAndEachSeatsScore()
         {
-            using var h = new Harness();
-            EnterRoom(h, 28010, u => { u.WeaponId = 2136; u.Gold = 200000; });
+            using var h = EnterRoom(28010, u => { u.WeaponId = 2136; u.Gold = 200000; });
 
             Assert.True(Arena.inArena);
             Assert.NotNull(GameObject.Find("Canvas/View/arena_game"));
@@ -532,9 +530,8 @@ namespace Tests
         [Fact]
         public void AutoFireLastsAsLongAsTheMonthCardPrivilege()
         {
-            using var h = new Harness();
-            // Auto fire is for players past the newbie tables.
-            EnterRoom(h, beforeRoom: u => u.Exp = 100);
+            // Auto fire is for players past the newbie tables (as EnterRoom's is).
+            using var h = EnterRoom();
 
             // Without the privilege the button only tells so.
             Press("btnAuto");
@@ -558,8 +555,7 @@ namespace Tests
         [Fact]
         public void GraphicsSettingsApplyOnTheirEvent()
         {
-            using var h = new Harness();
-            EnterRoom(h);
+            using var h = EnterRoom();
             try
             {
                 PlayerPrefs.SetInt("quality_level", 0);
