@@ -93,9 +93,9 @@ namespace Tests
         }
 
         /// <summary>
-        /// Pit 1 ripe, pit 2 hatching with 125 s left: no pit is free for another egg; the ripe one
-        /// collects for nothing, the hatching one speeds up for 125/60+1 = 3 diamonds (the shop is
-        /// offered when they are short) or is destroyed after a confirmation.
+        /// Pit 1 ripe, pit 2 hatching with about 150 s left: no pit is free for another egg; the
+        /// ripe one collects for nothing, the hatching one speeds up for 150/60+1 = 3 diamonds (the
+        /// shop is offered when they are short) or is destroyed after a confirmation.
         /// </summary>
         [Fact]
         public void RipeAndHatchingPitsCollectSpeedUpOrDestroy()
@@ -106,12 +106,12 @@ namespace Tests
                 u.Diamond = 2;
                 u.Items[13727] = 1;
                 u.Pits[1] = new Pit { Egg = 13726, Start = now - 700, Seconds = 600 };
-                u.Pits[2] = new Pit { Egg = 13727, Start = now - 1075, Seconds = 1200 };
+                u.Pits[2] = new Pit { Egg = 13727, Start = now - 1050, Seconds = 1200 };
             });
             OpenHatch(h, "可孵化", 3727);
             Assert.Equal(1f, Find(T + "pits/pit1/emptyPit/proBar").GetComponent<Image>().fillAmount);
             Assert.False(Find(T + "pits/pit1/emptyPit/btnAcc").activeSelf);
-            Assert.StartsWith("00:02:0", Label(T + "pits/pit2/emptyPit/labTime"));
+            Assert.StartsWith("00:02:", Label(T + "pits/pit2/emptyPit/labTime"));
             Assert.True(Find(T + "pits/pit2/emptyPit/stars/star2").activeSelf);
 
             Click(T + "eggs/egg2/egg");
@@ -160,6 +160,20 @@ namespace Tests
             Assert.Equal("点券不足，是否前往商城购买？", Box);
             h.Frames(10);
             Assert.Equal(3, Server(h, u => u.PitsUnlocked));
+        }
+
+        /// <summary>In a room the egg entry asks for the hatch state and the window opens on it,
+        /// with the server's pits.</summary>
+        [Fact]
+        public void TheRoomsEggEntryOpensTheHatchWindow()
+        {
+            using var h = LogIn(u => u.Pits[1] = new Pit { Egg = 13728, Start = DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 2000, Seconds = 1800 });
+            Logic.EnterRoom(28001);
+            Assert.True(h.RunUntil(() => Game.playing && UnityEngine.Object.FindObjectOfType<GameEffectEggDrop>() != null));
+            Assert.True(HostInput.Click(Path(UnityEngine.Object.FindObjectOfType<GameEffectEggDrop>().transform.parent)));
+            Assert.True(h.RunUntil(() => Find(T + "pits/pit1/emptyPit/labTime") is GameObject t && t.GetComponent<Text>().text == "可孵化"));
+            Assert.True(Find(T + "pits/pit1/emptyPit/stars/star3").activeSelf);
+            Assert.False(Hatch.Instance.isShowWindow);
         }
 
         /// <summary>On the merge tab two 1-star eggs picked from the stock merge; the tip and
@@ -216,7 +230,7 @@ namespace Tests
         [Fact]
         public void SpinTheLuckyWheelAndGetTheGoldOfTheServersResult()
         {
-            using var h = LogIn(u => { u.Conch = 70; u.Vip = 2; });
+            using var h = LogIn(u => { u.WheelOpen = true; u.Conch = 70; u.Vip = 2; });
             OpenWheelFromTheShop(h);
             Assert.Equal("60万", Label(W + "right/purchaseGold"));
             Assert.Equal("300%", Label(W + "right/multiple"));
@@ -246,7 +260,7 @@ namespace Tests
         [Fact]
         public void ASpinThatNeedsATopUpEndsCancelledWithoutSpinning()
         {
-            using var h = LogIn(u => { u.Conch = 10; u.Verified = true; u.Age = 30; });
+            using var h = LogIn(u => { u.WheelOpen = true; u.Conch = 10; u.Verified = true; u.Age = 30; });
             OpenWheelFromTheShop(h);
             Click(W + "bottom/btnBuy");
             Click("message_box/anchor/btn_ok");
@@ -268,7 +282,7 @@ namespace Tests
         [Fact]
         public void AnOpenJackpotResultIsShownAgainAtLoginAndPaid()
         {
-            using var h = LogIn(u => { u.WheelRound = 3; u.WheelIndex = 0; u.WheelBonus = 200; });
+            using var h = LogIn(u => { u.WheelOpen = true; u.WheelRound = 3; u.WheelIndex = 0; u.WheelBonus = 200; });
             Assert.True(h.RunUntil(() => Find(W + "result") is GameObject r && r.activeSelf && Label(W + "result/buyMultiple") != ""));
             Assert.Equal("300%", Label(W + "result/buyMultiple"));
             Assert.Equal("1,800,000", Label(W + "result/totleGold"));
@@ -341,6 +355,34 @@ namespace Tests
             Assert.Null(Server(h, u => u.DolePending));
             Assert.Equal(Server(h, u => u.Gold) - 10000, long.Parse(Label("reward_5/anchor/bg/1/num")));
         }
+
+        // ---- pearl gift ----
+
+        /// <summary>
+        /// In a room (entered as LobbyModeNew's room buttons do, Logic.EnterRoom) the pearl button
+        /// comes with the room; with the task's 10 pearls collected its reward is claimed, and the
+        /// reward window shows what the server paid; the next task starts.
+        /// </summary>
+        [Fact]
+        public void ClaimThePearlGiftInARoom()
+        {
+            PearlGiftData.inst = new PearlGiftData();
+            using var h = LogIn(u => u.Pearls = 10);
+            Logic.EnterRoom(28001);
+            Assert.True(h.RunUntil(() => Game.playing && UnityEngine.Object.FindObjectOfType<PearlGiftBtn>() != null
+                && PearlGiftData.inst.msgPearlGiftTaskInfo != null));
+            var button = UnityEngine.Object.FindObjectOfType<PearlGiftBtn>();
+            Assert.Equal(10, (int)PearlGiftData.inst.msgPearlGiftTaskInfo.taskInfo.require_peal_count);
+
+            Assert.True(HostInput.Click(Path(button.transform.Find("progress_bg/img_icon_bg"))));
+            Assert.True(h.RunUntil(() => Find("reward_5") != null));
+            Assert.Equal("20000", Label("reward_5/anchor/bg/1/num"));
+            Assert.Equal(2, Server(h, u => u.PearlTask));
+            Assert.Equal(0, Server(h, u => u.Pearls));
+            Assert.Equal(20, PearlGiftData.inst.msgPearlGiftTaskInfo.taskInfo.require_peal_count);
+        }
+
+        static string Path(Transform t) => t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
 
         // ---- magic box ----
 

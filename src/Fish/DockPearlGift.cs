@@ -36,6 +36,13 @@ namespace Fish{
 		{
 			EventCenter.Listen("ZHENZHU_LOBBY_TIME", LobbyCountdown);
 			EventCenter.Listen("evt_new_activity_update", Init);
+			EventCenter.Listen("ZHENZHU_UPDATE_DOCK", ShowInGame);
+		}
+
+		void ShowInGame(params object[] arr)
+		{
+			if (Game.playing && PearlGiftData.inst.isShowDock)
+				Show();
 		}
 
 		void OnDisable()
@@ -43,6 +50,7 @@ namespace Fish{
 			CancelInvoke("TickOneSecond");
 			EventCenter.Ignore("ZHENZHU_LOBBY_TIME", LobbyCountdown);
 			EventCenter.Ignore("evt_new_activity_update", Init);
+			EventCenter.Ignore("ZHENZHU_UPDATE_DOCK", ShowInGame);
 		}
 
 		/// <summary>

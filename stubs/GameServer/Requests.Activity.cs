@@ -146,7 +146,9 @@ namespace GameServer
             Reply(s, "game", "peal_present_reward", new { success, rewards, task_info = PearlTask(u), countdown_sec = PearlLeft() });
         }
 
-        /// <summary>The pearl gift for a broke player in a room (answered under game_).</summary>
+        /// <summary>The pearl gift for a broke player in a room (answered under game_). The ask
+        /// made on entering a room (mark_start) also opens the pearl button there
+        /// (peal_present_open_check) and sends the current task (fish_id 0).</summary>
         void PearlBankruptGift(Session s, JObject p)
         {
             Product pr = Catalog.FindProduct("TY28PEARLGIFT1");
@@ -155,6 +157,9 @@ namespace GameServer
                 isOpen = s.User.Gold < Catalog.BankruptLine, countdown = PearlLeft(),
                 giftList = new[] { new { prodId = pr.Id, price = pr.Price, items = List(pr.Content) } },
             });
+            if (p["mark_start"] == null) return;
+            Reply(s, "game", "peal_present_open_check", new { isOpen = state.Activities.Contains("peal_present_gift") && PearlLeft() > 0 });
+            Reply(s, "game", "notify_peal_task_info", new { task_info = PearlTask(s.User), countdown_sec = PearlLeft(), fish_id = 0, drop_num = 0 });
         }
 
         // ---- magic box ----
