@@ -13,7 +13,8 @@ namespace Tests
     /// Activities (issue 12): hatching eggs, the lucky wheel, the dole wheel, the pearl gift and the
     /// magic box, through their windows as a user clicks them, after logging in by the login view's
     /// clicks. The lobby views are not in main yet: each activity is reached through its entry code
-    /// (the bag's "hatch" action, the shop's gold buy, DoleBtn, MagicBoxButton).
+    /// (the bag's "hatch" action, the shop's gold buy, DoleBtn, MagicBoxButton) or, in a room,
+    /// entered by Logic.EnterRoom as the lobby's room buttons do (the pearl button, the egg entry).
     /// </summary>
     public class ActivityTests
     {
