@@ -32,7 +32,18 @@ namespace Fish
         public void Init(MsgRoomList msg)
         {
             rooms.Clear();
-            // MsgRoomList lists no rooms yet (see the report): nothing to add here until it does.
+            if (msg.rooms == null)
+                return;
+            foreach (var room in msg.rooms)
+            {
+                rooms[room.roomId] = new RoomInfo
+                {
+                    roomId = room.roomId,
+                    roomName = room.roomName,
+                    minGold = room.minGold,
+                    minWeapon = room.minWeapon,
+                };
+            }
         }
 
         /// <summary>

@@ -108,6 +108,7 @@ namespace UnityEngine
             go.tag = src.tag;
             go.layer = src.layer;
             go.fromView = src.fromView;
+            if (src.transform is RectTransform) go.ReplaceTransform(new RectTransform());
             map[src] = go;
             Transform st = src.transform, dt = go.transform;
             map[st] = dt;

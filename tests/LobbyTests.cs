@@ -1,0 +1,169 @@
+using System;
+using System.IO;
+using Fish;
+using Newtonsoft.Json.Linq;
+using TMPro;
+using UnityEngine;
+using Xunit;
+using Path = System.IO.Path;
+
+namespace Tests
+{
+    /// <summary>The lobby (issue 8): landing after login, room packs, entering and leaving rooms, the guide.</summary>
+    public class LobbyTests
+    {
+        const string Mode = "Canvas/UI/lobby_mode_new/list/";
+
+        static Harness Player(long exp, long gold = 50000, string name = "tester")
+        {
+            return new Harness(s => s.Users["5001"] = new GameServer.User { Token = "5001", UserId = 5001, Name = name, Exp = exp, Gold = gold });
+        }
+
+        // The login view is not there yet: these are LoginUI's steps after the SDK's sign-in
+        // (OnSdkLoginSuccess, ShowStartView's manifest sync, OnGetConnResponse, OnEvtLoginFinish).
+        static void LogIn(Harness h)
+        {
+            Logic.enterRoomId = 0;
+            RoomList.inst.autoQuickStart = false;
+            h.Launch();
+            Assert.True(h.RunUntil(() => Global.currentScene == "login"));
+            Action<object[]> finish = null;
+            finish = _ =>
+            {
+                EventCenter.Ignore("login_finish", finish);
+                Game.Release();
+                SceneLoading.LoadScene("lobby", Me.exp == 0 ? null : "lobby");
+            };
+            EventCenter.Listen("login_finish", finish);
+            Me.userId = 5001;
+            Global.token = "5001";
+            SceneLobby.autoPlayedState = false;
+            Res.ResetManifest();
+            Res.SyncManifest(null);
+            SDK.GetConn((code, json) =>
+            {
+                JObject body = JObject.Parse(json);
+                NetMonitor.Inst.Connect((string)body["ip"], (int)body["port"]);
+            });
+        }
+
+        static bool InLobby() => Global.currentScene == "lobby" && HostInput.Find("Canvas/loading") == null;
+
+        static string Text(string path) => HostInput.Find(path).GetComponent<TextMeshProUGUI>().text;
+
+        static bool Seated(Harness h, int roomId)
+        {
+            lock (h.Server.State.SyncRoot) return h.Server.State.Users["5001"].RoomId == roomId;
+        }
+
+        [Fact]
+        public void LoggedInPlayerLandsInTheLobbyWithNameAndGold()
+        {
+            using var h = Player(exp: 120, gold: 123456, name: "渔夫甲");
+            LogIn(h);
+
+            Assert.True(h.RunUntil(InLobby));
+            Assert.Equal("渔夫甲", Text("Canvas/UI/lobby/head/name"));
+            Assert.Equal("123456", Text("Canvas/UI/lobby/gold/text"));
+            Assert.NotNull(HostInput.Find("Canvas/UI/dock_lobby"));
+        }
+
+        [Fact]
+        public void ClickingARoomDownloadsItsPackWithProgressThenStartsTheGame()
+        {
+            using var h = Player(exp: 120);
+            LogIn(h);
+            Assert.True(h.RunUntil(InLobby));
+            Assert.True(HostInput.Find(Mode + "room2/download_waiting").activeSelf);
+
+            Assert.True(HostInput.Click(Mode + "room2"));
+            Assert.True(HostInput.Find(Mode + "room2/download_waiting/waiting").activeSelf);
+            Assert.Equal("1\nMB", Text(Mode + "room2/download_waiting/sizeText"));
+
+            Assert.True(h.RunUntil(() => Global.currentScene == "game"));
+            Assert.True(File.Exists(Path.Combine(h.Persistent, Global.cdnVer, "game2", "pack.txt")));
+            Assert.True(h.RunUntil(() => Seated(h, 28002)));
+        }
+
+        [Fact]
+        public void LeavingTheRoomGoesBackToTheLobby()
+        {
+            using var h = Player(exp: 120);
+            LogIn(h);
+            Assert.True(h.RunUntil(InLobby));
+            Assert.True(HostInput.Click(Mode + "room1"));
+            Assert.True(h.RunUntil(() => Game.playing && Seated(h, 28001)));
+
+            // The game's own exit path (the first commit has no exit control for it in C#).
+            NetSender.LeaveGame();
+
+            Assert.True(h.RunUntil(InLobby));
+            Assert.True(Seated(h, 0));
+            Assert.False(Game.playing);
+        }
+
+        [Fact]
+        public void NewPlayerGoesToTheGuide()
+        {
+            using var h = Player(exp: 0);
+            LogIn(h);
+
+            Assert.True(h.RunUntil(() => Global.currentScene == "guide"));
+            Assert.True(SceneLobby.autoPlayedState);
+        }
+
+        // CheckAutoQuickStart, offline so that no reply moves the scenes: a new player who skipped
+        // the guide goes to the game once; a pending quick start (flag cleared) or room id goes to
+        // the game; else the lobby stays.
+        [Fact]
+        public void LobbyStartsAPendingGameOnceElseStays()
+        {
+            using var h = Player(exp: 0);
+            LogIn(h);
+            Assert.True(h.RunUntil(() => Global.currentScene == "guide"));
+            h.Server.Socket.Dispose();
+
+            SceneLobby.autoPlayedState = false;
+            GuideManager.inst.SetGuideStep(0);
+            SceneLoading.LoadScene("lobby");
+            Assert.True(h.RunUntil(() => Global.currentScene == "game"));
+
+            SceneLoading.LoadScene("lobby");
+            Assert.True(h.RunUntil(InLobby));
+
+            RoomList.inst.autoQuickStart = true;
+            SceneLoading.LoadScene("lobby");
+            Assert.True(h.RunUntil(() => Global.currentScene == "game"));
+            Assert.False(RoomList.inst.autoQuickStart);
+
+            Logic.enterRoomId = 28003;
+            SceneLoading.LoadScene("lobby");
+            Assert.True(h.RunUntil(() => Global.currentScene == "game"));
+        }
+
+        [Fact]
+        public void FailedPackDownloadRetriesUntilTheRoomIsEntered()
+        {
+            using var h = Player(exp: 120);
+            LogIn(h);
+            Assert.True(h.RunUntil(InLobby));
+            string cdn = Global.localCdnUrl;
+            Global.localCdnUrl = "http://127.0.0.1:1/cdn/";
+            try
+            {
+                Assert.True(HostInput.Click(Mode + "room3"));
+                Assert.True(h.RunUntil(() => h.Logged("Enter room failed! room=28003")));
+                h.Frames(30);
+                Assert.Equal("lobby", Global.currentScene);
+                Assert.True(HostInput.Find(Mode + "room3/download_waiting/waiting").activeSelf);
+            }
+            finally
+            {
+                Global.localCdnUrl = cdn;
+            }
+
+            Assert.True(h.RunUntil(() => Global.currentScene == "game"));
+            Assert.True(File.Exists(Path.Combine(h.Persistent, Global.cdnVer, "game3", "pack.txt")));
+        }
+    }
+}
