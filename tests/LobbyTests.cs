@@ -1,7 +1,5 @@
-using System;
 using System.IO;
 using Fish;
-using Newtonsoft.Json.Linq;
 using TMPro;
 using UnityEngine;
 using Xunit;
@@ -13,47 +11,53 @@ namespace Tests
     public class LobbyTests
     {
         const string Mode = "Canvas/UI/lobby_mode_new/list/";
+        const string Login = "Canvas/Popup/login/";
 
+        /// <summary>The server's player 10001, the SDK's first guest on a fresh device, with a weapon of multiple 50.</summary>
         static Harness Player(long exp, long gold = 50000, string name = "tester")
         {
-            return new Harness(s => s.Users["5001"] = new GameServer.User { Token = "5001", UserId = 5001, Name = name, Exp = exp, Gold = gold });
+            return new Harness(s =>
+            {
+                var u = s.Login("10001");
+                u.Name = name;
+                u.Exp = exp;
+                u.Gold = gold;
+                u.WeaponId = 2114;
+            });
         }
 
-        // The login view is not there yet: these are LoginUI's steps after the SDK's sign-in
-        // (OnSdkLoginSuccess, ShowStartView's manifest sync, OnGetConnResponse, OnEvtLoginFinish).
+        /// <summary>Starts the program and signs in as a guest from the login view.</summary>
         static void LogIn(Harness h)
         {
+            Me.ForceLogout();
             Logic.enterRoomId = 0;
             RoomList.inst.autoQuickStart = false;
-            h.Launch();
-            Assert.True(h.RunUntil(() => Global.currentScene == "login"));
-            Action<object[]> finish = null;
-            finish = _ =>
-            {
-                EventCenter.Ignore("login_finish", finish);
-                Game.Release();
-                SceneLoading.LoadScene("lobby", Me.exp == 0 ? null : "lobby");
-            };
-            EventCenter.Listen("login_finish", finish);
-            Me.userId = 5001;
-            Global.token = "5001";
-            SceneLobby.autoPlayedState = false;
             Res.ResetManifest();
-            Res.SyncManifest(null);
-            SDK.GetConn((code, json) =>
-            {
-                JObject body = JObject.Parse(json);
-                NetMonitor.Inst.Connect((string)body["ip"], (int)body["port"]);
-            });
+            h.Launch();
+            Assert.True(h.RunUntil(() => HostInput.Find(Login + "PrivacyTip") != null));
+            // This login does not pass the start view, the only place on the way that reads the
+            // CDN manifest (LoginUI.ShowStartView, as ScenePreload does): read it as they do.
+            bool read = false;
+            Res.SyncManifest(ok => read = ok);
+            Assert.True(h.RunUntil(() => read));
+            Assert.True(HostInput.Click(Login + "PrivacyTip/normal/btnAgree"));
+            Assert.True(h.RunUntil(() => HostInput.Find(Login + "LoginView/LoginButtons").activeSelf));
+            Assert.True(HostInput.Click(Login + "privacy/toggle"));
+            Assert.True(HostInput.Click(Login + "LoginView/LoginButtons/btnRight"));
         }
 
         static bool InLobby() => Global.currentScene == "lobby" && HostInput.Find("Canvas/loading") == null;
 
         static string Text(string path) => HostInput.Find(path).GetComponent<TextMeshProUGUI>().text;
 
+        static int Count(Harness h, string text)
+        {
+            lock (h.Log) return h.Log.FindAll(l => l.Contains(text)).Count;
+        }
+
         static bool Seated(Harness h, int roomId)
         {
-            lock (h.Server.State.SyncRoot) return h.Server.State.Users["5001"].RoomId == roomId;
+            lock (h.Server.State.SyncRoot) return h.Server.State.Users["10001"].RoomId == roomId;
         }
 
         [Fact]
@@ -100,6 +104,25 @@ namespace Tests
             Assert.True(h.RunUntil(InLobby));
             Assert.True(Seated(h, 0));
             Assert.False(Game.playing);
+        }
+
+        [Fact]
+        public void UnlockBoxLeavesTheTableForTheNextRoomWithoutTheLobby()
+        {
+            using var h = Player(exp: 120);
+            LogIn(h);
+            Assert.True(h.RunUntil(InLobby));
+            Assert.True(HostInput.Click(Mode + "room1"));
+            Assert.True(h.RunUntil(() => Game.playing && Seated(h, 28001)));
+
+            int lobbies = Count(h, "Scene loaded: lobby");
+            // Nothing in C# opens the box (its view is not in the first commit): its button's call.
+            new GameObject("unlock_fish_room_box").AddComponent<UnlockFishRoomBox>().Go2Room();
+
+            Assert.True(h.RunUntil(() => Seated(h, 28002)));
+            Assert.Equal("game", Global.currentScene);
+            Assert.False(RoomList.inst.autoQuickStart);
+            Assert.Equal(lobbies, Count(h, "Scene loaded: lobby"));
         }
 
         [Fact]
