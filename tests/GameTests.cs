@@ -19,13 +19,6 @@ namespace Tests
     public class GameTests
     {
         /// <summary>
-        /// Tests that pass against the server stand-in once it answers as the client reads (see
-        /// each reason; checked with those answers added).
-        /// </summary>
-        const string Waits = "waits for the server stand-in: ";
-        const string Seats = "seats numbered 1-4 (it gives 0-3); ";
-
-        /// <summary>
         /// Start → guest login through the login view → lobby → the game scene of the room, as
         /// LobbyModeNew's room buttons enter it (Logic.EnterRoom; the lobby view is not there
         /// yet). The guest is the server's player 10001, past the newbie guide (the lobby would
@@ -108,7 +101,7 @@ namespace Tests
             lock (state.SyncRoot) return state.Users.Values.Single().Gold;
         }
 
-        [Fact(Skip = Waits + Seats + "catch_success items with the drop kind 1 for gold (it sends 101)")]
+        [Fact]
         public void FiresAtAFishAndCatchesItForTheGoldTheServerSent()
         {
             using var h = EnterRoom();
@@ -135,8 +128,6 @@ namespace Tests
             finally
             {
                 NetCenter.Ignore("catch_success", onCatch);
-                // Engine.Reset does not reset the input: a press left behind would come back in
-                // the next test's frame of that number.
                 Input.ResetInputAxes();
             }
 
@@ -380,7 +371,7 @@ namespace Tests
             }
         }
 
-        [Fact(Skip = Waits + Seats + "an answer to table_call/gchg {gLv}: gchg {seatId, gLv, reason} to the table")]
+        [Fact]
         public void SeatButtonsStepTheGunMultipleRoundTheUnlockedOnes()
         {
             using var h = EnterRoom(player: u => u.WeaponId = 2110);
@@ -398,7 +389,7 @@ namespace Tests
             Assert.Equal(2110, Game.players.me.maxWeapon.weaponId);
         }
 
-        [Fact(Skip = Waits + "answers to table_call/focus_use and focus_fish {fId}: focus_use {seatId, reason, useDmd}, focus_fish {seatId, fId} to the table")]
+        [Fact]
         public void LockSkillTakesTheTouchedFishAsTarget()
         {
             using var h = EnterRoom();
@@ -419,7 +410,7 @@ namespace Tests
             }
         }
 
-        [Fact(Skip = Waits + "lotteryFishNum and lotteryPool in table_info; lottery_task reward level counted from 0 (it sends the grade)")]
+        [Fact]
         public void LotteryDrawShowsAndPaysThePrizeTheServerGave()
         {
             // 50 bonus fish caught and a pool of grade 2 (from 20000).
@@ -463,7 +454,7 @@ namespace Tests
             }
         }
 
-        [Fact(Skip = Waits + "miniGame_info {cardNum} (the cards held) when the player sits down")]
+        [Fact]
         public void MiniGameCardOpensTheMermaidGameThatPaysTheServersTotal()
         {
             using var h = EnterRoom(player: u => u.MiniGameCards = 1);
@@ -516,7 +507,7 @@ namespace Tests
             Assert.True(Wait(h, () => GameObject.Find("Canvas/Popup/fish_book/anchor/pages/page1") != null));
         }
 
-        [Fact(Skip = Waits + Seats)]
+        [Fact]
         public void ArenaRoomShowsTheMatchAndEachSeatsScore()
         {
             using var h = EnterRoom(28010, u => { u.WeaponId = 2136; u.Gold = 200000; });

@@ -257,15 +257,68 @@ namespace GameServer
         /// <summary>VIP level by the yuan recharged in total.</summary>
         public static readonly int[] VipYuan = { 0, 6, 30, 100, 300, 1000, 3000, 10000 };
 
-        /// <summary>Room lottery: the prize of each grade, as the client's lottery table keys.</summary>
-        public static Reward LotteryPrize(int grade, int prize) => prize switch
+        /// <summary>Room lottery (the client's config/lottery.json): bonus fish needed for a draw,
+        /// the pool each grade needs (grade 1 at 0) and the prize of each grade: chip, diamonds,
+        /// laser 1, fury, nukes, then medals (laser 4 from grade 4), doubling each grade.</summary>
+        public const int LotteryNeedFish = 50;
+        static readonly long[] lotteryScores = { 0, 20000, 40000, 60000, 80000, 100000, 1000000 };
+
+        public static int LotteryGrade(long pool) => lotteryScores.Count(score => pool >= score);
+
+        public static Reward LotteryPrize(int grade, int prize)
         {
-            1 => Reward.Chip(2000L * grade),
-            2 => Reward.Diamond(5 * grade),
-            3 => Reward.Item(13106, grade),
-            4 => Reward.Item(13104, grade),
-            5 => Reward.Item(13110, grade),
-            _ => new Reward("user:medal", grade),
+            long n = 1L << (grade - 1);
+            return prize switch
+            {
+                1 => Reward.Chip(2000 * n),
+                2 => Reward.Diamond(5 * n),
+                3 => Reward.Item(13106, n),
+                4 => Reward.Item(13104, n),
+                5 => Reward.Item(13110, n),
+                _ => grade < 4 ? new Reward("user:medal", n) : Reward.Item(13109, n),
+            };
+        }
+
+        /// <summary>The lowest weapon (id) of at least that gun multiple.</summary>
+        public static int WeaponOf(int multiple)
+        {
+            int i = System.Array.FindIndex(weaponMultiples, m => m >= multiple);
+            return FirstWeapon + (i < 0 ? weaponMultiples.Length - 1 : i);
+        }
+
+        /// <summary>Unlocking the weapon after this one (the client's weapon_unlock.json, up to the
+        /// forge weapon): diamonds a tenth of its multiple (at least 1), chip 100 × it.</summary>
+        public static (int next, int diamond, long chip)? WeaponUnlock(int weaponId)
+        {
+            if (weaponId < FirstWeapon || weaponId >= ForgeWeapon) return null;
+            int multiple = WeaponMultiple(weaponId + 1);
+            return (weaponId + 1, System.Math.Max(1, multiple / 10), 100L * multiple);
+        }
+
+        /// <summary>Table skills by request: the bag item used (else its diamond price from
+        /// ItemPrices) and how long it lasts in seconds (0: at once).</summary>
+        public static readonly Dictionary<string, (int item, double seconds)> Skills = new Dictionary<string, (int, double)>
+        {
+            ["skill_freeze"] = (13101, 10), ["focus_use"] = (13102, 30), ["magicLamp"] = (13103, 0),
+            ["storm_use"] = (13104, 30), ["nbomb_use"] = (13110, 0), ["supper_nbomb_use"] = (13126, 0),
         };
+
+        /// <summary>The group the magic lamp summons.</summary>
+        public const string SummonGroup = "group_4";
+
+        /// <summary>Nukes (bag item): how many fish one blows up and the bet they pay at.</summary>
+        public static readonly Dictionary<int, (int fish, int bet)> Bombs = new Dictionary<int, (int, int)>
+        {
+            [13110] = (5, 100), [13126] = (15, 1000),
+        };
+
+        /// <summary>Catching a fish of this multiple or more drops a mini-game card.</summary>
+        public const int CardFishMultiple = 50;
+
+        /// <summary>Coins of the mermaid game (one witch, two mermaids, the rest gold).</summary>
+        public const int MiniGameCoins = 12;
+
+        /// <summary>Bullets a player gets on entering an arena.</summary>
+        public const int ArenaBullets = 500;
     }
 }

@@ -75,7 +75,7 @@ namespace GameServer
             {
                 exp = u.Exp, level = u.Level, new_exp = u.Exp, new_level = u.Level, new_total_exp = u.Exp,
                 gunCrgId = u.GunCrgId, gunLevel = u.WeaponId, nowServerTime = state.Clock(),
-                memCard = u.MemCardDays, checkIn = u.MemCardDays > 0 ? 0 : 1, dressWing = u.DressWing,
+                memCard = u.MemCardDays, checkIn = u.MemCardDays > 0 ? 0 : 1, auto_fire_end_ts = AutoFireEnd(u), dressWing = u.DressWing,
                 rareGunIds = u.RareGuns.Keys.Select(int.Parse), rareGunLevelInfo = u.RareGuns,
                 sell_items = Catalog.SellPrices.ToDictionary(kv => kv.Key.ToString(), kv => kv.Value),
                 artifact = u.Artifacts.Where(kv => kv.Value > 0).Select(kv => kv.Key.ToString()),

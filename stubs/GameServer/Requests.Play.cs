@@ -1,5 +1,6 @@
 // Part of the game server stand-in (not the real server): rooms and tables: seating, fish groups,
-// firing and catching, the special fish skills, room lottery, mini game and chat.
+// firing and catching, the gun multiple, the table skills, the special fish skills, room lottery,
+// mini game and chat.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,6 +17,14 @@ namespace GameServer
             On("table_call/table_chat", Chat);
             On("table_call/fire", Fire);
             On("table_call/catch", Catch);
+            On("table_call/gchg", ChangeMultiple);
+            On("table_call/gup", WeaponUpgrade);
+            foreach (string skill in Catalog.Skills.Keys) On("table_call/" + skill, (s, p) => UseSkill(s, skill));
+            On("table_call/focus_fish", (s, p) => LockFish(s, p, "focus_fish"));
+            On("table_call/storm_fish", (s, p) => LockFish(s, p, "storm_fish"));
+            On("table_call/laser_shot", LaserShot);
+            On("table_call/nbomb_shot", (s, p) => BombShot(s, p, Catalog.Bomb, "nbomb"));
+            On("table_call/supper_nbomb_shot", (s, p) => BombShot(s, p, Catalog.SuperBomb, "supper_nbomb"));
             On("table_call/lottery_task", (s, p) => LotteryTask(s));
             On("table_call/mini_game_start", (s, p) => MiniGameStart(s));
             On("table_call/miniGame_draw", MiniGameDraw);
@@ -35,39 +44,76 @@ namespace GameServer
             foreach (User u in t.Players.Where(u => u != except)) Push(u, cmd, action, body);
         }
 
+        /// <summary>The table's time goes on: a freeze that is due ends (freeze_release), lock and
+        /// fury skills that are due end (focus_release, storm_release), and the groups due come in.</summary>
         void AdvanceTable(Table t)
         {
-            var added = t.Advance(state.Clock());
-            if (added.Count == 0 || !t.Players.Any()) return;
-            var groups = added.Select(g => new { grpId = g.GrpId, enT = g.EnT, fStartId = g.StartId });
-            Broadcast(t, "add_group", null, Body(t.Players.First(), new { groups }));
+            double now = state.Clock();
+            User first = t.Players.FirstOrDefault();
+            if (t.FrozenAt > 0 && t.FreezeEnd <= now)
+            {
+                t.Unfreeze(now);
+                if (first != null) Broadcast(t, "freeze_release", null, Body(first, new { releaseTime = now }));
+            }
+            foreach (User u in t.Players)
+            {
+                if (u.FocusEnd > 0 && u.FocusEnd <= now)
+                {
+                    u.FocusEnd = 0;
+                    Broadcast(t, "focus_release", null, Body(u, new { seatId = u.SeatId }));
+                }
+                if (u.StormEnd > 0 && u.StormEnd <= now)
+                {
+                    u.StormEnd = 0;
+                    Broadcast(t, "storm_release", null, Body(u, new { seatId = u.SeatId }));
+                }
+            }
+            var added = t.Advance(now);
+            if (added.Count > 0 && first != null) AddGroups(t, first, added);
         }
 
-        static object PlayerInfo(User u) => new
+        void AddGroups(Table t, User actor, IEnumerable<Table.Group> added)
         {
-            uid = u.UserId, sid = u.SeatId, nm = u.Name, purl = u.Purl, sex = u.Sex, uLv = u.Level, vipLv = u.Vip, charm = 0,
-            chip = u.Gold, dmd = u.Diamond, gLv = u.WeaponId, gLvNow = u.WeaponId, crgId = u.GunCrgId, crgLevel = u.GunCrgLevel,
-            leftBullet = -1, score = -1, dailyTask = new int[0], dressWing = u.DressWing, wingInfo = new { }, rareGunDict = u.RareGuns,
-        };
+            var groups = added.Select(g => new { grpId = g.GrpId, enT = g.EnT, fStartId = g.StartId });
+            Broadcast(t, "add_group", null, Body(actor, new { groups }));
+        }
+
+        object PlayerInfo(User u)
+        {
+            bool arena = TableOf(u)?.Room.Type != null;
+            return new
+            {
+                uid = u.UserId, sid = u.SeatId, nm = u.Name, purl = u.Purl, sex = u.Sex, uLv = u.Level, vipLv = u.Vip, charm = 0,
+                chip = u.Gold, dmd = u.Diamond, gLv = u.WeaponId, gLvNow = u.CurWeaponId, crgId = u.GunCrgId, crgLevel = u.GunCrgLevel,
+                leftBullet = arena ? u.ArenaBullets : -1, score = arena ? u.ArenaScore : -1, dailyTask = new int[0],
+                dressWing = u.DressWing, wingInfo = new { }, rareGunDict = u.RareGuns,
+            };
+        }
+
+        static int EntryReason(User u, Room room) =>
+            room == null ? 1 : u.Gold < room.MinGold ? 2 : Catalog.WeaponMultiple(u.WeaponId) < room.MinWeapon ? 3 : 0;
 
         /// <summary>quick_start {roomId}: reason 1 no such room, 2 gold under the room's minimum,
-        /// 3 weapon under the room's minimum multiple; else seated.</summary>
+        /// 3 weapon under the room's minimum multiple; else seated. Room 0: the first room the
+        /// player can enter.</summary>
         void QuickStart(Session s, JObject p)
         {
             User u = s.User;
-            Room room = state.FindRoom((int?)p["roomId"] ?? 0);
-            int reason = room == null ? 1 : u.Gold < room.MinGold ? 2 : Catalog.WeaponMultiple(u.WeaponId) < room.MinWeapon ? 3 : 0;
+            int roomId = (int?)p["roomId"] ?? 0;
+            Room room = roomId == 0 ? state.Rooms.FirstOrDefault(r => EntryReason(u, r) == 0) : state.FindRoom(roomId);
+            int reason = EntryReason(u, room);
             if (reason != 0) Reply(s, "quick_start", null, new { reason, roomId = room?.RoomId ?? 0 });
             else Sit(s, room);
         }
 
         /// <summary>Seats the player at a table of the room with a free seat (a new table when
-        /// none): quick_start and table_info to it, sit to the others.</summary>
+        /// none): quick_start, table_info and miniGame_info to it, sit to the others. The gun
+        /// starts at the best unlocked weapon; an arena gives its bullets.</summary>
         void Sit(Session s, Room room)
         {
             User u = s.User;
             LeaveTable(u, false);
-            Table t = state.Tables.Values.FirstOrDefault(x => x.Room == room && x.FreeSeat() >= 0);
+            Table t = state.Tables.Values.FirstOrDefault(x => x.Room == room && x.FreeSeat() > 0);
             if (t == null)
             {
                 t = new Table(room, state.NextTableId++, state.Clock(), state.Seed);
@@ -76,18 +122,25 @@ namespace GameServer
             }
             else AdvanceTable(t);
             u.SeatId = t.FreeSeat();
-            t.Seats[u.SeatId] = u;
+            t.Seats[u.SeatId - 1] = u;
             u.RoomId = room.RoomId;
             u.TableId = t.TableId;
             u.Bullets.Clear();
+            u.CurWeaponId = u.WeaponId;
+            u.FocusEnd = u.StormEnd = 0;
+            u.Bomb = 0;
+            u.ArenaScore = 0;
+            u.ArenaBullets = room.Type != null ? Catalog.ArenaBullets : 0;
             Reply(s, "quick_start", null, new { reason = 0, roomId = room.RoomId, tableId = t.TableId, seatId = u.SeatId });
             Reply(s, "table_info", null, new
             {
-                roomId = room.RoomId, tableId = t.TableId, seatId = u.SeatId, minGunLevel = room.MinWeapon, isNewbiePlayer = u.Exp == 0,
-                fireCount = u.FireCount, nowServerTime = state.Clock(), tStartTime = t.StartTime, frozenTime = 0,
+                roomId = room.RoomId, tableId = t.TableId, seatId = u.SeatId, minGunLevel = Catalog.WeaponOf(room.MinWeapon),
+                isNewbiePlayer = u.Exp == 0, fireCount = u.FireCount, nowServerTime = state.Clock(), tStartTime = t.StartTime,
+                frozenTime = t.FrozenAt, lotteryFishNum = u.LotteryFish, lotteryPool = u.LotteryPool,
                 groups = t.Groups.Select(g => new { grpId = g.GrpId, fishesStartId = g.StartId, enT = g.EnT, died = g.Died }),
                 players = t.Players.Select(PlayerInfo),
             });
+            CardInfo(u);
             Broadcast(t, "sit", null, Body(u, new { player = PlayerInfo(u) }), u);
         }
 
@@ -99,7 +152,7 @@ namespace GameServer
             if (t == null) return;
             u.Gold += u.Bullets.Values.Sum();
             u.Bullets.Clear();
-            t.Seats[u.SeatId] = null;
+            t.Seats[u.SeatId - 1] = null;
             Broadcast(t, "leave", null, Body(u, new { seatId = u.SeatId, isForce = false }));
             if (reply) Push(u, "leave", null, Body(u, new { seatId = u.SeatId, isForce = true }));
             if (!t.Players.Any()) state.Tables.Remove(t.TableId);
@@ -118,23 +171,27 @@ namespace GameServer
 
         /// <summary>table_call/fire {bulletId, x, y}: takes the gun multiple in gold for the bullet
         /// (reason 1: gold short, 2: bullet id in use, 3: not at a table, 4: too many bullets in
-        /// flight); fire_response to the shooter, fire_broadcast to the table.</summary>
+        /// flight, 5: no arena bullets left); fire_response to the shooter, fire_broadcast to the
+        /// table.</summary>
         void Fire(Session s, JObject p)
         {
             User u = s.User;
             Table t = TableOf(u);
             int bulletId = (int?)p["bulletId"] ?? 0;
-            int bet = Catalog.WeaponMultiple(u.WeaponId);
-            int reason = t == null ? 3 : u.Bullets.ContainsKey(bulletId) ? 2 : u.Bullets.Count >= 50 ? 4 : u.Gold < bet ? 1 : 0;
+            int bet = Catalog.WeaponMultiple(u.CurWeaponId);
+            bool arena = t?.Room.Type != null;
+            int reason = t == null ? 3 : u.Bullets.ContainsKey(bulletId) ? 2 : u.Bullets.Count >= 50 ? 4 : u.Gold < bet ? 1
+                : arena && u.ArenaBullets == 0 ? 5 : 0;
             if (reason == 0)
             {
+                if (arena) u.ArenaBullets--;
                 u.Gold -= bet;
                 u.Bullets[bulletId] = bet;
                 u.FireCount++;
                 Quest(u, "1", 1);
                 GainExp(u, t, bet);
             }
-            Reply(s, "fire_response", null, new { reason, bulletId, weaponId = u.WeaponId, gold = reason == 0 ? bet : 0, totalGold = u.Gold });
+            Reply(s, "fire_response", null, new { reason, bulletId, weaponId = u.CurWeaponId, gold = reason == 0 ? bet : 0, totalGold = u.Gold });
             if (reason == 0)
                 Broadcast(t, "fire_broadcast", null, Body(u, new { seatId = u.SeatId, bulletId, x = (float?)p["x"] ?? 0, y = (float?)p["y"] ?? 0, gold = u.Gold }), u);
         }
@@ -156,8 +213,8 @@ namespace GameServer
         /// <summary>table_call/catch {bulletId, fishId, dirx, diry}: the bullet takes its gun
         /// multiple from the fish's hit points; at 0 the fish dies and pays its multiple × that
         /// bet (catch_success, or catch_boss for a boss, to the table; a special fish first gives
-        /// its skill). catch_failed to the shooter: reason 1 the fish lives, 2 unknown bullet, 3
-        /// no such fish.</summary>
+        /// its skill), with the drops (Drops). catch_failed to the shooter: reason 1 the fish lives,
+        /// 2 unknown bullet, 3 no such fish.</summary>
         void Catch(Session s, JObject p)
         {
             User u = s.User;
@@ -179,10 +236,10 @@ namespace GameServer
                 return;
             }
             long gain = KillFish(u, t, fish, bet);
-            var items = new[] { new { itemId = 101, itemCount = gain } };
             FishKind kind = fish.Kind;
+            var items = Drops(u, t, kind, gain);
             if (kind.Special != "")
-                t.Specials[fish.Id] = new Table.Special { Kind = kind, SeatId = u.SeatId, Bet = bet, WeaponId = u.WeaponId };
+                t.Specials[fish.Id] = new Table.Special { Kind = kind, SeatId = u.SeatId, Bet = bet, WeaponId = u.CurWeaponId };
             switch (kind.Special)
             {
                 case "drill": Broadcast(t, "drill_get", null, Body(u, new { seatId = u.SeatId, fishId })); break;
@@ -192,19 +249,19 @@ namespace GameServer
             if (kind.Special == "boss" || kind.Special == "phoenix")
                 Broadcast(t, "catch_boss", null, Body(u, new
                 {
-                    seatId = u.SeatId, fId = fishId, weaponId = u.WeaponId, gain, items, rounds = kind.Rounds, awake_round = 0,
+                    seatId = u.SeatId, fId = fishId, weaponId = u.CurWeaponId, gain, items, rounds = kind.Rounds, awake_round = 0,
                     max_rounds = kind.Rounds, isCarrierBall = false, boxId = 0,
                 }));
             else
                 Broadcast(t, "catch_success", null, Body(u, new
                 {
-                    seatId = u.SeatId, bulletId, fishId, weaponId = u.WeaponId, items,
+                    seatId = u.SeatId, bulletId, fishId, weaponId = u.CurWeaponId, items,
                     dirx = (float?)p["dirx"] ?? 0, diry = (float?)p["diry"] ?? 0, boxId = 0,
                 }));
         }
 
         /// <summary>A fish dies by the player: pays multiple × bet and counts the catch for the
-        /// quests, room lottery, mini-game cards, pearls, hunt-shark damage and themes.</summary>
+        /// quests, room lottery, mini-game cards, arena score, pearls, hunt-shark damage and themes.</summary>
         long KillFish(User u, Table t, Table.Fish fish, int bet)
         {
             t.Kill(fish);
@@ -212,12 +269,158 @@ namespace GameServer
             u.Gold += gain;
             Quest(u, "2", 1);
             if (fish.Kind.Multiple >= 10) { u.LotteryFish++; u.LotteryPool += gain / 10; }
-            if (fish.Kind.Multiple >= 50) u.MiniGameCards++;
+            if (fish.Kind.Multiple >= Catalog.CardFishMultiple) u.MiniGameCards++;
+            if (t.Room.Type != null) u.ArenaScore += fish.Kind.Multiple;
             u.CnyDamage += gain;
             u.CnyDayDamage += gain;
             u.Bump("theme_catch");
             PearlDrop(u, fish);
             return gain;
+        }
+
+        /// <summary>What a catch drops, as the client's drop kinds: 1 the gold, 4 a mini-game card,
+        /// and in an arena 5 the score and 7 the bullets left.</summary>
+        static List<object> Drops(User u, Table t, FishKind kind, long gain)
+        {
+            var items = new List<object> { new { itemId = 1, itemCount = gain } };
+            if (kind.Multiple >= Catalog.CardFishMultiple) items.Add(new { itemId = 4, itemCount = 1L });
+            if (t.Room.Type != null)
+            {
+                items.Add(new { itemId = 5, itemCount = (long)u.ArenaScore });
+                items.Add(new { itemId = 7, itemCount = (long)u.ArenaBullets });
+            }
+            return items;
+        }
+
+        /// <summary>miniGame_info {cardNum}: the mini-game cards the player holds.</summary>
+        void CardInfo(User u) => Push(u, "miniGame_info", null, Body(u, new { cardNum = u.MiniGameCards }));
+
+        // ---- gun multiple ----
+
+        /// <summary>table_call/gchg {gLv}: fires with that weapon from now, gchg to the table
+        /// (reason 1, to the player only: not at a table, or the weapon is under the table's lowest
+        /// or above the best unlocked).</summary>
+        void ChangeMultiple(Session s, JObject p)
+        {
+            User u = s.User;
+            Table t = TableOf(u);
+            int gLv = (int?)p["gLv"] ?? 0;
+            int reason = t == null || gLv > u.WeaponId || gLv < Catalog.WeaponOf(t.Room.MinWeapon) ? 1 : 0;
+            if (reason == 0) u.CurWeaponId = gLv;
+            JObject body = Body(u, new { seatId = u.SeatId, gLv = reason == 0 ? gLv : u.CurWeaponId, reason });
+            if (reason == 0) Broadcast(t, "gchg", null, body);
+            else s.Send("gchg", null, body);
+        }
+
+        /// <summary>table_call/gup: unlocks the weapon after the best one for its diamonds and pays
+        /// its chip (Catalog.WeaponUnlock); gup to the table (reason 1, to the player only: not at
+        /// a table or nothing to unlock, 2: diamonds short).</summary>
+        void WeaponUpgrade(Session s, JObject p)
+        {
+            User u = s.User;
+            Table t = TableOf(u);
+            var unlock = Catalog.WeaponUnlock(u.WeaponId);
+            int reason = t == null || unlock == null ? 1 : u.Diamond < unlock.Value.diamond ? 2 : 0;
+            if (reason != 0)
+            {
+                var none = new { chip = 0, dmd = 0 };
+                Reply(s, "gup", null, new { seatId = u.SeatId, reason, gLv = u.WeaponId, consume = none, gain = none });
+                return;
+            }
+            var (next, diamond, chip) = unlock.Value;
+            Add(u, "user:diamond", -diamond);
+            Add(u, "user:chip", chip);
+            u.WeaponId = u.CurWeaponId = next;
+            Changed(u, "gdata");
+            Broadcast(t, "gup", null, Body(u, new { seatId = u.SeatId, reason, gLv = next, consume = new { chip = 0L, dmd = (long)diamond }, gain = new { chip, dmd = 0L } }));
+        }
+
+        // ---- table skills ----
+
+        /// <summary>The table skills (Catalog.Skills): the bag item is used, else its diamond price
+        /// (useDmd). The reply of the request's name goes to the table {seatId, reason, useDmd, str}
+        /// (reason 1: not at a table, 2: diamonds short; these to the player only). Lock and fury
+        /// last their time (focus_release, storm_release); the freeze stops the table's fish
+        /// (frozenTime, then freeze_release); the magic lamp brings in its group; a nuke waits for
+        /// its shot.</summary>
+        void UseSkill(Session s, string skill)
+        {
+            User u = s.User;
+            Table t = TableOf(u);
+            var (item, seconds) = Catalog.Skills[skill];
+            int price = Catalog.ItemPrices[item];
+            bool useDmd = u.ItemCount(item) == 0;
+            int reason = t == null ? 1 : useDmd && u.Diamond < price ? 2 : 0;
+            var body = new JObject { ["seatId"] = u.SeatId, ["reason"] = reason, ["useDmd"] = useDmd, ["str"] = reason == 2 ? "string_zuanshibuzu" : "" };
+            if (reason != 0)
+            {
+                Reply(s, skill, null, body);
+                return;
+            }
+            Add(u, useDmd ? "user:diamond" : "item:" + item, useDmd ? -price : -1);
+            Quest(u, "3", 1);
+            double now = state.Clock();
+            Table.Group summoned = null;
+            switch (skill)
+            {
+                case "focus_use": u.FocusEnd = now + seconds; break;
+                case "storm_use": u.StormEnd = now + seconds; break;
+                case "skill_freeze":
+                    t.Freeze(now, now + seconds);
+                    body["isUseDiamond"] = useDmd;
+                    body["frozenTime"] = t.FrozenAt;
+                    break;
+                case "magicLamp":
+                    summoned = t.Summon(Catalog.SummonGroup, now);
+                    body["groupId"] = summoned.GrpId;
+                    break;
+                default: u.Bomb = item; break;
+            }
+            Broadcast(t, skill, null, Body(u, body));
+            if (summoned != null) AddGroups(t, u, new[] { summoned });
+        }
+
+        /// <summary>focus_fish / storm_fish {fId}: the fish the seat's bullets follow while its lock
+        /// (fury) is on, to the table; nothing for a fish not on the table.</summary>
+        void LockFish(Session s, JObject p, string action)
+        {
+            User u = s.User;
+            Table t = TableOf(u);
+            int fId = (int?)p["fId"] ?? 0;
+            bool on = action == "focus_fish" ? u.FocusEnd > 0 : u.StormEnd > 0;
+            if (t != null && on && t.Alive(fId, state.Clock()) != null)
+                Broadcast(t, action, null, Body(u, new { seatId = u.SeatId, fId }));
+        }
+
+        /// <summary>laser_shot {x, y}: the seat's laser fires that way, to the table.</summary>
+        void LaserShot(Session s, JObject p)
+        {
+            if (TableOf(s.User) is Table t)
+                Broadcast(t, "laser_shot", null, Body(s.User, new { seatId = s.User.SeatId, x = (float?)p["x"] ?? 0, y = (float?)p["y"] ?? 0 }));
+        }
+
+        /// <summary>nbomb_shot / supper_nbomb_shot {x, y}: the nuke taken up flies there (the shot
+        /// to the table) and blows up the first ordinary fish on the table up to its count, each
+        /// paying its multiple × the nuke's bet (Catalog.Bombs): nbomb_explode /
+        /// supper_nbomb_explode {seatId, x, y, win, items: fish id -> gain}. Nothing without a nuke
+        /// of that kind taken up.</summary>
+        void BombShot(Session s, JObject p, int item, string name)
+        {
+            User u = s.User;
+            Table t = TableOf(u);
+            if (t == null || u.Bomb != item) return;
+            u.Bomb = 0;
+            float x = (float?)p["x"] ?? 0, y = (float?)p["y"] ?? 0;
+            Broadcast(t, name + "_shot", null, Body(u, new { seatId = u.SeatId, x, y }));
+            var (count, bet) = Catalog.Bombs[item];
+            double now = state.Clock();
+            int cards = u.MiniGameCards;
+            var items = new Dictionary<string, long>();
+            foreach (Table.Fish f in t.Fishes.Values.Where(f => f.Kind.Special == "" && t.Alive(f.Id, now) != null).OrderBy(f => f.Id).Take(count).ToList())
+                items[f.Id.ToString()] = KillFish(u, t, f, bet);
+            u.Dirty = true;
+            Broadcast(t, name + "_explode", null, Body(u, new { seatId = u.SeatId, x, y, win = items.Values.Sum(), items }));
+            if (u.MiniGameCards != cards) CardInfo(u);
         }
 
         // ---- special fish skills ----
@@ -252,7 +455,7 @@ namespace GameServer
             Table.Fish fish = sp == null ? null : t.Alive(fishId, state.Clock());
             bool caught = fish != null && fish.Kind.Special == "" && fish.Kind.Multiple <= 20;
             long gain = caught ? KillFish(u, t, fish, sp.Bet) : 0;
-            JObject body = Body(u, new { seatId = u.SeatId, fishId, weaponId = sp?.WeaponId ?? u.WeaponId, isCatched = caught ? 1 : 0, items = caught ? new[] { new { itemId = 101, itemCount = gain } } : new object[0] });
+            JObject body = Body(u, new { seatId = u.SeatId, fishId, weaponId = sp?.WeaponId ?? u.CurWeaponId, isCatched = caught ? 1 : 0, items = caught ? Drops(u, t, fish.Kind, gain) : new List<object>() });
             if (caught) Broadcast(t, "drill_hit", null, body);
             else s.Send("drill_hit", null, body);
         }
@@ -267,6 +470,7 @@ namespace GameServer
             int fId = (int?)p["fId"] ?? 0;
             var sp = SpecialOf(u, t, fId, skill);
             var gains = new Dictionary<int, long>();
+            int cards = u.MiniGameCards;
             if (sp != null)
             {
                 fId = t.Specials.First(kv => kv.Value == sp).Key;
@@ -280,7 +484,7 @@ namespace GameServer
                     t.Specials.Remove(fId);
             }
             long gain = gains.Values.Sum();
-            int weaponId = sp?.WeaponId ?? u.WeaponId;
+            int weaponId = sp?.WeaponId ?? u.CurWeaponId;
             var items = gains.ToDictionary(kv => kv.Key.ToString(), kv => kv.Value);
             var chip = new[] { new { name = "user:chip", count = gain } };
             object fields = reply switch
@@ -293,37 +497,40 @@ namespace GameServer
             JObject body = Body(u, fields);
             if (sp == null) { s.Send(reply, null, body); return; }
             Broadcast(t, reply, null, body);
+            if (u.MiniGameCards != cards) CardInfo(u);
             if (skill == "boss" && sp.Round >= sp.Kind.Rounds)
                 Broadcast(t, "catch_boss", null, Body(u, new
                 {
-                    seatId = u.SeatId, fId, weaponId, gain = sp.Total, items = new[] { new { itemId = 101, itemCount = sp.Total } },
+                    seatId = u.SeatId, fId, weaponId, gain = sp.Total, items = new[] { new { itemId = 1, itemCount = sp.Total } },
                     rounds = 0, awake_round = 0, max_rounds = sp.Kind.Rounds, isCarrierBall = false, boxId = 0,
                 }));
         }
 
         // ---- room lottery and mini game ----
 
-        /// <summary>lottery_task: after 10 catches of 10x fish a draw; the grade grows with the
-        /// pool those catches filled (reason 1: not enough catches).</summary>
+        /// <summary>lottery_task: after Catalog.LotteryNeedFish catches of 10x fish a draw at the
+        /// grade the pool those catches filled reaches (Catalog.LotteryGrade; the reply's level
+        /// counts from 0). Reason 1: not enough catches.</summary>
         void LotteryTask(Session s)
         {
             User u = s.User;
             Table t = TableOf(u);
-            if (t == null || u.LotteryFish < 10)
+            if (t == null || u.LotteryFish < Catalog.LotteryNeedFish)
             {
                 Reply(s, "lottery_task", null, new { reason = 1, seatId = u.SeatId });
                 return;
             }
-            int grade = (int)Math.Min(6, 1 + u.LotteryPool / 20000);
+            int grade = Catalog.LotteryGrade(u.LotteryPool);
             int prize = 1 + u.Rng.Next(6);
             Give(u, new[] { Catalog.LotteryPrize(grade, prize) });
             u.LotteryFish = 0;
             u.LotteryPool = 0;
-            Broadcast(t, "lottery_task", null, Body(u, new { reason = 0, seatId = u.SeatId, reward = new { level = grade, prize = "prize" + prize } }));
+            Broadcast(t, "lottery_task", null, Body(u, new { reason = 0, seatId = u.SeatId, reward = new { level = grade - 1, prize = "prize" + prize } }));
         }
 
         /// <summary>mini_game_start: a card (one per catch of a 50x fish) opens the mermaid game:
-        /// nine coins, one witch that ends it, two mermaids (20× the bet), the rest gold (5-10×).</summary>
+        /// Catalog.MiniGameCoins coins, one witch that ends it, two mermaids (20× the bet), the
+        /// rest gold (5-10×).</summary>
         void MiniGameStart(Session s)
         {
             User u = s.User;
@@ -334,10 +541,11 @@ namespace GameServer
                 return;
             }
             u.MiniGameCards--;
-            int bet = Catalog.WeaponMultiple(u.WeaponId);
-            var round = new MiniGameRound { CardId = 8101, Bet = bet, Types = new int[9], Wins = new int[9] };
-            var order = Enumerable.Range(0, 9).OrderBy(_ => u.Rng.Next()).ToList();
-            for (int i = 0; i < 9; i++)
+            int bet = Catalog.WeaponMultiple(u.CurWeaponId);
+            int coins = Catalog.MiniGameCoins;
+            var round = new MiniGameRound { CardId = 8101, Bet = bet, Types = new int[coins], Wins = new int[coins] };
+            var order = Enumerable.Range(0, coins).OrderBy(_ => u.Rng.Next()).ToList();
+            for (int i = 0; i < coins; i++)
             {
                 int loc = order[i];
                 round.Types[loc] = i == 0 ? 3 : i < 3 ? 1 : 2;
@@ -355,7 +563,7 @@ namespace GameServer
             Table t = TableOf(u);
             MiniGameRound g = u.MiniGame;
             int loc = int.TryParse((string)p["index"], out int i) ? i : -1;
-            int reason = t == null || g == null ? 1 : loc < 0 || loc > 8 || g.Drawn.Contains(loc) ? 2 : 0;
+            int reason = t == null || g == null ? 1 : loc < 0 || loc >= g.Types.Length || g.Drawn.Contains(loc) ? 2 : 0;
             if (reason != 0)
             {
                 Reply(s, "miniGame_draw", null, new { reason, seatId = u.SeatId });
@@ -363,7 +571,7 @@ namespace GameServer
             }
             g.Drawn.Add(loc);
             g.Total += g.Wins[loc];
-            bool end = g.Types[loc] == 3 || g.Drawn.Count == 8 && !g.Drawn.Any(d => g.Types[d] == 3);
+            bool end = g.Types[loc] == 3 || g.Drawn.Count == g.Types.Length - 1 && !g.Drawn.Any(d => g.Types[d] == 3);
             if (end)
             {
                 u.Gold += g.Total;

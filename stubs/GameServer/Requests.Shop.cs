@@ -182,6 +182,10 @@ namespace GameServer
             Reply(s, "store_fish", "buy", delivered);
         }
 
+        /// <summary>The month card's auto-fire privilege lasts to the end of its last day (unix
+        /// seconds; 0 without the card).</summary>
+        long AutoFireEnd(User u) => u.MemCardDays > 0 ? (state.Today + u.MemCardDays) * 86400 : 0;
+
         /// <summary>Gives a product's goods; returns chip, content2 and the artifact addition as the
         /// delivery replies carry them.</summary>
         JObject Deliver(User u, Product pr, string orderId)
@@ -192,7 +196,11 @@ namespace GameServer
             if (addition > 0) content = content.Select(c => c.Name == "user:chip" ? new Reward(c.Name, c.Count * (100 + addition) / 100) : c).ToList();
             switch (pr.Type)
             {
-                case Catalog.Member: u.MemCardDays += 30; Changed(u, "gdata"); break;
+                case Catalog.Member:
+                    u.MemCardDays += 30;
+                    Changed(u, "gdata");
+                    Push(u, "game", "update_auto_fire_end_ts", Body(u, new { auto_fire_end_ts = AutoFireEnd(u) }));
+                    break;
                 case Catalog.GrowthFund: u.GrowthFund = true; Changed(u, "gdata"); break;
                 case Catalog.BruptGift: u.DolePending = pr.Id; content.Clear(); break;
             }

@@ -10,7 +10,7 @@ namespace GameServer
     /// start id + the wave index) and the fish still alive with their hit points. A fish's hit
     /// points are its multiple × the room's bet × a factor in [1, 2) rolled from the state seed,
     /// the table and the fish id, so the same seed gives the same fish. Times are seconds after the
-    /// table started.
+    /// table started; the table's clock stops while its fish are frozen. Seats are numbered 1-4.
     /// </summary>
     public sealed class Table
     {
@@ -49,6 +49,8 @@ namespace GameServer
         public readonly Room Room;
         public readonly long TableId;
         public readonly double StartTime;
+        /// <summary>Server time the current freeze began and is due to end (0: not frozen).</summary>
+        public double FrozenAt, FreezeEnd;
         readonly int seed;
         public readonly User[] Seats = new User[SeatCount];
         public readonly List<Group> Groups = new List<Group>();
@@ -66,11 +68,32 @@ namespace GameServer
             this.seed = seed;
         }
 
-        public double Elapsed(double now) => now - StartTime;
+        public double Elapsed(double now) => (FrozenAt > 0 ? FrozenAt : now) - StartTime;
 
         public IEnumerable<User> Players => Seats.Where(u => u != null);
 
-        public int FreeSeat() => Array.IndexOf(Seats, null);
+        /// <summary>The first free seat (1-4), 0 when the table is full.</summary>
+        public int FreeSeat() => Array.IndexOf(Seats, null) + 1;
+
+        /// <summary>Stops the fish until the time given (a freeze during a freeze lasts longer).</summary>
+        public void Freeze(double now, double until)
+        {
+            if (FrozenAt == 0) FrozenAt = now;
+            FreezeEnd = until;
+        }
+
+        /// <summary>Ends the freeze: every fish and group, and the next group, come that much later.</summary>
+        public void Unfreeze(double now)
+        {
+            double d = now - FrozenAt;
+            foreach (Fish f in Fishes.Values) { f.Enter += d; f.Exit += d; }
+            foreach (Group g in Groups) g.EnT += d;
+            nextGroupAt += d;
+            FrozenAt = FreezeEnd = 0;
+        }
+
+        /// <summary>Brings in a group now (a summoned one).</summary>
+        public Group Summon(string grpId, double now) => AddGroup(grpId, Elapsed(now));
 
         /// <summary>Brings in the groups due by now (one every Catalog.GroupInterval seconds, in
         /// catalogue order) and forgets the groups whose fish all left or died. Returns the new ones.</summary>

@@ -131,6 +131,14 @@ namespace GameServer
         public int SeatId;
         public readonly Dictionary<int, int> Bullets = new Dictionary<int, int>();
         public int FireCount;
+        /// <summary>The weapon fired with at the table (from the table's lowest up to WeaponId).</summary>
+        public int CurWeaponId;
+        /// <summary>Server time the lock (focus) and fury (storm) skills end; 0 when off. The
+        /// nuke taken up and not yet thrown (bag item id, 0: none).</summary>
+        public double FocusEnd, StormEnd;
+        public int Bomb;
+        /// <summary>Score and bullets left in an arena.</summary>
+        public int ArenaScore, ArenaBullets;
 
         /// <summary>Counters of the small activities (lucky strike draws, peaches, theme tokens
         /// and tasks, baicaishen...), by name.</summary>

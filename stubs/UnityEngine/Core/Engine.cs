@@ -45,6 +45,7 @@ namespace UnityEngine
             {
                 inFrame = false;
             }
+            HostInput.EndFrame();
             SceneManagement.SceneManager.ProcessPendingLoad();
         }
 
@@ -69,6 +70,7 @@ namespace UnityEngine
             objects.Clear(); roots.Clear(); behaviours.Clear(); pendingStart.Clear();
             coroutines.Clear(); invokes.Clear(); pendingDestroy.Clear();
             Time.ResetClock();
+            Input.ResetInputAxes();
             SceneManagement.SceneManager.ResetState();
         }
 

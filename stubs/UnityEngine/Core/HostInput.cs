@@ -23,7 +23,10 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>Presses the button, toggle or field at path; false when there is nothing to press.</summary>
+        /// <summary>
+        /// Presses the button, toggle or field at path; an active object without one is touched
+        /// instead (TouchAt). False when there is nothing at path to press or touch.
+        /// </summary>
         public static bool Click(string path)
         {
             var go = Find(path);
@@ -37,7 +40,40 @@ namespace UnityEngine
                     return true;
                 }
             }
-            return false;
+            if (!go.activeInHierarchy) return false;
+            TouchAt(go);
+            return true;
+        }
+
+        static bool releasePending;
+
+        /// <summary>
+        /// The pointer goes to the object's screen point and the left button is down for the next
+        /// frame, up in the one after. The screen point: through the main camera, else as the game
+        /// maps its table (canvas units from the screen centre, 100 a world unit outside a canvas,
+        /// on the 1136 x 640 design whose short side fills the screen).
+        /// </summary>
+        static void TouchAt(GameObject go)
+        {
+            Vector3 pos = go.transform.position;
+            var cam = Camera.main;
+            if (cam != null)
+                Input.mousePosition = cam.WorldToScreenPoint(pos);
+            else
+            {
+                float k = Mathf.Min(Screen.width / 1136f, Screen.height / 640f) * (go.GetComponentInParent<Canvas>() != null ? 1f : 100f);
+                Input.mousePosition = new Vector3(Screen.width / 2f + pos.x * k, Screen.height / 2f + pos.y * k, 0);
+            }
+            Input.SetMouseButton(0, true);
+            releasePending = true;
+        }
+
+        /// <summary>After each frame (Engine.Frame): a touch pressed for the frame just run is let go.</summary>
+        internal static void EndFrame()
+        {
+            if (!releasePending) return;
+            releasePending = false;
+            Input.SetMouseButton(0, false);
         }
 
         /// <summary>Types text into the input field at path and ends the edit; false when there is none.</summary>
