@@ -55,9 +55,9 @@ namespace Tests
             lock (h.Log) return h.Log.FindAll(l => l.Contains(text)).Count;
         }
 
-        static bool Seated(Harness h, int roomId)
+        static int RoomOf(Harness h)
         {
-            lock (h.Server.State.SyncRoot) return h.Server.State.Users["10001"].RoomId == roomId;
+            lock (h.Server.State.SyncRoot) return h.Server.State.Users["10001"].RoomId;
         }
 
         [Fact]
@@ -86,23 +86,23 @@ namespace Tests
 
             Assert.True(h.RunUntil(() => Global.currentScene == "game"));
             Assert.True(File.Exists(Path.Combine(h.Persistent, Global.cdnVer, "game2", "pack.txt")));
-            Assert.True(h.RunUntil(() => Seated(h, 28002)));
+            Assert.True(h.RunUntil(() => RoomOf(h) == 28002));
         }
 
         [Fact]
-        public void LeavingTheRoomGoesBackToTheLobby()
+        public void QuickStartSeatsWhereTheServerChoosesAndLeavingGoesBackToTheLobby()
         {
             using var h = Player(exp: 120);
             LogIn(h);
             Assert.True(h.RunUntil(InLobby));
-            Assert.True(HostInput.Click(Mode + "room1"));
-            Assert.True(h.RunUntil(() => Game.playing && Seated(h, 28001)));
+            Assert.True(HostInput.Click("Canvas/UI/lobby/btn_quick_start"));
+            Assert.True(h.RunUntil(() => Game.playing && RoomOf(h) != 0));
 
             // The game's own exit path (the first commit has no exit control for it in C#).
             NetSender.LeaveGame();
 
             Assert.True(h.RunUntil(InLobby));
-            Assert.True(Seated(h, 0));
+            Assert.Equal(0, RoomOf(h));
             Assert.False(Game.playing);
         }
 
@@ -113,13 +113,13 @@ namespace Tests
             LogIn(h);
             Assert.True(h.RunUntil(InLobby));
             Assert.True(HostInput.Click(Mode + "room1"));
-            Assert.True(h.RunUntil(() => Game.playing && Seated(h, 28001)));
+            Assert.True(h.RunUntil(() => Game.playing && RoomOf(h) == 28001));
 
             int lobbies = Count(h, "Scene loaded: lobby");
             // Nothing in C# opens the box (its view is not in the first commit): its button's call.
             new GameObject("unlock_fish_room_box").AddComponent<UnlockFishRoomBox>().Go2Room();
 
-            Assert.True(h.RunUntil(() => Seated(h, 28002)));
+            Assert.True(h.RunUntil(() => RoomOf(h) == 28002));
             Assert.Equal("game", Global.currentScene);
             Assert.False(RoomList.inst.autoQuickStart);
             Assert.Equal(lobbies, Count(h, "Scene loaded: lobby"));
