@@ -70,7 +70,8 @@ namespace Fish
 
         /// <summary>
         /// What the boot scene does once: registers the server message handlers, starts Lua with
-        /// its bundles, then goes to the login scene.
+        /// its bundles, reads the CDN manifest that the room and activity packs are checked
+        /// against, then goes to the login scene.
         /// </summary>
         void Start()
         {
@@ -79,6 +80,7 @@ namespace Fish
             Handler.inst.Init();
             LuaUtils.InitBundle();
             gameObject.AddComponent<LuaUtils>();
+            Res.SyncManifest(null);
             SceneLoading.LoadScene("login");
         }
 
