@@ -12,9 +12,10 @@ namespace Tests
     /// <summary>
     /// Activities (issue 12): hatching eggs, the lucky wheel, the dole wheel, the pearl gift and the
     /// magic box, through their windows as a user clicks them, after logging in by the login view's
-    /// clicks. The lobby views are not in main yet: each activity is reached through its entry code
-    /// (the bag's "hatch" action, the shop's gold buy, DoleBtn, MagicBoxButton) or, in a room,
-    /// entered by Logic.EnterRoom as the lobby's room buttons do (the pearl button, the egg entry).
+    /// clicks and the lobby's controls: the bag's "hatch" action, the shop's gold buy, the magic
+    /// box's dock button, the first room (the pearl button, the egg entry). The dole button's dock
+    /// shows only once the offer is known, which nothing asks for before the window does: the
+    /// button's code (DoleBtn.OnBtnDole) opens it.
     /// </summary>
     public class ActivityTests
     {
@@ -22,19 +23,20 @@ namespace Tests
         const string T = "hatch_main/anchor/hatchTab/";
 
         /// <summary>Logs player 10001 in as a guest by the login view's clicks and waits for the lobby.</summary>
-        static Harness LogIn(Action<User> setup = null)
+        static Harness LogIn(Action<User> setup = null, Action<State> state = null)
         {
             const string L = P + "login/";
             Me.ForceLogout();
             Global.userList = null;
-            var h = new Harness(s => { var u = s.Login("10001"); u.Exp = 100; setup?.Invoke(u); });
+            var h = new Harness(s => { var u = s.Login("10001"); u.Exp = 100; setup?.Invoke(u); state?.Invoke(s); });
             h.Launch();
             Assert.True(h.RunUntil(() => HostInput.Find(L + "PrivacyTip") != null));
             Assert.True(HostInput.Click(L + "PrivacyTip/normal/btnAgree"));
             Assert.True(h.RunUntil(() => HostInput.Find(L + "LoginView/LoginButtons").activeSelf));
             Assert.True(HostInput.Click(L + "privacy/toggle"));
             Assert.True(HostInput.Click(L + "LoginView/LoginButtons/btnRight"));
-            Assert.True(h.RunUntil(() => Global.currentScene == "lobby" && GameObject.Find("Canvas/loading") == null));
+            Assert.True(h.RunUntil(() => Global.currentScene == "lobby" && GameObject.Find("Canvas/loading") == null
+                && HostInput.Find("Canvas/UI/lobby") != null));
             return h;
         }
 
@@ -50,12 +52,12 @@ namespace Tests
         static string Box => Find("message_box/anchor/text_content").GetComponent<TextMeshProUGUI>().text;
 
         /// <summary>
-        /// The bag (LobbyUI.OnBtnPack's code, the lobby view has not landed), an egg's "hatch"
-        /// button: the hatch window, its pits and eggs laid out from the server.
+        /// The lobby's bag button, an egg's "hatch" button: the hatch window, its pits and eggs
+        /// laid out from the server.
         /// </summary>
         static void OpenHatch(Harness h, string firstPitTime, int eggId = 3726)
         {
-            UIPopup.Load("ui_bag", "bag");
+            Assert.True(HostInput.Click("Canvas/UI/lobby/btn_pack"));
             h.Frames(2);
             int cell = Bag.itemArr.FindIndex(i => i.itemId == eggId);
             HostInput.Find(P + "bag/anchor/scroll/content").transform.GetChild(cell).GetComponent<Button>().Press();
@@ -169,7 +171,7 @@ namespace Tests
         public void TheRoomsEggEntryOpensTheHatchWindow()
         {
             using var h = LogIn(u => u.Pits[1] = new Pit { Egg = 13728, Start = DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 2000, Seconds = 1800 });
-            Logic.EnterRoom(28001);
+            Assert.True(HostInput.Click("Canvas/UI/lobby_mode_new/list/room1"));
             Assert.True(h.RunUntil(() => Game.playing && UnityEngine.Object.FindObjectOfType<GameEffectEggDrop>() != null));
             Assert.True(HostInput.Click(Path(UnityEngine.Object.FindObjectOfType<GameEffectEggDrop>().transform.parent)));
             Assert.True(h.RunUntil(() => Find(T + "pits/pit1/emptyPit/labTime") is GameObject t && t.GetComponent<Text>().text == "可孵化"));
@@ -210,15 +212,13 @@ namespace Tests
 
         /// <summary>
         /// The wheel's way in: with the wheel activity open (pushed at login), a gold pack bought
-        /// with vouchers in the shop (its entry Shop.ShowWindow; the products asked for as
-        /// LobbyUI.Start does) ends in the wheel's message box, whose click opens the wheel.
+        /// with vouchers in the shop (the lobby's wheel button opens it on the gold tab) ends in
+        /// the wheel's message box, whose click opens the wheel.
         /// </summary>
         static void OpenWheelFromTheShop(Harness h)
         {
-            Assert.True(h.RunUntil(() => ActivityLuckyWheelModel.activityStep == 1));
-            NetSender.SendNewShopData();
-            Assert.True(h.RunUntil(() => ShopData.inst.chipList.Count > 0));
-            Shop.ShowWindow("chip");
+            Assert.True(h.RunUntil(() => ActivityLuckyWheelModel.activityStep == 1 && ShopData.inst.chipList.Count > 0));
+            Assert.True(HostInput.Click("Canvas/UI/lobby/btn_lucky_wheel"));
             h.Frames(1);
             UnityEngine.Object.FindObjectsOfType<NewerShopItem>().First(i => i.id == "TY28CHIP000010").btnItem.Press();
             Click("message_box/anchor/btn_ok");
@@ -297,11 +297,9 @@ namespace Tests
 
         const string D = "dole_main/anchor/";
 
-        /// <summary>DoleBtn.OnBtnDole (the dock's dole button, whose view is the lobby's), after
-        /// the products are asked for as LobbyUI.Start does.</summary>
+        /// <summary>DoleBtn.OnBtnDole (the dock's dole button), once the shop's products are known.</summary>
         static void OpenDole(Harness h)
         {
-            NetSender.SendNewShopData();
             Assert.True(h.RunUntil(() => ShopData.inst.GetProduct("TY28DOLEGIFT01") != null));
             var button = new GameObject("dole_btn");
             button.SetActive(false);
@@ -320,7 +318,7 @@ namespace Tests
         [Fact]
         public void BuyADoleGiftAndDrawItsExtraGold()
         {
-            using var h = LogIn(u => { u.Gold = 500; u.Conch = 10; });
+            using var h = LogIn(u => u.Conch = 10);
             OpenDole(h);
             Assert.True(h.RunUntil(() => Label(D + "left/buy") != ""));
             Assert.Equal("5万", Label(D + "left/buy"));
@@ -328,6 +326,7 @@ namespace Tests
             Assert.Equal(new[] { "1万", "2.5万", "5万", "10万" }, Enumerable.Range(0, 4).Select(i => Label(D + "left/reel/seg" + i + "/text")));
             Assert.Equal("6", Label(D + "left/btnBuy/price"));
 
+            long before = Server(h, u => u.Gold);
             Click(D + "left/btnBuy");
             Assert.Equal("是否花费6点券购买超值大转盘？", Box);
             Click("message_box/anchor/btn_ok");
@@ -335,7 +334,7 @@ namespace Tests
             Assert.Equal("50,000", Label("dole_win/anchor/gold"));
             DrawAndGet(h);
 
-            long total = Server(h, u => u.Gold) - 500;
+            long total = Server(h, u => u.Gold) - before;
             Assert.Equal(Utils.AbbrWan(total - 50000), Find("dole_win/anchor/extra").GetComponent<TextMeshProUGUI>().text);
             Assert.Equal(total.ToString("#,0"), Label("dole_win/anchor/total"));
             Assert.Equal(total.ToString(), Label("reward_5/anchor/bg/1/num"));
@@ -360,7 +359,7 @@ namespace Tests
         // ---- pearl gift ----
 
         /// <summary>
-        /// In a room (entered as LobbyModeNew's room buttons do, Logic.EnterRoom) the pearl button
+        /// In a room (entered by the lobby's first room button) the pearl button
         /// comes with the room; with the task's 10 pearls collected its reward is claimed, and the
         /// reward window shows what the server paid; the next task starts.
         /// </summary>
@@ -369,7 +368,7 @@ namespace Tests
         {
             PearlGiftData.inst = new PearlGiftData();
             using var h = LogIn(u => u.Pearls = 10);
-            Logic.EnterRoom(28001);
+            Assert.True(HostInput.Click("Canvas/UI/lobby_mode_new/list/room1"));
             Assert.True(h.RunUntil(() => Game.playing && UnityEngine.Object.FindObjectOfType<PearlGiftBtn>() != null
                 && PearlGiftData.inst.msgPearlGiftTaskInfo != null));
             var button = UnityEngine.Object.FindObjectOfType<PearlGiftBtn>();
@@ -390,11 +389,9 @@ namespace Tests
         [Fact]
         public void OpenTheMagicBoxAndSpinItsDailyTry()
         {
-            using var h = LogIn();
-            var entry = new GameObject("btnMagicBox");
-            entry.transform.SetParent(GameObject.Find("Canvas/UI").transform);
-            entry.AddComponent<Button>().onClick.AddListener(entry.AddComponent<MagicBoxButton>().OnBtnClick);
-            Assert.True(HostInput.Click("Canvas/UI/btnMagicBox"));
+            using var h = LogIn(state: s => s.Activities.Add("magicbox"));
+            Assert.True(h.RunUntil(() => UnityEngine.Object.FindObjectOfType<MagicBoxButton>() != null));
+            Assert.True(HostInput.Click(Path(UnityEngine.Object.FindObjectOfType<MagicBoxButton>().transform)));
             const string M = "activity_magicbox/anchor/";
             Assert.True(h.RunUntil(() => Find(M + "slotTimes") is GameObject t && t.GetComponent<Text>().text == "1"));
             Assert.Equal("x2000", Label(M + "grid/box1/num"));
