@@ -27,10 +27,11 @@ namespace Fish
 
         const int TrialSeconds = 3600;          // unverified accounts: one hour from creation
         const int MinorDailySeconds = 5400;     // verified minors: 1.5 hours a day
-        const int CheckInterval = 300;          // seconds until the game asks again
+        const int CheckInterval = 300;          // seconds until the SDK checks again
 
         DeviceInfo device;
         int currentUserId;
+        int session;
         readonly Dictionary<string, string> smsCodes = new Dictionary<string, string>();
         readonly System.Random random = new System.Random();
 
@@ -295,6 +296,19 @@ namespace Fish
             };
             SdkEvents.Raise("login_success_ret", args);
             SdkEvents.Raise("check_useridentify_success", IdentifyState(userId));
+            ScheduleCheck(userId, ++session);
+        }
+
+        /// <summary>The SDK checks the real-name state again every CheckInterval seconds of the session.</summary>
+        void ScheduleCheck(int userId, int ofSession)
+        {
+            SdkEvents.After(CheckInterval, () =>
+            {
+                if (ofSession != session || currentUserId != userId)
+                    return;
+                SdkEvents.Raise("check_useridentify_success", IdentifyState(userId));
+                ScheduleCheck(userId, ofSession);
+            });
         }
 
         void Fail(string reason)

@@ -48,6 +48,16 @@ namespace UnityEngine
             SceneManagement.SceneManager.ProcessPendingLoad();
         }
 
+        /// <summary>
+        /// The app goes to the background (true) or comes back to the front (false), e.g. around a
+        /// visit to the browser: OnApplicationPause on every enabled script, as Unity does.
+        /// </summary>
+        public static void ApplicationPause(bool paused)
+        {
+            foreach (var b in behaviours.ToArray())
+                if (b.enabledCalled && !b.destroyed) Call(b, "OnApplicationPause", paused);
+        }
+
         /// <summary>Runs frames until the condition holds or the frame count runs out.</summary>
         public static bool RunUntil(Func<bool> condition, int maxFrames, float deltaTime = 1f / 30f)
         {
