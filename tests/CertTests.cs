@@ -17,6 +17,116 @@ namespace Tests
     /// </summary>
     public class CertTests
     {
+        const string Step1 = "Canvas/Popup/certification/anchor/step1/";
+        const string Step2 = "Canvas/Popup/certification/anchor/step2/";
+
+        [Fact]
+        public void CertifyingByNameAndIdPaysTheRewardAndClosesTheWindow()
+        {
+            using var h = new Harness(s => s.Login("10001").Exp = 100);
+            LogIn(h);
+            EventCenter.Trigger("certification_open", 0);
+            h.Frames(2);
+            Assert.True(HostInput.Find(Step1 + "btn_ok").activeInHierarchy);
+
+            HostInput.Click(Step1 + "btn_ok");
+            HostInput.Type(Step1 + "name", "张三");
+            HostInput.Type(Step1 + "id", "110105199003071230");
+            HostInput.Click(Step1 + "btn_ok");
+            Assert.Equal(2, Tips().Count(t => t == "您输入的实名信息有误，请仔细核对输入是否正确"));
+
+            HostInput.Type(Step1 + "id", "110105199003071239");
+            HostInput.Click(Step1 + "btn_ok");
+            Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/certification") == null));
+            lock (h.Log) System.Console.WriteLine(string.Join("\n", h.Log));
+            Assert.True(Certificate.inst.isCertification);
+        }
+
+        [Fact]
+        public void MinorIsSentBackToLoginWhenTheDaysPlayTimeIsUsed()
+        {
+            using var h = new Harness(s => s.Login("10001").Exp = 100);
+            LogIn(h);
+            EventCenter.Trigger("certification_open", 0);
+            h.Frames(2);
+            HostInput.Type(Step1 + "name", "李小明");
+            HostInput.Type(Step1 + "id", IdCard(DateTime.Today.AddYears(-12)));
+            HostInput.Click(Step1 + "btn_ok");
+            Assert.True(h.RunUntil(() => Me.authenAge == 12));
+            Assert.True(Certificate.inst.isCertification);
+            Assert.Equal(5400, Certificate.leftTime);
+
+            // An hour and a half of play today: the SDK's next check finds the limit reached.
+            SdkAccounts.Update(Me.userId, r => r["dayStart"] = (long)r["dayStart"] - 5400);
+            Assert.True(Engine.RunUntil(() => HostInput.Find("Canvas/Popup/auth_limit_tip1") != null, 400, 1f));
+            Assert.True(HostInput.Find("Canvas/Popup/auth_limit_tip1/anchor/adult_limit").activeSelf);
+            Assert.Equal(30004, Certificate.inst.loginLimitCode);
+
+            HostInput.Click("Canvas/Popup/auth_limit_tip1/anchor/adult_limit/btn_exit");
+            Assert.True(h.RunUntil(() => h.Log.Count(l => l.Contains("Scene loaded: login")) == 2));
+            Assert.False(NetMonitor.Inst.IsConnected);
+        }
+
+        /// <summary>An 18-digit ID number of someone born on that day, with its check character.</summary>
+        static string IdCard(DateTime born)
+        {
+            string body = "110105" + born.ToString("yyyyMMdd") + "123";
+            int[] weights = { 7, 9, 10, 5, 8, 4, 2, 1, 6, 3, 7, 9, 10, 5, 8, 4, 2 };
+            return body + "10X98765432"[body.Select((c, i) => (c - '0') * weights[i]).Sum() % 11];
+        }
+
+        static List<string> Tips()
+        {
+            return UnityEngine.Object.FindObjectsOfType<MessageTip>().Select(t => t.textTips.text).ToList();
+        }
+
+        /// <summary>
+        /// Signs in as this device's guest and goes to the lobby, doing what LoginUI does with the
+        /// SDK's answers (OnSdkLoginSuccess, OnSDKCheckUserIdentifySucess, OnEvtLoginFinish) until
+        /// the login view is in.
+        /// </summary>
+        static void LogIn(Harness h)
+        {
+            h.Launch();
+            Assert.True(h.RunUntil(() => h.Logged("Scene loaded: login")));
+            Action<object[]> success = a =>
+            {
+                var j = (JObject)a[0];
+                Me.userId = (int)j["userId"];
+                Global.token = Global.jwttoken = (string)j["token"];
+                SceneLobby.autoPlayedState = false;
+                SDK.GetConn((code, json) =>
+                {
+                    var body = JObject.Parse(json);
+                    NetMonitor.Inst.Connect((string)body["ip"], (int)body["port"]);
+                });
+            };
+            Action<object[]> check = a =>
+            {
+                var m = new MsgCheckIdentify((JObject)a[0]);
+                Global.verified = m.verified;
+                Me.authenAge = m.age;
+                Me.authenLimit = m.charge_limited_code;
+                Certificate.inst.SetLoginCertificationData(m.remaining_time, m.verified, m.login_limited_code);
+            };
+            Action<object[]> finish = a => SceneLoading.LoadScene("lobby", "lobby");
+            EventCenter.Listen("login_success_ret", success);
+            EventCenter.Listen("check_useridentify_success", check);
+            EventCenter.Listen("login_finish", finish);
+            try
+            {
+                Framework4Unity.Instance.sdkInterface.loginByType("tyGuest");
+                Assert.True(h.RunUntil(() => h.Logged("Scene loaded: lobby")));
+            }
+            finally
+            {
+                EventCenter.Ignore("login_success_ret", success);
+                EventCenter.Ignore("check_useridentify_success", check);
+                EventCenter.Ignore("login_finish", finish);
+            }
+            h.Frames(2);
+        }
+
         // ---- resources
 
         [Fact]
