@@ -32,6 +32,7 @@ namespace Fish
         DeviceInfo device;
         int currentUserId;
         int session;
+        bool exitAnswered;
         readonly Dictionary<string, string> smsCodes = new Dictionary<string, string>();
         readonly System.Random random = new System.Random();
 
@@ -100,6 +101,9 @@ namespace Fish
                     break;
                 case "shanyan":
                     SdkEvents.Raise("shanyan_show_failed", "no phone number on this device");
+                    break;
+                case "360":
+                    showSdkLoginUI();
                     break;
                 case "weixin":
                     Fail("WeChat is not installed");
@@ -208,10 +212,21 @@ namespace Fish
             LoginSuccess(userId, "");
         }
 
-        /// <summary>Ends the SDK session; answered with login_out_ret.</summary>
+        /// <summary>
+        /// Ends the SDK session; answered with login_out_ret. Asked again before any sign-in (the
+        /// lobby asks once to leave and once more after its own logout), the SDK takes the game
+        /// back to its login scene.
+        /// </summary>
         public void sdkExit(string from)
         {
+            if (exitAnswered)
+            {
+                exitAnswered = false;
+                SdkEvents.Post(() => UnityEngine.SceneManagement.SceneManager.LoadScene("login"));
+                return;
+            }
             currentUserId = 0;
+            exitAnswered = true;
             SdkEvents.Raise("login_out_ret", from);
         }
 
@@ -265,7 +280,8 @@ namespace Fish
             clipboard = text;
         }
 
-        public virtual void showSdkLoginUI() { Note("showSdkLoginUI"); }
+        /// <summary>The PC sign-in window (WindowsInterface shows the native one); there is none here.</summary>
+        public virtual void showSdkLoginUI() { Fail("no PC sign-in window on this platform"); }
         public virtual void CallNativeCommand(string data) { Note("CallNativeCommand " + data); }
         public virtual void UnInitSdk() { Note("UnInitSdk"); }
         public virtual void OpenUserProtocl() { Note("OpenUserProtocl"); }
@@ -276,6 +292,7 @@ namespace Fish
         void LoginSuccess(int userId, string password)
         {
             currentUserId = userId;
+            exitAnswered = false;
             SdkAccounts.Remember(userId);
             string token = userId.ToString();
             PlayerPrefs.SetInt("login_userId", userId);
@@ -314,6 +331,7 @@ namespace Fish
         void Fail(string reason)
         {
             Debug.Log("SDK: login failed: " + reason);
+            exitAnswered = false;
             SdkEvents.Raise("login_failed_ret", reason);
         }
 
