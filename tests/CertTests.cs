@@ -80,50 +80,18 @@ namespace Tests
             return UnityEngine.Object.FindObjectsOfType<MessageTip>().Select(t => t.textTips.text).ToList();
         }
 
-        /// <summary>
-        /// Signs in as this device's guest and goes to the lobby, doing what LoginUI does with the
-        /// SDK's answers (OnSdkLoginSuccess, OnSDKCheckUserIdentifySucess, OnEvtLoginFinish) until
-        /// the login view is in.
-        /// </summary>
+        /// <summary>Starts the program and signs in as this device's guest from the login view, to the lobby.</summary>
         static void LogIn(Harness h)
         {
+            const string V = "Canvas/Popup/login/";
+            Me.ForceLogout();
             h.Launch();
-            Assert.True(h.RunUntil(() => h.Logged("Scene loaded: login")));
-            Action<object[]> success = a =>
-            {
-                var j = (JObject)a[0];
-                Me.userId = (int)j["userId"];
-                Global.token = Global.jwttoken = (string)j["token"];
-                SceneLobby.autoPlayedState = false;
-                SDK.GetConn((code, json) =>
-                {
-                    var body = JObject.Parse(json);
-                    NetMonitor.Inst.Connect((string)body["ip"], (int)body["port"]);
-                });
-            };
-            Action<object[]> check = a =>
-            {
-                var m = new MsgCheckIdentify((JObject)a[0]);
-                Global.verified = m.verified;
-                Me.authenAge = m.age;
-                Me.authenLimit = m.charge_limited_code;
-                Certificate.inst.SetLoginCertificationData(m.remaining_time, m.verified, m.login_limited_code);
-            };
-            Action<object[]> finish = a => SceneLoading.LoadScene("lobby", "lobby");
-            EventCenter.Listen("login_success_ret", success);
-            EventCenter.Listen("check_useridentify_success", check);
-            EventCenter.Listen("login_finish", finish);
-            try
-            {
-                Framework4Unity.Instance.sdkInterface.loginByType("tyGuest");
-                Assert.True(h.RunUntil(() => h.Logged("Scene loaded: lobby")));
-            }
-            finally
-            {
-                EventCenter.Ignore("login_success_ret", success);
-                EventCenter.Ignore("check_useridentify_success", check);
-                EventCenter.Ignore("login_finish", finish);
-            }
+            Assert.True(h.RunUntil(() => HostInput.Find(V + "PrivacyTip") != null));
+            HostInput.Click(V + "PrivacyTip/normal/btnAgree");
+            Assert.True(h.RunUntil(() => HostInput.Find(V + "LoginView/LoginButtons").activeSelf));
+            HostInput.Click(V + "privacy/toggle");
+            HostInput.Click(V + "LoginView/LoginButtons/btnRight");
+            Assert.True(h.RunUntil(() => h.Logged("Scene loaded: lobby")));
             h.Frames(2);
         }
 

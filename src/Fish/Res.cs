@@ -52,10 +52,14 @@ namespace Fish
             return System.IO.Path.Combine(Application.streamingAssetsPath, path);
         }
 
-        /// <summary>Forgets the manifest and the md5 of the downloaded files; the next sync reads both again.</summary>
+        /// <summary>
+        /// Forgets the manifest and the md5 of the downloaded files; the next sync reads both again.
+        /// A manifest fetch still running is dropped.
+        /// </summary>
         public static void ResetManifest()
         {
             manifest = null;
+            manifestWaiters = null;
             persistentMd5.Clear();
         }
 
@@ -68,7 +72,7 @@ namespace Fish
                 return;
             }
             manifestWaiters = new List<Action<bool>> { done };
-            Runner.StartCoroutine(FetchManifest());
+            Runner.StartCoroutine(FetchManifest(manifestWaiters));
         }
 
         /// <summary>Bytes still to download for the groups; the files are added to list when given.</summary>
@@ -249,12 +253,12 @@ namespace Fish
             }
         }
 
-        static IEnumerator FetchManifest()
+        static IEnumerator FetchManifest(List<Action<bool>> waiters)
         {
             byte[] data = null;
             yield return Get(Global.localCdnUrl + "manifest.json", d => data = d);
+            if (manifestWaiters != waiters) yield break;
             bool ok = data != null && ReadManifest(data);
-            var waiters = manifestWaiters;
             manifestWaiters = null;
             foreach (var w in waiters) w?.Invoke(ok);
         }
