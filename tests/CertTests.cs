@@ -17,29 +17,56 @@ namespace Tests
     /// </summary>
     public class CertTests
     {
-        const string Step1 = "Canvas/Popup/certification/anchor/step1/";
-        const string Step2 = "Canvas/Popup/certification/anchor/step2/";
+        const string Cert = "Canvas/Popup/certification/anchor/";
+        const string Tip = "Canvas/Popup/auth_limit_tip1/anchor/";
+        const string Adult = "110105199003071239";
+
+        static SDKInterface Sdk => Framework4Unity.Instance.sdkInterface;
 
         [Fact]
-        public void CertifyingByNameAndIdPaysTheRewardAndClosesTheWindow()
+        public void CertifyingByNameAndIdPaysTheRewardAndStartsThePhoneCountdown()
         {
             using var h = new Harness(s => s.Login("10001").Exp = 100);
             LogIn(h);
-            EventCenter.Trigger("certification_open", 0);
-            h.Frames(2);
-            Assert.True(HostInput.Find(Step1 + "btn_ok").activeInHierarchy);
+            long gold = Me.HandlerGetGold();
+            ClickCertButton(h);
+            Assert.True(HostInput.Find(Cert + "step1").activeSelf);
 
-            HostInput.Click(Step1 + "btn_ok");
-            HostInput.Type(Step1 + "name", "张三");
-            HostInput.Type(Step1 + "id", "110105199003071230");
-            HostInput.Click(Step1 + "btn_ok");
+            HostInput.Click(Cert + "step1/btn_ok");
+            HostInput.Type(Cert + "step1/name", "张三");
+            HostInput.Type(Cert + "step1/id", "110105199003071230");
+            HostInput.Click(Cert + "step1/btn_ok");
             Assert.Equal(2, Tips().Count(t => t == "您输入的实名信息有误，请仔细核对输入是否正确"));
 
-            HostInput.Type(Step1 + "id", "110105199003071239");
-            HostInput.Click(Step1 + "btn_ok");
-            Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/certification") == null));
-            lock (h.Log) System.Console.WriteLine(string.Join("\n", h.Log));
+            Certify(h, "张三", Adult);
+            Assert.True(h.RunUntil(() => Me.HandlerGetGold() == gold + 10000));
             Assert.True(Certificate.inst.isCertification);
+            Assert.Equal(1800, Certificate.bindNumberleftTime);
+            Assert.True(h.Server.State.FindUser(Me.userId).Verified);
+            Assert.Equal(Adult, (string)SdkAccounts.Get(Me.userId)["idCard"]);
+        }
+
+        [Fact]
+        public void BindingAPhoneWithItsSmsCodePaysTheReward()
+        {
+            using var h = new Harness(s => s.Login("10001").Exp = 100);
+            LogIn(h);
+            ClickCertButton(h);
+            Certify(h, "张三", Adult);
+            ClickCertButton(h);
+            Assert.True(HostInput.Find(Cert + "step2").activeSelf);
+
+            HostInput.Type(Cert + "step2/phone", "13800001234");
+            HostInput.Click(Cert + "step2/btn_code");
+            Assert.True(h.RunUntil(() => HostInput.Find(Cert + "step2/btn_code/text").GetComponent<UnityEngine.UI.Text>().text == "59秒"));
+            HostInput.Type(Cert + "step2/code", Sdk.lastSmsCode);
+            HostInput.Click(Cert + "step2/btn_ok");
+
+            Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/certification") == null));
+            Assert.True(Certificate.inst.isBindPhone);
+            Assert.Equal(13800001234L, Me.mobile);
+            Assert.True(h.Server.State.FindUser(Me.userId).PhoneRewarded);
+            Assert.Equal("13800001234", (string)SdkAccounts.Get(Me.userId)["mobile"]);
         }
 
         [Fact]
@@ -47,24 +74,101 @@ namespace Tests
         {
             using var h = new Harness(s => s.Login("10001").Exp = 100);
             LogIn(h);
-            EventCenter.Trigger("certification_open", 0);
-            h.Frames(2);
-            HostInput.Type(Step1 + "name", "李小明");
-            HostInput.Type(Step1 + "id", IdCard(DateTime.Today.AddYears(-12)));
-            HostInput.Click(Step1 + "btn_ok");
-            Assert.True(h.RunUntil(() => Me.authenAge == 12));
-            Assert.True(Certificate.inst.isCertification);
+            ClickCertButton(h);
+            Certify(h, "李小明", IdCard(DateTime.Today.AddYears(-12)));
+            Assert.Equal(12, Me.authenAge);
             Assert.Equal(5400, Certificate.leftTime);
 
             // An hour and a half of play today: the SDK's next check finds the limit reached.
             SdkAccounts.Update(Me.userId, r => r["dayStart"] = (long)r["dayStart"] - 5400);
-            Assert.True(Engine.RunUntil(() => HostInput.Find("Canvas/Popup/auth_limit_tip1") != null, 400, 1f));
-            Assert.True(HostInput.Find("Canvas/Popup/auth_limit_tip1/anchor/adult_limit").activeSelf);
+            Assert.True(Engine.RunUntil(() => HostInput.Find(Tip + "adult_limit") is GameObject p && p.activeSelf, 400, 1f));
             Assert.Equal(30004, Certificate.inst.loginLimitCode);
 
-            HostInput.Click("Canvas/Popup/auth_limit_tip1/anchor/adult_limit/btn_exit");
+            HostInput.Click(Tip + "adult_limit/btn_exit");
             Assert.True(h.RunUntil(() => h.Log.Count(l => l.Contains("Scene loaded: login")) == 2));
             Assert.False(NetMonitor.Inst.IsConnected);
+        }
+
+        [Fact]
+        public void TrialRunningOutInTheLobbyOpensACertificationThatCannotBeClosed()
+        {
+            using var h = new Harness(s => s.Login("10001").Exp = 100);
+            // This device's guest has played 59 minutes 58 seconds of its one-hour trial.
+            int guest = SdkAccounts.Create("tyGuest", "", "");
+            SdkAccounts.Update(guest, r => r["created"] = SdkAccounts.Now() - 3598);
+            PlayerPrefs.SetInt("SDK_GUEST_" + Sdk.deviceInfo.uuid, guest);
+            LogIn(h);
+            Assert.InRange(Certificate.leftTime, 1, 2);
+
+            Assert.True(h.RunUntil(() => HostInput.Find(Cert + "step1") is GameObject p && p.activeSelf));
+            Assert.False(HostInput.Find(Cert + "btn_close").activeSelf);
+            Assert.Equal(0, Certificate.leftTime);
+
+            Certify(h, "张三", Adult);
+            Assert.True(Certificate.inst.isCertification);
+        }
+
+        [Fact]
+        public void RatingOpensThePageAndPaysOnlyAfterTheVisitOrHandsFeedbackToHelp()
+        {
+            const string Main = "Canvas/Popup/rating_main_android/anchor/";
+            using var h = new Harness(s => s.Login("10001").Exp = 100);
+            LogIn(h);
+            long gold = Me.HandlerGetGold();
+
+            AskForRating(h);
+            HostInput.Click(Main + "btn_rating");
+            Assert.True(h.RunUntil(() => Application.lastOpenedURL == h.Server.State.RatingUrl));
+            Engine.ApplicationPause(true);
+            Engine.ApplicationPause(false);
+            Assert.True(h.RunUntil(() => HostInput.Describe("Canvas/Popup").Contains("需要完成评分才能领奖哦！")));
+            Assert.NotNull(HostInput.Find(Main));
+
+            HostInput.Click(Main + "btn_rating");
+            Engine.ApplicationPause(true);
+            System.Threading.Thread.Sleep(6000);
+            Engine.ApplicationPause(false);
+            Assert.True(h.RunUntil(() => Me.HandlerGetGold() == gold + h.Server.State.RatingChip));
+            Assert.True(h.RunUntil(() => HostInput.Find(Main) == null));
+
+            AskForRating(h);
+            HostInput.Click(Main + "btn_suggest");
+            Assert.True(h.Logged("SDK: ShowElva 0 vip"));
+            Assert.True(h.RunUntil(() => HostInput.Find(Main) == null));
+        }
+
+        /// <summary>
+        /// The server asks for a rating ("game_pop_tu_cao") and the rating loader opens as a boss
+        /// catch or a lottery card does when one is asked for; its window comes up 3 s later.
+        /// </summary>
+        static void AskForRating(Harness h)
+        {
+            lock (h.Server.State.SyncRoot)
+                h.Server.State.Online[Me.userId].Send("game", "pop_tu_cao", new JObject { ["gameId"] = 28, ["userId"] = Me.userId, ["source"] = 1 });
+            Assert.True(h.RunUntil(() => Rating.source == Rating.Source.CatchCrocodile));
+            UIPopup.Load("ui_rating", "rating");
+            Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/rating_main_android") != null));
+        }
+
+        static void Certify(Harness h, string name, string id)
+        {
+            HostInput.Type(Cert + "step1/name", name);
+            HostInput.Type(Cert + "step1/id", id);
+            HostInput.Click(Cert + "step1/btn_ok");
+            Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/certification") == null));
+        }
+
+        static void ClickCertButton(Harness h)
+        {
+            CertificationButton button = null;
+            Assert.True(h.RunUntil(() => (button = UnityEngine.Object.FindObjectOfType<CertificationButton>()) != null));
+            Assert.True(HostInput.Click(PathOf(button.transform)));
+            h.Frames(2);
+        }
+
+        static string PathOf(Transform t)
+        {
+            return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
         }
 
         /// <summary>An 18-digit ID number of someone born on that day, with its check character.</summary>
@@ -85,6 +189,9 @@ namespace Tests
         {
             const string V = "Canvas/Popup/login/";
             Me.ForceLogout();
+            Certificate.inst = new Certificate();
+            Certificate.bindNumberleftTime = 0;
+            Rating.source = 0;
             h.Launch();
             Assert.True(h.RunUntil(() => HostInput.Find(V + "PrivacyTip") != null));
             HostInput.Click(V + "PrivacyTip/normal/btnAgree");
