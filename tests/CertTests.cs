@@ -90,19 +90,18 @@ namespace Tests
         }
 
         [Fact]
-        public void TrialRunningOutInTheLobbyOpensACertificationThatCannotBeClosed()
+        public void TrialUsedUpOpensACertificationThatCannotBeClosed()
         {
             using var h = new Harness(s => s.Login("10001").Exp = 100);
-            // This device's guest has played 59 minutes 58 seconds of its one-hour trial.
-            int guest = SdkAccounts.Create("tyGuest", "", "");
-            SdkAccounts.Update(guest, r => r["created"] = SdkAccounts.Now() - 3598);
-            PlayerPrefs.SetInt("SDK_GUEST_" + Sdk.deviceInfo.uuid, guest);
             LogIn(h);
-            Assert.InRange(Certificate.leftTime, 1, 2);
+            Assert.True(Certificate.leftTime > 3500);
 
-            Assert.True(h.RunUntil(() => HostInput.Find(Cert + "step1") is GameObject p && p.activeSelf));
+            // The guest's hour of trial is over: the SDK's next check says it must certify.
+            SdkAccounts.Update(Me.userId, r => r["created"] = SdkAccounts.Now() - 3600);
+            Assert.True(Engine.RunUntil(() => HostInput.Find(Cert + "step1") is GameObject p && p.activeSelf, 400, 1f));
+            Assert.Equal(30003, Certificate.inst.loginLimitCode);
             Assert.False(HostInput.Find(Cert + "btn_close").activeSelf);
-            Assert.Equal(0, Certificate.leftTime);
+            h.Frames(1);
 
             Certify(h, "张三", Adult);
             Assert.True(Certificate.inst.isCertification);
