@@ -244,6 +244,24 @@ namespace Tests
         }
 
         [Fact]
+        public void RoomPackTheCdnLostIsAskedForAgainUntilTheRoomOpens()
+        {
+            using var h = new Harness(s => s.Login("10001").Exp = 100);
+            using var cdn = new TempCdn(null);
+            string file = Path.Combine(cdn.Root, "game2", "pack.txt");
+            LogIn(h);
+            File.Move(file, file + ".away");
+
+            Assert.True(HostInput.Click("Canvas/UI/lobby_mode_new/list/room2"));
+            Assert.True(h.RunUntil(() => h.Log.Count(l => l.Contains("Enter room failed! room=28002")) >= 2));
+            Assert.False(h.Logged("Scene loaded: game"));
+
+            File.Move(file + ".away", file);
+            Assert.True(h.RunUntil(() => h.Logged("Scene loaded: game")));
+            Assert.Equal(28002, Logic.enterRoomId);
+        }
+
+        [Fact]
         public void PatchDownloaderTellsTheSizeThenDownloadsTheGroup()
         {
             using var h = new Harness();
