@@ -108,6 +108,23 @@ namespace Tests
         }
 
         [Fact]
+        public void RechargeLimitTipSendsTheUncertifiedPlayerToCertify()
+        {
+            using var h = new Harness(s => s.Login("10001").Exp = 100);
+            LogIn(h);
+            Assert.True(h.RunUntil(() => ShopData.inst.chipList.Count > 0));
+            Assert.True(HostInput.Click("Canvas/UI/lobby/conch"));
+            h.Frames(1);
+
+            UnityEngine.Object.FindObjectsOfType<NewerShopItem>().First(i => ShopData.inst.GetProduct(i.id).price == 6).btnItem.Press();
+            Assert.True(h.RunUntil(() => HostInput.Find(Tip + "recharge_limit") is GameObject p && p.activeSelf));
+            HostInput.Click(Tip + "recharge_limit/btn_auth");
+            h.Frames(2);
+            Assert.Null(HostInput.Find("Canvas/Popup/auth_limit_tip1"));
+            Assert.True(HostInput.Find(Cert + "step1").activeSelf);
+        }
+
+        [Fact]
         public void RatingOpensThePageAndPaysOnlyAfterTheVisitOrHandsFeedbackToHelp()
         {
             const string Main = "Canvas/Popup/rating_main_android/anchor/";
