@@ -101,7 +101,7 @@ namespace Tests
             Assert.True(Engine.RunUntil(() => HostInput.Find(Cert + "step1") is GameObject p && p.activeSelf, 400, 1f));
             Assert.Equal(30003, Certificate.inst.loginLimitCode);
             Assert.False(HostInput.Find(Cert + "btn_close").activeSelf);
-            h.Frames(1);
+            h.Frames(1);   // the window hooks its fields up in Start
 
             Certify(h, "张三", Adult);
             Assert.True(Certificate.inst.isCertification);
@@ -112,11 +112,14 @@ namespace Tests
         {
             using var h = new Harness(s => s.Login("10001").Exp = 100);
             LogIn(h);
-            Assert.True(h.RunUntil(() => ShopData.inst.chipList.Count > 0));
-            Assert.True(HostInput.Click("Canvas/UI/lobby/conch"));
+            Assert.True(HostInput.Click("Canvas/UI/lobby/gold"));
+            h.Frames(1);
+            Assert.True(HostInput.Click("Canvas/Popup/newer_shop/anchor/tabs/btn_coupon"));
             h.Frames(1);
 
-            UnityEngine.Object.FindObjectsOfType<NewerShopItem>().First(i => ShopData.inst.GetProduct(i.id).price == 6).btnItem.Press();
+            NewerShopItem six = null;
+            Assert.True(h.RunUntil(() => (six = UnityEngine.Object.FindObjectsOfType<NewerShopItem>().FirstOrDefault(i => ShopData.inst.GetProduct(i.id).price == 6)) != null));
+            six.btnItem.Press();
             Assert.True(h.RunUntil(() => HostInput.Find(Tip + "recharge_limit") is GameObject p && p.activeSelf));
             HostInput.Click(Tip + "recharge_limit/btn_auth");
             h.Frames(2);
@@ -140,6 +143,7 @@ namespace Tests
             Assert.True(h.RunUntil(() => HostInput.Describe("Canvas/Popup").Contains("需要完成评分才能领奖哦！")));
             Assert.NotNull(HostInput.Find(Main));
 
+            // More than 5 s away (the window measures it on the real clock).
             HostInput.Click(Main + "btn_rating");
             Engine.ApplicationPause(true);
             System.Threading.Thread.Sleep(6000);
@@ -208,6 +212,8 @@ namespace Tests
             Certificate.inst = new Certificate();
             Certificate.bindNumberleftTime = 0;
             Rating.source = 0;
+            Logic.enterRoomId = 0;
+            RoomList.inst.autoQuickStart = false;
             h.Launch();
             Assert.True(h.RunUntil(() => HostInput.Find(V + "PrivacyTip") != null));
             HostInput.Click(V + "PrivacyTip/normal/btnAgree");
@@ -221,7 +227,7 @@ namespace Tests
         // ---- resources
 
         [Fact]
-        public void PreloadSyncsTheNewerFilesOfTheCdnThenBoots()
+        public void PreloadSyncsTheNewerCdnFilesRetryingOneTheCdnLostThenBoots()
         {
             using var h = new Harness();
             using var cdn = new TempCdn(root =>
@@ -230,34 +236,19 @@ namespace Tests
                 File.AppendAllText(Path.Combine(root, "ui_rating", "rating.prefab"), "\n");
             });
             Res.ResetManifest();
-
-            SceneManager.LoadScene("preload");
-            Assert.True(h.RunUntil(() => h.Logged("Scene loaded: login")));
-
-            foreach (var file in new[] { "config/loading_tips.txt", "ui_rating/rating.prefab", "ui_rating/rating_main.prefab" })
-                Assert.Equal(File.ReadAllBytes(Path.Combine(cdn.Root, file)), File.ReadAllBytes(Path.Combine(h.Persistent, Global.cdnVer, file)));
-        }
-
-        [Fact]
-        public void PreloadRetriesALobbyFileTheCdnLostUntilItIsBack()
-        {
-            using var h = new Harness();
-            using var cdn = new TempCdn(root =>
-            {
-                File.AppendAllText(Path.Combine(root, "config", "loading_tips.txt"), "login\tnew tip\n");
-                File.AppendAllText(Path.Combine(root, "ui_rating", "rating.prefab"), "\n");
-            });
-            Res.ResetManifest();
-            string file = Path.Combine(cdn.Root, "ui_rating", "rating.prefab");
+            string lost = Path.Combine(cdn.Root, "ui_rating", "rating.prefab");
 
             SceneManager.LoadScene("preload");
             Assert.True(h.RunUntil(() => h.Logged("sync manifest return True")));
-            File.Move(file, file + ".away");
+            // Listed in the manifest, gone when the lobby group (synced after the login bundles) asks for it.
+            File.Move(lost, lost + ".away");
             Assert.True(h.RunUntil(() => h.Log.Count(l => l.Contains("sync of lobby failed, retrying")) >= 2));
             Assert.False(h.Logged("Scene loaded: boot"));
 
-            File.Move(file + ".away", file);
+            File.Move(lost + ".away", lost);
             Assert.True(h.RunUntil(() => h.Logged("Scene loaded: login")));
+            foreach (var file in new[] { "config/loading_tips.txt", "ui_rating/rating.prefab", "ui_rating/rating_main.prefab" })
+                Assert.Equal(File.ReadAllBytes(Path.Combine(cdn.Root, file)), File.ReadAllBytes(Path.Combine(h.Persistent, Global.cdnVer, file)));
         }
 
         [Fact]
@@ -267,6 +258,11 @@ namespace Tests
             using var cdn = new TempCdn(null);
             string file = Path.Combine(cdn.Root, "game2", "pack.txt");
             LogIn(h);
+            // This login does not pass the start view, where LoginUI reads the CDN manifest: read it as it does.
+            Res.ResetManifest();
+            bool read = false;
+            Res.SyncManifest(ok => read = ok);
+            Assert.True(h.RunUntil(() => read));
             File.Move(file, file + ".away");
 
             Assert.True(HostInput.Click("Canvas/UI/lobby_mode_new/list/room2"));
