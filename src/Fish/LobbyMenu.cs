@@ -32,5 +32,27 @@ namespace Fish
         {
             list.gameObject.SetActive(show);
         }
+
+        // The lobby's entries to the social windows.
+
+        public void OnBtnMail()
+        {
+            EventCenter.Trigger("popup_mail_view");
+        }
+
+        public void OnBtnNotice()
+        {
+            UIPopup.Load("ui_lobby", "notice", true);
+        }
+
+        public void OnBtnSign()
+        {
+            NetSender.SignInInfo();
+        }
+
+        public void OnBtnTask()
+        {
+            UIPopup.Load("ui_lobby", "daily_task", true);
+        }
     }
 }

@@ -2,7 +2,8 @@ namespace Fish
 {
     /// <summary>
     /// Monthly and festival check-in state, and the lobby start video, from the fish game data.
-    /// The check-in reply (month_checkin_fish_update_new) opens the check-in window.
+    /// The check-in info reply (month_checkin_fish_update_new) opens the check-in window, or
+    /// refreshes it ("sign_update") when it is open; a check-in shows its rewards and asks again.
     /// </summary>
     public class Sign
     {
@@ -12,6 +13,9 @@ namespace Fish
         public static bool festivalCheckIn;
         public static bool showStartVideo;
         public static string showVideoName = "";
+
+        /// <summary>The last check-in info, which the window shows.</summary>
+        public MsgSiginUpdate data;
 
         public void InitGameData(MsgGameData msg)
         {
@@ -25,12 +29,19 @@ namespace Fish
 
         public void SetSignData(MsgSiginUpdate msg)
         {
+            if (msg.code != 0)
+                return;
+            data = msg;
+            canSign = !msg.checkedToday;
             UIPopup.Load("ui_lobby", "sign_in", true);
+            EventCenter.Trigger("sign_update");
         }
 
         public void SetChectInData(MsgSigninCheckin msg)
         {
             canSign = false;
+            GameReward.Inst.ShowReward(msg.rewards);
+            NetSender.SignInInfo();
         }
     }
 }
