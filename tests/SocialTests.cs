@@ -19,9 +19,6 @@ namespace Tests
         {
             h.Launch();
             Assert.True(h.RunUntil(() => Global.currentScene == "login" && HostInput.Find("Canvas/Popup") != null));
-            // The tables load on the first Config call; a first call through a table getter
-            // (Config.Find) would look in the tables before they are read.
-            Config.Str("");
         }
 
         static void Reply(string cmd, string action, object result)

@@ -45,6 +45,11 @@ namespace Fish
             UIPopup.Load("ui_lobby", "notice", true);
         }
 
+        public void OnBtnCode()
+        {
+            UIPopup.Load("ui_lobby", "code", true);
+        }
+
         public void OnBtnSign()
         {
             NetSender.SignInInfo();
