@@ -6,8 +6,8 @@ namespace Fish
 {
     /// <summary>
     /// The achievement window (ui_achievement/achievement_main): one row a main achievement
-    /// ("main_&lt;id&gt;": name and progress) from Achievement's last info reply
-    /// (game_get_achievement_info_new, which raises "show_achievement_main").
+    /// ("main_&lt;id&gt;": name and progress) from Achievement's last info reply; it asks for it on
+    /// opening (game_get_achievement_info_new, which raises "show_achievement_main").
     /// </summary>
     public class AchievementMain : WindowBase
     {
@@ -30,6 +30,7 @@ namespace Fish
         {
             itemTemplate.SetActive(false);
             Refresh();
+            NetSender.SendFishMsg("game", "get_achievement_info_new");
         }
 
         void OnEvtUpdate(object[] arr)
