@@ -1,0 +1,192 @@
+using System.IO;
+using Fish;
+using TMPro;
+using UnityEngine;
+using Xunit;
+using Path = System.IO.Path;
+
+namespace Tests
+{
+    /// <summary>The lobby (issue 8): landing after login, room packs, entering and leaving rooms, the guide.</summary>
+    public class LobbyTests
+    {
+        const string Mode = "Canvas/UI/lobby_mode_new/list/";
+        const string Login = "Canvas/Popup/login/";
+
+        /// <summary>The server's player 10001, the SDK's first guest on a fresh device, with a weapon of multiple 50.</summary>
+        static Harness Player(long exp, long gold = 50000, string name = "tester")
+        {
+            return new Harness(s =>
+            {
+                var u = s.Login("10001");
+                u.Name = name;
+                u.Exp = exp;
+                u.Gold = gold;
+                u.WeaponId = 2114;
+            });
+        }
+
+        /// <summary>Starts the program and signs in as a guest from the login view.</summary>
+        static void LogIn(Harness h)
+        {
+            Me.ForceLogout();
+            Logic.enterRoomId = 0;
+            RoomList.inst.autoQuickStart = false;
+            Res.ResetManifest();
+            h.Launch();
+            Assert.True(h.RunUntil(() => HostInput.Find(Login + "PrivacyTip") != null));
+            // This login does not pass the start view, the only place on the way that reads the
+            // CDN manifest (LoginUI.ShowStartView, as ScenePreload does): read it as they do.
+            bool read = false;
+            Res.SyncManifest(ok => read = ok);
+            Assert.True(h.RunUntil(() => read));
+            Assert.True(HostInput.Click(Login + "PrivacyTip/normal/btnAgree"));
+            Assert.True(h.RunUntil(() => HostInput.Find(Login + "LoginView/LoginButtons").activeSelf));
+            Assert.True(HostInput.Click(Login + "privacy/toggle"));
+            Assert.True(HostInput.Click(Login + "LoginView/LoginButtons/btnRight"));
+        }
+
+        static bool InLobby() => Global.currentScene == "lobby" && HostInput.Find("Canvas/loading") == null;
+
+        static string Text(string path) => HostInput.Find(path).GetComponent<TextMeshProUGUI>().text;
+
+        static int Count(Harness h, string text)
+        {
+            lock (h.Log) return h.Log.FindAll(l => l.Contains(text)).Count;
+        }
+
+        static int RoomOf(Harness h)
+        {
+            lock (h.Server.State.SyncRoot) return h.Server.State.Users["10001"].RoomId;
+        }
+
+        [Fact]
+        public void LoggedInPlayerLandsInTheLobbyWithNameAndGold()
+        {
+            using var h = Player(exp: 120, gold: 123456, name: "渔夫甲");
+            LogIn(h);
+
+            Assert.True(h.RunUntil(InLobby));
+            Assert.Equal("渔夫甲", Text("Canvas/UI/lobby/head/name"));
+            Assert.Equal("123456", Text("Canvas/UI/lobby/gold/text"));
+            Assert.NotNull(HostInput.Find("Canvas/UI/dock_lobby"));
+        }
+
+        [Fact]
+        public void ClickingARoomDownloadsItsPackWithProgressThenStartsTheGame()
+        {
+            using var h = Player(exp: 120);
+            LogIn(h);
+            Assert.True(h.RunUntil(InLobby));
+            Assert.True(HostInput.Find(Mode + "room2/download_waiting").activeSelf);
+
+            Assert.True(HostInput.Click(Mode + "room2"));
+            Assert.True(HostInput.Find(Mode + "room2/download_waiting/waiting").activeSelf);
+            Assert.Equal("1\nMB", Text(Mode + "room2/download_waiting/sizeText"));
+
+            Assert.True(h.RunUntil(() => Global.currentScene == "game"));
+            Assert.True(File.Exists(Path.Combine(h.Persistent, Global.cdnVer, "game2", "pack.txt")));
+            Assert.True(h.RunUntil(() => RoomOf(h) == 28002));
+        }
+
+        [Fact]
+        public void QuickStartSeatsWhereTheServerChoosesAndLeavingGoesBackToTheLobby()
+        {
+            using var h = Player(exp: 120);
+            LogIn(h);
+            Assert.True(h.RunUntil(InLobby));
+            Assert.True(HostInput.Click("Canvas/UI/lobby/btn_quick_start"));
+            Assert.True(h.RunUntil(() => Game.playing && RoomOf(h) != 0));
+
+            // The game's own exit path (the first commit has no exit control for it in C#).
+            NetSender.LeaveGame();
+
+            Assert.True(h.RunUntil(InLobby));
+            Assert.Equal(0, RoomOf(h));
+            Assert.False(Game.playing);
+        }
+
+        [Fact]
+        public void UnlockBoxLeavesTheTableForTheNextRoomWithoutTheLobby()
+        {
+            using var h = Player(exp: 120);
+            LogIn(h);
+            Assert.True(h.RunUntil(InLobby));
+            Assert.True(HostInput.Click(Mode + "room1"));
+            Assert.True(h.RunUntil(() => Game.playing && RoomOf(h) == 28001));
+
+            int lobbies = Count(h, "Scene loaded: lobby");
+            // Nothing in C# opens the box (its view is not in the first commit): its button's call.
+            new GameObject("unlock_fish_room_box").AddComponent<UnlockFishRoomBox>().Go2Room();
+
+            Assert.True(h.RunUntil(() => RoomOf(h) == 28002));
+            Assert.Equal("game", Global.currentScene);
+            Assert.False(RoomList.inst.autoQuickStart);
+            Assert.Equal(lobbies, Count(h, "Scene loaded: lobby"));
+        }
+
+        [Fact]
+        public void NewPlayerGoesToTheGuide()
+        {
+            using var h = Player(exp: 0);
+            LogIn(h);
+
+            Assert.True(h.RunUntil(() => Global.currentScene == "guide"));
+            Assert.True(SceneLobby.autoPlayedState);
+        }
+
+        // CheckAutoQuickStart, offline so that no reply moves the scenes: a new player who skipped
+        // the guide goes to the game once; a pending quick start (flag cleared) or room id goes to
+        // the game; else the lobby stays.
+        [Fact]
+        public void LobbyStartsAPendingGameOnceElseStays()
+        {
+            using var h = Player(exp: 0);
+            LogIn(h);
+            Assert.True(h.RunUntil(() => Global.currentScene == "guide"));
+            h.Server.Socket.Dispose();
+
+            SceneLobby.autoPlayedState = false;
+            GuideManager.inst.SetGuideStep(0);
+            SceneLoading.LoadScene("lobby");
+            Assert.True(h.RunUntil(() => Global.currentScene == "game"));
+
+            SceneLoading.LoadScene("lobby");
+            Assert.True(h.RunUntil(InLobby));
+
+            RoomList.inst.autoQuickStart = true;
+            SceneLoading.LoadScene("lobby");
+            Assert.True(h.RunUntil(() => Global.currentScene == "game"));
+            Assert.False(RoomList.inst.autoQuickStart);
+
+            Logic.enterRoomId = 28003;
+            SceneLoading.LoadScene("lobby");
+            Assert.True(h.RunUntil(() => Global.currentScene == "game"));
+        }
+
+        [Fact]
+        public void FailedPackDownloadRetriesUntilTheRoomIsEntered()
+        {
+            using var h = Player(exp: 120);
+            LogIn(h);
+            Assert.True(h.RunUntil(InLobby));
+            string cdn = Global.localCdnUrl;
+            Global.localCdnUrl = "http://127.0.0.1:1/cdn/";
+            try
+            {
+                Assert.True(HostInput.Click(Mode + "room3"));
+                Assert.True(h.RunUntil(() => h.Logged("Enter room failed! room=28003")));
+                h.Frames(30);
+                Assert.Equal("lobby", Global.currentScene);
+                Assert.True(HostInput.Find(Mode + "room3/download_waiting/waiting").activeSelf);
+            }
+            finally
+            {
+                Global.localCdnUrl = cdn;
+            }
+
+            Assert.True(h.RunUntil(() => Global.currentScene == "game"));
+            Assert.True(File.Exists(Path.Combine(h.Persistent, Global.cdnVer, "game3", "pack.txt")));
+        }
+    }
+}
