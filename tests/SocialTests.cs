@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Fish;
 using Newtonsoft.Json.Linq;
@@ -117,6 +118,148 @@ namespace Tests
             LobbyPopNotice.inst.ShowNotice();
             LobbyPopNotice.inst.ShowNotice();
             Assert.True(DoleTried(h));
+        }
+
+        const string L = "Canvas/UI/lobby/";
+
+        /// <summary>
+        /// Player 10001 (老王, not new) as the server knows it after setup, logged in as a guest
+        /// through the login view, in the lobby.
+        /// </summary>
+        static Harness Lobby(Action<GameServer.User> setup = null)
+        {
+            Me.ForceLogout();
+            Global.userList = null;
+            LobbyPopNotice.inst.Release();
+            var h = new Harness(s => { var u = s.Login("10001"); u.Name = "老王"; u.Exp = 100; setup?.Invoke(u); });
+            const string V = "Canvas/Popup/login/";
+            try
+            {
+                h.Launch();
+                Assert.True(h.RunUntil(() => HostInput.Find(V + "PrivacyTip") != null));
+                Assert.True(HostInput.Click(V + "PrivacyTip/normal/btnAgree"));
+                Assert.True(h.RunUntil(() => HostInput.Find(V + "LoginView/LoginButtons").activeSelf));
+                Assert.True(HostInput.Click(V + "privacy/toggle"));
+                Assert.True(HostInput.Click(V + "LoginView/LoginButtons/btnRight"));
+                Assert.True(h.RunUntil(() => Global.currentScene == "lobby" && HostInput.Find("Canvas/loading") == null));
+                return h;
+            }
+            catch
+            {
+                h.Dispose();
+                throw;
+            }
+        }
+
+        static GameServer.User Player(Harness h) => h.Server.State.Users["10001"];
+
+        static T OnServer<T>(Harness h, Func<GameServer.User, T> read)
+        {
+            lock (h.Server.State.SyncRoot) return read(Player(h));
+        }
+
+        static void Click(string path) => Assert.True(HostInput.Click(path), path);
+
+        [Fact]
+        public void PlayerRenamesThemselfInTheProfile()
+        {
+            using var h = Lobby();
+            Click(L + "head");
+            Assert.True(h.RunUntil(() => HostInput.Find(Popup + "user_info") != null && Text(Popup + "user_info/anchor/name") == "老王"));
+            Assert.True(HostInput.Type(Popup + "user_info/anchor/rename/input", "海王"));
+            Click(Popup + "user_info/anchor/rename/btn_ok");
+            // The server stand-in has no answer to user setName yet: its reply, as the server sends it.
+            Reply("user", "setName", new { code = 0, name = "海王", isFree = true });
+
+            Assert.Equal("海王", Me.name);
+            Assert.Equal("海王", Text(L + "head/name"));
+            Assert.Equal("海王", Text(Popup + "user_info/anchor/name"));
+        }
+
+        [Fact]
+        public void PlayerReadsTheWelcomeMailAndClaimsItsGift()
+        {
+            using var h = Lobby();
+            long gold = OnServer(h, u => u.Gold);
+            Click(L + "btn_menu");
+            Click(L + "menu/list/btn_mail");
+            const string M = Popup + "mail/anchor/";
+            Assert.True(h.RunUntil(() => Active(M + "list/mail_1")));
+            Assert.True(Active(M + "list/mail_1/new"));
+            Assert.True(Active(M + "list/mail_1/gift"));
+
+            Click(M + "list/mail_1");
+            Assert.Equal("欢迎来到捕鱼世界！", Text(M + "detail/content"));
+            Assert.True(h.RunUntil(() => !Active(M + "list/mail_1/new")));
+            Assert.True(OnServer(h, u => u.Mails[0].Read));
+
+            Click(M + "detail/btn_receive");
+            Assert.True(h.RunUntil(() => !Active(M + "list/mail_1/gift") && !Active(M + "detail/btn_receive")));
+            Assert.Equal(gold + 5000, OnServer(h, u => u.Gold));
+            Assert.True(h.RunUntil(() => Me.HandlerGetGold() == gold + 5000));
+        }
+
+        [Fact]
+        public void PlayerChecksInForTheDay()
+        {
+            using var h = Lobby();
+            Click(L + "btn_sign");
+            const string S = Popup + "sign_in/anchor/";
+            Assert.True(h.RunUntil(() => HostInput.Find(S + "btn_checkin") != null && Text(S + "count") == "0"));
+            Click(S + "btn_checkin");
+            Assert.True(h.RunUntil(() => Text(S + "count") == "1"));
+            Assert.True(Active(S + "done"));
+            Assert.False(Sign.canSign);
+            Assert.Equal(1, OnServer(h, u => u.CheckinDays.Count));
+        }
+
+        [Fact]
+        public void PlayerClaimsTheFirstDailyTaskBox()
+        {
+            // Quest 1 (500 shots) is done today: 20 activity, enough for box 1.
+            using var h = Lobby(u => { u.QuestDay = DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400; u.Quests["1"] = 500; });
+            long gold = OnServer(h, u => u.Gold);
+            Click(L + "btn_task");
+            const string T = Popup + "daily_task/anchor/";
+            Assert.True(h.RunUntil(() => Active(T + "boxes/box1/ready")));
+            Assert.Equal("20", Text(T + "active"));
+            Assert.True(Active(T + "list/task_1/finish"));
+            Assert.False(Active(T + "boxes/box2/ready"));
+
+            Click(T + "boxes/box1");
+            Assert.True(h.RunUntil(() => Active(T + "boxes/box1/got")));
+            Assert.False(Active(T + "boxes/box1/ready"));
+            Assert.Equal(gold + 5000, OnServer(h, u => u.Gold));
+        }
+
+        [Fact]
+        public void StartUpPopupsComeInTheQueueOrder()
+        {
+            // A new account (3-day gift) with a month card (check-in and member reward).
+            using var h = Lobby(u => u.MemCardDays = 30);
+            // The server stand-in does not push the lobby notices yet: its push, with no notices.
+            Reply("game", "flap_your_face", new { state = false, notice_list = new object[0] });
+            Assert.True(h.RunUntil(() => HostInput.Find(Popup + "3day_gift") != null));
+            Assert.Null(HostInput.Find(Popup + "sign_in"));
+
+            Click(Popup + "3day_gift/anchor/btn_close");
+            Assert.True(h.RunUntil(() => HostInput.Find(Popup + "3day_gift") == null && HostInput.Find(Popup + "sign_in") != null));
+            Click(Popup + "sign_in/anchor/btn_close");
+            Assert.True(h.RunUntil(() => HostInput.Find(Popup + "sign_in") == null && HostInput.Find(Popup + "member_reward") != null));
+        }
+
+        [Fact]
+        public void AWrongExchangeCodeIsRefusedWithTheReason()
+        {
+            using var h = Lobby();
+            Click(L + "btn_menu");
+            Click(L + "menu/list/btn_code");
+            Assert.True(h.RunUntil(() => HostInput.Find(Popup + "code") != null));
+            Assert.True(HostInput.Type(Popup + "code/anchor/input", "NOPE"));
+            Click(Popup + "code/anchor/btn_ok");
+            // The server stand-in has no answer to user fishExCode yet: its refusal (1: no such code).
+            Reply("user", "fishExCode", new { code = 1 });
+            Assert.True(h.RunUntil(() => HostInput.Describe(Popup + "message_tip").Contains("输入的兑换码有误")));
         }
 
         [Fact]
