@@ -168,10 +168,8 @@ namespace Tests
             Assert.True(h.RunUntil(() => HostInput.Find(Popup + "user_info") != null && Text(Popup + "user_info/anchor/name") == "老王"));
             Assert.True(HostInput.Type(Popup + "user_info/anchor/rename/input", "海王"));
             Click(Popup + "user_info/anchor/rename/btn_ok");
-            // The server stand-in has no answer to user setName yet: its reply, as the server sends it.
-            Reply("user", "setName", new { code = 0, name = "海王", isFree = true });
 
-            Assert.Equal("海王", Me.name);
+            Assert.True(h.RunUntil(() => Me.name == "海王"));
             Assert.Equal("海王", Text(L + "head/name"));
             Assert.Equal("海王", Text(Popup + "user_info/anchor/name"));
         }
@@ -237,8 +235,6 @@ namespace Tests
         {
             // A new account (3-day gift) with a month card (check-in and member reward).
             using var h = Lobby(u => u.MemCardDays = 30);
-            // The server stand-in does not push the lobby notices yet: its push, with no notices.
-            Reply("game", "flap_your_face", new { state = false, notice_list = new object[0] });
             Assert.True(h.RunUntil(() => HostInput.Find(Popup + "3day_gift") != null));
             Assert.Null(HostInput.Find(Popup + "sign_in"));
 
@@ -249,17 +245,23 @@ namespace Tests
         }
 
         [Fact]
-        public void AWrongExchangeCodeIsRefusedWithTheReason()
+        public void AnExchangeCodePaysOnceAndAWrongOneIsRefused()
         {
             using var h = Lobby();
+            long gold = OnServer(h, u => u.Gold);
             Click(L + "btn_menu");
             Click(L + "menu/list/btn_code");
             Assert.True(h.RunUntil(() => HostInput.Find(Popup + "code") != null));
             Assert.True(HostInput.Type(Popup + "code/anchor/input", "NOPE"));
             Click(Popup + "code/anchor/btn_ok");
-            // The server stand-in has no answer to user fishExCode yet: its refusal (1: no such code).
-            Reply("user", "fishExCode", new { code = 1 });
             Assert.True(h.RunUntil(() => HostInput.Describe(Popup + "message_tip").Contains("输入的兑换码有误")));
+
+            Assert.True(HostInput.Type(Popup + "code/anchor/input", "fish2024"));
+            Click(Popup + "code/anchor/btn_ok");
+            Assert.True(h.RunUntil(() => Me.HandlerGetGold() == gold + 20000));
+            Click(Popup + "code/anchor/btn_ok");
+            Assert.True(h.RunUntil(() => HostInput.Describe(Popup + "message_tip").Contains("您已经使用过这个兑换码了")));
+            Assert.Equal(gold + 20000, OnServer(h, u => u.Gold));
         }
 
         [Fact]

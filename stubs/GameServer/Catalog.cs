@@ -228,12 +228,35 @@ namespace GameServer
         public const long BenefitChip = 3000, BankruptLine = 1000;
         public const int BenefitTimes = 3;
 
-        /// <summary>Daily quests: id, goal, active value; the reward boxes open at 20, 40...100.</summary>
+        /// <summary>Daily quests (the client's config/daily_quest.json): id, goal, active value;
+        /// the reward boxes open at 20, 40...100.</summary>
         public static readonly (string id, int goal, int value)[] Quests =
         {
-            ("1", 500, 20), ("2", 50, 20), ("3", 3, 20), ("4", 1, 20), ("5", 10, 20),
+            ("1", 500, 20), ("2", 50, 20), ("3", 3, 20), ("4", 1, 20), ("5", 1, 20),
         };
         public static Reward[] QuestBox(int box) => new[] { Reward.Chip(5000L * box), Reward.Diamond(box) };
+
+        /// <summary>Renames: longest name, words a name may not hold, diamonds a rename costs after
+        /// the free one.</summary>
+        public const int NameMaxLength = 12, RenameDiamond = 50;
+        public static readonly string[] ReservedNames = { "系统", "客服", "管理员", "GM" };
+
+        /// <summary>Exchange codes (upper case) and their gifts; each pays a player once.</summary>
+        public static readonly Dictionary<string, Reward[]> ExchangeCodes = new Dictionary<string, Reward[]>
+        {
+            ["FISH2024"] = new[] { Reward.Chip(20000), Reward.Item(13104, 2) },
+            ["HAIWANG888"] = new[] { Reward.Chip(88000), Reward.Diamond(8) },
+        };
+
+        /// <summary>The weekly gift for keeping push notifications on.</summary>
+        public static readonly Reward[] PushGift = { Reward.Chip(10000), Reward.Item(13101, 2) };
+
+        /// <summary>Achievements (the client's config/achievement.json), one chain of fish caught:
+        /// id, fish to catch, achievement points, reward item (client id).</summary>
+        public static readonly (string id, int goal, int point, int itemId)[] Achievements =
+        {
+            ("1001", 100, 10, 101), ("1002", 1000, 20, 101), ("1003", 10000, 50, 102),
+        };
 
         /// <summary>The check-in reward of the n-th day checked in this month.</summary>
         public static Reward[] CheckinReward(int n) => n % 7 == 0

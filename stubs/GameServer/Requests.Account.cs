@@ -16,7 +16,12 @@ namespace GameServer
             On("update_notify", UpdateNotify);
             On("menu/list", (s, p) => Reply(s, "menu", "list", new { menus = state.Menus }));
             On("game/get_game_config", GameConfig);
-            On("user/hallNotice", (s, p) => Reply(s, "user", "hallNotice", new { notice = state.HallNotice }));
+            On("user/hallNotice", HallNotice);
+            On("user/setName", SetName);
+            On("user/freeSetName", (s, p) => Reply(s, "user", "freeSetName", new { code = s.User.Renames == 0 ? 0 : 1 }));
+            On("user/setSex", SetSex);
+            On("user/setPurl", SetPurl);
+            On("user/fishExCode", ExchangeCode);
             On("module_tip/report", ModuleTipReport);
             On("game/update_lottery_types", (s, p) => Reply(s, "game", "update_lottery_types", new { openType = state.LotteryType }));
             On("game/new_activity", (s, p) => NewActivity(s));
@@ -42,6 +47,8 @@ namespace GameServer
             }
             s.User = state.Login(token);
             state.Online[s.User.UserId] = s;
+            s.User.FirstLoginToday = s.User.LoginDay != state.Today;
+            s.User.LoginDay = state.Today;
             Console.WriteLine("GameServer: socket: user " + s.User.UserId + " logged in");
             UserInfo(s);
             GameData(s);
@@ -66,7 +73,8 @@ namespace GameServer
             });
         }
 
-        /// <summary>game_data, once as the fish game's (28) and once as the hall's (9999).</summary>
+        /// <summary>game_data, once as the fish game's (28) and once as the hall's (9999), which
+        /// adds the lobby popup flags: the first login of the day, and the notice to open.</summary>
         void GameData(Session s)
         {
             User u = s.User;
@@ -75,7 +83,7 @@ namespace GameServer
             {
                 exp = u.Exp, level = u.Level, new_exp = u.Exp, new_level = u.Level, new_total_exp = u.Exp,
                 gunCrgId = u.GunCrgId, gunLevel = u.WeaponId, nowServerTime = state.Clock(),
-                memCard = u.MemCardDays, checkIn = u.MemCardDays > 0 ? 0 : 1, auto_fire_end_ts = AutoFireEnd(u), dressWing = u.DressWing,
+                memCard = u.MemCardDays, checkIn = CheckedToday(u) ? 1 : 0, achievement_open = state.AchievementOpen, auto_fire_end_ts = AutoFireEnd(u), dressWing = u.DressWing,
                 rareGunIds = u.RareGuns.Keys.Select(int.Parse), rareGunLevelInfo = u.RareGuns,
                 sell_items = Catalog.SellPrices.ToDictionary(kv => kv.Key.ToString(), kv => kv.Value),
                 artifact = u.Artifacts.Where(kv => kv.Value > 0).Select(kv => kv.Key.ToString()),
@@ -90,7 +98,73 @@ namespace GameServer
                 newUser3GiftDays = (int)Math.Max(0, 3 - (state.Today - u.CreatedDay)),
             });
             Reply(s, "game", "data", new { gdata });
-            Reply(s, "game", "data", new { gdata }, state.HallGameId);
+            var hall = (JObject)gdata.DeepClone();
+            hall["fishFirst"] = u.FirstLoginToday ? 1 : 0;
+            hall["autoHallNotice"] = string.IsNullOrEmpty(state.HallNotice) ? 0 : 1;
+            Reply(s, "game", "data", new { gdata = hall }, state.HallGameId);
+        }
+
+        /// <summary>user/hallNotice (the lobby asks it on each entry): the notice, then the
+        /// flap-face push that starts the lobby's start-up popups.</summary>
+        void HallNotice(Session s, JObject p)
+        {
+            Reply(s, "user", "hallNotice", new { notice = state.HallNotice });
+            Reply(s, "game", "flap_your_face", new { state = state.FlapNotices.Count > 0, notice_list = state.FlapNotices });
+        }
+
+        // ---- profile ----
+
+        /// <summary>user/setName {name}: the first rename is free, later ones cost diamonds (code 1
+        /// empty, 2 too long or a reserved word, 3 not enough diamonds, 4 the same name).</summary>
+        void SetName(Session s, JObject p)
+        {
+            User u = s.User;
+            string name = ((string)p["name"] ?? "").Trim();
+            bool free = u.Renames == 0;
+            int code = name.Length == 0 ? 1
+                : name.Length > Catalog.NameMaxLength || Catalog.ReservedNames.Any(w => name.Contains(w)) ? 2
+                : name == u.Name ? 4
+                : !free && !Pay(u, Reward.Diamond(Catalog.RenameDiamond)) ? 3 : 0;
+            if (code == 0)
+            {
+                u.Name = name;
+                u.Renames++;
+            }
+            Reply(s, "user", "setName", new { code, name = u.Name, isFree = free });
+        }
+
+        /// <summary>user/setSex {sex 1 male, 2 female} (code 1: neither).</summary>
+        void SetSex(Session s, JObject p)
+        {
+            int sex = (int?)p["sex"] ?? 0;
+            int code = sex == 1 || sex == 2 ? 0 : 1;
+            if (code == 0) s.User.Sex = sex;
+            Reply(s, "user", "setSex", new { code, sex = s.User.Sex });
+        }
+
+        /// <summary>user/setPurl {purl} (code 1: empty).</summary>
+        void SetPurl(Session s, JObject p)
+        {
+            string purl = (string)p["purl"] ?? "";
+            int code = purl.Length > 0 ? 0 : 1;
+            if (code == 0) s.User.Purl = purl;
+            Reply(s, "user", "setPurl", new { code, purl = s.User.Purl });
+        }
+
+        /// <summary>user/fishExCode {code}: a code of the catalog pays its gifts once per player
+        /// (code 1: no such code, 2: already used).</summary>
+        void ExchangeCode(Session s, JObject p)
+        {
+            User u = s.User;
+            string key = ((string)p["code"] ?? "").Trim().ToUpperInvariant();
+            int code = !Catalog.ExchangeCodes.TryGetValue(key, out Reward[] gifts) ? 1 : u.UsedCodes.Contains(key) ? 2 : 0;
+            JArray giftItems = new JArray();
+            if (code == 0)
+            {
+                u.UsedCodes.Add(key);
+                giftItems = Give(u, gifts);
+            }
+            Reply(s, "user", "fishExCode", new { code, giftItems });
         }
 
         void RoomList(Session s)

@@ -261,13 +261,14 @@ namespace GameServer
         }
 
         /// <summary>A fish dies by the player: pays multiple × bet and counts the catch for the
-        /// quests, room lottery, mini-game cards, arena score, pearls, hunt-shark damage and themes.</summary>
+        /// quests, achievements, room lottery, mini-game cards, arena score, pearls, hunt-shark damage and themes.</summary>
         long KillFish(User u, Table t, Table.Fish fish, int bet)
         {
             t.Kill(fish);
             long gain = (long)fish.Kind.Multiple * bet;
             u.Gold += gain;
             Quest(u, "2", 1);
+            CountCatch(u);
             if (fish.Kind.Multiple >= 10) { u.LotteryFish++; u.LotteryPool += gain / 10; }
             if (fish.Kind.Multiple >= Catalog.CardFishMultiple) u.MiniGameCards++;
             if (t.Room.Type != null) u.ArenaScore += fish.Kind.Multiple;

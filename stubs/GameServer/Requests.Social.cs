@@ -1,5 +1,5 @@
 // Part of the game server stand-in (not the real server): mail, monthly check-in, daily quests
-// and the newbie 3-day gift.
+// the newbie 3-day gift, the push gift and the achievements.
 using System;
 using System.Linq;
 using Newtonsoft.Json.Linq;
@@ -20,6 +20,9 @@ namespace GameServer
             On("game/get_new_user_3day_gift_info", (s, p) => ThreeDayInfo(s));
             On("game/get_new_user_3day_gift_reward", ThreeDayReward);
             On("game/get_new_user_3day_gift_leds", ThreeDayLeds);
+            On("game/push_gift_info", (s, p) => PushGiftInfo(s));
+            On("game/get_push_gift_reward", PushGiftReward);
+            On("game/get_achievement_info_new", (s, p) => AchievementInfo(s));
         }
 
         // ---- mail ----
@@ -220,6 +223,81 @@ namespace GameServer
             var msgs = state.ThreeDayLeds.AsEnumerable().Reverse().Take(10)
                 .Select(l => new { show_type = 2, user_name = l.name, reward_name = l.reward });
             Reply(s, "game", "get_new_user_3day_gift_leds", new { msgs });
+        }
+
+        // ---- push gift ----
+
+        /// <summary>Weeks start on Monday (unix day 0 was a Thursday).</summary>
+        long Week => (state.Today + 3) / 7;
+
+        void PushGiftInfo(Session s)
+        {
+            User u = s.User;
+            Reply(s, "game", "push_gift_info", new { code = 0, is_push_open = u.PushOpen, is_get = u.PushGiftWeek == Week });
+        }
+
+        /// <summary>get_push_gift_reward: once a week while push is on (code 1: push off, 2: taken
+        /// this week).</summary>
+        void PushGiftReward(Session s, JObject p)
+        {
+            User u = s.User;
+            int code = !u.PushOpen ? 1 : u.PushGiftWeek == Week ? 2 : 0;
+            JArray rewards = new JArray();
+            if (code == 0)
+            {
+                u.PushGiftWeek = Week;
+                rewards = Give(u, Catalog.PushGift);
+            }
+            Reply(s, "game", "get_push_gift_reward", new { code, rewards });
+        }
+
+        // ---- achievements ----
+
+        /// <summary>Counts a fish caught; a newly reached achievement is pushed (get_achievement_detail)
+        /// while the system is open.</summary>
+        void CountCatch(User u)
+        {
+            u.FishCaught++;
+            foreach (var a in Catalog.Achievements.Where(a => u.FishCaught >= a.goal && !u.Achieved.ContainsKey(a.id)))
+            {
+                u.Achieved[a.id] = state.Now;
+                if (!state.AchievementOpen) continue;
+                var ret = new { main_id = 1, sub_id = 1, active_achievement_id = long.Parse(a.id), achievement_point = a.point, title = "string_chengjiu_" + a.id, icon = "achievement_" + a.id };
+                Push(u, "game", "get_achievement_detail", Body(u, new { ret }));
+            }
+        }
+
+        /// <summary>An achievement as the client's positional row: id, points, title, progress,
+        /// goal, icon, state (1 done), description, date done, times done, reward item, sub id.</summary>
+        JArray AchievementRow(User u, (string id, int goal, int point, int itemId) a)
+        {
+            bool done = u.Achieved.TryGetValue(a.id, out long time);
+            string date = done ? DateTimeOffset.FromUnixTimeSeconds(time).ToString("yyyy-MM-dd HH:mm:ss") : "";
+            return new JArray(a.id, a.point.ToString(), "string_chengjiu_" + a.id, Math.Min(u.FishCaught, a.goal).ToString(), a.goal.ToString(),
+                "achievement_" + a.id, done ? "1" : "0", "string_chengjiu_" + a.id + "_miaoshu", date, done ? "1" : "0", a.itemId.ToString(), "1");
+        }
+
+        /// <summary>get_achievement_info_new: the one chain (main 1, sub 1) from the fish caught; the
+        /// active one is the first not reached, the legend the last reached.</summary>
+        void AchievementInfo(Session s)
+        {
+            User u = s.User;
+            var all = Catalog.Achievements;
+            var reached = all.Where(a => u.Achieved.ContainsKey(a.id)).ToList();
+            var active = all.FirstOrDefault(a => !u.Achieved.ContainsKey(a.id));
+            if (active.id == null) active = all[all.Length - 1];
+            var ret = new JObject
+            {
+                ["main_id"] = 1, ["active_sub_id"] = 1, ["active_achievement_id"] = long.Parse(active.id),
+                ["legend"] = reached.Count > 0 ? AchievementRow(u, reached[reached.Count - 1]) : new JArray(),
+                ["main_list"] = new JArray(new JObject
+                {
+                    ["name"] = "捕鱼成就", ["main_id"] = 1, ["process"] = reached.Count, ["total"] = all.Length, ["achievement_icon"] = "achievement_main_1",
+                }),
+                ["sub_list"] = new JArray(new JObject { ["name"] = "捕获", ["sub_id"] = 1, ["main_id"] = 1 }),
+                ["achievement_list"] = new JArray(all.Select(a => AchievementRow(u, a))),
+            };
+            Reply(s, "game", "get_achievement_info_new", new { ret });
         }
     }
 }

@@ -100,8 +100,15 @@ namespace GameServer
         /// <summary>Newbie 3-day gift claims by everyone (the LED list), newest last.</summary>
         public readonly List<(string name, string reward)> ThreeDayLeds = new List<(string, string)>();
 
-        /// <summary>The lobby notice ("user_hallNotice").</summary>
+        /// <summary>The lobby notice ("user_hallNotice"); opened by itself on a player's first
+        /// login of the day when there is one.</summary>
         public string HallNotice = "";
+
+        /// <summary>The flap-face notices ("game_flap_your_face" after each hall notice request).</summary>
+        public readonly List<string> FlapNotices = new List<string>();
+
+        /// <summary>The achievement system switch (game data "achievement_open").</summary>
+        public bool AchievementOpen = true;
 
         /// <summary>The open in-room lottery type ("game_update_lottery_types").</summary>
         public string LotteryType = "";

@@ -14,6 +14,12 @@ namespace GameServer
         public string Name;
         public int Sex;
         public string Purl = "";
+        /// <summary>Renames done (the first is free); exchange codes used.</summary>
+        public int Renames;
+        public readonly HashSet<string> UsedCodes = new HashSet<string>();
+        /// <summary>Unix day of the last login, and whether this session's login was the day's first.</summary>
+        public long LoginDay = -1;
+        public bool FirstLoginToday;
         /// <summary>Unix day number (seconds / 86400) the account was made.</summary>
         public long CreatedDay;
 
@@ -106,6 +112,15 @@ namespace GameServer
 
         /// <summary>Pinball balls (normal and pro).</summary>
         public int Balls, BallsPro;
+
+        /// <summary>Push gift: the device's push token is held (the SDK submits it at each login);
+        /// the week (unix day / 7) the gift was last taken.</summary>
+        public bool PushOpen = true;
+        public long PushGiftWeek = -1;
+
+        /// <summary>Fish caught in all; achievements completed (id -> unix time).</summary>
+        public int FishCaught;
+        public readonly Dictionary<string, long> Achieved = new Dictionary<string, long>();
 
         /// <summary>Newbie 3-day gift: days claimed (0-based day index).</summary>
         public readonly List<int> ThreeDayTaken = new List<int>();
