@@ -65,7 +65,7 @@ namespace Fish
             monthMemCanCheckin = gdata.memCard > 0 && gdata.checkIn == 0;
         }
 
-        /// <summary>A change of the player's gold or diamonds (-1: unchanged); the screens follow.</summary>
+        /// <summary>A change of the player's gold, diamonds or vouchers (-1: unchanged); the screens follow.</summary>
         public static void ChangeData(MsgChg msg)
         {
             if (msg.ud == null)
@@ -74,6 +74,11 @@ namespace Fish
                 gold = msg.ud.chip;
             if (msg.ud.diamond != -1)
                 diamond = msg.ud.diamond;
+            if (msg.ud.conch != -1)
+            {
+                HandlerPlayerProperty.inst.conch = msg.ud.conch;
+                EventCenter.Trigger("conch_info_chg", msg.ud.conch);
+            }
             HandlerPlayerProperty.inst.SyncUserData();
         }
 

@@ -14,6 +14,7 @@ namespace Fish
             public long chip = -1;
             public long diamond = -1;
             public int charm = -1;
+            public int conch = -1;
         }
 
         public long userId;
@@ -31,13 +32,16 @@ namespace Fish
                 ud.chip = Long(udObj, "chip", -1);
                 ud.diamond = Long(udObj, "diamond", -1);
                 ud.charm = Int(udObj, "charm", -1);
+                ud.conch = Int(udObj, "conch", -1);
             }
             JObject itmObj = result["itm"] as JObject;
             if (itmObj != null)
             {
                 foreach (KeyValuePair<string, JToken> kv in itmObj)
                 {
-                    itm[int.Parse(kv.Key)] = (int)kv.Value;
+                    // The server names items by its own id (client id + 10000); the readers use client ids.
+                    int id = int.Parse(kv.Key);
+                    itm[id > 10000 ? id - 10000 : id] = (int)kv.Value;
                 }
             }
         }
