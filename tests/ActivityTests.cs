@@ -30,11 +30,7 @@ namespace Tests
             Global.userList = null;
             var h = new Harness(s => { var u = s.Login("10001"); u.Exp = 100; setup?.Invoke(u); state?.Invoke(s); });
             h.Launch();
-            Assert.True(h.RunUntil(() => HostInput.Find(L + "PrivacyTip") != null));
-            Assert.True(HostInput.Click(L + "PrivacyTip/normal/btnAgree"));
-            Assert.True(h.RunUntil(() => HostInput.Find(L + "LoginView/LoginButtons").activeSelf));
-            Assert.True(HostInput.Click(L + "privacy/toggle"));
-            Assert.True(HostInput.Click(L + "LoginView/LoginButtons/btnRight"));
+            Assert.True(h.LogInAsGuest());
             Assert.True(h.RunUntil(() => Global.currentScene == "lobby" && GameObject.Find("Canvas/loading") == null
                 && HostInput.Find("Canvas/UI/lobby") != null));
             return h;

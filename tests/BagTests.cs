@@ -26,11 +26,7 @@ namespace Tests
             Me.ForceLogout();
             var h = new Harness(s => { var u = s.Login("10001"); u.Exp = 100; setup?.Invoke(u); });
             h.Launch();
-            Assert.True(h.RunUntil(() => HostInput.Find(login + "PrivacyTip") != null));
-            Assert.True(HostInput.Click(login + "PrivacyTip/normal/btnAgree"));
-            Assert.True(h.RunUntil(() => HostInput.Find(login + "LoginView/LoginButtons").activeSelf));
-            Assert.True(HostInput.Click(login + "privacy/toggle"));
-            Assert.True(HostInput.Click(login + "LoginView/LoginButtons/btnRight"));
+            Assert.True(h.LogInAsGuest());
             Assert.True(h.RunUntil(() => Global.currentScene == "lobby" && HostInput.Find("Canvas/Popup") != null));
             h.Frames(5);
             return h;

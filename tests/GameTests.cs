@@ -35,11 +35,7 @@ namespace Tests
                 player?.Invoke(u);
             });
             h.Launch();
-            Assert.True(h.RunUntil(() => HostInput.Find(login + "PrivacyTip") != null));
-            Assert.True(HostInput.Click(login + "PrivacyTip/normal/btnAgree"));
-            Assert.True(h.RunUntil(() => HostInput.Find(login + "LoginView/LoginButtons").activeSelf));
-            Assert.True(HostInput.Click(login + "privacy/toggle"));
-            Assert.True(HostInput.Click(login + "LoginView/LoginButtons/btnRight"));
+            Assert.True(h.LogInAsGuest());
             Assert.True(h.RunUntil(() => Global.currentScene == "lobby"));
             h.Frames(5);
             Assert.Equal("lobby", Global.currentScene);

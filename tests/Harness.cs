@@ -51,6 +51,20 @@ namespace Tests
             new GameObject("GameLauncher").AddComponent<GameLauncher>();
         }
 
+        /// <summary>
+        /// Logs in through the login view as a user does: agrees to the privacy tip, ticks the
+        /// box and presses the guest button (the right one).
+        /// </summary>
+        public bool LogInAsGuest()
+        {
+            const string login = "Canvas/Popup/login/";
+            return RunUntil(() => HostInput.Find(login + "PrivacyTip") != null)
+                && HostInput.Click(login + "PrivacyTip/normal/btnAgree")
+                && RunUntil(() => HostInput.Find(login + "LoginView/LoginButtons").activeSelf)
+                && HostInput.Click(login + "privacy/toggle")
+                && HostInput.Click(login + "LoginView/LoginButtons/btnRight");
+        }
+
         /// <summary>Runs frames until the condition holds (at most about ten seconds of frames).</summary>
         public bool RunUntil(Func<bool> condition, int maxFrames = 3000)
         {

@@ -42,11 +42,7 @@ namespace Tests
             try
             {
                 h.Launch();
-                Assert.True(h.RunUntil(() => HostInput.Find(Login + "PrivacyTip") != null));
-                Assert.True(HostInput.Click(Login + "PrivacyTip/normal/btnAgree"));
-                Assert.True(h.RunUntil(() => HostInput.Find(Login + "LoginView/LoginButtons").activeSelf));
-                Assert.True(HostInput.Click(Login + "privacy/toggle"));
-                Assert.True(HostInput.Click(Login + "LoginView/LoginButtons/btnRight"));
+                Assert.True(h.LogInAsGuest());
                 Assert.True(h.RunUntil(() => Global.currentScene == "lobby" && giftStore));
                 NetSender.SendNewShopData();
                 Assert.True(h.RunUntil(() => ShopData.inst.chipList.Count > 0));

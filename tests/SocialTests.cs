@@ -136,11 +136,7 @@ namespace Tests
             try
             {
                 h.Launch();
-                Assert.True(h.RunUntil(() => HostInput.Find(V + "PrivacyTip") != null));
-                Assert.True(HostInput.Click(V + "PrivacyTip/normal/btnAgree"));
-                Assert.True(h.RunUntil(() => HostInput.Find(V + "LoginView/LoginButtons").activeSelf));
-                Assert.True(HostInput.Click(V + "privacy/toggle"));
-                Assert.True(HostInput.Click(V + "LoginView/LoginButtons/btnRight"));
+                Assert.True(h.LogInAsGuest());
                 Assert.True(h.RunUntil(() => Global.currentScene == "lobby" && HostInput.Find("Canvas/loading") == null));
                 return h;
             }
