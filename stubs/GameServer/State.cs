@@ -126,13 +126,16 @@ namespace GameServer
         /// The player of a sign-in token, made on first use: a numeric token is the user id
         /// (the SDK stand-in issues it so), any other token gets the next free id.
         /// </summary>
+        /// <summary>The experience a new player starts with (0: a newcomer, whom the lobby sends to the tutorial).</summary>
+        public long NewPlayerExp;
+
         public User Login(string token)
         {
             if (Users.TryGetValue(token, out User user))
                 return user;
             if (!int.TryParse(token, out int id) || id <= 0)
                 id = NextUserId++;
-            user = new User { Token = token, UserId = id, Name = "渔夫" + id, CreatedDay = Today };
+            user = new User { Token = token, UserId = id, Name = "渔夫" + id, CreatedDay = Today, Exp = NewPlayerExp };
             user.Rng = new Random(Seed ^ id);
             user.Items[13104] = 5;
             user.Items[13726] = 1;
