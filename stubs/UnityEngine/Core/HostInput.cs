@@ -10,16 +10,33 @@ namespace UnityEngine
 {
     public static class HostInput
     {
-        /// <summary>The object at a path of names from a root object ("Canvas/Popup/ui_login_login/..."), or null.</summary>
+        /// <summary>
+        /// The object at a path of names from a root object ("Canvas/Popup/ui_login_login/..."), or
+        /// null; "name[N]" picks the N-th (from 0) of the children with that name.
+        /// </summary>
         public static GameObject Find(string path)
         {
-            var parts = path.Split('/', 2);
+            var parts = path.Split('/');
             foreach (var root in Engine.Roots())
             {
                 if (root.name != parts[0]) continue;
-                var t = parts.Length == 1 ? root.transform : root.transform.FindExisting(parts[1]);
+                Transform t = root.transform;
+                for (int i = 1; i < parts.Length && t != null; i++) t = Child(t, parts[i]);
                 if (t != null) return t.gameObject;
             }
+            return null;
+        }
+
+        static Transform Child(Transform t, string part)
+        {
+            if (part.Length == 0) return t;
+            if (part == "..") return t.parent;
+            int n = 0;
+            int open = part.LastIndexOf('[');
+            if (open > 0 && part.EndsWith("]") && int.TryParse(part.Substring(open + 1, part.Length - open - 2), out n))
+                part = part.Substring(0, open);
+            foreach (var c in t.children)
+                if (c.name == part && n-- == 0) return c;
             return null;
         }
 
