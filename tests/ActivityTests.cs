@@ -394,10 +394,11 @@ namespace Tests
             Assert.Equal("x50", Label(M + "grid/box5/num"));
 
             Click(M + "btnSlot");
-            Assert.True(h.RunUntil(() => Find("reward_5") != null && Label(M + "slotTimes") == "0"));
+            Assert.True(h.RunUntil(() => Find("reward_5") != null));
             int pos = Server(h, u => u.MagicUsed.Single());
             Assert.True(Find(M + "grid/box" + pos + "/used").activeSelf);
             Assert.Equal(Label(M + "grid/box" + pos + "/num").Substring(1), Label("reward_5/anchor/bg/1/num"));
+            Assert.True(h.RunUntil(() => Label(M + "slotTimes") == "0"));
 
             Click(M + "btnSlot");
             Assert.True(h.RunUntil(() => HostInput.Describe("Canvas").Contains("抽奖次数用完")));

@@ -22,6 +22,8 @@ namespace Tests
         public Harness(Action<GameServer.State> setup = null)
         {
             Engine.Reset();
+            // A new start: no manifest yet, and none being fetched (Reset dropped that coroutine).
+            Res.ResetManifest();
             var state = new GameServer.State();
             setup?.Invoke(state);
             Server = GameServer.Server.Start(0, Path.Combine(AppContext.BaseDirectory, "cdn"), state);

@@ -32,7 +32,6 @@ namespace Tests
             Me.ForceLogout();
             Logic.enterRoomId = 0;
             RoomList.inst.autoQuickStart = false;
-            Res.ResetManifest();
             h.Launch();
             Assert.True(h.RunUntil(() => HostInput.Find(Login + "PrivacyTip") != null));
             // This login does not pass the start view, the only place on the way that reads the
