@@ -1,6 +1,3 @@
-using UnityEngine;
-using UnityEngine.UI;
-
 namespace Fish
 {
     /// <summary>
@@ -8,28 +5,16 @@ namespace Fish
     /// that lasts until Me.auto_fire_end_ts (seconds): a press turns it on or off while the
     /// privilege lasts, and it stops by itself when the privilege ends.
     /// </summary>
-    public class DockGameUIAuto : Dock
+    public class DockGameUIAuto : DockGameUIButton
     {
-        public DockGameUIAuto() : base("ui_dock", "btnAuto", Position.Right, 4, true) { }
-
-        /// <summary>The button's press is wired when the dock shows.</summary>
-        public override void Show(Transform parent)
-        {
-            base.Show(parent);
-            Button button = go != null ? go.GetComponent<Button>() : null;
-            if (button != null)
-            {
-                button.onClick.RemoveListener(OnClick);
-                button.onClick.AddListener(OnClick);
-            }
-        }
+        public DockGameUIAuto() : base("btnAuto", Position.Right, 4, true) { }
 
         static bool HasPrivilege()
         {
             return Me.auto_fire_end_ts > Utils.GetServerNowTime() / 1000;
         }
 
-        void OnClick()
+        protected override void OnClick()
         {
             if (Game.play == null)
                 return;

@@ -1,29 +1,14 @@
-using UnityEngine;
-using UnityEngine.UI;
-
 namespace Fish
 {
     /// <summary>
     /// Weapon unlock button: shown while the local player's best weapon has a next one to unlock;
     /// a press unlocks it for diamonds (gup).
     /// </summary>
-    public class DockGameUIWeaponUpgrade : Dock
+    public class DockGameUIWeaponUpgrade : DockGameUIButton
     {
-        public DockGameUIWeaponUpgrade() : base("ui_dock", "btnWeaponUpgrade", Position.Bottom, 1, false) { }
+        public DockGameUIWeaponUpgrade() : base("btnWeaponUpgrade", Position.Bottom, 1, false) { }
 
-        /// <summary>The button's press is wired when the dock shows.</summary>
-        public override void Show(Transform parent)
-        {
-            base.Show(parent);
-            Button button = go != null ? go.GetComponent<Button>() : null;
-            if (button != null)
-            {
-                button.onClick.RemoveListener(OnClick);
-                button.onClick.AddListener(OnClick);
-            }
-        }
-
-        void OnClick()
+        protected override void OnClick()
         {
             PlayerInfo me = Game.players != null ? Game.players.me : null;
             if (me == null || me.maxWeapon.unlock_weaponId == 0)

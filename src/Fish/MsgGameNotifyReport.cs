@@ -1,30 +1,12 @@
-using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 
 namespace Fish
 {
     /// <summary>
-    /// Module tips that changed. Each entry of "notifyList" is {"name","type","count","report"}, keyed here by name.
+    /// Module tips that changed, read as MsgGameNotify reads the whole list.
     /// </summary>
-    public class MsgGameNotifyReport : MsgBase
+    public class MsgGameNotifyReport : MsgGameNotify
     {
-        public Dictionary<string, NotifyBase> notifyList = new Dictionary<string, NotifyBase>();
-
-        public MsgGameNotifyReport(JObject obj)
-        {
-            JObject result = (JObject)obj.GetValue("result");
-            if (result?.GetValue("notifyList") is JArray list)
-            {
-                foreach (JObject item in list)
-                {
-                    NotifyBase notify = new NotifyBase();
-                    notify._name = String(item, "name");
-                    notify._type = Int(item, "type");
-                    notify._count = Int(item, "count");
-                    notify._report = Bool(item, "report");
-                    notifyList[notify._name] = notify;
-                }
-            }
-        }
+        public MsgGameNotifyReport(JObject obj) : base(obj) { }
     }
 }
