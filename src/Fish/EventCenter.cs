@@ -37,7 +37,7 @@ namespace Fish
                 list.Remove(callback);
         }
 
-        static void Add<T>(Dictionary<string, List<T>> map, string name, T callback)
+        internal static void Add<T>(Dictionary<string, List<T>> map, string name, T callback)
         {
             if (!map.TryGetValue(name, out var list))
                 map[name] = list = new List<T>();
@@ -47,32 +47,24 @@ namespace Fish
 
         public static void Trigger(string name, params object[] args)
         {
-            if (listeners.TryGetValue(name, out var list))
+            Call(listeners, name, callback => callback(args));
+            Call(csListeners, name, callback => callback(name, args));
+        }
+
+        /// <summary>Calls each listener of name; one that throws is logged and the others still run.</summary>
+        internal static void Call<T>(Dictionary<string, List<T>> map, string name, Action<T> call)
+        {
+            if (!map.TryGetValue(name, out var list))
+                return;
+            foreach (var callback in list.ToArray())
             {
-                foreach (var callback in list.ToArray())
+                try
                 {
-                    try
-                    {
-                        callback(args);
-                    }
-                    catch (Exception e)
-                    {
-                        Debug.LogException(e);
-                    }
+                    call(callback);
                 }
-            }
-            if (csListeners.TryGetValue(name, out var csList))
-            {
-                foreach (var callback in csList.ToArray())
+                catch (Exception e)
                 {
-                    try
-                    {
-                        callback(name, args);
-                    }
-                    catch (Exception e)
-                    {
-                        Debug.LogException(e);
-                    }
+                    Debug.LogException(e);
                 }
             }
         }

@@ -268,7 +268,7 @@ namespace Fish
 
         public static void Listen(string name, Action<object> callback)
         {
-            Add(listeners, name, callback);
+            EventCenter.Add(listeners, name, callback);
         }
 
         public static void Ignore(string name, Action<object> callback)
@@ -279,21 +279,13 @@ namespace Fish
 
         public static void ListenCS(string name, Action<string, object> callback)
         {
-            Add(csListeners, name, callback);
+            EventCenter.Add(csListeners, name, callback);
         }
 
         public static void IgnoreCS(string name, Action<string, object> callback)
         {
             if (csListeners.TryGetValue(name, out var list))
                 list.Remove(callback);
-        }
-
-        static void Add<T>(Dictionary<string, List<T>> map, string name, T callback)
-        {
-            if (!map.TryGetValue(name, out var list))
-                map[name] = list = new List<T>();
-            if (!list.Contains(callback))
-                list.Add(callback);
         }
 
         static bool HasListener(string name)
@@ -339,34 +331,8 @@ namespace Fish
                     return;
             }
 
-            if (listeners.TryGetValue(name, out var list))
-            {
-                foreach (var callback in list.ToArray())
-                {
-                    try
-                    {
-                        callback(payload);
-                    }
-                    catch (Exception e)
-                    {
-                        Debug.LogException(e);
-                    }
-                }
-            }
-            if (csListeners.TryGetValue(name, out var csList))
-            {
-                foreach (var callback in csList.ToArray())
-                {
-                    try
-                    {
-                        callback(name, payload);
-                    }
-                    catch (Exception e)
-                    {
-                        Debug.LogException(e);
-                    }
-                }
-            }
+            EventCenter.Call(listeners, name, callback => callback(payload));
+            EventCenter.Call(csListeners, name, callback => callback(name, payload));
         }
 
         static object Build(string name, Type type, JObject msg)
