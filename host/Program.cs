@@ -70,6 +70,10 @@ static class Program
             case "show":
                 Show(rest);
                 break;
+            case "pause":
+            case "resume":
+                Engine.ApplicationPause(verb == "pause");
+                break;
             default:
                 Console.WriteLine("host: unknown command " + verb);
                 break;
