@@ -27,13 +27,6 @@ namespace DG.Tweening
             return n;
         }
 
-        public static int KillAll(bool complete = false)
-        {
-            int n = 0;
-            foreach (var t in TweenManager.All()) { t.Kill(complete); n++; }
-            return n;
-        }
-
         public static int Pause(object targetOrId)
         {
             int n = 0;
@@ -54,16 +47,6 @@ namespace DG.Tweening
             foreach (var t in TweenManager.WithTarget(targetOrId)) { t.Complete(); n++; }
             return n;
         }
-
-        /// <summary>Whether a live tween has the given target.</summary>
-        public static bool IsTweening(object targetOrId)
-        {
-            foreach (var t in TweenManager.WithTarget(targetOrId)) if (t.IsPlaying()) return true;
-            return false;
-        }
-
-        /// <summary>Number of live top-level tweens and sequences.</summary>
-        public static int TotalActiveTweens() { return TweenManager.All().Count; }
     }
 
     /// <summary>The live top-level tweens (tweens inside a sequence are played by the sequence).</summary>

@@ -46,14 +46,5 @@ namespace DG.Tweening
 
         /// <summary>Pauses the tweens whose target is this component; returns how many.</summary>
         public static int DOPause(this Component target) { return DOTween.Pause(target); }
-
-        /// <summary>Resumes the paused tweens whose target is this component; returns how many.</summary>
-        public static int DOPlay(this Component target) { return DOTween.Play(target); }
-
-        /// <summary>Kills the tweens whose target is this component; returns how many.</summary>
-        public static int DOKill(this Component target, bool complete = false) { return DOTween.Kill(target, complete); }
-
-        /// <summary>Sends the tweens whose target is this component to their end; returns how many.</summary>
-        public static int DOComplete(this Component target) { return DOTween.Complete(target); }
     }
 }

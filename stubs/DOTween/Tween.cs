@@ -55,11 +55,6 @@ namespace DG.Tweening
             if (owner == null && active && !isComplete) playing = true;
         }
 
-        public void TogglePause()
-        {
-            if (playing) Pause(); else Play();
-        }
-
         public bool IsActive() { return active; }
         public bool IsPlaying() { return active && playing && !isComplete; }
         public bool IsComplete() { return isComplete; }

@@ -11,7 +11,6 @@ namespace FmodSound
     public class FmodSoundStudioEmitter : MonoBehaviour
     {
         static long nextHandle;
-        static readonly Dictionary<string, float> NoParameters = new Dictionary<string, float>();
 
         // Made on first use, so a copy made by Instantiate does not share a prefab's dictionaries.
         Dictionary<string, float> parameters;
@@ -36,8 +35,6 @@ namespace FmodSound
         public EventDescription EventDescription { get { return description; } }
         public EventInstance EventInstance { get { return instance; } }
 
-        /// <summary>The last value set for each parameter name (also for an id that Params names).</summary>
-        public IReadOnlyDictionary<string, float> Parameters { get { return (IReadOnlyDictionary<string, float>)parameters ?? NoParameters; } }
         /// <summary>Whether Pause was called since the last Play.</summary>
         public bool IsPaused { get { return paused; } }
         /// <summary>How many times Play actually started the sound.</summary>

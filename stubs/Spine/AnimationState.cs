@@ -48,15 +48,10 @@ namespace Spine
         public bool Loop { get; set; }
         public float Delay { get; set; }
         public float TrackTime { get; set; }
-        public float TrackEnd { get; set; } = float.MaxValue;
         public float AnimationStart { get; set; }
         public float AnimationEnd { get; set; }
-        public float AnimationLast { get; set; } = -1f;
         public float TimeScale { get; set; } = 1f;
         public float Alpha { get; set; } = 1f;
-        public float MixDuration { get; set; }
-        public float MixTime { get; set; }
-        public bool HoldPrevious { get; set; }
         public TrackEntry Next { get; internal set; }
         public TrackEntry Previous { get; internal set; }
         public bool IsComplete { get { return !Loop && AnimationEnd > 0 && TrackTime >= AnimationEnd - AnimationStart; } }
@@ -75,7 +70,6 @@ namespace Spine
                 case EventType.Complete: Complete?.Invoke(this); break;
             }
         }
-        internal void RaiseEvent(Event e) { Event?.Invoke(this, e); }
 
         public override string ToString() { return Animation == null ? "<none>" : Animation.Name; }
     }
@@ -93,9 +87,6 @@ namespace Spine
         public event TrackEntryEventDelegate Event;
 
         public float TimeScale { get; set; } = 1f;
-
-        /// <summary>Stand-in only: every animation made current, in order ("track:name" for tracks other than 0).</summary>
-        public string[] PlayedNames { get { return played.ToArray(); } }
 
         void Raise(TrackEntry entry, EventType type)
         {
@@ -150,38 +141,7 @@ namespace Spine
             return entry;
         }
 
-        public TrackEntry SetEmptyAnimation(int trackIndex, float mixDuration)
-        {
-            var entry = SetAnimation(trackIndex, EmptyName, false);
-            entry.MixDuration = mixDuration;
-            return entry;
-        }
-        public TrackEntry AddEmptyAnimation(int trackIndex, float mixDuration, float delay)
-        {
-            var entry = AddAnimation(trackIndex, EmptyName, false, delay);
-            entry.MixDuration = mixDuration;
-            return entry;
-        }
-        public void SetEmptyAnimations(float mixDuration)
-        {
-            for (int i = 0; i < tracks.Count; i++) if (tracks[i] != null) SetEmptyAnimation(i, mixDuration);
-        }
-
         public TrackEntry GetCurrent(int trackIndex) { return trackIndex >= 0 && trackIndex < tracks.Count ? tracks[trackIndex] : null; }
-
-        public void ClearTrack(int trackIndex)
-        {
-            var old = GetCurrent(trackIndex);
-            if (old == null) return;
-            tracks[trackIndex] = null;
-            Raise(old, EventType.End);
-            Raise(old, EventType.Dispose);
-        }
-        public void ClearTracks()
-        {
-            for (int i = 0; i < tracks.Count; i++) ClearTrack(i);
-            tracks.Clear();
-        }
 
         public void Update(float delta)
         {
@@ -190,7 +150,6 @@ namespace Spine
                 if (e != null) e.TrackTime += delta * e.TimeScale;
         }
         public bool Apply(Skeleton skeleton) { return true; }
-        public void ClearListenerNotifications() { }
         public override string ToString()
         {
             var names = new List<string>();
@@ -209,8 +168,6 @@ namespace Spine
     public class Skeleton
     {
         public Skin Skin { get; private set; }
-        public float ScaleX { get; set; } = 1f;
-        public float ScaleY { get; set; } = 1f;
         public float X { get; set; }
         public float Y { get; set; }
         public float R { get; set; } = 1f;
@@ -220,10 +177,6 @@ namespace Spine
         public float Time { get; set; }
         public void SetSkin(string skinName) { Skin = skinName == null ? null : new Skin(skinName); }
         public void SetSkin(Skin newSkin) { Skin = newSkin; }
-        public void SetToSetupPose() { }
-        public void SetBonesToSetupPose() { }
-        public void SetSlotsToSetupPose() { }
-        public void UpdateWorldTransform() { }
         public void Update(float delta) { Time += delta; }
     }
 }

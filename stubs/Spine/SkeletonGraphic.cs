@@ -11,8 +11,6 @@ namespace Spine.Unity
     {
         public SkeletonDataAsset() { }
         public float scale { get; set; } = 0.01f;
-        public float defaultMix { get; set; } = 0.2f;
-        public bool IsLoaded { get { return true; } }
         public void Clear() { }
     }
 
@@ -26,16 +24,12 @@ namespace Spine.Unity
         PerInstance<Runtime> runtime;
         Runtime R { get { return runtime.Get(this, () => new Runtime()); } }
 
-        public SkeletonDataAsset skeletonDataAsset { get; set; }
         public string initialSkinName { get; set; } = "";
-        public bool initialFlipX { get; set; }
-        public bool initialFlipY { get; set; }
         public string startingAnimation { get; set; } = "";
         public bool startingLoop { get; set; }
         public float timeScale { get; set; } = 1f;
         public bool freeze { get; set; }
         public bool unscaledTime { get; set; }
-        public bool allowMultipleCanvasRenderers { get; set; }
 
         public AnimationState AnimationState { get { return R.state; } }
         public Skeleton Skeleton { get { return R.skeleton; } set { } }
@@ -50,8 +44,6 @@ namespace Spine.Unity
         }
 
         public void Clear() { runtime.Set(this, new Runtime()); }
-        public void MatchRectTransformWithBounds() { }
-        public void UpdateMesh() { }
 
         protected override void Awake()
         {

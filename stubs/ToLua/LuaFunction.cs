@@ -23,8 +23,6 @@ namespace LuaInterface
             k.Pop(1);
         }
 
-        public int GetReference() { return reference; }
-
         public bool IsAlive { get { return !disposed && luaState.IsAlive; } }
 
         internal void Push(IntPtr L)

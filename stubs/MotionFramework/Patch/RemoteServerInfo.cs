@@ -50,8 +50,6 @@ namespace MotionFramework.Patch
 
         internal string GetWebServerUrl() { return Current?.WebServerUrl ?? defaultWebServerUrl; }
         internal string GetCdnUrl() { return Current?.CdnUrl ?? defaultCdnUrl; }
-        /// <summary>Kept for completeness; the patch manager does not switch to it.</summary>
-        internal string GetFallbackCdnUrl() { return Current?.FallbackCdnUrl ?? defaultCdnUrl; }
         internal string GetWebServerParam() { return param == null ? string.Empty : param.GetWebServerParam(); }
     }
 }

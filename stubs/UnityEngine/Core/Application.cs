@@ -70,19 +70,12 @@ namespace UnityEngine
         }
         public static string streamingAssetsPath { get { return streaming ?? (streaming = Full(Settings.streamingAssetsPath)); } set { streaming = value; } }
         public static string dataPath { get { return data ?? (data = Full(Settings.dataPath)); } set { data = value; } }
-        public static string temporaryCachePath { get { return Path.Combine(persistentDataPath, "cache"); } }
         public static string identifier { get { return Settings.identifier; } }
         public static string productName { get { return Settings.productName; } }
-        public static string companyName { get { return ""; } }
-        public static string unityVersion { get { return "2019.4.0f1"; } }
         public static bool isEditor { get { return false; } }
         public static bool isPlaying { get { return true; } }
-        public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
         public static bool isFocused { get { return true; } }
-        public static bool runInBackground { get; set; }
         public static int targetFrameRate { get; set; } = -1;
-        public static SystemLanguage systemLanguage { get { return SystemLanguage.ChineseSimplified; } }
-        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 
         /// <summary>Set once Quit was called; the host stops its loop.</summary>
         public static bool quitRequested { get; private set; }

@@ -66,17 +66,8 @@ namespace UnityEngine
             return req;
         }
         public static AssetBundleCreateRequest LoadFromFileAsync(string path, uint crc, ulong offset) { return LoadFromFileAsync(path); }
-        public static IEnumerable<AssetBundle> GetAllLoadedAssetBundles() { return loaded.ToArray(); }
-        public static void UnloadAllAssetBundles(bool unloadAllObjects) { foreach (var b in loaded.ToArray()) b.Unload(unloadAllObjects); }
 
         public bool Contains(string assetName) { return FindFile(assetName) != null; }
-        public string[] GetAllAssetNames()
-        {
-            var list = new List<string>();
-            foreach (var f in Directory.GetFiles(folder, "*", SearchOption.AllDirectories))
-                list.Add(Path.GetRelativePath(folder, f).Replace('\\', '/').ToLowerInvariant());
-            return list.ToArray();
-        }
 
         string FindFile(string assetName)
         {
@@ -210,6 +201,5 @@ namespace UnityEngine
             op.Complete();
             return op;
         }
-        public static void UnloadAsset(Object assetToUnload) { }
     }
 }

@@ -60,8 +60,6 @@ namespace UnityEngine
         // Lifecycle state kept for Engine.
         internal bool awoken, enabledCalled, started;
 
-        public bool useGUILayout { get; set; } = true;
-
         public static void print(object message) { Debug.Log(message); }
 
         public Coroutine StartCoroutine(IEnumerator routine)

@@ -33,11 +33,9 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return trans; } }
-        internal void SetTransform(Transform t) { trans = t; }
         public GameObject gameObject { get { return this; } }
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
-        public bool isStatic { get; set; }
         public Scene scene { get { return SceneManager.GetActiveScene(); } }
 
         public bool activeSelf { get { return activeSelfRaw; } }

@@ -46,9 +46,7 @@ namespace UnityEngine
         {
             return Values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         public static void Save() { File.WriteAllText(File_, JsonConvert.SerializeObject(Values)); }
     }
 }

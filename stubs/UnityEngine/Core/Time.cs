@@ -8,14 +8,10 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledTime { get { return unscaled; } }
         public static float unscaledDeltaTime { get; private set; }
-        public static float smoothDeltaTime { get { return deltaTime; } }
         public static float timeScale { get; set; } = 1f;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float fixedTime { get { return time; } }
         public static float realtimeSinceStartup { get { return unscaled; } }
-        public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
         public static int frameCount { get; private set; }
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
         static float levelLoadTime;
 
         internal static void Advance(float dt)

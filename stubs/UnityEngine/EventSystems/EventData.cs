@@ -30,7 +30,6 @@ namespace UnityEngine.EventSystems
     public class AxisEventData : BaseEventData
     {
         public AxisEventData(EventSystem eventSystem) : base(eventSystem) { moveDir = MoveDirection.None; }
-        public Vector2 moveVector { get; set; }
         public MoveDirection moveDir { get; set; }
     }
 
@@ -42,12 +41,8 @@ namespace UnityEngine.EventSystems
         public float distance;
         public float index;
         public int depth;
-        public int sortingLayer;
         public int sortingOrder;
         public Vector3 worldPosition;
-        public Vector3 worldNormal;
-        public Vector2 screenPosition;
-        public int displayIndex;
         public bool isValid { get { return module != null && gameObject != null; } }
         public void Clear() { this = default(RaycastResult); }
         public override string ToString() { return isValid ? "Name: " + gameObject + "\nmodule: " + module : ""; }
@@ -73,15 +68,10 @@ namespace UnityEngine.EventSystems
             button = InputButton.Left;
         }
 
-        public List<GameObject> hovered = new List<GameObject>();
-
         public GameObject pointerEnter { get; set; }
         public GameObject lastPress { get; private set; }
-        public GameObject rawPointerPress { get; set; }
         public GameObject pointerDrag { get; set; }
-        public GameObject pointerClick { get; set; }
         public RaycastResult pointerCurrentRaycast { get; set; }
-        public RaycastResult pointerPressRaycast { get; set; }
         public bool eligibleForClick { get; set; }
         public int pointerId { get; set; }
         public Vector2 position { get; set; }
@@ -93,8 +83,6 @@ namespace UnityEngine.EventSystems
         public bool useDragThreshold { get; set; }
         public bool dragging { get; set; }
         public InputButton button { get; set; }
-        public Camera enterEventCamera { get { return pointerCurrentRaycast.module != null ? pointerCurrentRaycast.module.eventCamera : null; } }
-        public Camera pressEventCamera { get { return pointerPressRaycast.module != null ? pointerPressRaycast.module.eventCamera : null; } }
 
         GameObject m_PointerPress;
         public GameObject pointerPress
@@ -107,9 +95,6 @@ namespace UnityEngine.EventSystems
                 m_PointerPress = value;
             }
         }
-
-        public bool IsPointerMoving() { return delta.sqrMagnitude > 0f; }
-        public bool IsScrolling() { return scrollDelta.sqrMagnitude > 0f; }
 
         public override string ToString()
         {

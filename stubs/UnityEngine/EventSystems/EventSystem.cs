@@ -13,13 +13,6 @@ namespace UnityEngine.EventSystems
         protected virtual void OnDisable() { }
         protected virtual void OnDestroy() { }
         public virtual bool IsActive() { return isActiveAndEnabled; }
-        public bool IsDestroyed() { return this == null; }
-        protected virtual void OnRectTransformDimensionsChange() { }
-        protected virtual void OnBeforeTransformParentChanged() { }
-        protected virtual void OnTransformParentChanged() { }
-        protected virtual void OnDidApplyAnimationProperties() { }
-        protected virtual void OnCanvasGroupChanged() { }
-        protected virtual void OnCanvasHierarchyChanged() { }
     }
 
     public class EventSystem : UIBehaviour
@@ -40,8 +33,6 @@ namespace UnityEngine.EventSystems
         bool m_SelectionGuard;
 
         public GameObject firstSelectedGameObject { get; set; }
-        public bool sendNavigationEvents { get; set; } = true;
-        public int pixelDragThreshold { get; set; } = 10;
         public BaseInputModule currentInputModule { get; internal set; }
         public GameObject currentSelectedGameObject { get { return m_CurrentSelected; } }
         public bool alreadySelecting { get { return m_SelectionGuard; } }
@@ -73,7 +64,6 @@ namespace UnityEngine.EventSystems
             finally { m_SelectionGuard = false; }
         }
 
-        public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults) { raycastResults.Clear(); }
         public void UpdateModules() { currentInputModule = GetComponent<BaseInputModule>(); }
 
         protected override void OnEnable()
@@ -101,8 +91,6 @@ namespace UnityEngine.EventSystems
     public abstract class BaseRaycaster : UIBehaviour
     {
         public abstract Camera eventCamera { get; }
-        public virtual int sortOrderPriority { get { return int.MinValue; } }
-        public virtual int renderOrderPriority { get { return int.MinValue; } }
         public abstract void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList);
     }
 
@@ -110,11 +98,5 @@ namespace UnityEngine.EventSystems
     {
         protected EventSystem eventSystem { get { return GetComponent<EventSystem>(); } }
         public virtual bool IsPointerOverGameObject(int pointerId) { return false; }
-        public virtual bool ShouldActivateModule() { return enabled && gameObject.activeInHierarchy; }
-        public virtual void DeactivateModule() { }
-        public virtual void ActivateModule() { }
-        public virtual void UpdateModule() { }
-        public virtual bool IsModuleSupported() { return true; }
-        public abstract void Process();
     }
 }

@@ -37,14 +37,6 @@ namespace UnityEngine.Events
 
         public void RemoveAllListeners() { calls.Clear(); }
 
-        public int GetPersistentEventCount() { return 0; }
-        public Object GetPersistentTarget(int index) { throw new ArgumentOutOfRangeException(nameof(index)); }
-        public string GetPersistentMethodName(int index) { throw new ArgumentOutOfRangeException(nameof(index)); }
-        public void SetPersistentListenerState(int index, UnityEventCallState state) { throw new ArgumentOutOfRangeException(nameof(index)); }
-
-        /// <summary>Stand-in only: the number of runtime listeners (for tests and the host).</summary>
-        public int listenerCount { get { return calls.Count; } }
-
         /// <summary>Stand-in only: a new empty event of the same type, which is what an instantiated
         /// copy of a component holds (runtime listeners are not copied by Instantiate).</summary>
         internal UnityEventBase CloneEmpty() { return (UnityEventBase)Activator.CreateInstance(GetType(), true); }

@@ -102,40 +102,12 @@ namespace UnityEngine
             }
         }
 
-        public bool isIdentity { get { return this == identity; } }
-
         public Vector4 GetColumn(int index)
         {
             return new Vector4(this[0, index], this[1, index], this[2, index], this[3, index]);
         }
 
-        public Vector4 GetRow(int index)
-        {
-            return new Vector4(this[index, 0], this[index, 1], this[index, 2], this[index, 3]);
-        }
-
-        public void SetColumn(int index, Vector4 column)
-        {
-            this[0, index] = column.x;
-            this[1, index] = column.y;
-            this[2, index] = column.z;
-            this[3, index] = column.w;
-        }
-
-        public void SetRow(int index, Vector4 row)
-        {
-            this[index, 0] = row.x;
-            this[index, 1] = row.y;
-            this[index, 2] = row.z;
-            this[index, 3] = row.w;
-        }
-
         public Vector3 GetPosition() { return new Vector3(m03, m13, m23); }
-
-        public void SetTRS(Vector3 pos, Quaternion q, Vector3 s)
-        {
-            this = TRS(pos, q, s);
-        }
 
         public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
         {
@@ -192,18 +164,6 @@ namespace UnityEngine
             return TRS(from, Quaternion.LookRotation(to - from, up), Vector3.one);
         }
 
-        public static Matrix4x4 Ortho(float left, float right, float bottom, float top, float zNear, float zFar)
-        {
-            Matrix4x4 m = identity;
-            m.m00 = 2f / (right - left);
-            m.m11 = 2f / (top - bottom);
-            m.m22 = -2f / (zFar - zNear);
-            m.m03 = -(right + left) / (right - left);
-            m.m13 = -(top + bottom) / (top - bottom);
-            m.m23 = -(zFar + zNear) / (zFar - zNear);
-            return m;
-        }
-
         public static Matrix4x4 Perspective(float fov, float aspect, float zNear, float zFar)
         {
             float f = 1f / (float)Math.Tan(fov * Mathf.Deg2Rad * 0.5f);
@@ -239,32 +199,6 @@ namespace UnityEngine
                 lhs.m30 * vector.x + lhs.m31 * vector.y + lhs.m32 * vector.z + lhs.m33 * vector.w);
         }
 
-        public Vector3 MultiplyPoint(Vector3 point)
-        {
-            float px = m00 * point.x + m01 * point.y + m02 * point.z + m03;
-            float py = m10 * point.x + m11 * point.y + m12 * point.z + m13;
-            float pz = m20 * point.x + m21 * point.y + m22 * point.z + m23;
-            float pw = m30 * point.x + m31 * point.y + m32 * point.z + m33;
-            float inv = 1f / pw;
-            return new Vector3(px * inv, py * inv, pz * inv);
-        }
-
-        public Vector3 MultiplyPoint3x4(Vector3 point)
-        {
-            return new Vector3(
-                m00 * point.x + m01 * point.y + m02 * point.z + m03,
-                m10 * point.x + m11 * point.y + m12 * point.z + m13,
-                m20 * point.x + m21 * point.y + m22 * point.z + m23);
-        }
-
-        public Vector3 MultiplyVector(Vector3 vector)
-        {
-            return new Vector3(
-                m00 * vector.x + m01 * vector.y + m02 * vector.z,
-                m10 * vector.x + m11 * vector.y + m12 * vector.z,
-                m20 * vector.x + m21 * vector.y + m22 * vector.z);
-        }
-
         public Matrix4x4 transpose
         {
             get
@@ -276,8 +210,6 @@ namespace UnityEngine
                 return t;
             }
         }
-
-        public static Matrix4x4 Transpose(Matrix4x4 m) { return m.transpose; }
 
         double[] ToRowMajor()
         {
@@ -366,11 +298,6 @@ namespace UnityEngine
                     right = -right;
                 return Quaternion.FromBasis(right, up, forward);
             }
-        }
-
-        public bool ValidTRS()
-        {
-            return m30 == 0f && m31 == 0f && m32 == 0f && m33 == 1f && determinant != 0f;
         }
 
         public static bool operator ==(Matrix4x4 lhs, Matrix4x4 rhs)

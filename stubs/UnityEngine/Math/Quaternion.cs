@@ -177,20 +177,6 @@ namespace UnityEngine
             return new Quaternion((float)(axis.x * s), (float)(axis.y * s), (float)(axis.z * s), (float)Math.Cos(half));
         }
 
-        public void ToAngleAxis(out float angle, out Vector3 axis)
-        {
-            Quaternion q = Normalize(this);
-            if (q.w < 0f)
-                q = new Quaternion(-q.x, -q.y, -q.z, -q.w);
-            double cw = Math.Min(1.0, (double)q.w);
-            angle = (float)(2.0 * Math.Acos(cw) * (180.0 / Math.PI));
-            double s = Math.Sqrt(Math.Max(0.0, 1.0 - cw * cw));
-            if (s < 1e-6)
-                axis = Vector3.right;
-            else
-                axis = new Vector3((float)(q.x / s), (float)(q.y / s), (float)(q.z / s));
-        }
-
         public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
         {
             Vector3 from = fromDirection.normalized;
@@ -210,11 +196,6 @@ namespace UnityEngine
             }
             Vector3 c = Vector3.Cross(from, to);
             return Normalize(new Quaternion(c.x, c.y, c.z, 1f + d));
-        }
-
-        public void SetFromToRotation(Vector3 fromDirection, Vector3 toDirection)
-        {
-            this = FromToRotation(fromDirection, toDirection);
         }
 
         public static Quaternion LookRotation(Vector3 forward)

@@ -128,8 +128,6 @@ namespace UnityEngine
             return new Vector2(f * inNormal.x + inDirection.x, f * inNormal.y + inDirection.y);
         }
 
-        public static Vector2 Perpendicular(Vector2 inDirection) { return new Vector2(-inDirection.y, inDirection.x); }
-
         public static float Angle(Vector2 from, Vector2 to)
         {
             double denom = Math.Sqrt((double)from.sqrMagnitude * to.sqrMagnitude);

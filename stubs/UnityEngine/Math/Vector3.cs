@@ -258,14 +258,6 @@ namespace UnityEngine
             return onNormal * (Dot(vector, onNormal) / sq);
         }
 
-        public static Vector3 ProjectOnPlane(Vector3 vector, Vector3 planeNormal)
-        {
-            float sq = Dot(planeNormal, planeNormal);
-            if (sq < Mathf.Epsilon)
-                return vector;
-            return vector - planeNormal * (Dot(vector, planeNormal) / sq);
-        }
-
         public static float Angle(Vector3 from, Vector3 to)
         {
             double denom = Math.Sqrt((double)from.sqrMagnitude * to.sqrMagnitude);

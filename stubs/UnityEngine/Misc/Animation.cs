@@ -18,11 +18,9 @@ namespace UnityEngine
         public string name { get; set; }
         public AnimationClip clip { get; internal set; }
         public bool enabled { get; set; }
-        public float weight { get; set; } = 1f;
         public WrapMode wrapMode { get; set; }
         public float speed { get; set; } = 1f;
         public int layer { get; set; }
-        public AnimationBlendMode blendMode { get; set; }
         public float length { get { return clip != null ? clip.length : 0f; } }
         internal float startTime;
         public float time
@@ -52,18 +50,8 @@ namespace UnityEngine
         Data D { get { return data.Get(this, () => new Data()); } }
 
         public AnimationClip clip { get; set; }
-        public bool playAutomatically { get; set; } = true;
         public WrapMode wrapMode { get; set; }
-        public bool animatePhysics { get; set; }
-        public AnimationCullingType cullingType { get; set; }
         public Bounds localBounds { get; set; }
-
-        /// <summary>Stand-in only: the name of what is playing now, or null.</summary>
-        public string currentName { get { Advance(); return D.current?.name; } }
-        /// <summary>Stand-in only: every name started, in order (queued ones when they start).</summary>
-        public string[] playedNames { get { Advance(); return D.played.ToArray(); } }
-        /// <summary>Stand-in only: the names waiting in the queue.</summary>
-        public string[] queuedNames { get { Advance(); return D.queue.ToArray(); } }
 
         public AnimationState this[string name] { get { return State(name, false); } }
 
@@ -150,7 +138,6 @@ namespace UnityEngine
         }
         public void Rewind() { if (D.current != null) D.current.startTime = Time.time; }
         public void Rewind(string name) { var s = State(name, false); if (s != null) s.startTime = Time.time; }
-        public void Sample() { }
 
         public void AddClip(AnimationClip clip, string newName)
         {
@@ -166,9 +153,6 @@ namespace UnityEngine
                 if (p.Value.clip == clip) D.states.Remove(p.Key);
         }
         public void RemoveClip(string clipName) { D.states.Remove(clipName); }
-        public int GetClipCount() { int n = 0; foreach (var s in D.states.Values) if (s.clip != null) n++; return n; }
-        public AnimationClip GetClip(string name) { return State(name, false)?.clip; }
-        public void SyncLayer(int layer) { }
 
         public IEnumerator GetEnumerator() { return new List<AnimationState>(D.states.Values).GetEnumerator(); }
     }

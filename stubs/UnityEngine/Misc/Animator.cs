@@ -20,20 +20,16 @@ namespace UnityEngine
         internal float stateSpeed;
 
         public int fullPathHash { get { return Animator.StringToHash(layerName + "." + stateName); } }
-        public int nameHash { get { return fullPathHash; } }
         public int shortNameHash { get { return Animator.StringToHash(stateName ?? ""); } }
         public float normalizedTime { get { return stateName == null ? 0f : (Time.time - startTime) * stateSpeed; } }
         public float length { get { return 1f; } }
         public float speed { get { return 1f; } }
-        public float speedMultiplier { get { return stateSpeed; } }
-        public int tagHash { get { return 0; } }
         public bool loop { get { return false; } }
         public bool IsName(string name)
         {
             if (stateName == null || name == null) return false;
             return name == stateName || name == layerName + "." + stateName;
         }
-        public bool IsTag(string tag) { return false; }
     }
 
     public sealed class Animator : Behaviour
@@ -52,24 +48,11 @@ namespace UnityEngine
         State S { get { return state.Get(this, () => new State()); } }
 
         public float speed { get; set; } = 1f;
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-        public bool applyRootMotion { get; set; }
-        public AnimatorUpdateMode updateMode { get; set; }
-        public AnimatorCullingMode cullingMode { get; set; }
-        public bool keepAnimatorControllerStateOnDisable { get; set; }
-        public bool logWarnings { get; set; } = true;
-        public bool fireEvents { get; set; } = true;
-        public bool isInitialized { get { return true; } }
-        public bool hasBoundPlayables { get { return runtimeAnimatorController != null; } }
-        public int layerCount { get { return Math.Max(1, S.layers.Count); } }
-        public int parameterCount { get { return S.floats.Count + S.ints.Count + S.bools.Count + S.triggers.Count; } }
 
         /// <summary>Stand-in only: the state last played on layer 0, or null.</summary>
         public string currentStateName { get { return CurrentStateName(0); } }
         /// <summary>Stand-in only: the state last played on a layer, or null.</summary>
         public string CurrentStateName(int layer) { return S.layers.TryGetValue(layer, out var s) ? s.stateName : null; }
-        /// <summary>Stand-in only: every state played, in order ("layer:name" for layers other than 0).</summary>
-        public string[] playedStates { get { return S.played.ToArray(); } }
 
         string NameOf(int stateNameHash)
         {
@@ -113,12 +96,6 @@ namespace UnityEngine
         {
             return S.layers.TryGetValue(layerIndex, out var s) ? s : new AnimatorStateInfo { layerName = layerIndex == 0 ? "Base Layer" : "Layer " + layerIndex, stateSpeed = speed };
         }
-        public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return default(AnimatorStateInfo); }
-        public bool IsInTransition(int layerIndex) { return false; }
-        public string GetLayerName(int layerIndex) { return layerIndex == 0 ? "Base Layer" : "Layer " + layerIndex; }
-        public int GetLayerIndex(string layerName) { return layerName == "Base Layer" ? 0 : -1; }
-        public float GetLayerWeight(int layerIndex) { return S.weights.TryGetValue(layerIndex, out var w) ? w : (layerIndex == 0 ? 1f : 0f); }
-        public void SetLayerWeight(int layerIndex, float weight) { S.weights[layerIndex] = weight; }
 
         public void SetFloat(string name, float value) { S.floats[name] = value; }
         public void SetFloat(string name, float value, float dampTime, float deltaTime) { S.floats[name] = value; }
@@ -137,13 +114,8 @@ namespace UnityEngine
         public void SetTrigger(int id) { SetTrigger(NameOfParam(id)); }
         public void ResetTrigger(string name) { S.triggers.Remove(name); }
         public void ResetTrigger(int id) { ResetTrigger(NameOfParam(id)); }
-        /// <summary>Stand-in only: whether a trigger is set and not yet reset.</summary>
-        public bool IsTriggerSet(string name) { return S.triggers.Contains(name); }
 
-        public void Rebind() { S.layers.Clear(); }
         public void Update(float deltaTime) { }
-        public void StopPlayback() { }
-        public void StartPlayback() { }
 
         static readonly Dictionary<int, string> knownNames = new Dictionary<int, string>();
         static string NameOfParam(int id) { lock (knownNames) return knownNames.TryGetValue(id, out var n) ? n : "#" + id; }

@@ -12,14 +12,8 @@ namespace UnityEngine
     {
         public Font() { }
         public Font(string name) { this.name = name; }
-        public static Font CreateDynamicFontFromOSFont(string fontname, int size) { return new Font(fontname) { fontSize = size, dynamic = true }; }
-        public static string[] GetOSInstalledFontNames() { return new string[0]; }
         public Material material { get; set; }
-        public string[] fontNames { get; set; } = new string[0];
-        public bool dynamic { get; private set; }
         public int fontSize { get; private set; } = 14;
-        public int ascent { get { return fontSize; } }
-        public int lineHeight { get { return fontSize + 2; } }
         public bool HasCharacter(char c) { return true; }
         public void RequestCharactersInTexture(string characters) { }
         public void RequestCharactersInTexture(string characters, int size) { }
@@ -37,31 +31,19 @@ namespace UnityEngine
         public int samples { get; private set; }
         public int channels { get; private set; } = 1;
         public int frequency { get; private set; } = 44100;
-        public bool preloadAudioData { get { return true; } }
-        public bool loadInBackground { get { return false; } }
-        public AudioDataLoadState loadState { get; private set; } = AudioDataLoadState.Loaded;
-        public bool LoadAudioData() { loadState = AudioDataLoadState.Loaded; return true; }
-        public bool UnloadAudioData() { loadState = AudioDataLoadState.Unloaded; return true; }
-        public bool GetData(float[] data, int offsetSamples) { System.Array.Clear(data, 0, data.Length); return true; }
         public bool SetData(float[] data, int offsetSamples) { return true; }
     }
 
     public class Motion : Object
     {
         public Motion() { }
-        public bool isLooping { get; set; }
         public virtual float averageDuration { get { return 0f; } }
     }
 
     public sealed class AnimationEvent
     {
         public AnimationEvent() { }
-        public string functionName;
         public float time;
-        public float floatParameter;
-        public int intParameter;
-        public string stringParameter;
-        public Object objectReferenceParameter;
     }
 
     public sealed class AnimationClip : Motion
@@ -82,13 +64,10 @@ namespace UnityEngine
             get { return clipEvents.ToArray(); }
             set { clipEvents.Clear(); if (value != null) clipEvents.AddRange(value); }
         }
-        public void AddEvent(AnimationEvent evt) { clipEvents.Add(evt); }
-        public void SampleAnimation(GameObject go, float time) { }
     }
 
     public class RuntimeAnimatorController : Object
     {
         public RuntimeAnimatorController() { }
-        public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
     }
 }

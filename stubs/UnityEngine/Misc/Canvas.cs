@@ -6,22 +6,17 @@ namespace UnityEngine
 
     public sealed class Canvas : Behaviour
     {
-        public static void ForceUpdateCanvases() { }
         public static Material GetDefaultCanvasMaterial() { return defaultMaterial ?? (defaultMaterial = new Material(Shader.Find("UI/Default")) { name = "Default UI Material" }); }
         static Material defaultMaterial;
 
         public RenderMode renderMode { get; set; } = RenderMode.ScreenSpaceOverlay;
         public Camera worldCamera { get; set; }
-        public float planeDistance { get; set; } = 100f;
         public bool overrideSorting { get; set; }
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";
         public int sortingLayerID { get; set; }
-        public int renderOrder { get { return sortingOrder; } }
         public float scaleFactor { get; set; } = 1f;
         public float referencePixelsPerUnit { get; set; } = 100f;
-        public bool pixelPerfect { get; set; }
-        public bool overridePixelPerfect { get; set; }
         public int targetDisplay { get; set; }
         public bool isRootCanvas
         {
@@ -60,27 +55,8 @@ namespace UnityEngine
     public sealed class CanvasRenderer : Component
     {
         Color color = Color.white;
-        public bool cull { get; set; }
-        public bool cullTransparentMesh { get; set; }
-        public bool hasPopInstruction { get; set; }
-        public int materialCount { get; set; }
-        public int absoluteDepth { get { return 0; } }
-        public bool hasMoved { get { return false; } }
         public void SetColor(Color c) { color = c; }
         public Color GetColor() { return color; }
-        public void SetAlpha(float alpha) { color = new Color(color.r, color.g, color.b, alpha); }
-        public float GetAlpha() { return color.a; }
-        public float GetInheritedAlpha()
-        {
-            float a = color.a;
-            for (var t = transform; t != null; t = t.parent)
-            {
-                var g = t.GetComponent<CanvasGroup>();
-                if (g != null && g.enabled) { a *= g.alpha; if (g.ignoreParentGroups) break; }
-            }
-            return a;
-        }
-        public void SetMaterial(Material material, int index) { }
         public void SetTexture(Texture texture) { }
         public void Clear() { }
     }

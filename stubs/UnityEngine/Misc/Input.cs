@@ -15,18 +15,11 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 rawPosition { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
-        public float pressure { get; set; }
-        public float maximumPossiblePressure { get; set; }
         public TouchType type { get; set; }
         public float radius { get; set; }
-        public float radiusVariance { get; set; }
     }
 
     public enum KeyCode
@@ -67,7 +60,6 @@ namespace UnityEngine
         static readonly Dictionary<KeyCode, Button> keys = new Dictionary<KeyCode, Button>();
         static Touch[] touchList = new Touch[0];
         static string typed = "";
-        static int typedFrame = -1;
 
         // The frame in which an event set now is seen.
         static int EventFrame { get { return Engine.InFrame ? Time.frameCount : Time.frameCount + 1; } }
@@ -94,8 +86,6 @@ namespace UnityEngine
         }
         /// <summary>Stand-in only: the touches there are now (none by default).</summary>
         public static void SetTouches(params Touch[] touches) { touchList = touches == null ? new Touch[0] : (Touch[])touches.Clone(); }
-        /// <summary>Stand-in only: text typed this frame (inputString).</summary>
-        public static void SetInputString(string text) { typed = text ?? ""; typedFrame = EventFrame; }
 
         static bool Held(Dictionary<int, Button> d, int k) { return d.TryGetValue(k, out var b) && b.held; }
         static bool Down(Button b) { return b != null && b.downFrame == Time.frameCount; }
@@ -125,10 +115,6 @@ namespace UnityEngine
         }
 
         public static bool GetButton(string buttonName) { return false; }
-        public static bool GetButtonDown(string buttonName) { return false; }
-        public static bool GetButtonUp(string buttonName) { return false; }
-        public static float GetAxis(string axisName) { return 0f; }
-        public static float GetAxisRaw(string axisName) { return 0f; }
 
         public static bool anyKey
         {
@@ -148,30 +134,12 @@ namespace UnityEngine
                 return false;
             }
         }
-        public static string inputString { get { return typedFrame == Time.frameCount ? typed : ""; } }
 
         /// <summary>Settable here (stand-in): where the host says the pointer is, in screen pixels.</summary>
         public static Vector3 mousePosition { get; set; }
-        public static Vector2 mouseScrollDelta { get; set; }
-        public static bool mousePresent { get { return true; } }
         /// <summary>Settable here (stand-in); Unknown unless the host sets it.</summary>
         public static DeviceOrientation deviceOrientation { get; set; } = DeviceOrientation.Unknown;
-        public static Vector3 acceleration { get; set; }
-        public static int touchCount { get { return touchList.Length; } }
         public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
-        public static Touch GetTouch(int index)
-        {
-            if (index < 0 || index >= touchList.Length) throw new ArgumentException("Index out of bounds.");
-            return touchList[index];
-        }
-        public static bool touchSupported { get { return false; } }
-        public static bool multiTouchEnabled { get; set; } = true;
-        public static bool simulateMouseWithTouches { get; set; } = true;
-        public static bool stylusTouchSupported { get { return false; } }
-        public static bool touchPressureSupported { get { return false; } }
-        public static IMECompositionMode imeCompositionMode { get; set; }
-        public static string compositionString { get { return ""; } }
-        public static Vector2 compositionCursorPos { get; set; }
 
         public static void ResetInputAxes()
         {

@@ -31,17 +31,6 @@ namespace UnityEngine
             for (int i = 0; i < layers.Length; i++) if (layers[i] != null && layers[i] == layerName) return i;
             return -1;
         }
-        public static string LayerToName(int layer) { return layer >= 0 && layer < 32 ? layers[layer] ?? "" : ""; }
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (var n in layerNames)
-            {
-                int l = NameToLayer(n);
-                if (l != -1) mask |= 1 << l;
-            }
-            return mask;
-        }
         public override string ToString() { return m_Mask.ToString(); }
     }
 }

@@ -25,19 +25,8 @@ namespace UnityEngine
         }
 
         public static int globalMaximumLOD { get; set; } = int.MaxValue;
-        public int maximumLOD { get; set; } = int.MaxValue;
-        public bool isSupported { get { return true; } }
         public int renderQueue { get; set; } = 2000;
 
-        public static int PropertyToID(string name)
-        {
-            if (name == null) throw new ArgumentNullException(nameof(name));
-            lock (ids)
-            {
-                if (!ids.TryGetValue(name, out int id)) ids[name] = id = ids.Count + 1;
-                return id;
-            }
-        }
         internal static string NameOf(int id)
         {
             lock (ids) foreach (var p in ids) if (p.Value == id) return p.Key;
@@ -49,16 +38,6 @@ namespace UnityEngine
         public static bool IsKeywordEnabled(string keyword) { return globalKeywords.Contains(keyword); }
         public static void SetGlobalFloat(string name, float value) { globals[name] = value; }
         public static void SetGlobalFloat(int nameID, float value) { globals[NameOf(nameID)] = value; }
-        public static void SetGlobalInt(string name, int value) { globals[name] = (float)value; }
-        public static void SetGlobalColor(string name, Color value) { globals[name] = value; }
-        public static void SetGlobalVector(string name, Vector4 value) { globals[name] = value; }
-        public static void SetGlobalTexture(string name, Texture value) { globals[name] = value; }
-        public static float GetGlobalFloat(string name) { return globals.TryGetValue(name, out var v) && v is float f ? f : 0f; }
-        public static int GetGlobalInt(string name) { return (int)GetGlobalFloat(name); }
-        public static Color GetGlobalColor(string name) { return globals.TryGetValue(name, out var v) && v is Color c ? c : Color.clear; }
-        public static Vector4 GetGlobalVector(string name) { return globals.TryGetValue(name, out var v) && v is Vector4 c ? c : Vector4.zero; }
-        public static Texture GetGlobalTexture(string name) { return globals.TryGetValue(name, out var v) ? v as Texture : null; }
-        public static void WarmupAllShaders() { }
     }
 
     public class Material : Object
@@ -80,13 +59,9 @@ namespace UnityEngine
 
         public Shader shader { get; set; }
         public int renderQueue { get; set; } = -1;
-        public bool enableInstancing { get; set; }
-        public int passCount { get { return 1; } }
 
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-        public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
-        public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
 
         public string[] shaderKeywords
         {
@@ -122,19 +97,8 @@ namespace UnityEngine
         public void SetTexture(int nameID, Texture value) { SetTexture(Shader.NameOf(nameID), value); }
         public Texture GetTexture(string name) { return props.TryGetValue(name, out var v) ? v as Texture : null; }
         public Texture GetTexture(int nameID) { return GetTexture(Shader.NameOf(nameID)); }
-        public void SetTextureOffset(string name, Vector2 value) { props[name + "_ST.offset"] = value; }
-        public Vector2 GetTextureOffset(string name) { return Get(name + "_ST.offset", Vector2.zero); }
-        public void SetTextureScale(string name, Vector2 value) { props[name + "_ST.scale"] = value; }
-        public Vector2 GetTextureScale(string name) { return Get(name + "_ST.scale", Vector2.one); }
-        public void SetFloatArray(string name, float[] values) { props[name] = (float[])values.Clone(); }
-        public void SetColorArray(string name, Color[] values) { props[name] = (Color[])values.Clone(); }
-        public void SetVectorArray(string name, Vector4[] values) { props[name] = (Vector4[])values.Clone(); }
-        public void SetMatrix(string name, Matrix4x4 value) { props[name] = value; }
-        public Matrix4x4 GetMatrix(string name) { return Get(name, Matrix4x4.identity); }
-        public void SetOverrideTag(string tag, string val) { props["tag:" + tag] = val; }
         public string GetTag(string tag, bool searchFallbacks) { return Get<string>("tag:" + tag, ""); }
         public string GetTag(string tag, bool searchFallbacks, string defaultValue) { return Get("tag:" + tag, defaultValue); }
-        public bool SetPass(int pass) { return true; }
 
         public void CopyPropertiesFromMaterial(Material mat)
         {

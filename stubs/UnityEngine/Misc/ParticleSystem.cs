@@ -49,24 +49,8 @@ namespace UnityEngine
             internal MainModule(ParticleSystem ps) { this.ps = ps; }
             public float duration { get { return ps.m_Duration; } set { ps.m_Duration = value; } }
             public bool loop { get { return ps.m_Loop; } set { ps.m_Loop = value; ps.Reschedule(); } }
-            public bool prewarm { get { return ps.m_Prewarm; } set { ps.m_Prewarm = value; } }
-            public bool playOnAwake { get { return ps.m_PlayOnAwake; } set { ps.m_PlayOnAwake = value; } }
-            public MinMaxCurve startDelay { get { return ps.m_StartDelay; } set { ps.m_StartDelay = value; } }
-            public float startDelayMultiplier { get { return ps.m_StartDelay.constant; } set { ps.m_StartDelay.constant = value; } }
             public MinMaxCurve startLifetime { get { return ps.m_StartLifetime; } set { ps.m_StartLifetime = value; } }
-            public float startLifetimeMultiplier { get { return ps.m_StartLifetime.constant; } set { ps.m_StartLifetime.constant = value; } }
-            public MinMaxCurve startSpeed { get { return ps.m_StartSpeed; } set { ps.m_StartSpeed = value; } }
-            public float startSpeedMultiplier { get { return ps.m_StartSpeed.constant; } set { ps.m_StartSpeed.constant = value; } }
-            public MinMaxCurve startSize { get { return ps.m_StartSize; } set { ps.m_StartSize = value; } }
-            public float startSizeMultiplier { get { return ps.m_StartSize.constant; } set { ps.m_StartSize.constant = value; } }
             public MinMaxCurve startRotation { get { return ps.m_StartRotation; } set { ps.m_StartRotation = value; } }
-            public MinMaxGradient startColor { get { return ps.m_StartColor; } set { ps.m_StartColor = value; } }
-            public MinMaxCurve gravityModifier { get { return ps.m_Gravity; } set { ps.m_Gravity = value; } }
-            public float simulationSpeed { get { return ps.m_SimulationSpeed; } set { ps.m_SimulationSpeed = value; } }
-            public bool useUnscaledTime { get { return ps.m_UnscaledTime; } set { ps.m_UnscaledTime = value; } }
-            public ParticleSystemSimulationSpace simulationSpace { get { return ps.m_SimulationSpace; } set { ps.m_SimulationSpace = value; } }
-            public ParticleSystemScalingMode scalingMode { get { return ps.m_ScalingMode; } set { ps.m_ScalingMode = value; } }
-            public int maxParticles { get { return ps.m_MaxParticles; } set { ps.m_MaxParticles = value; } }
             public ParticleSystemStopAction stopAction { get { return ps.m_StopAction; } set { ps.m_StopAction = value; ps.Reschedule(); } }
         }
 
@@ -76,10 +60,6 @@ namespace UnityEngine
             internal EmissionModule(ParticleSystem ps) { this.ps = ps; }
             public bool enabled { get { return ps.m_EmissionEnabled; } set { ps.m_EmissionEnabled = value; } }
             public MinMaxCurve rateOverTime { get { return ps.m_RateOverTime; } set { ps.m_RateOverTime = value; } }
-            public float rateOverTimeMultiplier { get { return ps.m_RateOverTime.constant; } set { ps.m_RateOverTime.constant = value; } }
-            public MinMaxCurve rateOverDistance { get { return ps.m_RateOverDistance; } set { ps.m_RateOverDistance = value; } }
-            public float rateOverDistanceMultiplier { get { return ps.m_RateOverDistance.constant; } set { ps.m_RateOverDistance.constant = value; } }
-            public int burstCount { get { return 0; } set { } }
         }
 
         // Settings (Unity's defaults for a new system).
@@ -135,7 +115,6 @@ namespace UnityEngine
         public bool isEmitting { get { return Current == Run.Playing && m_EmissionEnabled; } }
         public bool isStopped { get { return Current == Run.Stopped; } }
         public bool isPaused { get { return Current == Run.Paused; } }
-        public int particleCount { get { var r = Current; return r == Run.Playing || r == Run.Paused || r == Run.Stopping ? 1 : 0; } }
         public float time
         {
             get
@@ -149,8 +128,6 @@ namespace UnityEngine
             set { playStart = Now - m_StartDelay.constant - value; }
         }
         public float totalTime { get { return Math.Max(0f, Now - playStart); } }
-        public bool useAutoRandomSeed { get; set; } = true;
-        public uint randomSeed { get; set; }
 
         ParticleSystem[] Targets(bool withChildren)
         {
@@ -209,7 +186,6 @@ namespace UnityEngine
             }
         }
 
-        public void Emit(int count) { if (count > 0 && Current == Run.Stopped) { run = Run.Stopping; stopAt = Now; Reschedule(); } }
         public bool IsAlive() { return IsAlive(true); }
         public bool IsAlive(bool withChildren)
         {

@@ -14,12 +14,9 @@ namespace UnityEngine
         bool instanced { get { return instancedFor == GetInstanceID(); } set { instancedFor = value ? GetInstanceID() : 0; } }
 
         public bool enabled { get; set; } = true;
-        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";
         public int sortingLayerID { get; set; }
-        public int rendererPriority { get; set; }
-        public bool receiveShadows { get; set; } = true;
         public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
         public Material sharedMaterial
@@ -68,11 +65,7 @@ namespace UnityEngine
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
-        public SpriteDrawMode drawMode { get; set; }
         public Vector2 size { get; set; } = Vector2.one;
-        public SpriteMaskInteraction maskInteraction { get; set; }
     }
 
     public sealed class MeshRenderer : Renderer { }

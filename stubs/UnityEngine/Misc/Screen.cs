@@ -15,8 +15,6 @@ namespace UnityEngine
 
     public static class SleepTimeout
     {
-        public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 
     public static class Screen
@@ -25,7 +23,6 @@ namespace UnityEngine
 
         public static int width { get { return w; } }
         public static int height { get { return h; } }
-        public static float dpi { get; set; } = 96f;
         public static bool fullScreen { get; set; } = true;
         public static FullScreenMode fullScreenMode { get; set; } = FullScreenMode.FullScreenWindow;
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
@@ -33,11 +30,8 @@ namespace UnityEngine
         public static bool autorotateToPortraitUpsideDown { get; set; } = true;
         public static bool autorotateToLandscapeLeft { get; set; } = true;
         public static bool autorotateToLandscapeRight { get; set; } = true;
-        public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
         public static Resolution currentResolution { get { return new Resolution { width = w, height = h, refreshRate = 60 }; } }
-        public static Resolution[] resolutions { get { return new[] { currentResolution }; } }
         public static Rect safeArea { get { return new Rect(0f, 0f, w, h); } }
-        public static Rect[] cutouts { get { return new Rect[0]; } }
 
         public static void SetResolution(int width, int height, bool fullscreen) { SetResolution(width, height, fullscreen, 0); }
         public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate)

@@ -35,15 +35,11 @@ namespace UnityEngine
         }
 
         public Texture2D texture { get; private set; }
-        public Texture2D associatedAlphaSplitTexture { get { return null; } }
         public Rect rect { get; private set; }
-        public Rect textureRect { get { return rect; } }
-        public Vector2 textureRectOffset { get { return Vector2.zero; } }
         public Vector2 pivot { get; private set; }
         public float pixelsPerUnit { get; private set; }
         public Vector4 border { get; private set; }
         public bool packed { get { return false; } }
-        public SpritePackingMode packingMode { get { return SpritePackingMode.Rectangle; } }
         public Bounds bounds
         {
             get

@@ -14,12 +14,9 @@ namespace UnityEngine
         public Font font { get; set; }
         public int fontSize { get; set; }
         public FontStyle fontStyle { get; set; }
-        public float offsetZ { get; set; }
         public TextAlignment alignment { get; set; }
         public TextAnchor anchor { get; set; }
-        public float characterSize { get; set; } = 1f;
         public float lineSpacing { get; set; } = 1f;
-        public float tabSize { get; set; } = 4f;
         public bool richText { get; set; } = true;
         public Color color { get; set; } = Color.white;
     }

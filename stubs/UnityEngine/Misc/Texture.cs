@@ -21,11 +21,7 @@ namespace UnityEngine
         public Texture() { }
         public virtual int width { get; set; } = 100;
         public virtual int height { get; set; } = 100;
-        public Vector2 texelSize { get { return new Vector2(1f / width, 1f / height); } }
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
         public TextureWrapMode wrapMode { get; set; } = TextureWrapMode.Repeat;
-        public int anisoLevel { get; set; } = 1;
-        public float mipMapBias { get; set; }
         public int mipmapCount { get; protected set; } = 1;
         public bool isReadable { get; protected set; } = true;
         public static int masterTextureLimit { get; set; }
@@ -49,7 +45,6 @@ namespace UnityEngine
 
         public TextureFormat format { get; private set; }
         public static Texture2D whiteTexture { get { return Filled("UnityWhite", new Color32(255, 255, 255, 255)); } }
-        public static Texture2D blackTexture { get { return Filled("UnityBlack", new Color32(0, 0, 0, 255)); } }
         static Texture2D Filled(string name, Color32 c)
         {
             var t = new Texture2D(4, 4) { name = name };
@@ -71,22 +66,7 @@ namespace UnityEngine
             return y * width + x;
         }
 
-        public Color GetPixel(int x, int y) { return width * height == 0 ? Color.clear : (Color)Pixels()[Index(x, y)]; }
         public void SetPixel(int x, int y, Color color) { if (width * height > 0) Pixels()[Index(x, y)] = color; }
-        public Color GetPixelBilinear(float u, float v) { return GetPixel((int)(u * width), (int)(v * height)); }
-        public Color[] GetPixels()
-        {
-            var src = Pixels();
-            var r = new Color[src.Length];
-            for (int i = 0; i < src.Length; i++) r[i] = src[i];
-            return r;
-        }
-        public void SetPixels(Color[] colors)
-        {
-            var dst = Pixels();
-            for (int i = 0; i < dst.Length && i < colors.Length; i++) dst[i] = colors[i];
-        }
-        public Color32[] GetPixels32() { return (Color32[])Pixels().Clone(); }
         public void SetPixels32(Color32[] colors)
         {
             var dst = Pixels();

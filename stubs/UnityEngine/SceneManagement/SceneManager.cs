@@ -13,8 +13,6 @@ namespace UnityEngine.SceneManagement
     {
         public string name { get; internal set; }
         public string path { get { return "Assets/Scenes/" + name + ".unity"; } }
-        public bool isLoaded { get { return name != null; } }
-        public int buildIndex { get; internal set; }
         public bool IsValid() { return name != null; }
     }
 
@@ -44,7 +42,6 @@ namespace UnityEngine.SceneManagement
         public static event Action<Scene> sceneUnloaded;
         public static event Action<Scene, Scene> activeSceneChanged;
 
-        public static int sceneCount { get { return active.name == null ? 0 : 1; } }
         public static Scene GetActiveScene() { return active; }
 
         static string NameOf(string scene) { return System.IO.Path.GetFileNameWithoutExtension(scene); }

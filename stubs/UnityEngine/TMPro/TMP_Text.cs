@@ -28,10 +28,8 @@ namespace TMPro
     public class TMP_FontAsset : UnityEngine.Object
     {
         public TMP_FontAsset() { }
-        public Font sourceFontFile { get; set; }
         public Material material { get; set; }
         public bool HasCharacter(char character) { return true; }
-        public bool HasCharacters(string text) { return true; }
     }
 
     public abstract class TMP_Text : MaskableGraphic
@@ -40,31 +38,12 @@ namespace TMPro
 
         public virtual string text { get { return m_text; } set { m_text = value ?? ""; } }
         public TMP_FontAsset font { get; set; }
-        public virtual Material fontSharedMaterial { get; set; }
         public float fontSize { get; set; } = 36f;
-        public float fontSizeMin { get; set; } = 18f;
-        public float fontSizeMax { get; set; } = 72f;
-        public bool enableAutoSizing { get; set; }
         public FontStyles fontStyle { get; set; } = FontStyles.Normal;
         public TextAlignmentOptions alignment { get; set; } = TextAlignmentOptions.TopLeft;
         public bool richText { get; set; } = true;
-        public bool enableWordWrapping { get; set; } = true;
-        public TextOverflowModes overflowMode { get; set; } = TextOverflowModes.Overflow;
-        public float characterSpacing { get; set; }
-        public float wordSpacing { get; set; }
         public float lineSpacing { get; set; }
-        public float paragraphSpacing { get; set; }
-        public Vector4 margin { get; set; }
-        public int maxVisibleCharacters { get; set; } = 99999;
-        public int maxVisibleWords { get; set; } = 99999;
-        public int maxVisibleLines { get; set; } = 99999;
-        public bool isRightToLeftText { get; set; }
-        public bool parseCtrlCharacters { get; set; } = true;
-        public Color32 faceColor { get; set; } = new Color32(255, 255, 255, 255);
-        public Color32 outlineColor { get; set; } = new Color32(0, 0, 0, 255);
-        public float outlineWidth { get; set; }
         public float alpha { get { return color.a; } set { var c = color; c.a = value; color = c; } }
-        public bool havePropertiesChanged { get; set; }
 
         // Estimates: each character half the font size wide, lines from '\n'.
         public virtual float preferredWidth
@@ -77,8 +56,6 @@ namespace TMPro
             }
         }
         public virtual float preferredHeight { get { return m_text.Split('\n').Length * fontSize * 1.2f; } }
-        public virtual float renderedWidth { get { return preferredWidth; } }
-        public virtual float renderedHeight { get { return preferredHeight; } }
         public Vector2 GetPreferredValues() { return new Vector2(preferredWidth, preferredHeight); }
         public Vector2 GetPreferredValues(string text)
         {
@@ -86,7 +63,6 @@ namespace TMPro
             m_text = text ?? "";
             try { return GetPreferredValues(); } finally { m_text = old; }
         }
-        public string GetParsedText() { return m_text; }
 
         public void SetText(string text) { this.text = text; }
         public void SetText(string text, bool syncTextInputBox) { this.text = text; }
@@ -122,8 +98,6 @@ namespace TMPro
 
         public void ForceMeshUpdate() { }
         public void ForceMeshUpdate(bool ignoreActiveState, bool forceTextReparsing = false) { }
-        public void UpdateMeshPadding() { }
-        public void ClearMesh() { }
     }
 
     public class TextMeshProUGUI : TMP_Text { }

@@ -21,25 +21,19 @@ namespace UnityEngine.UI
 
     public class Mask : UIBehaviour
     {
-        public bool showMaskGraphic { get; set; } = true;
         public Graphic graphic { get { return GetComponent<Graphic>(); } }
         public RectTransform rectTransform { get { return transform as RectTransform; } }
-        public virtual bool MaskEnabled() { return IsActive() && graphic != null; }
     }
 
     public class RectMask2D : UIBehaviour
     {
         public Vector4 padding { get; set; }
-        public Vector2Int softness { get; set; }
         public RectTransform rectTransform { get { return transform as RectTransform; } }
-        public Rect canvasRect { get { return rectTransform != null ? rectTransform.rect : default(Rect); } }
     }
 
     public class GraphicRaycaster : BaseRaycaster
     {
         public enum BlockingObjects { None = 0, TwoD = 1, ThreeD = 2, All = 3 }
-        public bool ignoreReversedGraphics { get; set; } = true;
-        public BlockingObjects blockingObjects { get; set; } = BlockingObjects.None;
         public override Camera eventCamera
         {
             get
@@ -56,15 +50,7 @@ namespace UnityEngine.UI
         public enum ScaleMode { ConstantPixelSize = 0, ScaleWithScreenSize = 1, ConstantPhysicalSize = 2 }
         public enum ScreenMatchMode { MatchWidthOrHeight = 0, Expand = 1, Shrink = 2 }
         public enum Unit { Centimeters = 0, Millimeters = 1, Inches = 2, Points = 3, Picas = 4 }
-        public ScaleMode uiScaleMode { get; set; } = ScaleMode.ConstantPixelSize;
         public float referencePixelsPerUnit { get; set; } = 100f;
         public float scaleFactor { get; set; } = 1f;
-        public Vector2 referenceResolution { get; set; } = new Vector2(800f, 600f);
-        public ScreenMatchMode screenMatchMode { get; set; } = ScreenMatchMode.MatchWidthOrHeight;
-        public float matchWidthOrHeight { get; set; }
-        public Unit physicalUnit { get; set; } = Unit.Points;
-        public float fallbackScreenDPI { get; set; } = 96f;
-        public float defaultSpriteDPI { get; set; } = 96f;
-        public float dynamicPixelsPerUnit { get; set; } = 1f;
     }
 }

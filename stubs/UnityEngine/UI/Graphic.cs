@@ -18,14 +18,12 @@ namespace UnityEngine.UI
 
         public virtual Color color { get { return m_Color; } set { m_Color = value; } }
         public virtual bool raycastTarget { get; set; } = true;
-        public Vector4 raycastPadding { get; set; }
         public virtual Material defaultMaterial { get { return defaultGraphicMaterial; } }
         public virtual Material material
         {
             get { return m_Material != null ? m_Material : defaultMaterial; }
             set { m_Material = value; }
         }
-        public virtual Material materialForRendering { get { return material; } }
         public virtual Texture mainTexture { get { return s_WhiteTexture2D; } }
         public int depth { get { return -1; } }
 
@@ -56,16 +54,10 @@ namespace UnityEngine.UI
         }
 
         public virtual void SetNativeSize() { }
-        public virtual void SetAllDirty() { }
-        public virtual void SetLayoutDirty() { }
-        public virtual void SetVerticesDirty() { }
-        public virtual void SetMaterialDirty() { }
         public virtual void Rebuild(CanvasUpdate update) { }
         public virtual void LayoutComplete() { }
         public virtual void GraphicUpdateComplete() { }
         public virtual bool Raycast(Vector2 sp, Camera eventCamera) { return isActiveAndEnabled && raycastTarget; }
-        public Vector2 PixelAdjustPoint(Vector2 point) { return point; }
-        public Rect GetPixelAdjustedRect() { return rectTransform.rect; }
 
         // The cross fades act at once: no time passes for a fade that nothing draws.
         public virtual void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha) { CrossFadeColor(targetColor, duration, ignoreTimeScale, useAlpha, true); }
@@ -74,18 +66,11 @@ namespace UnityEngine.UI
             var c = canvasRenderer.GetColor();
             canvasRenderer.SetColor(new Color(useRGB ? targetColor.r : c.r, useRGB ? targetColor.g : c.g, useRGB ? targetColor.b : c.b, useAlpha ? targetColor.a : c.a));
         }
-        public virtual void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { canvasRenderer.SetAlpha(alpha); }
     }
 
     public enum CanvasUpdate { Prelayout = 0, Layout = 1, PostLayout = 2, PreRender = 3, LatePreRender = 4, MaxUpdateValue = 5 }
 
     public abstract class MaskableGraphic : Graphic
     {
-        public bool maskable { get; set; } = true;
-        public bool isMaskingGraphic { get; set; }
-        public virtual void RecalculateClipping() { }
-        public virtual void RecalculateMasking() { }
-        public virtual void Cull(Rect clipRect, bool validRect) { }
-        public virtual void SetClipRect(Rect clipRect, bool validRect) { }
     }
 }

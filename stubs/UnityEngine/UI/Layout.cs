@@ -9,7 +9,6 @@ namespace UnityEngine.UI
     {
         RectOffset m_Padding = new RectOffset();
         public RectOffset padding { get { return m_Padding; } set { m_Padding = value ?? new RectOffset(); } }
-        public TextAnchor childAlignment { get; set; } = TextAnchor.UpperLeft;
         protected RectTransform rectTransform { get { return transform as RectTransform; } }
         public virtual float minWidth { get { return padding.horizontal; } }
         public virtual float preferredWidth { get { return padding.horizontal; } }
@@ -27,13 +26,6 @@ namespace UnityEngine.UI
     public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
     {
         public float spacing { get; set; }
-        public bool childForceExpandWidth { get; set; } = true;
-        public bool childForceExpandHeight { get; set; } = true;
-        public bool childControlWidth { get; set; } = true;
-        public bool childControlHeight { get; set; } = true;
-        public bool childScaleWidth { get; set; }
-        public bool childScaleHeight { get; set; }
-        public bool reverseArrangement { get; set; }
     }
 
     public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
@@ -48,26 +40,20 @@ namespace UnityEngine.UI
 
         int m_ConstraintCount = 2;
 
-        public Corner startCorner { get; set; } = Corner.UpperLeft;
         public Axis startAxis { get; set; } = Axis.Horizontal;
         public Vector2 cellSize { get; set; } = new Vector2(100f, 100f);
         public Vector2 spacing { get; set; } = Vector2.zero;
-        public Constraint constraint { get; set; } = Constraint.Flexible;
-        public int constraintCount { get { return m_ConstraintCount; } set { m_ConstraintCount = Mathf.Max(1, value); } }
     }
 
     public class ContentSizeFitter : UIBehaviour
     {
         public enum FitMode { Unconstrained = 0, MinSize = 1, PreferredSize = 2 }
-        public FitMode horizontalFit { get; set; } = FitMode.Unconstrained;
-        public FitMode verticalFit { get; set; } = FitMode.Unconstrained;
         public virtual void SetLayoutHorizontal() { }
         public virtual void SetLayoutVertical() { }
     }
 
     public class LayoutElement : UIBehaviour
     {
-        public virtual bool ignoreLayout { get; set; }
         public virtual float minWidth { get; set; } = -1f;
         public virtual float minHeight { get; set; } = -1f;
         public virtual float preferredWidth { get; set; } = -1f;
@@ -81,8 +67,6 @@ namespace UnityEngine.UI
 
     public class LayoutRebuilder
     {
-        public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { }
-        public static void MarkLayoutForRebuild(RectTransform rect) { }
         public Transform transform { get { return null; } }
     }
 }

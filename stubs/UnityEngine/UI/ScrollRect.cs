@@ -30,16 +30,8 @@ namespace UnityEngine.UI
         public RectTransform viewport { get; set; }
         public bool horizontal { get; set; } = true;
         public bool vertical { get; set; } = true;
-        public MovementType movementType { get; set; } = MovementType.Elastic;
-        public float elasticity { get; set; } = 0.1f;
-        public bool inertia { get; set; } = true;
-        public float decelerationRate { get; set; } = 0.135f;
         public float scrollSensitivity { get; set; } = 1f;
         public Vector2 velocity { get; set; }
-        public ScrollbarVisibility horizontalScrollbarVisibility { get; set; }
-        public ScrollbarVisibility verticalScrollbarVisibility { get; set; }
-        public float horizontalScrollbarSpacing { get; set; }
-        public float verticalScrollbarSpacing { get; set; }
 
         public ScrollRectEvent onValueChanged
         {
@@ -63,11 +55,6 @@ namespace UnityEngine.UI
             set { SetNormalized(new Vector2(m_Normalized.x, value)); }
         }
 
-        protected virtual void SetNormalizedPosition(float value, int axis)
-        {
-            SetNormalized(axis == 0 ? new Vector2(value, m_Normalized.y) : new Vector2(m_Normalized.x, value));
-        }
-
         void SetNormalized(Vector2 v)
         {
             if (v == m_Normalized) return;
@@ -75,7 +62,6 @@ namespace UnityEngine.UI
             onValueChanged.Invoke(v);
         }
 
-        public virtual void StopMovement() { velocity = Vector2.zero; }
         public virtual void Rebuild(CanvasUpdate executing) { }
         public virtual void LayoutComplete() { }
         public virtual void GraphicUpdateComplete() { }

@@ -40,20 +40,11 @@ namespace UnityEngine.UI
     [Serializable]
     public struct SpriteState
     {
-        public Sprite highlightedSprite { get; set; }
-        public Sprite pressedSprite { get; set; }
-        public Sprite selectedSprite { get; set; }
-        public Sprite disabledSprite { get; set; }
     }
 
     [Serializable]
     public class AnimationTriggers
     {
-        public string normalTrigger { get; set; } = "Normal";
-        public string highlightedTrigger { get; set; } = "Highlighted";
-        public string pressedTrigger { get; set; } = "Pressed";
-        public string selectedTrigger { get; set; } = "Selected";
-        public string disabledTrigger { get; set; } = "Disabled";
     }
 
     public class Selectable : UIBehaviour, IMoveHandler, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler, ISelectHandler, IDeselectHandler
@@ -61,17 +52,12 @@ namespace UnityEngine.UI
         public enum Transition { None = 0, ColorTint = 1, SpriteSwap = 2, Animation = 3 }
 
         static readonly List<Selectable> s_Selectables = new List<Selectable>();
-        public static Selectable[] allSelectablesArray { get { return s_Selectables.ToArray(); } }
-        public static int allSelectableCount { get { return s_Selectables.Count; } }
 
         bool m_Interactable = true;
         Graphic m_TargetGraphic;
         bool m_PointerInside, m_PointerDown, m_HasSelection;
 
-        public Transition transition { get; set; } = Transition.ColorTint;
         public ColorBlock colors { get; set; } = ColorBlock.defaultColorBlock;
-        public SpriteState spriteState { get; set; }
-        public AnimationTriggers animationTriggers { get; set; } = new AnimationTriggers();
 
         public bool interactable
         {
@@ -122,9 +108,6 @@ namespace UnityEngine.UI
             return true;
         }
 
-        protected bool IsHighlighted() { return IsActive() && IsInteractable() && m_PointerInside && !m_PointerDown; }
-        protected bool IsPressed() { return IsActive() && IsInteractable() && m_PointerDown; }
-
         /// <summary>Stand-in only: a click on the control by the host (see the file comment).</summary>
         public virtual void Press() { }
 
@@ -134,11 +117,6 @@ namespace UnityEngine.UI
             if (es == null || es.alreadySelecting) return;
             es.SetSelectedGameObject(gameObject);
         }
-
-        public virtual Selectable FindSelectableOnLeft() { return null; }
-        public virtual Selectable FindSelectableOnRight() { return null; }
-        public virtual Selectable FindSelectableOnUp() { return null; }
-        public virtual Selectable FindSelectableOnDown() { return null; }
 
         public virtual void OnMove(AxisEventData eventData) { }
         public virtual void OnPointerDown(PointerEventData eventData)
@@ -156,7 +134,6 @@ namespace UnityEngine.UI
         public virtual void OnPointerExit(PointerEventData eventData) { m_PointerInside = false; }
         public virtual void OnSelect(BaseEventData eventData) { m_HasSelection = true; }
         public virtual void OnDeselect(BaseEventData eventData) { m_HasSelection = false; }
-        protected bool hasSelection { get { return m_HasSelection; } }
 
         protected override void OnEnable()
         {

@@ -20,8 +20,6 @@ namespace UnityEngine.UI
         bool m_WholeNumbers;
         PerInstance<SliderEvent> m_OnValueChanged;
 
-        public RectTransform fillRect { get; set; }
-        public RectTransform handleRect { get; set; }
         public Direction direction { get; set; } = Direction.LeftToRight;
 
         public SliderEvent onValueChanged
@@ -64,6 +62,5 @@ namespace UnityEngine.UI
 
         public virtual void OnDrag(PointerEventData eventData) { }
         public virtual void OnInitializePotentialDrag(PointerEventData eventData) { eventData.useDragThreshold = false; }
-        public void SetDirection(Direction direction, bool includeRectLayouts) { this.direction = direction; }
     }
 }

@@ -11,14 +11,7 @@ namespace UnityEngine.UI
         public int fontSize { get; set; } = 14;
         public FontStyle fontStyle { get; set; } = FontStyle.Normal;
         public TextAnchor alignment { get; set; } = TextAnchor.UpperLeft;
-        public bool alignByGeometry { get; set; }
         public float lineSpacing { get; set; } = 1f;
-        public bool supportRichText { get; set; } = true;
-        public bool resizeTextForBestFit { get; set; }
-        public int resizeTextMinSize { get; set; } = 10;
-        public int resizeTextMaxSize { get; set; } = 40;
-        public HorizontalWrapMode horizontalOverflow { get; set; } = HorizontalWrapMode.Wrap;
-        public VerticalWrapMode verticalOverflow { get; set; } = VerticalWrapMode.Truncate;
         public float pixelsPerUnit { get { return 1f; } }
         public override Texture mainTexture { get { return font != null && font.material != null ? font.material.mainTexture : base.mainTexture; } }
 
@@ -37,7 +30,5 @@ namespace UnityEngine.UI
         public virtual float minHeight { get { return 0f; } }
         public virtual float flexibleWidth { get { return -1f; } }
         public virtual float flexibleHeight { get { return -1f; } }
-
-        public void FontTextureChanged() { }
     }
 }

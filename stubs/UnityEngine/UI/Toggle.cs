@@ -19,7 +19,6 @@ namespace UnityEngine.UI
         ToggleGroup m_Group;
         PerInstance<ToggleEvent> m_OnValueChanged;
 
-        public ToggleTransition toggleTransition { get; set; } = ToggleTransition.Fade;
         public Graphic graphic { get; set; }
 
         public ToggleEvent onValueChanged

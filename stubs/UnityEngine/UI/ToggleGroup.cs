@@ -69,20 +69,5 @@ namespace UnityEngine.UI
         internal bool AnyOtherToggleOn(Toggle toggle) { return m_Toggles.Any(t => t != null && t != toggle && t.isOn); }
         public IEnumerable<Toggle> ActiveToggles() { return m_Toggles.Where(t => t != null && t.isOn).ToArray(); }
         public Toggle GetFirstActiveToggle() { return ActiveToggles().FirstOrDefault(); }
-
-        public void SetAllTogglesOff(bool sendCallback = true)
-        {
-            bool old = allowSwitchOff;
-            allowSwitchOff = true;
-            try
-            {
-                foreach (var t in m_Toggles.ToArray())
-                {
-                    if (sendCallback) t.isOn = false;
-                    else t.SetIsOnWithoutNotify(false);
-                }
-            }
-            finally { allowSwitchOff = old; }
-        }
     }
 }

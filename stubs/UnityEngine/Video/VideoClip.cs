@@ -5,15 +5,10 @@ namespace UnityEngine.Video
     public sealed class VideoClip : Object
     {
         public VideoClip() { }
-        public string originalPath { get; set; } = "";
         public ulong frameCount { get; set; }
         public double frameRate { get; set; } = 30.0;
         public double length { get { return frameRate > 0 ? frameCount / frameRate : 0.0; } }
         public uint width { get; set; }
         public uint height { get; set; }
-        public uint pixelAspectRatioNumerator { get; set; } = 1;
-        public uint pixelAspectRatioDenominator { get; set; } = 1;
-        public bool sRGB { get; set; } = true;
-        public ushort audioTrackCount { get; set; }
     }
 }
