@@ -199,7 +199,8 @@ namespace Tests
             Click("hatch_main/anchor/toggles/toggle1");
             Assert.True(Find(T).activeSelf);
             Click("hatch_main/anchor/toggles/toggle2");
-            Assert.Equal("1", Label(S + "eggs/egg1/labNum"));
+            // The bag's new counts come after the merge's reply.
+            Assert.True(h.RunUntil(() => Label(S + "eggs/egg1/labNum") == "1"));
         }
 
         // ---- lucky wheel ----
