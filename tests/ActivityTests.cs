@@ -23,7 +23,8 @@ namespace Tests
         const string T = "hatch_main/anchor/hatchTab/";
 
         /// <summary>Logs player 10001 in as a guest by the login view's clicks and waits for the lobby.</summary>
-        static Harness LogIn(Action<User> setup = null, Action<State> state = null)
+        /// <summary>Logs in as a guest and runs until the lobby is up, or until the given condition holds.</summary>
+        static Harness LogIn(Action<User> setup = null, Action<State> state = null, Func<bool> until = null)
         {
             const string L = P + "login/";
             Me.ForceLogout();
@@ -31,8 +32,8 @@ namespace Tests
             var h = new Harness(s => { var u = s.Login("10001"); u.Exp = 100; setup?.Invoke(u); state?.Invoke(s); });
             h.Launch();
             Assert.True(h.LogInAsGuest());
-            Assert.True(h.RunUntil(() => Global.currentScene == "lobby" && GameObject.Find("Canvas/loading") == null
-                && HostInput.Find("Canvas/UI/lobby") != null));
+            Assert.True(h.RunUntil(until ?? (() => Global.currentScene == "lobby" && GameObject.Find("Canvas/loading") == null
+                && HostInput.Find("Canvas/UI/lobby") != null)));
             return h;
         }
 
@@ -85,9 +86,9 @@ namespace Tests
             Assert.Equal("1", Label("reward_5/anchor/bg/2/num"));
 
             Assert.False(Find(T + "pits/pit1/emptyPit").activeSelf);
-            Assert.Equal(19, HandlerPlayerProperty.inst.diamond);
+            // The wallet's new sums come after the reply.
+            Assert.True(h.RunUntil(() => HandlerPlayerProperty.inst.diamond == 19 && Me.HandlerGetGold() == 30000));
             Assert.Equal(Server(h, u => u.Gold), Me.HandlerGetGold());
-            Assert.Equal(30000, Me.HandlerGetGold());
             Assert.Equal(0, Server(h, u => u.Pits.Count));
         }
 
@@ -230,9 +231,9 @@ namespace Tests
         {
             using var h = LogIn(u => { u.WheelOpen = true; u.Conch = 70; u.Vip = 2; });
             OpenWheelFromTheShop(h);
+            Assert.True(h.RunUntil(() => Label(W + "wheel/ring1/slot0/text") == "130%"));
             Assert.Equal("60万", Label(W + "right/purchaseGold"));
             Assert.Equal("300%", Label(W + "right/multiple"));
-            Assert.Equal("130%", Label(W + "wheel/ring1/slot0/text"));
 
             Click(W + "bottom/btnBuy");
             Assert.Equal("是否花费60点券参与幸运转转转？", Box);
@@ -280,14 +281,15 @@ namespace Tests
         [Fact]
         public void AnOpenJackpotResultIsShownAgainAtLoginAndPaid()
         {
-            using var h = LogIn(u => { u.WheelOpen = true; u.WheelRound = 3; u.WheelIndex = 0; u.WheelBonus = 200; });
-            Assert.True(h.RunUntil(() => Find(W + "result") is GameObject r && r.activeSelf && Label(W + "result/buyMultiple") != ""));
+            // The result shows for eleven seconds, which may end before the lobby's loading does.
+            using var h = LogIn(u => { u.WheelOpen = true; u.WheelRound = 3; u.WheelIndex = 0; u.WheelBonus = 200; },
+                until: () => Find(W + "result") is GameObject r && r.activeSelf && Label(W + "result/buyMultiple") != "");
             Assert.Equal("300%", Label(W + "result/buyMultiple"));
             Assert.Equal("1,800,000", Label(W + "result/totleGold"));
             Assert.True(Find(W + "result/effectHigh").activeSelf);
-            Assert.True(h.RunUntil(() => ActivityLuckyWheelModel.activityStep == 0 && Server(h, u => u.WheelRound) == -1));
             Assert.True(h.RunUntil(() => Find("reward_5") != null));
             Assert.Equal("1800000", Label("reward_5/anchor/bg/1/num"));
+            Assert.True(h.RunUntil(() => ActivityLuckyWheelModel.activityStep == 0 && Server(h, u => u.WheelRound) == -1));
         }
 
         // ---- dole ----

@@ -77,7 +77,8 @@ namespace Tests
             ClickCertButton(h);
             Certify(h, "李小明", IdCard(DateTime.Today.AddYears(-12)));
             Assert.Equal(12, Me.authenAge);
-            Assert.Equal(5400, Certificate.leftTime);
+            // Verified: the lobby button counts down the half hour left to bind a phone.
+            Assert.True(h.RunUntil(() => Certificate.bindNumberleftTime == 1799));
 
             // An hour and a half of play today: the SDK's next check finds the limit reached.
             SdkAccounts.Update(Me.userId, r => r["dayStart"] = (long)r["dayStart"] - 5400);
@@ -111,7 +112,16 @@ namespace Tests
         public void RechargeLimitTipSendsTheUncertifiedPlayerToCertify()
         {
             using var h = new Harness(s => s.Login("10001").Exp = 100);
+            bool products = false, giftStore = false;
+            Action<object> onProducts = m => products = true;
+            Action<object[]> onGiftStore = a => giftStore = true;
+            NetCenter.Listen("game_u3d_prod_list", onProducts);
+            EventCenter.Listen("get_new_gift_store", onGiftStore);
             LogIn(h);
+            // The shop opens on the lists that the lobby asks for at login.
+            Assert.True(h.RunUntil(() => products && giftStore));
+            NetCenter.Ignore("game_u3d_prod_list", onProducts);
+            EventCenter.Ignore("get_new_gift_store", onGiftStore);
             Assert.True(HostInput.Click("Canvas/UI/lobby/gold"));
             h.Frames(1);
             Assert.True(HostInput.Click("Canvas/Popup/newer_shop/anchor/tabs/btn_coupon"));

@@ -298,8 +298,8 @@ namespace Tests
                 Input.ResetInputAxes();
             }
             Assert.Equal(1, response.reason);
-            h.Frames(2);
-            Assert.Equal(0, Bullets());
+            // Each refused shot is taken back as its answer comes.
+            Assert.True(Wait(h, () => Bullets() == 0));
         }
 
         [Fact]

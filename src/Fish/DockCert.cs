@@ -17,14 +17,22 @@ namespace Fish
 
         void OnEnable()
         {
-            EventCenter.Listen("certification_reward", Refresh);
+            EventCenter.Listen("certification_reward", OnEvtCertified);
             EventCenter.Listen("bind_phone_reward", Refresh);
         }
 
         void OnDisable()
         {
-            EventCenter.Ignore("certification_reward", Refresh);
+            EventCenter.Ignore("certification_reward", OnEvtCertified);
             EventCenter.Ignore("bind_phone_reward", Refresh);
+        }
+
+        /// <summary>Verified: a button still shown counts the phone-binding time down instead.</summary>
+        void OnEvtCertified(params object[] arr)
+        {
+            Refresh();
+            if (go != null)
+                go.GetComponent<CertificationButton>().ResetCount();
         }
 
         void Refresh(params object[] arr)
