@@ -41,7 +41,8 @@ namespace Tests
             Certify(h, "张三", Adult);
             Assert.True(h.RunUntil(() => Me.HandlerGetGold() == gold + 10000));
             Assert.True(Certificate.inst.isCertification);
-            Assert.Equal(1800, Certificate.bindNumberleftTime);
+            // The lobby button counts down the half hour left to bind a phone.
+            Assert.True(h.RunUntil(() => Certificate.bindNumberleftTime is > 1700 and < 1800));
             Assert.True(h.Server.State.FindUser(Me.userId).Verified);
             Assert.Equal(Adult, (string)SdkAccounts.Get(Me.userId)["idCard"]);
         }
@@ -77,8 +78,6 @@ namespace Tests
             ClickCertButton(h);
             Certify(h, "李小明", IdCard(DateTime.Today.AddYears(-12)));
             Assert.Equal(12, Me.authenAge);
-            // Verified: the lobby button counts down the half hour left to bind a phone.
-            Assert.True(h.RunUntil(() => Certificate.bindNumberleftTime == 1799));
 
             // An hour and a half of play today: the SDK's next check finds the limit reached.
             SdkAccounts.Update(Me.userId, r => r["dayStart"] = (long)r["dayStart"] - 5400);

@@ -51,12 +51,14 @@ namespace GameServer
             s.User.LoginDay = state.Today;
             Console.WriteLine("GameServer: socket: user " + s.User.UserId + " logged in");
             UserInfo(s);
+            // Before the game data, on which the client goes to the lobby: the lobby opens a
+            // pending wheel result only if it is known by then.
+            WheelPush(s);
             GameData(s);
             ItemList(s);
             RoomList(s);
             ModuleTips(s, "update");
             NewActivity(s);
-            WheelPush(s);
         }
 
         void UserInfo(Session s)
