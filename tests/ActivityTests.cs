@@ -72,7 +72,8 @@ namespace Tests
             Click(T + "eggs/egg1/egg");
             Assert.Equal("孵化时间:10分钟", Find("hatch_item_view/anchor/mature").GetComponent<TextMeshProUGUI>().text);
             Click("hatch_item_view/anchor/btnOk");
-            Assert.True(h.RunUntil(() => Label(T + "pits/pit1/emptyPit/labTime") == "00:10:00"));
+            // Ten minutes to hatch (the countdown may have ticked already).
+            Assert.True(h.RunUntil(() => Label(T + "pits/pit1/emptyPit/labTime") is "00:10:00" or "00:09:59" or "00:09:58"));
             Assert.Equal("0", Label(T + "eggs/egg1/labNum"));
 
             Click(T + "pits/pit1/emptyPit/btnAcc");
