@@ -275,6 +275,24 @@ namespace Tests
             Assert.Equal(0, Bullets());
         }
 
+        /// <summary>
+        /// The server names this client the host of a robot at the table (RobotModel, started with
+        /// the table view): that robot's shots are this client's to send; one hosted elsewhere is not.
+        /// </summary>
+        [Fact]
+        public void RobotsThisClientHostsAreItsOwn()
+        {
+            using var h = EnterRoom();
+            lock (h.Server.State.SyncRoot)
+            {
+                var session = h.Server.State.Online[Me.userId];
+                session.Send("game", "send_robot_info", new JObject { ["userId"] = 10999, ["robot_info"] = new JArray(new JObject { ["robot_id"] = 20002, ["seat_id"] = 3 }) });
+                session.Send("game", "send_robot_info", new JObject { ["userId"] = Me.userId, ["robot_info"] = new JArray(new JObject { ["robot_id"] = 20001, ["seat_id"] = 2 }) });
+            }
+            Assert.True(Wait(h, () => RobotModel.isMyRobot(20001)));
+            Assert.False(RobotModel.isMyRobot(20002));
+        }
+
         [Fact]
         public void ARefusedShotIsTakenBack()
         {

@@ -41,10 +41,13 @@ namespace Fish
         protected virtual void Awake()
         {
             inst = this;
+            // This client may host server robots at the table (they fire through this view).
+            RobotModel.Inst.Init();
         }
 
         protected virtual void OnDestroy()
         {
+            RobotModel.Inst.Release();
             if (inst == this)
                 inst = null;
         }
