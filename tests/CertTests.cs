@@ -216,7 +216,6 @@ namespace Tests
         /// <summary>Starts the program and signs in as this device's guest from the login view, to the lobby.</summary>
         static void LogIn(Harness h)
         {
-            const string V = "Canvas/Popup/login/";
             Me.ForceLogout();
             Certificate.inst = new Certificate();
             Certificate.bindNumberleftTime = 0;
@@ -224,11 +223,7 @@ namespace Tests
             Logic.enterRoomId = 0;
             RoomList.inst.autoQuickStart = false;
             h.Launch();
-            Assert.True(h.RunUntil(() => HostInput.Find(V + "PrivacyTip") != null));
-            HostInput.Click(V + "PrivacyTip/normal/btnAgree");
-            Assert.True(h.RunUntil(() => HostInput.Find(V + "LoginView/LoginButtons").activeSelf));
-            HostInput.Click(V + "privacy/toggle");
-            HostInput.Click(V + "LoginView/LoginButtons/btnRight");
+            Assert.True(h.LogInAsGuest());
             Assert.True(h.RunUntil(() => h.Logged("Scene loaded: lobby")));
             h.Frames(2);
         }

@@ -39,10 +39,7 @@ namespace Tests
             bool read = false;
             Res.SyncManifest(ok => read = ok);
             Assert.True(h.RunUntil(() => read));
-            Assert.True(HostInput.Click(Login + "PrivacyTip/normal/btnAgree"));
-            Assert.True(h.RunUntil(() => HostInput.Find(Login + "LoginView/LoginButtons").activeSelf));
-            Assert.True(HostInput.Click(Login + "privacy/toggle"));
-            Assert.True(HostInput.Click(Login + "LoginView/LoginButtons/btnRight"));
+            Assert.True(h.LogInAsGuest());
         }
 
         static bool InLobby() => Global.currentScene == "lobby" && HostInput.Find("Canvas/loading") == null;
