@@ -31,8 +31,8 @@ namespace Fish
             totalChip = Long(result, "totalChip");
             startPos = Int(result, "startPos");
             endPos = Int(result, "endPos");
-            rewardA = Items(result["rewardA"] as JArray);
-            rewardB = Items(result["rewardB"] as JArray);
+            rewardA = CommonItems(result, "rewardA");
+            rewardB = CommonItems(result, "rewardB");
             JArray path = result["ballCPath"] as JArray;
             if (path != null)
             {
@@ -44,22 +44,6 @@ namespace Fish
             ballCReward = Long(result, "ballCReward");
             ballCStart = Int(result, "ballCStart");
             ballCEnd = Int(result, "ballCEnd");
-        }
-
-        /// <summary>
-        /// [{"itemId":..,"itemCount":..}, ...] as items; null when the list is absent.
-        /// </summary>
-        List<MsgCommonItem> Items(JArray arr)
-        {
-            if (arr == null)
-                return null;
-            List<MsgCommonItem> items = new List<MsgCommonItem>();
-            for (int i = 0; i < arr.Count; i++)
-            {
-                JObject item = (JObject)arr[i];
-                items.Add(new MsgCommonItem(Int(item, "itemId"), Long(item, "itemCount")));
-            }
-            return items;
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 
 namespace Fish
@@ -23,6 +24,19 @@ namespace Fish
                 return null;
             JToken token = obj.GetValue(key);
             return token == null || token.Type == JTokenType.Null ? null : token;
+        }
+
+        /// <summary>
+        /// A list field [{"itemId":..,"itemCount":..}, ...] as items; null when the field is missing.
+        /// </summary>
+        public List<MsgCommonItem> CommonItems(JObject obj, string key)
+        {
+            if (!(Get(obj, key) is JArray arr))
+                return null;
+            List<MsgCommonItem> items = new List<MsgCommonItem>();
+            foreach (JObject item in arr)
+                items.Add(new MsgCommonItem(Int(item, "itemId"), Long(item, "itemCount")));
+            return items;
         }
 
         public int Int(JObject obj, string key)

@@ -28,15 +28,7 @@ namespace Fish
             weaponId = Int(result, "weaponId");
             gain = Long(result, "gain");
             // [{"itemId":101,"itemCount":5000}, ...]
-            JArray arr = result["items"] as JArray;
-            if (arr != null)
-            {
-                for (int i = 0; i < arr.Count; i++)
-                {
-                    JObject item = (JObject)arr[i];
-                    items.Add(new MsgCommonItem(Int(item, "itemId"), Long(item, "itemCount")));
-                }
-            }
+            items = CommonItems(result, "items") ?? items;
             rounds = Int(result, "rounds");
             awake_round = Int(result, "awake_round");
             max_rounds = Int(result, "max_rounds");

@@ -25,15 +25,7 @@ namespace Fish
             fishId = Int(result, "fishId");
             weaponId = Int(result, "weaponId");
             // [{"itemId":101,"itemCount":500}, ...]
-            JArray arr = result["items"] as JArray;
-            if (arr != null)
-            {
-                for (int i = 0; i < arr.Count; i++)
-                {
-                    JObject item = (JObject)arr[i];
-                    items.Add(new MsgCommonItem(Int(item, "itemId"), Long(item, "itemCount")));
-                }
-            }
+            items = CommonItems(result, "items") ?? items;
             dirx = Float(result, "dirx");
             diry = Float(result, "diry");
             boxId = Int(result, "boxId");

@@ -13,15 +13,7 @@ namespace Fish
             JObject result = (JObject)obj.GetValue("result");
             code = Int(result, "code");
             // [{"itemId":101,"itemCount":5000}, ...]
-            JArray arr = result["items"] as JArray;
-            if (arr != null)
-            {
-                for (int i = 0; i < arr.Count; i++)
-                {
-                    JObject item = (JObject)arr[i];
-                    items.Add(new MsgCommonItem(Int(item, "itemId"), Long(item, "itemCount")));
-                }
-            }
+            items = CommonItems(result, "items") ?? items;
         }
     }
 }

@@ -63,15 +63,7 @@ namespace Fish
             type = Int(result, "type");
             round = Int(result, "round");
             // [{"itemId":101,"itemCount":5000}, ...]
-            JArray arr = result["pirateItems"] as JArray;
-            if (arr != null)
-            {
-                for (int i = 0; i < arr.Count; i++)
-                {
-                    JObject item = (JObject)arr[i];
-                    pirateItems.Add(new MsgCommonItem(Int(item, "itemId"), Long(item, "itemCount")));
-                }
-            }
+            pirateItems = CommonItems(result, "pirateItems") ?? pirateItems;
         }
     }
 }

@@ -35,15 +35,7 @@ namespace Fish
             dirX = Float(result, "dirX");
             dirY = Float(result, "dirY");
             // [{"itemId":101,"itemCount":5000}, ...]
-            JArray arr = result["items"] as JArray;
-            if (arr != null)
-            {
-                for (int i = 0; i < arr.Count; i++)
-                {
-                    JObject item = (JObject)arr[i];
-                    items.Add(new MsgCommonItem(Int(item, "itemId"), Long(item, "itemCount")));
-                }
-            }
+            items = CommonItems(result, "items") ?? items;
             isPirate = Bool(result, "isPirate");
             isOver = Bool(result, "isOver");
             totalBlood = Long(result, "totalBlood");
@@ -53,15 +45,7 @@ namespace Fish
             hitTimes = Int(result, "hitTimes");
             type = Int(result, "type");
             round = Int(result, "round");
-            JArray pirateArr = result["pirateItems"] as JArray;
-            if (pirateArr != null)
-            {
-                for (int i = 0; i < pirateArr.Count; i++)
-                {
-                    JObject item = (JObject)pirateArr[i];
-                    pirateItems.Add(new MsgCommonItem(Int(item, "itemId"), Long(item, "itemCount")));
-                }
-            }
+            pirateItems = CommonItems(result, "pirateItems") ?? pirateItems;
         }
     }
 }

@@ -22,15 +22,7 @@ namespace Fish
             weaponId = Int(result, "weaponId");
             isCatched = Int(result, "isCatched");
             // [{"itemId":101,"itemCount":500}, ...]
-            JArray arr = result["items"] as JArray;
-            if (arr != null)
-            {
-                for (int i = 0; i < arr.Count; i++)
-                {
-                    JObject item = (JObject)arr[i];
-                    items.Add(new MsgCommonItem(Int(item, "itemId"), Long(item, "itemCount")));
-                }
-            }
+            items = CommonItems(result, "items") ?? items;
         }
     }
 }
