@@ -39,6 +39,20 @@ namespace Fish
             return items;
         }
 
+        /// <summary>
+        /// A list field [{"name":"user:chip","count":..}, ...] as gift items; null when the field
+        /// is missing.
+        /// </summary>
+        public List<MsgGiftItem> GiftItems(JObject obj, string key)
+        {
+            if (!(Get(obj, key) is JArray arr))
+                return null;
+            List<MsgGiftItem> items = new List<MsgGiftItem>();
+            foreach (JObject item in arr)
+                items.Add(new MsgGiftItem(Config.GetItemId(String(item, "name")), Long(item, "count")));
+            return items;
+        }
+
         public int Int(JObject obj, string key)
         {
             return Int(obj, key, 0);

@@ -15,15 +15,7 @@ namespace Fish
             code = Int(result, "code");
             userId = Int(result, "userId");
             // [{"name":"user:chip","count":1000}, ...]
-            JArray arr = result["rewards"] as JArray;
-            if (arr != null)
-            {
-                for (int i = 0; i < arr.Count; i++)
-                {
-                    JObject r = (JObject)arr[i];
-                    rewards.Add(new MsgGiftItem(Config.GetItemId(String(r, "name")), Long(r, "count")));
-                }
-            }
+            rewards = GiftItems(result, "rewards") ?? rewards;
         }
     }
 }

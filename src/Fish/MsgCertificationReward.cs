@@ -18,15 +18,7 @@ namespace Fish
             action = String(result, "action");
             code = Int(result, "code");
             // [{"name":"user:chip","count":1000}, ...]
-            JArray arr = result["giftItems"] as JArray;
-            if (arr != null)
-            {
-                for (int i = 0; i < arr.Count; i++)
-                {
-                    JObject r = (JObject)arr[i];
-                    giftItems.Add(new MsgGiftItem(Config.GetItemId(String(r, "name")), Long(r, "count")));
-                }
-            }
+            giftItems = GiftItems(result, "giftItems") ?? giftItems;
         }
     }
 }

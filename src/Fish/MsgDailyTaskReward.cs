@@ -28,15 +28,7 @@ namespace Fish
                 }
             }
             // [{"name":"user:chip","count":1000}, ...]
-            JArray arr = result["gifts"] as JArray;
-            if (arr != null)
-            {
-                for (int i = 0; i < arr.Count; i++)
-                {
-                    JObject r = (JObject)arr[i];
-                    gifts.Add(new MsgGiftItem(Config.GetItemId(String(r, "name")), Long(r, "count")));
-                }
-            }
+            gifts = GiftItems(result, "gifts") ?? gifts;
         }
     }
 }
