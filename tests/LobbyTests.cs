@@ -11,7 +11,6 @@ namespace Tests
     public class LobbyTests
     {
         const string Mode = "Canvas/UI/lobby_mode_new/list/";
-        const string Login = "Canvas/Popup/login/";
 
         /// <summary>The server's player 10001, the SDK's first guest on a fresh device, with a weapon of multiple 50.</summary>
         static Harness Player(long exp, long gold = 50000, string name = "tester")
@@ -33,12 +32,6 @@ namespace Tests
             Logic.enterRoomId = 0;
             RoomList.inst.autoQuickStart = false;
             h.Launch();
-            Assert.True(h.RunUntil(() => HostInput.Find(Login + "PrivacyTip") != null));
-            // This login does not pass the start view, the only place on the way that reads the
-            // CDN manifest (LoginUI.ShowStartView, as ScenePreload does): read it as they do.
-            bool read = false;
-            Res.SyncManifest(ok => read = ok);
-            Assert.True(h.RunUntil(() => read));
             Assert.True(h.LogInAsGuest());
         }
 
