@@ -557,6 +557,28 @@ namespace Tests
             Assert.True(Wait(h, () => GameObject.Find("Canvas/Popup/auto_fire_tip") != null));
         }
 
+        /// <summary>A shot that takes the player to the next level opens the level-up window
+        /// (LevelUpView, issue 16) with the new level; its button closes it.</summary>
+        [Fact]
+        public void LevelUpOpensItsWindowWithTheNewLevel()
+        {
+            using var h = EnterRoom(player: u => u.Exp = 999);
+            const string window = "Canvas/Popup/level_up";
+            try
+            {
+                Aim(new Vector2(0, Position.halfUIHeight - 10));
+                Input.SetMouseButton(0, true);
+                Assert.True(Wait(h, () => GameObject.Find(window) != null));
+            }
+            finally
+            {
+                Input.ResetInputAxes();
+            }
+            Assert.Equal("2", GameObject.Find(window + "/level").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.True(HostInput.Click(window + "/btn_close"));
+            Assert.True(Wait(h, () => GameObject.Find(window) == null));
+        }
+
         [Fact]
         public void GraphicsSettingsApplyOnTheirEvent()
         {
