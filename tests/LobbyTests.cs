@@ -12,8 +12,9 @@ namespace Tests
     {
         const string Mode = "Canvas/UI/lobby_mode_new/list/";
 
-        /// <summary>The server's player 10001, the SDK's first guest on a fresh device, with a weapon of multiple 50.</summary>
-        static Harness Player(long exp, long gold = 50000, string name = "tester")
+        /// <summary>The server's player 10001, the SDK's first guest on a fresh device, with a weapon of multiple 50
+        /// (unless more changes it).</summary>
+        static Harness Player(long exp, long gold = 50000, string name = "tester", System.Action<GameServer.User> more = null)
         {
             return new Harness(s =>
             {
@@ -22,6 +23,7 @@ namespace Tests
                 u.Exp = exp;
                 u.Gold = gold;
                 u.WeaponId = 2114;
+                more?.Invoke(u);
             });
         }
 
@@ -95,19 +97,27 @@ namespace Tests
             Assert.False(Game.playing);
         }
 
+        /// <summary>
+        /// Unlocking a room's weapon (2114 here) in a room opens the unlock box (UnlockFishRoomBox,
+        /// issue 16); its button leaves the table for the next room without the lobby.
+        /// </summary>
         [Fact]
-        public void UnlockBoxLeavesTheTableForTheNextRoomWithoutTheLobby()
+        public void UnlockingTheNextRoomsWeaponOpensTheBoxThatGoesThere()
         {
-            using var h = Player(exp: 120);
+            const string box = "Canvas/Popup/unlock_fish_room_box/anchor/";
+            using var h = Player(exp: 120, more: u => u.WeaponId = 2113);
             LogIn(h);
             Assert.True(h.RunUntil(InLobby));
             Assert.True(HostInput.Click(Mode + "room1"));
-            Assert.True(h.RunUntil(() => Game.playing && RoomOf(h) == 28001));
+            Assert.True(h.RunUntil(() => Game.playing && RoomOf(h) == 28001 && HostInput.Find("Canvas/RootUI/dock_game/bottom/2/btnWeaponUpgrade") != null));
+
+            Assert.True(HostInput.Click("Canvas/RootUI/dock_game/bottom/2/btnWeaponUpgrade"));
+            Assert.True(h.RunUntil(() => HostInput.Find(box + "btn_go") != null));
+            Assert.True(HostInput.Find(box + "times_300show").activeSelf);
+            Assert.False(HostInput.Find(box + "times_3000show").activeSelf);
 
             int lobbies = Count(h, "Scene loaded: lobby");
-            // Nothing in C# opens the box (its view is not in the first commit): its button's call.
-            new GameObject("unlock_fish_room_box").AddComponent<UnlockFishRoomBox>().Go2Room();
-
+            Assert.True(HostInput.Click(box + "btn_go"));
             Assert.True(h.RunUntil(() => RoomOf(h) == 28002));
             Assert.Equal("game", Global.currentScene);
             Assert.False(RoomList.inst.autoQuickStart);

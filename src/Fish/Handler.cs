@@ -2176,6 +2176,9 @@ namespace Fish
                 {
                     Weapon.inst.isShowForgeGuide = true;
                 }
+                // The weapons that unlock the next room (UnlockFishRoomBox.Init).
+                if (Me.weaponId == 2114 || Me.weaponId == 2127 || Me.weaponId == 2134)
+                    UIPopup.Load<UnlockFishRoomBox>("ui_game", "unlock_fish_room_box", true)?.Init(Me.weaponId);
                 // The gun multiple is reported to the SDK after the upgrade.
                 int gunVal = 1;
                 gunVal = Config.GetWeapon(Me.weaponId).multiple;
