@@ -2417,6 +2417,12 @@ namespace Fish
             NetCenter.Listen("egg_collect_get_hatch_rewards", OnMsgHatchGettHatchReward);
             NetCenter.Listen("egg_collect_destroy_position", OnMsgHatchDelPosition);
             NetCenter.Listen("egg_collect_egg_synthesize", OnMsgHatchSynthesize);
+            NetCenter.Listen("egg_collect_update_players", OnMsgHatchUpdatePlayers);
+        }
+
+        void OnMsgHatchUpdatePlayers(object obj)
+        {
+            Hatch.Instance.UpdateMysticalEggList((MsgHatchUpdatePlayers)obj);
         }
 
         void OnMsgHatchStaticInfo(object obj)

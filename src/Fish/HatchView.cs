@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Fish
@@ -5,7 +6,9 @@ namespace Fish
     /// <summary>
     /// Game overlay of the egg hatching: puts the egg entry (GameEffectEggDrop: eggs dropped by
     /// bosses fly into it, a tap opens the hatchery) on the table, and opens the hatch window when
-    /// the hatch state the tap asked for arrives (Hatch.isShowWindow).
+    /// the hatch state the tap asked for arrives (Hatch.isShowWindow). The mystical eggs of the
+    /// players who come to the table (hatch_update_players, entering) show over their seats, each
+    /// filling up as the pushes come (HatchMystical).
     /// </summary>
     public class HatchView : MonoBehaviour
     {
@@ -17,11 +20,13 @@ namespace Fish
         void OnEnable()
         {
             EventCenter.Listen("hatch_total_info", OnEvtTotalInfo);
+            EventCenter.Listen("hatch_update_players", OnEvtUpdatePlayers);
         }
 
         void OnDisable()
         {
             EventCenter.Ignore("hatch_total_info", OnEvtTotalInfo);
+            EventCenter.Ignore("hatch_update_players", OnEvtUpdatePlayers);
         }
 
         void OnEvtTotalInfo(params object[] arr)
@@ -30,6 +35,28 @@ namespace Fish
                 return;
             Hatch.Instance.isShowWindow = false;
             UIPopup.Load("ui_hatch", "hatch_main", true);
+        }
+
+        /// <summary>
+        /// Payload: entering, the eggs by user id.
+        /// </summary>
+        void OnEvtUpdatePlayers(params object[] arr)
+        {
+            if (!(bool)arr[0])
+                return;
+            foreach (var pair in (Dictionary<long, List<MysticalEgg>>)arr[1])
+            {
+                PlayerInfo player = Game.players.Get(pair.Key);
+                if (player == null)
+                    continue;
+                Vector2 seat = Position.GetSeatPositionUI(Position.GetRelativeSeat(player.seatId));
+                for (int i = 0; i < pair.Value.Count; i++)
+                {
+                    var egg = Asset.LoadPrefab<HatchMystical>(transform, "ui_hatch", "hatch_mystical", true);
+                    egg.transform.localPosition = seat + new Vector2(80 * i, 150);
+                    egg.SetData(pair.Value[i], pair.Key, i);
+                }
+            }
         }
     }
 }

@@ -123,6 +123,7 @@ namespace Fish
             { "egg_collect_get_hatch_rewards", typeof(MsgGetHatchReawrds) },
             { "egg_collect_destroy_position", typeof(MsgDelHatchPosition) },
             { "egg_collect_egg_synthesize", typeof(MsgEggSynthesize) },
+            { "egg_collect_update_players", typeof(MsgHatchUpdatePlayers) },
             { "game_data", typeof(MsgGameData) },
             { "led_prepareGrabEvlp", typeof(MsgLedData) },
             { "led_grabingEvlp", typeof(MsgLedData) },
