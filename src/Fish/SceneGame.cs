@@ -165,6 +165,8 @@ namespace Fish
 
             Asset.LoadPrefab(rootUI, "ui_player", "player", true);
             Asset.LoadPrefab(rootUI, "ui_dock", "dock_game", true);
+            // The competition entry: drops of the competition (show_competition_drop) fly to it.
+            Asset.LoadPrefab(rootUI, "ui_game", "competition_btn", true);
 
 
             // These overlays are added on every table_info event. A repeated event would add
