@@ -124,6 +124,26 @@ namespace Tests
             Assert.Equal(lobbies, Count(h, "Scene loaded: lobby"));
         }
 
+        /// <summary>
+        /// The lobby's share button opens the share window, whose button asks the server what to
+        /// share; the help dock opens the customer service, the VIP one from VIP 3 (issue 16).
+        /// </summary>
+        [Fact]
+        public void ShareAndHelpButtonsReachTheirHandlers()
+        {
+            using var h = Player(exp: 120, more: u => u.Vip = 3);
+            LogIn(h);
+            Assert.True(h.RunUntil(InLobby));
+            ShareMgr.inst.shareInfo = null;
+
+            Assert.True(HostInput.Click("Canvas/UI/lobby/btn_share"));
+            Assert.True(HostInput.Click("Canvas/Popup/share/anchor/btn_share"));
+            Assert.True(h.RunUntil(() => ShareMgr.inst.shareInfo != null));
+
+            Assert.True(HostInput.Click("Canvas/UI/dock_lobby/bottom/2/btnHelp"));
+            Assert.True(h.Logged("SDK: ShowElva 1 vip 3"));
+        }
+
         [Fact]
         public void NewPlayerGoesToTheGuide()
         {

@@ -4,12 +4,14 @@ using UnityEngine.UI;
 namespace Fish
 {
     /// <summary>
-    /// A room dock of the "ui_dock" bundle whose button press calls OnClick; the press is wired
-    /// when the dock shows.
+    /// A dock (a room dock of the "ui_dock" bundle unless named) whose button press calls OnClick;
+    /// the press is wired when the dock shows.
     /// </summary>
     public abstract class DockGameUIButton : Dock
     {
-        protected DockGameUIButton(string prefabName, Position pos, int order, bool visible) : base("ui_dock", prefabName, pos, order, visible) { }
+        protected DockGameUIButton(string prefabName, Position pos, int order, bool visible) : this("ui_dock", prefabName, pos, order, visible) { }
+
+        protected DockGameUIButton(string bundleName, string prefabName, Position pos, int order, bool visible) : base(bundleName, prefabName, pos, order, visible) { }
 
         public override void Show(Transform parent)
         {

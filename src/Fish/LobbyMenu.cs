@@ -59,5 +59,11 @@ namespace Fish
         {
             UIPopup.Load("ui_lobby", "daily_task", true);
         }
+
+        /// <summary>Customer service (the VIP service from VIP 3), as the lobby's help dock.</summary>
+        public void OnBtnHelp()
+        {
+            LuaUtils.GotoVIP();
+        }
     }
 }
