@@ -191,6 +191,22 @@ namespace Tests
             Assert.Equal(Config.GetWeapon(2137).multiple.ToString(), Text(forge + "cur_weapon"));
         }
 
+        /// <summary>The equip window's wing tab lists the game's wings (WingItem, issue 16), the held
+        /// ones unlocked; a press selects one.</summary>
+        [Fact]
+        public void WingTabListsTheWingsAndSelectsOne()
+        {
+            using var h = LogIn(u => u.Wings[3602] = 0);
+            OpenEquip(h);
+            Assert.True(HostInput.Click("Canvas/Popup/gun/anchor/tabs/btn_wing"));
+            var items = HostInput.Find("Canvas/Popup/gun/anchor/wing/list/content").GetComponentsInChildren<WingItem>();
+
+            Assert.Equal(3, items.Length);
+            Assert.Equal(new[] { true, false, true }, items.Select(i => i._lock.gameObject.activeSelf));
+            items[1].GetComponent<Button>().Press();
+            Assert.Equal(new[] { false, true, false }, items.Select(i => i._selectLight.gameObject.activeSelf));
+        }
+
         // ---- rules ----
 
         [Fact]

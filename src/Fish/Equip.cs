@@ -120,6 +120,9 @@ namespace Fish
             if (wing == null)
             {
                 wing = Asset.LoadPrefab(anchor.transform, "ui_lobby", "wing", true);
+                // One wing_item a wing the game shows.
+                foreach (int id in Wing.inst.GetAllWingIds())
+                    Asset.LoadPrefab<WingItem>(wing.transform.Find("list/content"), "ui_lobby", "wing_item").SetItemData(id);
             }
             else
             {
