@@ -97,6 +97,7 @@ namespace GameServer
                 laserSaleStatus = true, canChatWithFriends = true, isShowGrowUPFund = !u.GrowthFund,
                 lotteryFishNum = u.LotteryFish, lotteryPool = u.LotteryPool,
                 is_need_new_user_guide = u.Exp == 0 ? 1 : 0, isNeedNewUserGuide = u.Exp == 0,
+                userGuideStep = GuideMission(u),
                 newUser3GiftDays = (int)Math.Max(0, 3 - (state.Today - u.CreatedDay)),
             });
             Reply(s, "game", "data", new { gdata });

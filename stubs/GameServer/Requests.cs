@@ -29,6 +29,7 @@ namespace GameServer
             AddShop();
             AddActivity();
             AddPlay();
+            AddGuide();
         }
 
         void On(string key, Action<Session, JObject> handler) => table[key] = handler;
