@@ -325,7 +325,12 @@ namespace Fish
             Game.isFirstBullet = false;
             EventCenter.Trigger("rotate_battery", Me.userId, targetUI);
             AddBullet(Game.seatId, bulletId, me.cannonId, me.lockFishId, targetUI);
-            NetSender.Fire(bulletId, Position.Value2PercentUI(targetUI), me.lockFishId, Game.seatId);
+            SendFire(bulletId, targetUI, me.lockFishId);
+        }
+
+        protected virtual void SendFire(long bulletId, Vector2 targetUI, int lockFishId)
+        {
+            NetSender.Fire(bulletId, Position.Value2PercentUI(targetUI), lockFishId, Game.seatId);
         }
 
         // ---------------------------------------------------------------- bullets
@@ -436,8 +441,15 @@ namespace Fish
                 Destroy(net, 1f);
             }
             Destroy(b.go);
-            // The owner (or the host of a robot seat) asks the server whether the bullet caught
-            // the fish; the reply is catch_success or catch_failed.
+            SendCatch(b, fishId);
+        }
+
+        /// <summary>
+        /// The owner (or the host of a robot seat) asks the server whether the bullet caught the
+        /// fish; the reply is catch_success or catch_failed.
+        /// </summary>
+        protected virtual void SendCatch(Bullet b, int fishId)
+        {
             if (b.seatId == Game.seatId || RobotModel.isMyRobot(b.seatId))
                 NetSender.Catch(b.bulletId, fishId, b.dir, b.seatId);
         }
