@@ -1,4 +1,5 @@
 using System.IO;
+using System.Threading;
 using Fish;
 using TMPro;
 using UnityEngine;
@@ -114,14 +115,38 @@ namespace Tests
             Assert.Equal(lobbies, Count(h, "Scene loaded: lobby"));
         }
 
+        /// <summary>
+        /// A new player is taken through the guide: each mission's prompt stays until a fish of it
+        /// is caught (touched until then: fish swim on the wall clock), then comes the server's next
+        /// mission, and after the last the lobby. The server has recorded the guide: logged out and
+        /// in again, the player stays in the lobby.
+        /// </summary>
         [Fact]
-        public void NewPlayerGoesToTheGuide()
+        public void NewPlayerGoesThroughTheGuideToTheLobbyAndStaysThereNextTime()
         {
             using var h = Player(exp: 0);
             LogIn(h);
-
             Assert.True(h.RunUntil(() => Global.currentScene == "guide"));
-            Assert.True(SceneLobby.autoPlayedState);
+
+            foreach (var (prompt, fish) in new[] { ("guide_step_1", "fish_1101"), ("guide_step_2", "fish_1206") })
+            {
+                Assert.True(h.RunUntil(() => HostInput.Find("Canvas/View/" + prompt) != null));
+                Assert.True(h.RunUntil(() =>
+                {
+                    Thread.Sleep(5);
+                    if (Time.frameCount % 10 == 0)
+                        HostInput.Click("Root3D/GameView/" + fish);
+                    return HostInput.Find("Canvas/View/" + prompt) == null;
+                }));
+            }
+            Assert.True(h.RunUntil(InLobby));
+
+            Assert.True(HostInput.Click("Canvas/UI/lobby/btn_back"));
+            Assert.True(h.RunUntil(() => HostInput.Click("Canvas/Popup/message_box/anchor/btn_ok")));
+            Assert.True(h.RunUntil(() => HostInput.Click("Canvas/Popup/login/PrivacyTip/normal/btnAgree")));
+            Assert.True(h.RunUntil(() => Me.userId != 0 && InLobby()));
+            h.Frames(30);
+            Assert.Equal("lobby", Global.currentScene);
         }
 
         // CheckAutoQuickStart, offline so that no reply moves the scenes: a new player who skipped
