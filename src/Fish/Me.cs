@@ -97,9 +97,10 @@ namespace Fish
             return diamond;
         }
 
-        /// <summary>Forgets the signed-in player.</summary>
+        /// <summary>Forgets the signed-in player and closes the game socket of the session.</summary>
         public static void ForceLogout()
         {
+            NetMonitor.Inst.Close();
             userId = 0;
             name = null;
             headUrl = null;

@@ -72,6 +72,7 @@ namespace GameServer
                 if (u == null || !state.Online.TryGetValue(u.UserId, out Session s) || s != session) return;
                 LeaveTable(u, false);
                 state.Online.Remove(u.UserId);
+                Console.WriteLine("GameServer: socket: user " + u.UserId + " left");
             }
         }
 

@@ -213,9 +213,10 @@ namespace Fish
         }
 
         /// <summary>
-        /// Ends the SDK session; answered with login_out_ret. Asked again before any sign-in (the
-        /// lobby asks once to leave and once more after its own logout), the SDK takes the game
-        /// back to its login scene.
+        /// Ends the SDK session; answered with login_out_ret. The stored login is not used by
+        /// itself again (disable_auto_login) until the game saves a login type. Asked again
+        /// before any sign-in (the lobby asks once to leave and once more after its own logout),
+        /// the SDK takes the game back to its login scene.
         /// </summary>
         public void sdkExit(string from)
         {
@@ -226,6 +227,7 @@ namespace Fish
                 return;
             }
             currentUserId = 0;
+            PlayerPrefs.SetInt("disable_auto_login", 1);
             exitAnswered = true;
             SdkEvents.Raise("login_out_ret", from);
         }
