@@ -33,6 +33,7 @@ namespace Tests
             Application.logMessageReceived += OnLog;
             Global.srvUrl = "http://127.0.0.1:" + Server.HttpPort + "/";
             Global.localCdnUrl = Global.srvUrl + "cdn/";
+            Global.privacyVersionUrl = Global.srvUrl + "agreement/ty/byVersion.json";
             Global.socketPort = Server.SocketPort;
             SceneManager.LoadTable(Path.Combine(AppContext.BaseDirectory, "Assets", "Scenes.txt"));
         }
@@ -60,7 +61,7 @@ namespace Tests
         public bool LogInAsGuest()
         {
             const string login = "Canvas/Popup/login/";
-            return RunUntil(() => HostInput.Find(login + "PrivacyTip") != null)
+            return RunUntil(() => HostInput.Find(login + "PrivacyTip")?.activeSelf == true)
                 && HostInput.Click(login + "PrivacyTip/normal/btnAgree")
                 && RunUntil(() => HostInput.Find(login + "LoginView/LoginButtons").activeSelf)
                 && HostInput.Click(login + "privacy/toggle")

@@ -21,7 +21,7 @@ namespace Tests
             Global.userList = null;
             var h = new Harness(s => { var u = s.Login("10001"); u.Name = "老王"; u.Gold = 123456; u.Level = level; });
             h.Launch();
-            Assert.True(h.RunUntil(() => HostInput.Find(V + "PrivacyTip") != null));
+            Assert.True(h.RunUntil(() => HostInput.Find(V + "PrivacyTip")?.activeSelf == true));
             return h;
         }
 
@@ -48,8 +48,8 @@ namespace Tests
         }
 
         /// <summary>
-        /// Signs in as a guest while the game socket is down: the login scene comes back, and once
-        /// the privacy tip is agreed to, the start view shows the signed-in user.
+        /// Signs in as a guest while the game socket is down: the login scene comes back and, the
+        /// consent being stored, shows the start view of the signed-in user.
         /// </summary>
         static void ReachStartView(Harness h)
         {
@@ -58,14 +58,19 @@ namespace Tests
             listener.Start();
             Global.socketPort = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
-            var first = Find("PrivacyTip");
             Consent(h);
             Click("LoginView/LoginButtons/btnRight");
-            Assert.True(h.RunUntil(() => Find("PrivacyTip") is GameObject tip && tip != first));
+            Assert.True(h.RunUntil(() => Find("StartView")?.activeSelf == true));
             Global.socketPort = port;
-            Click("PrivacyTip/normal/btnAgree");
             h.Frames(2);
-            Assert.True(Find("StartView").activeSelf);
+            Assert.False(Find("PrivacyTip").activeSelf);
+        }
+
+        static void LogOutOfTheLobby(Harness h)
+        {
+            Assert.True(HostInput.Click("Canvas/UI/lobby/btn_back"));
+            Assert.True(HostInput.Click("Canvas/Popup/message_box/anchor/btn_ok"));
+            Assert.True(h.RunUntil(() => Global.currentScene == "login" && Find("LoginView") != null));
         }
 
         [Fact]
@@ -77,6 +82,34 @@ namespace Tests
 
             AssertInLobbyAsServerPlayer(h);
             Assert.Equal("tyGuest", PlayerPrefs.GetString("last_login_type"));
+        }
+
+        /// <summary>
+        /// Agreed to once, the privacy tip stays away when the login view comes back (after the
+        /// lobby's logout, which ends the game socket) until the server's version of the terms
+        /// changes.
+        /// </summary>
+        [Fact]
+        public void StoredConsentSkipsThePrivacyTipUntilTheTermsChange()
+        {
+            using var h = Start();
+            Consent(h);
+            Click("LoginView/LoginButtons/btnRight");
+            AssertInLobbyAsServerPlayer(h);
+            LogOutOfTheLobby(h);
+            Assert.True(h.RunUntil(() => h.Logged("ShowLoginView False")));
+            Assert.False(Find("PrivacyTip").activeSelf);
+            Assert.True(h.RunUntil(() => { lock (h.Server.State.SyncRoot) return h.Server.State.Online.Count == 0; }));
+
+            lock (h.Server.State.SyncRoot)
+                h.Server.State.PrivacyVersion = "2";
+            Click("privacy/toggle");
+            Click("LoginView/LoginButtons/btnRight");
+            AssertInLobbyAsServerPlayer(h);
+            LogOutOfTheLobby(h);
+            Assert.True(h.RunUntil(() => Find("PrivacyTip/update")?.activeInHierarchy == true));
+            Click("PrivacyTip/update/btnAgree");
+            Assert.Equal("2", PlayerPrefs.GetString("privacy_version"));
         }
 
         [Fact]

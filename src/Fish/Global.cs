@@ -31,6 +31,7 @@ namespace Fish
         public static string loginTypeRight;
         public static string realNameSdk;
         public static bool disableCSButton;
+        public static string privacyVersionUrl;
 
         // Left by the sign-in for the session.
         public static string token;

@@ -158,9 +158,9 @@ namespace Fish
         {
             externalVersionText.text = Global.displayVersion;
 
-            // CheckAutoLogin runs on Start before any privacy check. The consent flow is started
-            // elsewhere through CheckPrivacy.
+            // CheckAutoLogin runs on Start before the privacy check, which starts the consent flow.
             CheckAutoLogin();
+            CheckPrivacy();
             GameObject ageObj = GameObject.Find("age");
             Sprite spr = Asset.LoadSprite("atlas_login", "login_age2");
             ageObj.GetComponent<Image>().sprite = spr;
@@ -176,7 +176,7 @@ namespace Fish
             // The timestamp query parameter keeps the CDN or cache from returning an old version
             // file.
             string paramTime = DateTime.Now.ToString("yyyyMMddHHmmss");
-            Utils.HttpGet2("https://cdn.example/agreement/ty/byVersion.json?t=" + paramTime, 5000, delegate (int code, string response)
+            Utils.HttpGet2(Global.privacyVersionUrl + "?t=" + paramTime, 5000, delegate (int code, string response)
             {
                 if (code == 0)
                 {

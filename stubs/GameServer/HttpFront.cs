@@ -15,7 +15,7 @@ namespace GameServer
 {
     /// <summary>
     /// Answers GET /fish3d/user/gameinfo?..., GET /fish3d/sales/getUserInfo?..., GET
-    /// /cdn/manifest.json and GET /cdn/&lt;file&gt;.
+    /// /agreement/ty/byVersion.json, GET /cdn/manifest.json and GET /cdn/&lt;file&gt;.
     /// One request per connection (the reply says "Connection: close").
     /// </summary>
     public sealed class HttpFront : IDisposable
@@ -90,6 +90,12 @@ namespace GameServer
                 return Response.Json(GameInfo(req.Query));
             if (path == "/fish3d/sales/getUserInfo")
                 return Response.Json(SalesUserInfo.Answer(state, req.Query));
+            if (path == "/agreement/ty/byVersion.json")
+            {
+                string site = "http://" + (req.Headers.TryGetValue("Host", out string host) ? host : "127.0.0.1") + "/agreement/ty/";
+                lock (state.SyncRoot)
+                    return Response.Json(new JObject { ["version"] = state.PrivacyVersion, ["service_url"] = site + "service.html", ["policy_url"] = site + "policy.html" });
+            }
             if (path == "/cdn/manifest.json")
             {
                 int version;

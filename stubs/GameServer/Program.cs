@@ -8,7 +8,7 @@ namespace GameServer
     public static class Program
     {
         /// <summary>
-        /// GameServer [--http-port N] [--socket-port N] [--cdn DIR] [--sign-key KEY] [--new-player-exp N]
+        /// GameServer [--http-port N] [--socket-port N] [--cdn DIR] [--sign-key KEY] [--new-player-exp N] [--privacy-version V]
         /// Defaults: HTTP port 8090, socket port 8091 (0 = a free port), the "cdn" folder beside
         /// the executable, the State's sign key. Runs until killed.
         /// </summary>
@@ -19,6 +19,7 @@ namespace GameServer
             string cdnRoot = Path.Combine(AppContext.BaseDirectory, "cdn");
             string signKey = null;
             long newPlayerExp = 0;
+            string privacyVersion = null;
             for (int i = 0; i < args.Length; i++)
             {
                 string a = args[i];
@@ -27,16 +28,18 @@ namespace GameServer
                 else if (a == "--socket-port" && next != null && int.TryParse(next, out int sp) && sp >= 0 && sp <= 65535) { socketPort = sp; i++; }
                 else if (a == "--cdn" && next != null) { cdnRoot = next; i++; }
                 else if (a == "--sign-key" && next != null) { signKey = next; i++; }
+                else if (a == "--privacy-version" && next != null) { privacyVersion = next; i++; }
                 else if (a == "--new-player-exp" && next != null && long.TryParse(next, out long exp) && exp >= 0) { newPlayerExp = exp; i++; }
                 else
                 {
-                    Console.Error.WriteLine("usage: GameServer [--http-port N] [--socket-port N] [--cdn DIR] [--sign-key KEY] [--new-player-exp N]");
+                    Console.Error.WriteLine("usage: GameServer [--http-port N] [--socket-port N] [--cdn DIR] [--sign-key KEY] [--new-player-exp N] [--privacy-version V]");
                     return 2;
                 }
             }
 
             var state = new State();
             if (signKey != null) state.SignKey = signKey;
+            if (privacyVersion != null) state.PrivacyVersion = privacyVersion;
             state.NewPlayerExp = newPlayerExp;
             Server server = Server.Start(httpPort, cdnRoot, state, socketPort);
             Console.WriteLine("GameServer listening on http://127.0.0.1:" + server.HttpPort + "/ and socket 127.0.0.1:" + server.SocketPort);

@@ -25,6 +25,9 @@ namespace GameServer
         /// <summary>An appVersion lower than this must install the new app ("forceInstall").</summary>
         public string ForceInstallBelow = "5.0.0";
 
+        /// <summary>The version of the user agreement and privacy policy (agreement/ty/byVersion.json).</summary>
+        public string PrivacyVersion = "1";
+
         /// <summary>Appended to the query text before its MD5 is taken (the "code" parameter).</summary>
         public string SignKey = "fish-local-sign-key";
 
