@@ -78,6 +78,8 @@ namespace Tests
         {
             using var h = Start();
             Consent(h);
+            // The shipped settings name no auto login type: no auto button.
+            Assert.False(Find("LoginView/LoginButtons/btnAuto").activeSelf);
             Click("LoginView/LoginButtons/btnRight");
 
             AssertInLobbyAsServerPlayer(h);
