@@ -1,14 +1,20 @@
 // The host: does Unity's part for the game. It fills the scene table (Assets/Scenes.txt), creates the first scene's
-// object (GameLauncher), runs frames at 30 a second and takes typed commands on standard input:
+// object (GameLauncher, or the "preload" scene), runs frames at 30 a second and takes typed commands on standard input:
 //   click PATH        press the button or toggle at PATH (names from a root object, joined by "/")
 //   type PATH TEXT    type TEXT into the input field at PATH and end the edit
 //   frames N          run N frames (at 30 a second) before the next command
 //   show [PATH]       print the object at PATH and what its components hold (no PATH: the roots)
 //   quit              stop
+// Options (./start hands these to the host, the rest to the server stand-in):
+//   --preload         the first scene is "preload" (ScenePreload) instead of GameLauncher's
+//   --platform NAME   the player settings' platform (e.g. WindowsPlayer, for the PC build)
+//   --set KEY=VALUE   a game setting (Resources/settings) for this run
+//   --phone NUMBER    the device's phone number (the SDK stand-in's one-tap sign-in)
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Threading;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Object = UnityEngine.Object;
@@ -20,6 +26,21 @@ static class Program
     static int Main(string[] args)
     {
         SceneManager.LoadTable(System.IO.Path.Combine(AppContext.BaseDirectory, "Assets", "Scenes.txt"));
+        bool preload = false;
+        for (int i = 0; i < args.Length; i++)
+        {
+            string next = i + 1 < args.Length ? args[i + 1] : null;
+            int eq = next == null ? -1 : next.IndexOf('=');
+            if (args[i] == "--preload") preload = true;
+            else if (args[i] == "--platform" && Enum.TryParse(next, out RuntimePlatform platform)) { Application.platform = platform; i++; }
+            else if (args[i] == "--set" && eq > 0) { Fish.Global.Apply(new JObject { [next.Substring(0, eq)] = next.Substring(eq + 1) }); i++; }
+            else if (args[i] == "--phone" && next != null) { Fish.SDKInterface.devicePhone = next; i++; }
+            else
+            {
+                Console.Error.WriteLine("usage: Host [--preload] [--platform NAME] [--set KEY=VALUE]... [--phone NUMBER]");
+                return 2;
+            }
+        }
         var commands = new BlockingCollection<string>();
         var reader = new Thread(() =>
         {
@@ -29,7 +50,8 @@ static class Program
         }) { IsBackground = true };
         reader.Start();
 
-        new GameObject("GameLauncher").AddComponent<GameLauncher>();
+        if (preload) SceneManager.LoadScene("preload");
+        else new GameObject("GameLauncher").AddComponent<GameLauncher>();
         while (!Application.quitRequested)
         {
             if (commands.TryTake(out var command))

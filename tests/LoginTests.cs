@@ -171,6 +171,26 @@ namespace Tests
         }
 
         [Fact]
+        public void OneClickLoginSignsInTheDevicesNumberOnceThePrivacyTipIsAgreedTo()
+        {
+            SDKInterface.devicePhone = "13800007777";
+            try
+            {
+                using var h = Start();
+                int id = SdkAccounts.Create("tyAccount", "13800007777", "");
+                Click("PrivacyTip/normal/btnAgree");
+
+                AssertInLobbyAsServerPlayer(h);
+                Assert.Equal(id, Me.userId);
+                Assert.True(Sdk.ShanyanPregetComplete);
+            }
+            finally
+            {
+                SDKInterface.devicePhone = null;
+            }
+        }
+
+        [Fact]
         public void StoredTokenLogsInAgainOnceThePrivacyTipIsAgreedTo()
         {
             using var h = Start();

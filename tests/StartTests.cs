@@ -1,5 +1,6 @@
 using System.IO;
 using Fish;
+using UnityEngine.SceneManagement;
 using Xunit;
 using Path = System.IO.Path;
 
@@ -18,6 +19,18 @@ namespace Tests
             Assert.True(h.RunUntil(() => Global.inst != null && h.Logged("boot: ")));
             Assert.True(h.Logged("5.190.0"));
             Assert.True(File.Exists(Path.Combine(h.Persistent, "Sandbox", "config", "version.txt")));
+        }
+
+        [Fact]
+        public void StartFromThePreloadSceneReachesTheLobby()
+        {
+            Me.ForceLogout();
+            using var h = new Harness(s => s.Login("10001").Exp = 100);
+            SceneManager.LoadScene("preload");
+
+            Assert.True(h.LogInAsGuest());
+            Assert.True(h.RunUntil(() => Global.currentScene == "lobby"));
+            Assert.True(h.Logged("sync manifest return True"));
         }
 
         [Fact]

@@ -55,7 +55,13 @@ namespace Fish
                 Debug.LogError("Global: Resources/settings is missing");
                 return;
             }
-            foreach (var prop in JObject.Parse(text.text).Properties())
+            Apply(JObject.Parse(text.text));
+        }
+
+        /// <summary>Sets the settings named in the object (the host's --set gives some for one run).</summary>
+        public static void Apply(JObject settings)
+        {
+            foreach (var prop in settings.Properties())
             {
                 var field = typeof(Global).GetField(prop.Name, BindingFlags.Public | BindingFlags.Static);
                 if (field != null)

@@ -67,11 +67,17 @@ namespace Fish
             set { device = value; }
         }
 
-        /// <summary>No carrier one-tap number is available on this device.</summary>
-        public bool ShanyanPregetComplete
-        {
-            get { return false; }
-        }
+        /// <summary>
+        /// The phone number of this device's SIM card (the host's --phone), or none. With one, the
+        /// carrier's one-tap sign-in ("shanyan") fetches it once the game has asked for its
+        /// permissions, and signs in the account of that number.
+        /// </summary>
+        public static string devicePhone;
+
+        bool pregetStarted;
+
+        /// <summary>True once the one-tap sign-in has fetched the device's number.</summary>
+        public bool ShanyanPregetComplete { get; private set; }
 
         public bool CanAppleLogin()
         {
@@ -100,7 +106,13 @@ namespace Fish
                     LoginSuccess(userId, "");
                     break;
                 case "shanyan":
-                    SdkEvents.Raise("shanyan_show_failed", "no phone number on this device");
+                    if (string.IsNullOrEmpty(devicePhone))
+                    {
+                        SdkEvents.Raise("shanyan_show_failed", "no phone number on this device");
+                        break;
+                    }
+                    int owner = SdkAccounts.FindByMobile(devicePhone);
+                    LoginSuccess(owner != 0 ? owner : SdkAccounts.Create("shanyan", devicePhone, ""), "");
                     break;
                 case "360":
                     showSdkLoginUI();
@@ -272,7 +284,20 @@ namespace Fish
         public void ReportCertificate() { Note("ReportCertificate"); }
         public void SetRangerAppLog(int value) { Note("SetRangerAppLog " + value); }
         public void submitPushToken() { Note("submitPushToken"); }
-        public void RequestStoragePerm() { Note("RequestStoragePerm granted"); }
+        public void RequestStoragePerm()
+        {
+            Note("RequestStoragePerm granted");
+            if (pregetStarted || string.IsNullOrEmpty(devicePhone))
+                return;
+            // The carrier answers the number lookup a moment later.
+            pregetStarted = true;
+            SdkEvents.After(1f, () =>
+            {
+                Note("one-tap sign-in fetched the device's number " + devicePhone);
+                ShanyanPregetComplete = true;
+                SdkEvents.Raise("shanyan_preget_complete");
+            });
+        }
         public void RequestATTPerm() { Note("RequestATTPerm granted"); }
         public void RatePraise() { Note("RatePraise"); }
         public void ShowElva(string flag, int vipLevel) { Note("ShowElva " + flag + " vip " + vipLevel); }
