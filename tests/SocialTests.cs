@@ -186,6 +186,9 @@ namespace Tests
             Assert.Equal("欢迎来到捕鱼世界！", Text(M + "detail/content"));
             Assert.True(h.RunUntil(() => !Active(M + "list/mail_1/new")));
             Assert.True(OnServer(h, u => u.Mails[0].Read));
+            // The attachment only shown leaves the gold as it is.
+            h.Frames(45 * 30);
+            Assert.Equal(gold.ToString(), Text(L + "gold/text"));
 
             Click(M + "detail/btn_receive");
             Assert.True(h.RunUntil(() => !Active(M + "list/mail_1/gift") && !Active(M + "detail/btn_receive")));
@@ -205,6 +208,18 @@ namespace Tests
             Assert.True(Active(S + "done"));
             Assert.False(Sign.canSign);
             Assert.Equal(1, OnServer(h, u => u.CheckinDays.Count));
+        }
+
+        /// <summary>The next check-in's reward, only shown, leaves the gold as the server has it.</summary>
+        [Fact]
+        public void ShownCheckInRewardLeavesTheGoldAsTheServerHasIt()
+        {
+            using var h = Lobby();
+            Click(L + "btn_sign");
+            Assert.True(h.RunUntil(() => HostInput.Find(Popup + "sign_in/anchor/btn_checkin") != null));
+
+            h.Frames(45 * 30);
+            Assert.Equal(OnServer(h, u => u.Gold).ToString(), Text(L + "gold/text"));
         }
 
         [Fact]

@@ -87,7 +87,7 @@ namespace Fish
             var items = new List<MsgGiftItem>();
             if (mail.attachment.TryGetValue("attachment", out MsgMail.Msgs.Attachment att))
                 foreach (MsgMail.Msgs.Attachment.Assets asset in att.assets)
-                    items.Add(new MsgGiftItem(Config.GetItemId(asset.itemId), asset.count));
+                    items.Add(new MsgGiftItem(Config.GetItemId(asset.itemId), asset.count, 0));
             textAttachment.text = SignIn.RewardText(items);
             btnReceive.gameObject.SetActive(CanReceive(mail));
         }

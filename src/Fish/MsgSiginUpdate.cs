@@ -29,13 +29,13 @@ namespace Fish
             nextRewards = Rewards(result["nextRewards"] as JArray);
         }
 
-        /// <summary>[{"name":"user:chip","count":1000}, ...] as gift items.</summary>
+        /// <summary>[{"name":"user:chip","count":1000}, ...] as gift items to show (no wallet change).</summary>
         public static List<MsgGiftItem> Rewards(JArray arr)
         {
             var items = new List<MsgGiftItem>();
             if (arr != null)
                 foreach (JObject r in arr)
-                    items.Add(new MsgGiftItem(Config.GetItemId((string)r["name"]), (long?)r["count"] ?? 0));
+                    items.Add(new MsgGiftItem(Config.GetItemId((string)r["name"]), (long?)r["count"] ?? 0, 0));
             return items;
         }
     }

@@ -15,7 +15,7 @@ namespace Fish
         {
             JObject result = (JObject)obj.GetValue("result");
             code = Int(result, "code");
-            rewards = MsgSiginUpdate.Rewards(result["rewards"] as JArray);
+            rewards = MsgJson.Gifts(result, "rewards");
         }
     }
 }
