@@ -173,7 +173,9 @@ namespace Tests
 
             Assert.True(HostInput.Click("Canvas/UI/lobby/btn_back"));
             Assert.True(h.RunUntil(() => HostInput.Click("Canvas/Popup/message_box/anchor/btn_ok")));
-            Assert.True(h.RunUntil(() => HostInput.Click("Canvas/Popup/login/PrivacyTip/normal/btnAgree")));
+            Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/login/LoginView/LoginButtons")?.activeInHierarchy == true));
+            Assert.True(HostInput.Click("Canvas/Popup/login/privacy/toggle"));
+            Assert.True(HostInput.Click("Canvas/Popup/login/LoginView/LoginButtons/btnRight"));
             Assert.True(h.RunUntil(() => Me.userId != 0 && InLobby()));
             h.Frames(30);
             Assert.Equal("lobby", Global.currentScene);
