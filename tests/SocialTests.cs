@@ -227,6 +227,24 @@ namespace Tests
         }
 
         [Fact]
+        public void DailyTaskAndAchievementWindowsShowTheirRowsWhenOpenedAgain()
+        {
+            using var h = Lobby();
+            const string T = Popup + "daily_task/anchor/", A = Popup + "achievement_main/anchor/";
+            for (int i = 0; i < 2; i++)
+            {
+                Click(L + "btn_task");
+                Assert.True(h.RunUntil(() => Active(T + "list/task_1")));
+                Click(T + "btn_close");
+                Assert.True(h.RunUntil(() => HostInput.Find(Popup + "daily_task") == null));
+                Click("Canvas/UI/dock_lobby/bottom/1/btnAchievement");
+                Assert.True(h.RunUntil(() => Active(A + "list/main_1")));
+                Click(A + "btn_close");
+                Assert.True(h.RunUntil(() => HostInput.Find(Popup + "achievement_main") == null));
+            }
+        }
+
+        [Fact]
         public void StartUpPopupsComeInTheQueueOrder()
         {
             // A new account (3-day gift) with a month card (check-in and member reward).

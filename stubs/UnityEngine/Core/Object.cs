@@ -118,6 +118,7 @@ namespace UnityEngine
                 if (c is Transform) continue;
                 var nc = (Component)c.MemberwiseClone();
                 nc.RenewId();
+                Reinitialise(nc);
                 nc.AttachTo(go);
                 if (nc is MonoBehaviour b) Engine.Track(b);
                 map[c] = nc;
@@ -128,6 +129,19 @@ namespace UnityEngine
                 child.transform.SetParentRaw(dt);
             }
             return go;
+        }
+
+        // As in Unity, a script's copy starts from its own field initialisers: only its serialized
+        // fields are copied.
+        static void Reinitialise(Component copy)
+        {
+            Type type = copy.GetType();
+            if (type.Assembly == typeof(Object).Assembly) return;
+            object fresh = Activator.CreateInstance(type, true);
+            var kept = new HashSet<FieldInfo>(View.SerializedFields(type));
+            for (Type t = type; t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!kept.Contains(f)) f.SetValue(copy, f.GetValue(fresh));
         }
 
         static void RemapFields(Component c, Dictionary<object, object> map)

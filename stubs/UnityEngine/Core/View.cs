@@ -132,14 +132,24 @@ namespace UnityEngine
             return t;
         }
 
-        static IEnumerable<FieldInfo> SerializedFields(Type type)
+        internal static IEnumerable<FieldInfo> SerializedFields(Type type)
         {
             for (Type t = type; t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute))) continue;
-                    if (f.IsPublic || f.IsDefined(typeof(SerializeField))) yield return f;
+                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && Serializable(f.FieldType)) yield return f;
                 }
+        }
+
+        // The types Unity serializes: plain values, engine types and objects, [Serializable] classes
+        // of the game, and arrays and lists of them.
+        static bool Serializable(Type t)
+        {
+            if (t.IsArray) t = t.GetElementType();
+            else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) t = t.GetGenericArguments()[0];
+            return t.IsPrimitive || t.IsEnum || t == typeof(string) || t.Assembly == typeof(Object).Assembly || typeof(Object).IsAssignableFrom(t)
+                || (t.IsSerializable && t.Assembly != typeof(object).Assembly && !typeof(Delegate).IsAssignableFrom(t));
         }
 
         static void SetFields(GameObject root, GameObject go, JObject node, HashSet<(Component, FieldInfo)> nulls)
