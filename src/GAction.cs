@@ -277,7 +277,9 @@ public class GAction
             foreach (var r in running.ToArray())
             {
                 if (!running.Contains(r)) continue;
-                if (r.target == null || r.action.Step(dt) >= 0f) running.Remove(r);
+                // A failing action is dropped and logged, as Unity logs a failing Update; the others go on.
+                try { if (r.target == null || r.action.Step(dt) >= 0f) running.Remove(r); }
+                catch (Exception e) { running.Remove(r); Debug.LogException(e); }
             }
         }
     }
