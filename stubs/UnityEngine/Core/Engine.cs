@@ -1,6 +1,7 @@
 // Part of the Unity engine stand-in, not Unity API: the player loop. The host (or a test) calls
-// Engine.Frame(deltaTime) once a frame; it runs Start, Update, Invoke, coroutines, LateUpdate,
-// OnGUI, end-of-frame coroutines, pending destroys and the pending scene load, in Unity's order.
+// Engine.Frame(deltaTime) once a frame; it runs Start, FixedUpdate (once a frame), Update,
+// Invoke, coroutines, LateUpdate, OnGUI, end-of-frame coroutines, pending destroys and the
+// pending scene load, in Unity's order.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -30,6 +31,8 @@ namespace UnityEngine
             {
                 Time.Advance(deltaTime);
                 RunStarts();
+                foreach (var b in behaviours.ToArray())
+                    if (b.started && b.enabledCalled && !b.destroyed) Call(b, "FixedUpdate", null);
                 foreach (var b in behaviours.ToArray())
                     if (b.started && b.enabledCalled && !b.destroyed) Call(b, "Update", null);
                 RunInvokes();
