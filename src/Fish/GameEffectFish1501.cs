@@ -161,7 +161,7 @@ namespace Fish
                 ));
             // These fields are assigned after RunAction is queued but before the delayed NextStage
             // runs, so the stages can rely on them.
-            scoreText = ComboPanel.GetComponentInChildren<Text>();
+            scoreText = ComboPanel.GetComponentInChildren<Text>(true);
             comboEffect = Asset.LoadPrefab<Transform>(this.transform, "effect", "effect_prefab_fh").GetChild(0).GetComponentInChildren<ParticleSystem>();
             comboEffectEmissionModule = comboEffect.emission;
             comboTextEffect = ComboPanel.transform.Find("lightning").gameObject;
@@ -524,7 +524,7 @@ namespace Fish
                 ));
             
             carrierBallPanel.transform.SetAsFirstSibling();
-            gainText = carrierBallPanel.GetComponentInChildren<TextMesh>();
+            gainText = carrierBallPanel.GetComponentInChildren<TextMesh>(true);
             gainTextMask = carrierBallPanel.transform.Find("mask").gameObject;
             if(gainTextMask != null)
             {

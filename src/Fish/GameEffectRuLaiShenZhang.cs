@@ -534,7 +534,7 @@ namespace Fish
 			// siblings.
 			titlePanel.transform.SetAsFirstSibling();
 
-			gainText = titlePanel.GetComponentInChildren<TextMesh>();
+			gainText = titlePanel.GetComponentInChildren<TextMesh>(true);
 			// If there is no "mask" child, Find returns null and .gameObject throws, so the null
 			// check below is never reached.
 			gainTextMask = titlePanel.transform.Find("mask").gameObject;

@@ -118,7 +118,9 @@ namespace Fish
 
         /// <summary>
         /// Removes a fish: its view plays the death of the reason (FishView.Fish), then it is
-        /// destroyed, at once on a timeout. "fish_die" carries fish id, resource id, reason, seat.
+        /// destroyed, at once on a timeout; a fish that an effect has taken over (the hammer's
+        /// crab, the palm's boss) goes with that effect. "fish_die" carries fish id, resource id,
+        /// reason, seat.
         /// </summary>
         public void FishDie(int fishId, int reason, long seatId, List<MsgCommonItem> items = null, float dirx = 0f, float diry = 0f)
         {
@@ -133,7 +135,7 @@ namespace Fish
             EventCenter.Trigger("fish_die", fishId, fish.fishResId, reason, (int)seatId);
             if (reason == FishView.Fish.FISH_DIE_REASON_TIMEOUT)
                 Destroy(fish.gameObject);
-            else
+            else if (fish.transform.parent == transform)
                 Destroy(fish.gameObject, dieTime);
         }
 
