@@ -250,7 +250,7 @@ namespace Fish
                     }
                 }
             }
-            catch (Exception e) when (e is IOException || e is SocketException || e is ObjectDisposedException || e is InvalidDataException)
+            catch (Exception e) when (e is IOException || e is SocketException || e is ObjectDisposedException || e is InvalidOperationException || e is InvalidDataException)
             {
                 reason = e.Message;
             }
