@@ -148,7 +148,8 @@ namespace Tests
             // The server ends its energy (the stand-in sends no drill_over yet): it slows, explodes,
             // asks for the gain, and the turntable shows what the server sent.
             NetCenter.Dispatch(JObject.Parse("{\"cmd\":\"drill_over\",\"result\":{\"seatId\":" + Game.seatId + ",\"drillFishId\":" + crab + "}}"));
-            Assert.Equal(Utils.GetGainNumberString(explode.Msg?.gain ?? -1), Label(Shown(h, drill, "gold_drill_turntable")));
+            Transform turntable = Shown(h, drill, "gold_drill_turntable");
+            Assert.Equal(Utils.GetGainNumberString(explode.Msg.gain), Label(turntable));
             Assert.False(Game.play.isSkillDrill);
             NoException(h);
         }
@@ -161,7 +162,8 @@ namespace Tests
             Catch(h, 1402);
             var hammer = Effect<GameEffectHammer>(h);
             Shown(h, hammer, "effect_shandian");
-            Assert.Equal(Utils.GetGainNumberString(fire.Msg?.gain ?? -1), Label(Shown(h, hammer, "gold_hammer_turntable")));
+            Transform turntable = Shown(h, hammer, "gold_hammer_turntable");
+            Assert.Equal(Utils.GetGainNumberString(fire.Msg.gain), Label(turntable));
             NoException(h);
         }
 
