@@ -11,6 +11,7 @@ namespace Tests
     public class LobbyTests
     {
         const string Mode = "Canvas/UI/lobby_mode_new/list/";
+        const string Menu = "Canvas/RootUI/dock_game/leftEdge/1/btnMenu";
 
         /// <summary>The server's player 10001, the SDK's first guest on a fresh device, with a weapon of multiple 50
         /// (unless more changes it).</summary>
@@ -87,10 +88,11 @@ namespace Tests
             LogIn(h);
             Assert.True(h.RunUntil(InLobby));
             Assert.True(HostInput.Click("Canvas/UI/lobby/btn_quick_start"));
-            Assert.True(h.RunUntil(() => Game.playing && RoomOf(h) != 0));
+            Assert.True(h.RunUntil(() => Game.playing && RoomOf(h) != 0 && HostInput.Find(Menu) != null));
 
-            // The game's own exit path (the first commit has no exit control for it in C#).
-            NetSender.LeaveGame();
+            // The room menu's leave entry.
+            Assert.True(HostInput.Click(Menu));
+            Assert.True(HostInput.Click(Menu + "/menu/btn_leave"));
 
             Assert.True(h.RunUntil(InLobby));
             Assert.Equal(0, RoomOf(h));
