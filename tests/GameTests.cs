@@ -409,6 +409,7 @@ namespace Tests
             using var h = EnterRoom();
             Assert.True(HostInput.Click("Canvas/RootUI/dock_game/right/1/btnLock"));
             Assert.True(Wait(h, () => Game.play.isSkillLock));
+            Assert.True(HostInput.Find("Canvas/RootUI/dock_game/right/1/btnLock/on").activeSelf);
 
             Assert.True(Wait(h, () => FishOnScreen() != null));
             int fishId = FishOnScreen().fishId;
@@ -422,6 +423,18 @@ namespace Tests
             {
                 Input.ResetInputAxes();
             }
+        }
+
+        [Fact]
+        public void SummonPlaysItsEffectFromTheSeat()
+        {
+            using var h = EnterRoom();
+            Press("btnSummon");
+            Transform star = null;
+            Assert.True(Wait(h, () => (star = Child(GameEffect.inst.transform, "e_zhaohuan_fly")) != null));
+            h.Frames(15);
+            Assert.Equal(Vector3.zero, star.localPosition);
+            Assert.NotNull(Child(star, "e_zhaohuan_hit"));
         }
 
         [Fact]
