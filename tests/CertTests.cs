@@ -95,6 +95,10 @@ namespace Tests
             using var h = new Harness(s => s.Login("10001").Exp = 100);
             LogIn(h);
             Assert.True(Certificate.leftTime > 3500);
+            // The first login of the day opened it (the start-up queue); the player closes it.
+            Assert.True(h.RunUntil(() => HostInput.Find(Cert + "btn_close") != null));
+            HostInput.Click(Cert + "btn_close");
+            Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/certification") == null));
 
             // The guest's hour of trial is over: the SDK's next check says it must certify.
             SdkAccounts.Update(Me.userId, r => r["created"] = SdkAccounts.Now() - 3600);

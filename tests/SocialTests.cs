@@ -126,12 +126,12 @@ namespace Tests
         /// Player 10001 (老王, not new) as the server knows it after setup, logged in as a guest
         /// through the login view, in the lobby.
         /// </summary>
-        static Harness Lobby(Action<GameServer.User> setup = null)
+        static Harness Lobby(Action<GameServer.User> setup = null, string notice = "")
         {
             Me.ForceLogout();
             Global.userList = null;
             LobbyPopNotice.inst.Release();
-            var h = new Harness(s => { var u = s.Login("10001"); u.Name = "老王"; u.Exp = 100; setup?.Invoke(u); });
+            var h = new Harness(s => { s.HallNotice = notice; var u = s.Login("10001"); u.Name = "老王"; u.Exp = 100; setup?.Invoke(u); });
             const string V = "Canvas/Popup/login/";
             try
             {
@@ -227,17 +227,32 @@ namespace Tests
         }
 
         [Fact]
-        public void StartUpPopupsComeInTheQueueOrder()
+        public void StartUpPopupsComeInTheQueueOrderInTheLobbyOnly()
         {
-            // A new account (3-day gift) with a month card (check-in and member reward).
-            using var h = Lobby(u => u.MemCardDays = 30);
-            Assert.True(h.RunUntil(() => HostInput.Find(Popup + "3day_gift") != null));
+            // The first login of the day (certification, the hall notice) of a new account (3-day
+            // gift) with a month card (check-in and member reward).
+            using var h = Lobby(u => u.MemCardDays = 30, "维护公告");
+            Assert.True(h.RunUntil(() => HostInput.Find(Popup + "certification") != null));
+            Assert.Null(HostInput.Find(Popup + "notice"));
+
+            Click(Popup + "certification/anchor/btn_close");
+            Assert.True(h.RunUntil(() => HostInput.Find(Popup + "certification") == null && HostInput.Find(Popup + "notice") != null
+                && Text(Popup + "notice/anchor/text") == "维护公告"));
+            Click(Popup + "notice/anchor/btn_close");
+            Assert.True(h.RunUntil(() => HostInput.Find(Popup + "notice") == null && HostInput.Find(Popup + "3day_gift") != null));
+
+            // Going to a room while one is open does not move the queue on there.
+            Click("Canvas/UI/lobby_mode_new/list/room1");
+            Assert.True(h.RunUntil(() => Game.playing && HostInput.Find("Canvas/RootUI/dock_game/leftEdge/1/btnMenu") != null));
+            h.Frames(30);
             Assert.Null(HostInput.Find(Popup + "sign_in"));
 
-            Click(Popup + "3day_gift/anchor/btn_close");
-            Assert.True(h.RunUntil(() => HostInput.Find(Popup + "3day_gift") == null && HostInput.Find(Popup + "sign_in") != null));
-            Click(Popup + "sign_in/anchor/btn_close");
-            Assert.True(h.RunUntil(() => HostInput.Find(Popup + "sign_in") == null && HostInput.Find(Popup + "member_reward") != null));
+            // Back in the lobby the queue starts again without the popups already queued once.
+            Click("Canvas/RootUI/dock_game/leftEdge/1/btnMenu");
+            Click("Canvas/RootUI/dock_game/leftEdge/1/btnMenu/menu/btn_leave");
+            Assert.True(h.RunUntil(() => Global.currentScene == "lobby" && HostInput.Find(Popup + "member_reward") != null));
+            Assert.Null(HostInput.Find(Popup + "certification"));
+            Assert.Null(HostInput.Find(Popup + "notice"));
         }
 
         [Fact]

@@ -4,7 +4,7 @@ namespace Fish
 {
     /// <summary>
     /// The hall notice window (ui_lobby/notice): the notice of user_hallNotice (Hall.notice_url).
-    /// Closing it lets the lobby's start-up popups go on.
+    /// Closing it (not the lobby unloading) lets the lobby's start-up popups go on.
     /// </summary>
     public class NoticeView : WindowBase
     {
@@ -17,7 +17,8 @@ namespace Fish
 
         void OnDisable()
         {
-            LobbyPopNotice.inst.ShowNotice();
+            if (closing)
+                LobbyPopNotice.inst.ShowNotice();
         }
 
         public void OnBtnClose()

@@ -2,8 +2,9 @@ namespace Fish
 {
     /// <summary>
     /// Monthly and festival check-in state, and the lobby start video, from the fish game data.
-    /// The check-in info reply (month_checkin_fish_update_new) opens the check-in window, or
-    /// refreshes it ("sign_update") when it is open; a check-in shows its rewards and asks again.
+    /// The check-in info reply (month_checkin_fish_update_new) opens the check-in window (not in
+    /// a room), or refreshes it ("sign_update") when it is open; a check-in shows its rewards and
+    /// asks again, which only refreshes.
     /// </summary>
     public class Sign
     {
@@ -17,6 +18,8 @@ namespace Fish
         /// <summary>The last check-in info, which the window shows.</summary>
         public MsgSiginUpdate data;
 
+        bool checkedIn;
+
         public void InitGameData(MsgGameData msg)
         {
             if (msg.gameId != Global.gameId || msg.gdata == null)
@@ -29,17 +32,21 @@ namespace Fish
 
         public void SetSignData(MsgSiginUpdate msg)
         {
+            bool open = !checkedIn && Global.currentScene != SceneGame.SCENE_GAME;
+            checkedIn = false;
             if (msg.code != 0)
                 return;
             data = msg;
             canSign = !msg.checkedToday;
-            UIPopup.Load("ui_lobby", "sign_in", true);
+            if (open)
+                UIPopup.Load("ui_lobby", "sign_in", true);
             EventCenter.Trigger("sign_update");
         }
 
         public void SetChectInData(MsgSigninCheckin msg)
         {
             canSign = false;
+            checkedIn = true;
             GameReward.Inst.ShowReward(msg.rewards);
             NetSender.SignInInfo();
         }

@@ -7,7 +7,8 @@ namespace Fish
 {
     /// <summary>
     /// The monthly check-in window (ui_lobby/sign_in): the days checked in this month, today's
-    /// state and the check-in button. Closing it lets the lobby's start-up popups go on.
+    /// state and the check-in button. Closing it (not the lobby unloading) lets the lobby's
+    /// start-up popups go on.
     /// </summary>
     public class SignIn : WindowBase
     {
@@ -24,7 +25,8 @@ namespace Fish
         void OnDisable()
         {
             EventCenter.Ignore("sign_update", OnEvtUpdate);
-            LobbyPopNotice.inst.ShowNotice();
+            if (closing)
+                LobbyPopNotice.inst.ShowNotice();
         }
 
         void Start()

@@ -6,7 +6,8 @@ namespace Fish
 {
     /// <summary>
     /// The newbie 3-day gift window (ui_lobby/3day_gift): the gift day, today's claim and the
-    /// latest claims of other players (LED line). Closing it lets the lobby's start-up popups go on.
+    /// latest claims of other players (LED line). Closing it (not the lobby unloading) lets the
+    /// lobby's start-up popups go on.
     /// </summary>
     public class ThreeDayGift : WindowBase
     {
@@ -23,7 +24,8 @@ namespace Fish
         void OnDisable()
         {
             EventCenter.Ignore(ThreeDayGiftConst.EVT_REFRESH_THREE_DAY_UI, OnEvtRefresh);
-            LobbyPopNotice.inst.ShowNotice();
+            if (closing)
+                LobbyPopNotice.inst.ShowNotice();
         }
 
         void Start()

@@ -10,7 +10,9 @@ namespace Fish
     {
         public GameObject anchor;
 
-        bool closing;
+        /// <summary>Set once CloseWindow ran: the window goes because it was closed, not because
+        /// its scene unloads.</summary>
+        protected bool closing;
 
         void Awake()
         {

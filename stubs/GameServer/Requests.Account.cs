@@ -77,7 +77,7 @@ namespace GameServer
 
         /// <summary>game_data, once as the fish game's (28) and once as the hall's (9999), which
         /// adds the lobby popup flags: the first login of the day, and the notice to open.</summary>
-        void GameData(Session s)
+        void GameData(Session s, bool hallOnly = false)
         {
             User u = s.User;
             int firstCharge = Bought(u, Catalog.FindProduct(Catalog.FirstCharge));
@@ -99,18 +99,22 @@ namespace GameServer
                 is_need_new_user_guide = u.Exp == 0 ? 1 : 0, isNeedNewUserGuide = u.Exp == 0,
                 newUser3GiftDays = (int)Math.Max(0, 3 - (state.Today - u.CreatedDay)),
             });
-            Reply(s, "game", "data", new { gdata });
+            if (!hallOnly) Reply(s, "game", "data", new { gdata });
             var hall = (JObject)gdata.DeepClone();
             hall["fishFirst"] = u.FirstLoginToday ? 1 : 0;
             hall["autoHallNotice"] = string.IsNullOrEmpty(state.HallNotice) ? 0 : 1;
             Reply(s, "game", "data", new { gdata = hall }, state.HallGameId);
         }
 
-        /// <summary>user/hallNotice (the lobby asks it on each entry): the notice, then the
-        /// flap-face push that starts the lobby's start-up popups.</summary>
+        /// <summary>user/hallNotice (the lobby asks it on each entry): the notice, the hall's game
+        /// data again (the client reads its popup flags in the lobby; the first login of the day
+        /// counts for the first lobby only), then the flap-face push that starts the lobby's
+        /// start-up popups.</summary>
         void HallNotice(Session s, JObject p)
         {
             Reply(s, "user", "hallNotice", new { notice = state.HallNotice });
+            GameData(s, true);
+            s.User.FirstLoginToday = false;
             Reply(s, "game", "flap_your_face", new { state = state.FlapNotices.Count > 0, notice_list = state.FlapNotices });
         }
 
