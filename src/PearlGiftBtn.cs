@@ -101,6 +101,7 @@ public class PearlGiftBtn : MonoBehaviour {
             EventCenter.Listen("lottery_reward_ani_finish", CheckContinueSetNum);
             EventCenter.Listen("ZHENZHU_UPDATE_TASK", RefrushPrecentUI);
             hasListen = true;
+            RefrushPrecentUI();
         } else {
             precentObj.SetActive(false);
         }

@@ -438,6 +438,17 @@ namespace Tests
         }
 
         [Fact]
+        public void RoomPearlButtonShowsTheTaskItWasSent()
+        {
+            using var h = EnterRoom();
+            // The task comes with the button's opening, before the dock makes the button.
+            Assert.True(Wait(h, () => GameObject.Find("btnPearlGift") != null));
+            Transform button = GameObject.Find("btnPearlGift").transform;
+            Assert.Equal("0/10", button.Find("precent/txt").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Equal("2万", button.Find("progress_bg/icon/txt_num").GetComponent<UnityEngine.UI.Text>().text);
+        }
+
+        [Fact]
         public void LotteryDrawShowsAndPaysThePrizeTheServerGave()
         {
             // 50 bonus fish caught and a pool of grade 2 (from 20000).
