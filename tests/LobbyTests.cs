@@ -127,6 +127,37 @@ namespace Tests
         }
 
         /// <summary>
+        /// The lobby's arena button asks for the match, whose window's enter goes to the game for
+        /// it; the server seats only a player with the 1000x gun and 100000 gold, else the reason
+        /// shows and its box goes back to the lobby.
+        /// </summary>
+        [Fact]
+        public void ArenaWindowEntersTheMatchByTheServersRules()
+        {
+            const string arena = "Canvas/Popup/arena_main/anchor/";
+            using var h = Player(exp: 120, gold: 50000, more: u => u.WeaponId = 2136);
+            LogIn(h);
+            Assert.True(h.RunUntil(() => InLobby() && HostInput.Find("Canvas/UI/dock_lobby/left/1/arena_btn") != null));
+            Assert.True(HostInput.Click("Canvas/UI/dock_lobby/left/1/arena_btn"));
+            Assert.True(h.RunUntil(() => HostInput.Find(arena + "rank")?.GetComponent<UnityEngine.UI.Text>().text == "-"));
+            Assert.True(HostInput.Click(arena + "btn_yesterday"));
+            Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/arena_yesterday") != null));
+
+            Assert.True(HostInput.Click(arena + "btn_enter"));
+            Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/message_box/anchor/btn_ok") != null));
+            Assert.Contains("100000", Text("Canvas/Popup/message_box/anchor/text_content"));
+            Assert.True(HostInput.Click("Canvas/Popup/message_box/anchor/btn_ok"));
+            Assert.True(h.RunUntil(InLobby));
+
+            lock (h.Server.State.SyncRoot) h.Server.State.Users["10001"].Gold = 100000;
+            Assert.True(HostInput.Click("Canvas/UI/dock_lobby/left/1/arena_btn"));
+            Assert.True(h.RunUntil(() => HostInput.Find(arena + "btn_enter") != null));
+            Assert.True(HostInput.Click(arena + "btn_enter"));
+            Assert.True(h.RunUntil(() => Game.playing && RoomOf(h) == 28010));
+            Assert.True(Arena.inArena);
+        }
+
+        /// <summary>
         /// The lobby's share button opens the share window, whose button asks the server what to
         /// share; the help dock opens the customer service, the VIP one from VIP 3 (issue 16).
         /// </summary>

@@ -19,13 +19,17 @@ namespace Fish
             textRank.text = msg.rank > 0 ? msg.rank.ToString() : "-";
             item.SetActive(false);
             foreach (var rk in msg.rkLst)
-            {
-                GameObject line = Instantiate(item, item.transform.parent);
-                line.SetActive(true);
-                line.transform.Find("rank").GetComponent<Text>().text = rk.rk.ToString();
-                line.transform.Find("name").GetComponent<Text>().text = rk.nm;
-                line.transform.Find("score").GetComponent<Text>().text = rk.s.ToString();
-            }
+                AddLine(item, rk.rk, rk.nm, rk.s);
+        }
+
+        /// <summary>A copy of the ranking line item, shown, with its texts.</summary>
+        public static void AddLine(GameObject item, int rank, string name, int score)
+        {
+            GameObject line = Instantiate(item, item.transform.parent);
+            line.SetActive(true);
+            line.transform.Find("rank").GetComponent<Text>().text = rank.ToString();
+            line.transform.Find("name").GetComponent<Text>().text = name;
+            line.transform.Find("score").GetComponent<Text>().text = score.ToString();
         }
     }
 }

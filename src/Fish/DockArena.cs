@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Fish
 {
-    public class DockArena : Dock
+    public class DockArena : DockGameUIButton
     {
         public DockArena() : base("ui_arena", "arena_btn", Position.Left, 0, false) { }
 
@@ -13,6 +13,12 @@ namespace Fish
             {
                 Show();
             }
+        }
+
+        // The match's info opens the arena window (Handler).
+        protected override void OnClick()
+        {
+            NetSender.SendFishMsg("match", "info", "roomId", 28010);
         }
     }
 }

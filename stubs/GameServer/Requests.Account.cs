@@ -173,9 +173,10 @@ namespace GameServer
             Reply(s, "user", "fishExCode", new { code, giftItems });
         }
 
+        /// <summary>room_list: the fishing rooms and the arenas.</summary>
         void RoomList(Session s)
         {
-            var rooms = state.Rooms.Select(r => new { roomId = r.RoomId, roomName = r.Name, minGold = r.MinGold, minWeapon = r.MinWeapon });
+            var rooms = state.Rooms.Concat(state.Arenas).Select(r => new { roomId = r.RoomId, roomName = r.Name, minGold = r.MinGold, minWeapon = r.MinWeapon });
             Reply(s, "room", "list", new { rooms });
         }
 

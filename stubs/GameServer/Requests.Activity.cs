@@ -34,6 +34,7 @@ namespace GameServer
             On("egg_collect/egg_synthesize", MergeEggs);
             On("match/list", (s, p) => Reply(s, "match", "list", new { rooms = state.Arenas.Select(r => new { rid = r.RoomId, sceneName = r.Name, type = r.Type }) }));
             On("match/reward_list", ArenaRewardList);
+            On("match/info", ArenaInfo);
             On("match/enter", ArenaEnter);
             On("match/famous", (s, p) => Reply(s, "match", "famous", new { roomId = (int?)p["roomId"] ?? 0, lst = new JArray() }));
             On("match/info_ystd", (s, p) => Reply(s, "match", "info_ystd", new { roomId = (int?)p["roomId"] ?? 0, score = 0, rank = 0, nm = "", s = 0, rkLst = new JArray() }));
@@ -426,15 +427,35 @@ namespace GameServer
 
         int ArenaReason(User u, Room r) => r == null ? 3 : Catalog.WeaponMultiple(u.WeaponId) < r.MinWeapon ? 7 : u.Gold < r.MinGold ? 8 : 0;
 
+        /// <summary>An arena's match today: open from 9:00 to midnight, free; no scores are kept.</summary>
+        JObject ArenaMatch(Room r) => JObject.FromObject(new
+        {
+            type = r.Type, score = 0, rank = 0, state = 1,
+            stime = (int)(state.Today * 86400 + 9 * 3600), etime = (int)((state.Today + 1) * 86400), fee = 0,
+        });
+
         void ArenaRewardList(Session s, JObject p)
         {
             User u = s.User;
-            var go = state.Arenas.Select(r => new
+            var go = state.Arenas.Select(r =>
             {
-                canEnter = ArenaReason(u, r) == 0, type = r.Type, score = 0, rank = 0, state = 1,
-                stime = (int)(state.Today * 86400 + 9 * 3600), etime = (int)((state.Today + 1) * 86400), fee = 0,
+                JObject m = ArenaMatch(r);
+                m["canEnter"] = ArenaReason(u, r) == 0;
+                return m;
             });
-            Reply(s, "match", "reward_list", new JObject { ["goto"] = JArray.FromObject(go), ["lst"] = new JArray() });
+            Reply(s, "match", "reward_list", new JObject { ["goto"] = new JArray(go), ["lst"] = new JArray() });
+        }
+
+        /// <summary>match/info {roomId}: that arena's match (the first arena for another id), with
+        /// an empty ranking; the client opens the arena window on it.</summary>
+        void ArenaInfo(Session s, JObject p)
+        {
+            Room r = state.Arenas.Find(a => a.RoomId == ((int?)p["roomId"] ?? 0)) ?? state.Arenas[0];
+            JObject m = ArenaMatch(r);
+            m["roomId"] = r.RoomId;
+            m["svTime"] = state.Now;
+            m["rkLst"] = new JArray();
+            Reply(s, "match", "info", m);
         }
 
         /// <summary>match/enter {roomId}: seats the player at an arena table (reason 3: no such
