@@ -24,12 +24,13 @@ namespace Tests
         /// yet). The guest is the server's player 10001, past the newbie guide (the lobby would
         /// start it); player may change it further.
         /// </summary>
-        static Harness EnterRoom(int roomId = 28001, Action<GameServer.User> player = null)
+        static Harness EnterRoom(int roomId = 28001, Action<GameServer.User> player = null, int robots = 0)
         {
             const string login = "Canvas/Popup/login/";
             Me.ForceLogout();
             var h = new Harness(s =>
             {
+                s.Robots = robots;
                 GameServer.User u = s.Login("10001");
                 u.Exp = 100;
                 player?.Invoke(u);
@@ -276,21 +277,26 @@ namespace Tests
         }
 
         /// <summary>
-        /// The server names this client the host of a robot at the table (RobotModel, started with
-        /// the table view): that robot's shots are this client's to send; one hosted elsewhere is not.
+        /// The server seats a robot at the table this client opened and names this client its host
+        /// (RobotModel, started with the table view): the robot's shots go from here and are paid
+        /// from its gold, not the player's.
         /// </summary>
         [Fact]
-        public void RobotsThisClientHostsAreItsOwn()
+        public void RobotsThisClientHostsShootOnTheirOwnGold()
         {
-            using var h = EnterRoom();
-            lock (h.Server.State.SyncRoot)
+            using var h = EnterRoom(robots: 1);
+            GameServer.State state = h.Server.State;
+            GameServer.User robot;
+            lock (state.SyncRoot) robot = state.Tables.Values.Single().Players.Single(p => p.RobotHost == Me.userId);
+            Assert.True(Wait(h, () => RobotModel.isMyRobot(robot.SeatId)));
+            long gold = ServerGold(state);
+
+            Assert.True(Wait(h, () =>
             {
-                var session = h.Server.State.Online[Me.userId];
-                session.Send("game", "send_robot_info", new JObject { ["userId"] = 10999, ["robot_info"] = new JArray(new JObject { ["robot_id"] = 20002, ["seat_id"] = 3 }) });
-                session.Send("game", "send_robot_info", new JObject { ["userId"] = Me.userId, ["robot_info"] = new JArray(new JObject { ["robot_id"] = 20001, ["seat_id"] = 2 }) });
-            }
-            Assert.True(Wait(h, () => RobotModel.isMyRobot(20001)));
-            Assert.False(RobotModel.isMyRobot(20002));
+                lock (state.SyncRoot) return robot.FireCount > 2 && SeatText(robot.SeatId, "gold").text == robot.Gold.ToString();
+            }));
+            Assert.Equal(gold, ServerGold(state));
+            lock (state.SyncRoot) Assert.Equal(0, state.Users.Values.Single().FireCount);
         }
 
         [Fact]

@@ -8,9 +8,10 @@ namespace GameServer
     public static class Program
     {
         /// <summary>
-        /// GameServer [--http-port N] [--socket-port N] [--cdn DIR] [--sign-key KEY] [--new-player-exp N]
+        /// GameServer [--http-port N] [--socket-port N] [--cdn DIR] [--sign-key KEY] [--new-player-exp N] [--robots N]
         /// Defaults: HTTP port 8090, socket port 8091 (0 = a free port), the "cdn" folder beside
-        /// the executable, the State's sign key. Runs until killed.
+        /// the executable, the State's sign key, no robots (--robots: seated at each table a player
+        /// opens). Runs until killed.
         /// </summary>
         public static int Main(string[] args)
         {
@@ -19,6 +20,7 @@ namespace GameServer
             string cdnRoot = Path.Combine(AppContext.BaseDirectory, "cdn");
             string signKey = null;
             long newPlayerExp = 0;
+            int robots = 0;
             for (int i = 0; i < args.Length; i++)
             {
                 string a = args[i];
@@ -28,9 +30,10 @@ namespace GameServer
                 else if (a == "--cdn" && next != null) { cdnRoot = next; i++; }
                 else if (a == "--sign-key" && next != null) { signKey = next; i++; }
                 else if (a == "--new-player-exp" && next != null && long.TryParse(next, out long exp) && exp >= 0) { newPlayerExp = exp; i++; }
+                else if (a == "--robots" && next != null && int.TryParse(next, out int r) && r >= 0) { robots = r; i++; }
                 else
                 {
-                    Console.Error.WriteLine("usage: GameServer [--http-port N] [--socket-port N] [--cdn DIR] [--sign-key KEY] [--new-player-exp N]");
+                    Console.Error.WriteLine("usage: GameServer [--http-port N] [--socket-port N] [--cdn DIR] [--sign-key KEY] [--new-player-exp N] [--robots N]");
                     return 2;
                 }
             }
@@ -38,6 +41,7 @@ namespace GameServer
             var state = new State();
             if (signKey != null) state.SignKey = signKey;
             state.NewPlayerExp = newPlayerExp;
+            state.Robots = robots;
             Server server = Server.Start(httpPort, cdnRoot, state, socketPort);
             Console.WriteLine("GameServer listening on http://127.0.0.1:" + server.HttpPort + "/ and socket 127.0.0.1:" + server.SocketPort);
             Console.Out.Flush();

@@ -142,10 +142,12 @@ namespace GameServer
             });
             CardInfo(u);
             Broadcast(t, "sit", null, Body(u, new { player = PlayerInfo(u) }), u);
+            if (t.Players.Count() == 1) SeatRobots(t, u);
         }
 
         /// <summary>Leaves the table: bullets in flight are refunded, the others hear "leave"; the
-        /// leaver (when it asked) gets it with isForce so it goes back to the lobby.</summary>
+        /// leaver (when it asked) gets it with isForce so it goes back to the lobby. Its robots
+        /// leave with it.</summary>
         void LeaveTable(User u, bool reply)
         {
             Table t = TableOf(u);
@@ -155,6 +157,7 @@ namespace GameServer
             t.Seats[u.SeatId - 1] = null;
             Broadcast(t, "leave", null, Body(u, new { seatId = u.SeatId, isForce = false }));
             if (reply) Push(u, "leave", null, Body(u, new { seatId = u.SeatId, isForce = true }));
+            foreach (User r in t.Players.Where(x => x.RobotHost == u.UserId).ToList()) LeaveTable(r, false);
             if (!t.Players.Any()) state.Tables.Remove(t.TableId);
             u.RoomId = 0;
             u.TableId = 0;
@@ -172,10 +175,10 @@ namespace GameServer
         /// <summary>table_call/fire {bulletId, x, y}: takes the gun multiple in gold for the bullet
         /// (reason 1: gold short, 2: bullet id in use, 3: not at a table, 4: too many bullets in
         /// flight, 5: no arena bullets left); fire_response to the shooter, fire_broadcast to the
-        /// table.</summary>
+        /// table. A robot's shot (robot_seatId, Actor) is its own, with no fire_response.</summary>
         void Fire(Session s, JObject p)
         {
-            User u = s.User;
+            User u = Actor(s.User, p);
             Table t = TableOf(u);
             int bulletId = (int?)p["bulletId"] ?? 0;
             int bet = Catalog.WeaponMultiple(u.CurWeaponId);
@@ -191,7 +194,7 @@ namespace GameServer
                 Quest(u, "1", 1);
                 GainExp(u, t, bet);
             }
-            Reply(s, "fire_response", null, new { reason, bulletId, weaponId = u.CurWeaponId, gold = reason == 0 ? bet : 0, totalGold = u.Gold });
+            if (u == s.User) Reply(s, "fire_response", null, new { reason, bulletId, weaponId = u.CurWeaponId, gold = reason == 0 ? bet : 0, totalGold = u.Gold });
             if (reason == 0)
                 Broadcast(t, "fire_broadcast", null, Body(u, new { seatId = u.SeatId, bulletId, x = (float?)p["x"] ?? 0, y = (float?)p["y"] ?? 0, gold = u.Gold }), u);
         }
@@ -214,10 +217,10 @@ namespace GameServer
         /// multiple from the fish's hit points; at 0 the fish dies and pays its multiple × that
         /// bet (catch_success, or catch_boss for a boss, to the table; a special fish first gives
         /// its skill), with the drops (Drops). catch_failed to the shooter: reason 1 the fish lives,
-        /// 2 unknown bullet, 3 no such fish.</summary>
+        /// 2 unknown bullet, 3 no such fish. A robot's bullet (robot_seatId) is the robot's.</summary>
         void Catch(Session s, JObject p)
         {
-            User u = s.User;
+            User u = Actor(s.User, p);
             Table t = TableOf(u);
             int bulletId = (int?)p["bulletId"] ?? 0, fishId = (int?)p["fishId"] ?? 0;
             Table.Fish fish = t?.Alive(fishId, state.Clock());

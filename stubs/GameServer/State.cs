@@ -37,6 +37,10 @@ namespace GameServer
         /// <summary>The id given to the next player whose token is not a number.</summary>
         public int NextUserId = 10001;
 
+        /// <summary>Robots seated at each table a player opens (--robots), and the next robot's id.</summary>
+        public int Robots;
+        public int NextRobotId = 90001;
+
         /// <summary>The rooms of "room_list".</summary>
         public readonly List<Room> Rooms = new List<Room>
         {

@@ -11,6 +11,8 @@ namespace GameServer
     {
         public string Token;
         public int UserId;
+        /// <summary>For a robot (not in State.Users): the player whose client fires for it.</summary>
+        public int RobotHost;
         public string Name;
         public int Sex;
         public string Purl = "";
