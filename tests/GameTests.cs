@@ -57,13 +57,13 @@ namespace Tests
             }, 3000);
         }
 
-        /// <summary>A live fish well inside the screen, or null.</summary>
-        static FishView FishOnScreen()
+        /// <summary>A live fish well inside the screen (of that kind or a later one), or null.</summary>
+        static FishView FishOnScreen(int minResId = 0)
         {
             foreach (FishView f in GameView.inst.GetComponentsInChildren<FishView>())
             {
                 Vector2 ui = GameView.inst.GetFishPosUI(f.fishId);
-                if (GameView.inst.GetFishByFishId(f.fishId) == f
+                if (GameView.inst.GetFishByFishId(f.fishId) == f && f.fishResId >= minResId
                     && Mathf.Abs(ui.x) < Position.halfUIWidth - 80 && Mathf.Abs(ui.y) < Position.halfUIHeight - 80)
                     return f;
             }
@@ -538,17 +538,44 @@ namespace Tests
         [Fact]
         public void LotteryWindowShowsTheBonusFishUntilEnoughAreCaught()
         {
-            using var h = EnterRoom();
+            // One bonus fish (10x and more) short of a draw.
+            using var h = EnterRoom(player: u => u.LotteryFish = 49);
             Press("btnLottery");
             Assert.True(Wait(h, () => GameObject.Find("Canvas/Popup/lottery") != null));
             h.Frames(2);
             const string window = "Canvas/Popup/lottery/anchor/";
 
-            // No bonus fish yet: the window counts them and offers the fish book instead of a draw.
+            // Not enough: the window counts them and offers the fish book instead of a draw.
             Assert.NotNull(GameObject.Find(window + "unenough"));
-            Assert.Equal("0/50", GameObject.Find(window + "unenough/sliderText").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Equal("49/50", GameObject.Find(window + "unenough/sliderText").GetComponent<UnityEngine.UI.Text>().text);
             Assert.True(HostInput.Click(window + "btnMain"));
             Assert.True(Wait(h, () => GameObject.Find("Canvas/Popup/fish_book/anchor/pages/page1") != null));
+            Assert.True(HostInput.Click("Canvas/Popup/fish_book/anchor/btnClose"));
+            Assert.True(HostInput.Click(window + "btnClose"));
+
+            // The summoned group has 12x, 20x and 50x fish; locked on one, the bullets catch it.
+            Press("btnSummon");
+            Press("btnLock");
+            FishView bonus = null;
+            Assert.True(Wait(h, () => (bonus = FishOnScreen(1107)) != null && Game.play.isSkillLock));
+            try
+            {
+                Aim(GameView.inst.GetFishPosUI(bonus.fishId));
+                Input.SetMouseButton(0, true);
+                Assert.True(Wait(h, () => GameView.inst.GetFishByFishId(bonus.fishId) == null));
+            }
+            finally
+            {
+                Input.ResetInputAxes();
+            }
+            Assert.True(Wait(h, () => Lottery.inst.lotteryFishNum == 50));
+
+            // The catch's count reaches the window: the draw is offered.
+            Assert.True(Wait(h, () => GameObject.Find("Canvas/Popup/lottery") == null));
+            Press("btnLottery");
+            Assert.True(Wait(h, () => GameObject.Find("Canvas/Popup/lottery") != null));
+            h.Frames(2);
+            Assert.Equal(Config.Str("string_dianjichoujiang"), GameObject.Find(window + "btnMain/text").GetComponent<UnityEngine.UI.Text>().text);
         }
 
         [Fact]

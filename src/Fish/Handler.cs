@@ -4254,6 +4254,7 @@ namespace Fish
         void OnMsgCatchSuccess(object obj)
         {
             MsgCatchSuccess msg = (MsgCatchSuccess)obj;
+            Lottery.inst.UpdateDataFromCatch(msg);
             // Only the local seat queues a settle box, and only for a positive box id.
             if (msg.seatId == Game.seatId && msg.boxId > 0)
             {

@@ -26,11 +26,26 @@ namespace Fish
 
         public void UpdateDataFromTableInfo(MsgTableInfo tableInfo)
         {
-            // A value the table info does not carry keeps the one of the last game data.
-            if (tableInfo.lotteryFishNum >= 0)
-                lotteryFishNum = tableInfo.lotteryFishNum;
-            if (tableInfo.lotteryPool >= 0)
-                lotteryPool = tableInfo.lotteryPool;
+            Update(tableInfo.lotteryFishNum, tableInfo.lotteryPool);
+        }
+
+        /// <summary>
+        /// The local seat's catches carry its count and pool, so the window offers the draw once
+        /// enough bonus fish are caught at the table.
+        /// </summary>
+        public void UpdateDataFromCatch(MsgCatchSuccess msg)
+        {
+            if (msg.seatId == Game.seatId)
+                Update(msg.lotteryFishNum, msg.lotteryPool);
+        }
+
+        void Update(int fishNum, long pool)
+        {
+            // A value the message does not carry keeps the one before.
+            if (fishNum >= 0)
+                lotteryFishNum = fishNum;
+            if (pool >= 0)
+                lotteryPool = pool;
         }
 
         /// <summary>

@@ -4,7 +4,8 @@ using Newtonsoft.Json.Linq;
 namespace Fish
 {
     /// <summary>
-    /// A fish caught by a seat's bullet, with its drops and the direction it dies in.
+    /// A fish caught by a seat's bullet, with its drops and the direction it dies in, and the
+    /// seat's bonus-fish count and pool after it (-1 when not sent).
     /// </summary>
     public class MsgCatchSuccess : MsgBase
     {
@@ -16,6 +17,8 @@ namespace Fish
         public float dirx;
         public float diry;
         public int boxId;
+        public int lotteryFishNum;
+        public long lotteryPool;
 
         public MsgCatchSuccess(JObject obj)
         {
@@ -29,6 +32,8 @@ namespace Fish
             dirx = Float(result, "dirx");
             diry = Float(result, "diry");
             boxId = Int(result, "boxId");
+            lotteryFishNum = Int(result, "lotteryFishNum", -1);
+            lotteryPool = Long(result, "lotteryPool", -1);
         }
     }
 }

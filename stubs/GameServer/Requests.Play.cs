@@ -216,8 +216,9 @@ namespace GameServer
         /// <summary>table_call/catch {bulletId, fishId, dirx, diry}: the bullet takes its gun
         /// multiple from the fish's hit points; at 0 the fish dies and pays its multiple × that
         /// bet (catch_success, or catch_boss for a boss, to the table; a special fish first gives
-        /// its skill), with the drops (Drops). catch_failed to the shooter: reason 1 the fish lives,
-        /// 2 unknown bullet, 3 no such fish. A robot's bullet (robot_seatId) is the robot's.</summary>
+        /// its skill), with the drops (Drops) and the catcher's room lottery count and pool.
+        /// catch_failed to the shooter: reason 1 the fish lives, 2 unknown bullet, 3 no such fish.
+        /// A robot's bullet (robot_seatId) is the robot's.</summary>
         void Catch(Session s, JObject p)
         {
             User u = Actor(s.User, p);
@@ -260,6 +261,7 @@ namespace GameServer
                 {
                     seatId = u.SeatId, bulletId, fishId, weaponId = u.CurWeaponId, items,
                     dirx = (float?)p["dirx"] ?? 0, diry = (float?)p["diry"] ?? 0, boxId = 0,
+                    lotteryFishNum = u.LotteryFish, lotteryPool = u.LotteryPool,
                 }));
         }
 
