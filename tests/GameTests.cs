@@ -24,12 +24,13 @@ namespace Tests
         /// yet). The guest is the server's player 10001, past the newbie guide (the lobby would
         /// start it); player may change it further.
         /// </summary>
-        static Harness EnterRoom(int roomId = 28001, Action<GameServer.User> player = null)
+        static Harness EnterRoom(int roomId = 28001, Action<GameServer.User> player = null, int robots = 0)
         {
             const string login = "Canvas/Popup/login/";
             Me.ForceLogout();
             var h = new Harness(s =>
             {
+                s.Robots = robots;
                 GameServer.User u = s.Login("10001");
                 u.Exp = 100;
                 player?.Invoke(u);
@@ -56,13 +57,13 @@ namespace Tests
             }, 3000);
         }
 
-        /// <summary>A live fish well inside the screen, or null.</summary>
-        static FishView FishOnScreen()
+        /// <summary>A live fish well inside the screen (of that kind or a later one), or null.</summary>
+        static FishView FishOnScreen(int minResId = 0)
         {
             foreach (FishView f in GameView.inst.GetComponentsInChildren<FishView>())
             {
                 Vector2 ui = GameView.inst.GetFishPosUI(f.fishId);
-                if (GameView.inst.GetFishByFishId(f.fishId) == f
+                if (GameView.inst.GetFishByFishId(f.fishId) == f && f.fishResId >= minResId
                     && Mathf.Abs(ui.x) < Position.halfUIWidth - 80 && Mathf.Abs(ui.y) < Position.halfUIHeight - 80)
                     return f;
             }
@@ -276,21 +277,26 @@ namespace Tests
         }
 
         /// <summary>
-        /// The server names this client the host of a robot at the table (RobotModel, started with
-        /// the table view): that robot's shots are this client's to send; one hosted elsewhere is not.
+        /// The server seats a robot at the table this client opened and names this client its host
+        /// (RobotModel, started with the table view): the robot's shots go from here and are paid
+        /// from its gold, not the player's.
         /// </summary>
         [Fact]
-        public void RobotsThisClientHostsAreItsOwn()
+        public void RobotsThisClientHostsShootOnTheirOwnGold()
         {
-            using var h = EnterRoom();
-            lock (h.Server.State.SyncRoot)
+            using var h = EnterRoom(robots: 1);
+            GameServer.State state = h.Server.State;
+            GameServer.User robot;
+            lock (state.SyncRoot) robot = state.Tables.Values.Single().Players.Single(p => p.RobotHost == Me.userId);
+            Assert.True(Wait(h, () => RobotModel.isMyRobot(robot.SeatId)));
+            long gold = ServerGold(state);
+
+            Assert.True(Wait(h, () =>
             {
-                var session = h.Server.State.Online[Me.userId];
-                session.Send("game", "send_robot_info", new JObject { ["userId"] = 10999, ["robot_info"] = new JArray(new JObject { ["robot_id"] = 20002, ["seat_id"] = 3 }) });
-                session.Send("game", "send_robot_info", new JObject { ["userId"] = Me.userId, ["robot_info"] = new JArray(new JObject { ["robot_id"] = 20001, ["seat_id"] = 2 }) });
-            }
-            Assert.True(Wait(h, () => RobotModel.isMyRobot(20001)));
-            Assert.False(RobotModel.isMyRobot(20002));
+                lock (state.SyncRoot) return robot.FireCount > 2 && SeatText(robot.SeatId, "gold").text == robot.Gold.ToString();
+            }));
+            Assert.Equal(gold, ServerGold(state));
+            lock (state.SyncRoot) Assert.Equal(0, state.Users.Values.Single().FireCount);
         }
 
         [Fact]
@@ -409,6 +415,7 @@ namespace Tests
             using var h = EnterRoom();
             Assert.True(HostInput.Click("Canvas/RootUI/dock_game/right/1/btnLock"));
             Assert.True(Wait(h, () => Game.play.isSkillLock));
+            Assert.True(HostInput.Find("Canvas/RootUI/dock_game/right/1/btnLock/on").activeSelf);
 
             Assert.True(Wait(h, () => FishOnScreen() != null));
             int fishId = FishOnScreen().fishId;
@@ -422,6 +429,29 @@ namespace Tests
             {
                 Input.ResetInputAxes();
             }
+        }
+
+        [Fact]
+        public void SummonPlaysItsEffectFromTheSeat()
+        {
+            using var h = EnterRoom();
+            Press("btnSummon");
+            Transform star = null;
+            Assert.True(Wait(h, () => (star = Child(GameEffect.inst.transform, "e_zhaohuan_fly")) != null));
+            h.Frames(15);
+            Assert.Equal(Vector3.zero, star.localPosition);
+            Assert.NotNull(Child(star, "e_zhaohuan_hit"));
+        }
+
+        [Fact]
+        public void RoomPearlButtonShowsTheTaskItWasSent()
+        {
+            using var h = EnterRoom();
+            // The task comes with the button's opening, before the dock makes the button.
+            Assert.True(Wait(h, () => GameObject.Find("btnPearlGift") != null));
+            Transform button = GameObject.Find("btnPearlGift").transform;
+            Assert.Equal("0/10", button.Find("precent/txt").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Equal("2万", button.Find("progress_bg/icon/txt_num").GetComponent<UnityEngine.UI.Text>().text);
         }
 
         [Fact]
@@ -508,17 +538,44 @@ namespace Tests
         [Fact]
         public void LotteryWindowShowsTheBonusFishUntilEnoughAreCaught()
         {
-            using var h = EnterRoom();
+            // One bonus fish (10x and more) short of a draw.
+            using var h = EnterRoom(player: u => u.LotteryFish = 49);
             Press("btnLottery");
             Assert.True(Wait(h, () => GameObject.Find("Canvas/Popup/lottery") != null));
             h.Frames(2);
             const string window = "Canvas/Popup/lottery/anchor/";
 
-            // No bonus fish yet: the window counts them and offers the fish book instead of a draw.
+            // Not enough: the window counts them and offers the fish book instead of a draw.
             Assert.NotNull(GameObject.Find(window + "unenough"));
-            Assert.Equal("0/50", GameObject.Find(window + "unenough/sliderText").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Equal("49/50", GameObject.Find(window + "unenough/sliderText").GetComponent<UnityEngine.UI.Text>().text);
             Assert.True(HostInput.Click(window + "btnMain"));
             Assert.True(Wait(h, () => GameObject.Find("Canvas/Popup/fish_book/anchor/pages/page1") != null));
+            Assert.True(HostInput.Click("Canvas/Popup/fish_book/anchor/btnClose"));
+            Assert.True(HostInput.Click(window + "btnClose"));
+
+            // The summoned group has 12x, 20x and 50x fish; locked on one, the bullets catch it.
+            Press("btnSummon");
+            Press("btnLock");
+            FishView bonus = null;
+            Assert.True(Wait(h, () => (bonus = FishOnScreen(1107)) != null && Game.play.isSkillLock));
+            try
+            {
+                Aim(GameView.inst.GetFishPosUI(bonus.fishId));
+                Input.SetMouseButton(0, true);
+                Assert.True(Wait(h, () => GameView.inst.GetFishByFishId(bonus.fishId) == null));
+            }
+            finally
+            {
+                Input.ResetInputAxes();
+            }
+            Assert.True(Wait(h, () => Lottery.inst.lotteryFishNum == 50));
+
+            // The catch's count reaches the window: the draw is offered.
+            Assert.True(Wait(h, () => GameObject.Find("Canvas/Popup/lottery") == null));
+            Press("btnLottery");
+            Assert.True(Wait(h, () => GameObject.Find("Canvas/Popup/lottery") != null));
+            h.Frames(2);
+            Assert.Equal(Config.Str("string_dianjichoujiang"), GameObject.Find(window + "btnMain/text").GetComponent<UnityEngine.UI.Text>().text);
         }
 
         [Fact]

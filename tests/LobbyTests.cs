@@ -12,6 +12,7 @@ namespace Tests
     public class LobbyTests
     {
         const string Mode = "Canvas/UI/lobby_mode_new/list/";
+        const string Menu = "Canvas/RootUI/dock_game/leftEdge/1/btnMenu";
 
         /// <summary>The server's player 10001, the SDK's first guest on a fresh device, with a weapon of multiple 50
         /// (unless more changes it).</summary>
@@ -88,10 +89,11 @@ namespace Tests
             LogIn(h);
             Assert.True(h.RunUntil(InLobby));
             Assert.True(HostInput.Click("Canvas/UI/lobby/btn_quick_start"));
-            Assert.True(h.RunUntil(() => Game.playing && RoomOf(h) != 0));
+            Assert.True(h.RunUntil(() => Game.playing && RoomOf(h) != 0 && HostInput.Find(Menu) != null));
 
-            // The game's own exit path (the first commit has no exit control for it in C#).
-            NetSender.LeaveGame();
+            // The room menu's leave entry.
+            Assert.True(HostInput.Click(Menu));
+            Assert.True(HostInput.Click(Menu + "/menu/btn_leave"));
 
             Assert.True(h.RunUntil(InLobby));
             Assert.Equal(0, RoomOf(h));
@@ -123,6 +125,37 @@ namespace Tests
             Assert.Equal("game", Global.currentScene);
             Assert.False(RoomList.inst.autoQuickStart);
             Assert.Equal(lobbies, Count(h, "Scene loaded: lobby"));
+        }
+
+        /// <summary>
+        /// The lobby's arena button asks for the match, whose window's enter goes to the game for
+        /// it; the server seats only a player with the 1000x gun and 100000 gold, else the reason
+        /// shows and its box goes back to the lobby.
+        /// </summary>
+        [Fact]
+        public void ArenaWindowEntersTheMatchByTheServersRules()
+        {
+            const string arena = "Canvas/Popup/arena_main/anchor/";
+            using var h = Player(exp: 120, gold: 50000, more: u => u.WeaponId = 2136);
+            LogIn(h);
+            Assert.True(h.RunUntil(() => InLobby() && HostInput.Find("Canvas/UI/dock_lobby/left/1/arena_btn") != null));
+            Assert.True(HostInput.Click("Canvas/UI/dock_lobby/left/1/arena_btn"));
+            Assert.True(h.RunUntil(() => HostInput.Find(arena + "rank")?.GetComponent<UnityEngine.UI.Text>().text == "-"));
+            Assert.True(HostInput.Click(arena + "btn_yesterday"));
+            Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/arena_yesterday") != null));
+
+            Assert.True(HostInput.Click(arena + "btn_enter"));
+            Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/message_box/anchor/btn_ok") != null));
+            Assert.Contains("100000", Text("Canvas/Popup/message_box/anchor/text_content"));
+            Assert.True(HostInput.Click("Canvas/Popup/message_box/anchor/btn_ok"));
+            Assert.True(h.RunUntil(InLobby));
+
+            lock (h.Server.State.SyncRoot) h.Server.State.Users["10001"].Gold = 100000;
+            Assert.True(HostInput.Click("Canvas/UI/dock_lobby/left/1/arena_btn"));
+            Assert.True(h.RunUntil(() => HostInput.Find(arena + "btn_enter") != null));
+            Assert.True(HostInput.Click(arena + "btn_enter"));
+            Assert.True(h.RunUntil(() => Game.playing && RoomOf(h) == 28010));
+            Assert.True(Arena.inArena);
         }
 
         /// <summary>
