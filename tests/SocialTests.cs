@@ -210,15 +210,17 @@ namespace Tests
         [Fact]
         public void PlayerClaimsTheFirstDailyTaskBox()
         {
-            // Quest 1 (500 shots) is done today: 20 activity, enough for box 1.
+            // Quest 1 (500 gold gained) is done today, so is quest 5 by the login: 40 activity,
+            // enough for boxes 1 and 2.
             using var h = Lobby(u => { u.QuestDay = DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400; u.Quests["1"] = 500; });
             long gold = OnServer(h, u => u.Gold);
             Click(L + "btn_task");
             const string T = Popup + "daily_task/anchor/";
             Assert.True(h.RunUntil(() => Active(T + "boxes/box1/ready")));
-            Assert.Equal("20", Text(T + "active"));
-            Assert.True(Active(T + "list/task_1/finish"));
-            Assert.False(Active(T + "boxes/box2/ready"));
+            Assert.Equal("40", Text(T + "active"));
+            Assert.True(Active(T + "list/task_1/finish") && Active(T + "list/task_5/finish"));
+            Assert.True(Active(T + "boxes/box2/ready"));
+            Assert.False(Active(T + "boxes/box3/ready"));
 
             Click(T + "boxes/box1");
             Assert.True(h.RunUntil(() => Active(T + "boxes/box1/got")));

@@ -19,9 +19,9 @@ namespace GameServer
     {
         public int Id;
         public int Multiple;
-        /// <summary>"", "drill", "hammer", "palm", "phoenix" or "boss".</summary>
+        /// <summary>"", "drill", "hammer", "sbomb", "plate", "palm", "phoenix" or "boss".</summary>
         public string Special = "";
-        /// <summary>Explosion rounds of a boss.</summary>
+        /// <summary>Explosion rounds of a boss, the palm's rounds, the bursts of a fish bomb.</summary>
         public int Rounds;
     }
 
@@ -62,6 +62,9 @@ namespace GameServer
 
         public const int FirstWeapon = 2101, ForgeWeapon = 2136, MaxWeapon = 2157, MaxWeaponNoForge = 2149;
 
+        /// <summary>The weapon whose unlock gives cannon 2.</summary>
+        public const int CannonWeapon = 2114;
+
         /// <summary>Gun multiple of weapon 2101 + i.</summary>
         static readonly int[] weaponMultiples =
         {
@@ -85,8 +88,10 @@ namespace GameServer
             new FishKind { Id = 1109, Multiple = 15 }, new FishKind { Id = 1110, Multiple = 20 },
             new FishKind { Id = 1206, Multiple = 50 },
             new FishKind { Id = 1401, Multiple = 100, Special = "drill" },
-            new FishKind { Id = 1402, Multiple = 100, Special = "hammer" },
+            new FishKind { Id = 1402, Multiple = 100, Special = "sbomb", Rounds = 3 },
+            new FishKind { Id = 1403, Multiple = 100, Special = "hammer" },
             new FishKind { Id = 1409, Multiple = 120, Special = "palm", Rounds = 1 },
+            new FishKind { Id = 1410, Multiple = 100, Special = "plate" },
             new FishKind { Id = 1501, Multiple = 300, Special = "phoenix", Rounds = 1 },
             new FishKind { Id = 1502, Multiple = 300, Special = "boss", Rounds = 3 },
         }.ToDictionary(k => k.Id);
@@ -104,7 +109,9 @@ namespace GameServer
             ["group_4"] = Line(1108, 2, 2.0, 26).Concat(Line(1110, 1, 0, 30)).Concat(Line(1206, 1, 0, 30)).ToArray(),
             ["special_1401"] = Line(1401, 1, 0, 30),
             ["special_1402"] = Line(1402, 1, 0, 30),
+            ["special_1403"] = Line(1403, 1, 0, 30),
             ["special_1409"] = Line(1409, 1, 0, 30),
+            ["special_1410"] = Line(1410, 1, 0, 30),
             ["boss_1501"] = Line(1501, 1, 0, 40),
             ["boss_1502"] = Line(1502, 1, 0, 40),
         };
@@ -139,7 +146,7 @@ namespace GameServer
 
         // Bag item ids (server ids).
         public const int Laser1 = 13106, Bomb = 13110, SuperBomb = 13126, RawCrystal = 13115,
-            MechHeart = 13590, ArtifactPiece = 13564, ArtifactBox = 13565, PhoneCard = 13701;
+            MechHeart = 13590, ArtifactPiece = 13557, ArtifactBox = 13558, PhoneCard = 13701;
         public static readonly int[] Crystals = { 13111, 13112, 13113, 13114 };
         public static readonly int[] Eggs = { 13726, 13727, 13728, 13729, 13730, 13731, 13732 };
 
@@ -224,9 +231,11 @@ namespace GameServer
 
         public static Product FindProduct(string id) => Products.Find(p => p.Id == id);
 
-        /// <summary>Chip given by the bankruptcy relief, and under how much gold a player is broke.</summary>
+        /// <summary>Chip given by the bankruptcy relief, and under how much gold a player is broke;
+        /// reliefs a day, and the seconds a bankrupt player waits for one.</summary>
         public const long BenefitChip = 3000, BankruptLine = 1000;
         public const int BenefitTimes = 3;
+        public const double ReliefSeconds = 10;
 
         /// <summary>Daily quests (the client's config/daily_quest.json): id, goal, active value;
         /// the reward boxes open at 20, 40...100.</summary>
@@ -247,6 +256,9 @@ namespace GameServer
             ["FISH2024"] = new[] { Reward.Chip(20000), Reward.Item(13104, 2) },
             ["HAIWANG888"] = new[] { Reward.Chip(88000), Reward.Diamond(8) },
         };
+
+        /// <summary>The reward of the day's first share.</summary>
+        public static readonly Reward[] ShareReward = { Reward.Chip(2000) };
 
         /// <summary>The weekly gift for keeping push notifications on.</summary>
         public static readonly Reward[] PushGift = { Reward.Chip(10000), Reward.Item(13101, 2) };
@@ -302,13 +314,6 @@ namespace GameServer
             };
         }
 
-        /// <summary>The lowest weapon (id) of at least that gun multiple.</summary>
-        public static int WeaponOf(int multiple)
-        {
-            int i = System.Array.FindIndex(weaponMultiples, m => m >= multiple);
-            return FirstWeapon + (i < 0 ? weaponMultiples.Length - 1 : i);
-        }
-
         /// <summary>Unlocking the weapon after this one (the client's weapon_unlock.json, up to the
         /// forge weapon): diamonds a tenth of its multiple (at least 1), chip 100 × it.</summary>
         public static (int next, int diamond, long chip)? WeaponUnlock(int weaponId)
@@ -334,6 +339,16 @@ namespace GameServer
         {
             [13110] = (5, 100), [13126] = (15, 1000),
         };
+
+        /// <summary>Seconds the drill bores after its shot before it ends (drill_over).</summary>
+        public const double DrillSeconds = 8;
+
+        /// <summary>A fish bomb bursts every so many seconds, each burst blowing up this many fish.</summary>
+        public const double SbombInterval = 2;
+        public const int SbombFish = 4;
+
+        /// <summary>The dragon plate's multiples: ten on its rings, then the grand prize.</summary>
+        public static readonly int[] PlateScores = { 10, 20, 30, 50, 60, 80, 100, 120, 150, 200, 300 };
 
         /// <summary>Catching a fish of this multiple or more drops a mini-game card.</summary>
         public const int CardFishMultiple = 50;

@@ -61,6 +61,18 @@ namespace GameServer
             };
         }
 
+        /// <summary>Each item's bag actions as the client's config/item.json gives them, by client
+        /// item id (none without the file).</summary>
+        public Dictionary<int, string[]> ItemActions()
+        {
+            var actions = new Dictionary<int, string[]>();
+            string file = FindFile("config/item.json");
+            if (file != null)
+                foreach (JObject item in JArray.Parse(File.ReadAllText(file)))
+                    actions[(int)item["itemId"]] = item["actions"]?.ToObject<string[]>() ?? new string[0];
+            return actions;
+        }
+
         /// <summary>The full path of an existing file under the root, or null (missing, a folder, or outside the root).</summary>
         public string FindFile(string relativePath)
         {

@@ -2,15 +2,17 @@
 using System;
 using System.IO;
 using System.Threading;
+using Newtonsoft.Json.Linq;
 
 namespace GameServer
 {
     public static class Program
     {
         /// <summary>
-        /// GameServer [--http-port N] [--socket-port N] [--cdn DIR] [--sign-key KEY] [--new-player-exp N]
+        /// GameServer [--http-port N] [--socket-port N] [--cdn DIR] [--sign-key KEY] [--new-player-exp N] [--state FILE]
         /// Defaults: HTTP port 8090, socket port 8091 (0 = a free port), the "cdn" folder beside
-        /// the executable, the State's sign key. Runs until killed.
+        /// the executable, the State's sign key. --state reads a state file (State.Apply: a new
+        /// player's state and the hall's flags). Runs until killed.
         /// </summary>
         public static int Main(string[] args)
         {
@@ -19,6 +21,7 @@ namespace GameServer
             string cdnRoot = Path.Combine(AppContext.BaseDirectory, "cdn");
             string signKey = null;
             long newPlayerExp = 0;
+            string stateFile = null;
             for (int i = 0; i < args.Length; i++)
             {
                 string a = args[i];
@@ -28,9 +31,10 @@ namespace GameServer
                 else if (a == "--cdn" && next != null) { cdnRoot = next; i++; }
                 else if (a == "--sign-key" && next != null) { signKey = next; i++; }
                 else if (a == "--new-player-exp" && next != null && long.TryParse(next, out long exp) && exp >= 0) { newPlayerExp = exp; i++; }
+                else if (a == "--state" && next != null && File.Exists(next)) { stateFile = next; i++; }
                 else
                 {
-                    Console.Error.WriteLine("usage: GameServer [--http-port N] [--socket-port N] [--cdn DIR] [--sign-key KEY] [--new-player-exp N]");
+                    Console.Error.WriteLine("usage: GameServer [--http-port N] [--socket-port N] [--cdn DIR] [--sign-key KEY] [--new-player-exp N] [--state FILE]");
                     return 2;
                 }
             }
@@ -38,6 +42,7 @@ namespace GameServer
             var state = new State();
             if (signKey != null) state.SignKey = signKey;
             state.NewPlayerExp = newPlayerExp;
+            if (stateFile != null) state.Apply(JObject.Parse(File.ReadAllText(stateFile)));
             Server server = Server.Start(httpPort, cdnRoot, state, socketPort);
             Console.WriteLine("GameServer listening on http://127.0.0.1:" + server.HttpPort + "/ and socket 127.0.0.1:" + server.SocketPort);
             Console.Out.Flush();

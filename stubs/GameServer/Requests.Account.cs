@@ -35,8 +35,8 @@ namespace GameServer
         }
 
         /// <summary>bind_user {token}: loads or makes the player, then pushes what the client
-        /// needs to finish its login: user_info, game_data, item_list, room_list, the red dots
-        /// and the open activities.</summary>
+        /// needs to finish its login: user_info, game_data, item_list, room_list, the red dots,
+        /// the open activities and, while the achievements are open, game_achievement_open.</summary>
         void Login(Session s, JObject p)
         {
             string token = (string)p["token"];
@@ -49,6 +49,7 @@ namespace GameServer
             state.Online[s.User.UserId] = s;
             s.User.FirstLoginToday = s.User.LoginDay != state.Today;
             s.User.LoginDay = state.Today;
+            if (s.User.FirstLoginToday) Quest(s.User, "5", 1);
             Console.WriteLine("GameServer: socket: user " + s.User.UserId + " logged in");
             UserInfo(s);
             // Before the game data, on which the client goes to the lobby: the lobby opens a
@@ -59,8 +60,11 @@ namespace GameServer
             RoomList(s);
             ModuleTips(s, "update");
             NewActivity(s);
+            if (state.AchievementOpen) Reply(s, "game", "achievement_open", null);
         }
 
+        /// <summary>user_info: wallet, level and VIP; the VIP progress (vipExp of vipExpNext) in
+        /// tenths of a yuan recharged, which the shops show divided by 10.</summary>
         void UserInfo(Session s)
         {
             User u = s.User;
@@ -70,7 +74,7 @@ namespace GameServer
                 udata = new
                 {
                     name = u.Name, sex = u.Sex, purl = u.Purl, chip = u.Gold, diamond = u.Diamond, conch = u.Conch,
-                    charm = 0, exp = u.Exp, level = u.Level, vipLevel = u.Vip, vipExp = u.RechargeTotal, vipExpNext = next,
+                    charm = 0, exp = u.Exp, level = u.Level, vipLevel = u.Vip, vipExp = u.RechargeTotal * 10, vipExpNext = next * 10,
                 },
             });
         }
@@ -197,18 +201,19 @@ namespace GameServer
             Reply(s, "game", "get_game_config", r);
         }
 
-        /// <summary>The module red dots: count of things waiting (mail, check-in, daily boxes,
-        /// ripe eggs); report stays true until the module was reported seen.</summary>
+        /// <summary>The module red dots, under the names the client reads: count of things waiting
+        /// (mail, check-in, daily boxes, ripe eggs); report stays true until the module was reported
+        /// seen.</summary>
         void ModuleTips(Session s, string action)
         {
             User u = s.User;
             long now = state.Now;
             var counts = new (string name, int count)[]
             {
-                ("mail", u.Mails.Count(m => !m.Read || (!m.Received && m.Assets.Length > 0))),
-                ("sign", CheckedToday(u) ? 0 : 1),
-                ("daily_task", QuestBoxesReady(u)),
-                ("hatch", u.Pits.Values.Count(pit => pit.Egg > 0 && now >= pit.Start + pit.Seconds)),
+                ("message", u.Mails.Count(m => !m.Read || (!m.Received && m.Assets.Length > 0))),
+                ("checkin", CheckedToday(u) ? 0 : 1),
+                ("dailyTask", QuestBoxesReady(u)),
+                ("egg_collect", u.Pits.Values.Count(pit => pit.Egg > 0 && now >= pit.Start + pit.Seconds)),
             };
             var notifyList = counts.Select(c => new { name = c.name, type = 1, count = c.count, report = c.count > 0 && !u.TipsSeen.Contains(c.name) });
             Reply(s, "module_tip", action, new { notifyList });
@@ -274,27 +279,73 @@ namespace GameServer
 
         long Relief(User u)
         {
-            if (u.BenefitDay != state.Today) { u.BenefitDay = state.Today; u.BenefitUsed = 0; }
-            if (u.Gold >= Catalog.BankruptLine || u.BenefitUsed >= Catalog.BenefitTimes) return 0;
+            if (u.Gold >= Catalog.BankruptLine || ReliefsLeft(u) == 0) return 0;
             u.BenefitUsed++;
-            long chip = Catalog.BenefitChip + 1000L * u.Vip;
+            long chip = ReliefChip(u);
             Add(u, "user:chip", chip);
             return chip;
         }
 
-        /// <summary>get_share_info_get: what to share (the boss multiple for a boss share) and the
-        /// daily "share" quest counts it.</summary>
+        int ReliefsLeft(User u)
+        {
+            if (u.BenefitDay != state.Today) { u.BenefitDay = state.Today; u.BenefitUsed = 0; }
+            return Catalog.BenefitTimes - u.BenefitUsed;
+        }
+
+        static long ReliefChip(User u) => Catalog.BenefitChip + 1000L * u.Vip;
+
+        /// <summary>After a shot: gold under the room's lowest bet makes the player bankrupt (once
+        /// until it has that gold again): bkrpt to the table; a relief counts down
+        /// (fish_benefits_countdown) while the day's reliefs last, else fish_benefits_useup; the
+        /// dole gifts are offered (game_discount_gift_bkrpt).</summary>
+        void CheckBankrupt(Session s, Table t)
+        {
+            User u = s.User;
+            bool broke = u.Gold < Catalog.WeaponMultiple(t.Room.MinWeapon);
+            if (!broke || u.Bankrupt)
+            {
+                u.Bankrupt = broke;
+                return;
+            }
+            u.Bankrupt = true;
+            Broadcast(t, "bkrpt", null, Body(u, new { seatId = u.SeatId }));
+            int left = ReliefsLeft(u);
+            if (left > 0 && u.Gold < Catalog.BankruptLine)
+            {
+                u.ReliefAt = state.Clock() + Catalog.ReliefSeconds;
+                Reply(s, "fish_benefits", "countdown", new { senconds = (int)Catalog.ReliefSeconds, sendChips = ReliefChip(u), leftTimes = left });
+            }
+            else Reply(s, "fish_benefits", "useup", null);
+            DoleInfo(s, "game");
+        }
+
+        /// <summary>A relief counting down is due (Tick): fish_benefits_get with its chip, then
+        /// fish_benefits_timesLeft; nothing when the player has gold again.</summary>
+        void ReliefDue(User u)
+        {
+            if (u.ReliefAt == 0 || u.ReliefAt > state.Clock()) return;
+            u.ReliefAt = 0;
+            long chip = Relief(u);
+            if (chip == 0) return;
+            Push(u, "fish_benefits", "get", Body(u, new { reason = 0, chip }));
+            Push(u, "fish_benefits", "timesLeft", Body(u, new { left = ReliefsLeft(u) }));
+            Flush(u);
+        }
+
+        /// <summary>get_share_info_get: what to share (the boss multiple for a boss share); the
+        /// day's first share is rewarded (get_share_info_share_complete_reward, code 1 after).</summary>
         void ShareInfo(Session s, JObject p)
         {
             string shareType = (string)p["shareType"] ?? "";
             int bossId = (int?)p["bossId"] ?? 0;
             int multiple = Catalog.Fish.TryGetValue(bossId, out FishKind k) ? k.Multiple : 0;
-            Quest(s.User, "4", 1);
             Reply(s, "get_share_info", "get", new
             {
                 code = 0, shareType, from = p["from"], bossId, multiple,
                 title = "捕鱼达人", url = "http://127.0.0.1/share?u=" + s.User.UserId,
             });
+            bool first = s.User.Bump("share_" + state.Today) == 1;
+            Reply(s, "get_share_info", "share_complete_reward", new { code = first ? 0 : 1, giftItems = first ? Give(s.User, Catalog.ShareReward) : new JArray() });
         }
 
         /// <summary>five_star_praise {type 1 rating, 2 feedback}: counted; answered with game_tu_cao.</summary>

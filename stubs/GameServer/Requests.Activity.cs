@@ -424,7 +424,7 @@ namespace GameServer
 
         // ---- arena ----
 
-        int ArenaReason(User u, Room r) => r == null ? 3 : Catalog.WeaponMultiple(u.WeaponId) < r.MinWeapon ? 7 : u.Gold < r.MinGold ? 8 : 0;
+        int ArenaReason(User u, Room r) => r == null ? 3 : u.WeaponId < r.MinWeapon ? 7 : u.Gold < r.MinGold ? 8 : 0;
 
         void ArenaRewardList(Session s, JObject p)
         {

@@ -49,7 +49,8 @@ namespace GameServer
                 Add(u, "item:" + id, -u.ItemCount(id));
             var items = u.Items.Where(kv => kv.Value > 0).Select(kv => new
             {
-                id = kv.Key, kindId = kv.Key, name = "item:" + kv.Key, count = kv.Value, actions = new string[0],
+                id = kv.Key, kindId = kv.Key, name = "item:" + kv.Key, count = kv.Value,
+                actions = state.ItemActions.TryGetValue(kv.Key - 10000, out string[] actions) ? actions : new string[0],
                 expires = u.ItemExpiry.TryGetValue(kv.Key, out long end) ? end : 0, special = "",
             });
             Reply(s, "item", "list", new { tabs = new[] { new { name = "bag", items } } });
@@ -107,7 +108,7 @@ namespace GameServer
             User u = s.User;
             int id = Sid(p["itemId"]);
             var got = new List<string>();
-            if (u.ItemCount(id) > 0)
+            if (id == Catalog.ArtifactBox && u.ItemCount(id) > 0)
             {
                 Add(u, "item:" + id, -1);
                 int n = 1 + u.Rng.Next(3);

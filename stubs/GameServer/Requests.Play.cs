@@ -45,7 +45,8 @@ namespace GameServer
         }
 
         /// <summary>The table's time goes on: a freeze that is due ends (freeze_release), lock and
-        /// fury skills that are due end (focus_release, storm_release), and the groups due come in.</summary>
+        /// fury skills that are due end (focus_release, storm_release), so do the specials' timed
+        /// steps (SpecialDue), and the groups due come in.</summary>
         void AdvanceTable(Table t)
         {
             double now = state.Clock();
@@ -68,8 +69,31 @@ namespace GameServer
                     Broadcast(t, "storm_release", null, Body(u, new { seatId = u.SeatId }));
                 }
             }
+            foreach (var kv in t.Specials.Where(kv => kv.Value.NextAt > 0 && kv.Value.NextAt <= now).ToList())
+                SpecialDue(t, kv.Key, kv.Value, now);
             var added = t.Advance(now);
             if (added.Count > 0 && first != null) AddGroups(t, first, added);
+        }
+
+        /// <summary>A special's timed step: the drill's time ends (drill_over; it then explodes
+        /// where the client reports), or a fish bomb bursts (sbomb_burst: loc counts the bursts,
+        /// the fish it blew up with their gains; the last burst uses it up).</summary>
+        void SpecialDue(Table t, int fishId, Table.Special sp, double now)
+        {
+            User u = t.Seats[sp.SeatId - 1];
+            if (sp.Kind.Special == "drill")
+            {
+                sp.NextAt = 0;
+                Broadcast(t, "drill_over", null, Body(u, new { seatId = sp.SeatId, drillFishId = fishId }));
+                return;
+            }
+            int cards = u.MiniGameCards;
+            var items = BlowUp(u, t, Catalog.SbombFish, sp.Bet);
+            Broadcast(t, "sbomb_burst", null, Body(u, new { seatId = sp.SeatId, weaponId = sp.WeaponId, loc = sp.Round, gain = items.Values.Sum(), items }));
+            if (u.MiniGameCards != cards) CardInfo(u);
+            sp.NextAt = ++sp.Round < sp.Kind.Rounds ? now + Catalog.SbombInterval : 0;
+            if (sp.NextAt == 0) t.Specials.Remove(fishId);
+            Flush(u);
         }
 
         void AddGroups(Table t, User actor, IEnumerable<Table.Group> added)
@@ -90,11 +114,15 @@ namespace GameServer
             };
         }
 
+        /// <summary>A table's room id in its long form, as table_info carries it: the room id and
+        /// four digits of the table (280020001 for table 1 of room 28002).</summary>
+        static long LongRoomId(Table t) => t.Room.RoomId * 10000L + t.TableId % 10000;
+
         static int EntryReason(User u, Room room) =>
-            room == null ? 1 : u.Gold < room.MinGold ? 2 : Catalog.WeaponMultiple(u.WeaponId) < room.MinWeapon ? 3 : 0;
+            room == null ? 1 : u.Gold < room.MinGold ? 2 : u.WeaponId < room.MinWeapon ? 3 : 0;
 
         /// <summary>quick_start {roomId}: reason 1 no such room, 2 gold under the room's minimum,
-        /// 3 weapon under the room's minimum multiple; else seated. Room 0: the first room the
+        /// 3 weapon under the room's lowest; else seated. Room 0: the first room the
         /// player can enter.</summary>
         void QuickStart(Session s, JObject p)
         {
@@ -134,7 +162,7 @@ namespace GameServer
             Reply(s, "quick_start", null, new { reason = 0, roomId = room.RoomId, tableId = t.TableId, seatId = u.SeatId });
             Reply(s, "table_info", null, new
             {
-                roomId = room.RoomId, tableId = t.TableId, seatId = u.SeatId, minGunLevel = Catalog.WeaponOf(room.MinWeapon),
+                roomId = LongRoomId(t), tableId = t.TableId, seatId = u.SeatId, minGunLevel = room.MinWeapon,
                 isNewbiePlayer = u.Exp == 0, fireCount = u.FireCount, nowServerTime = state.Clock(), tStartTime = t.StartTime,
                 frozenTime = t.FrozenAt, lotteryFishNum = u.LotteryFish, lotteryPool = u.LotteryPool,
                 groups = t.Groups.Select(g => new { grpId = g.GrpId, fishesStartId = g.StartId, enT = g.EnT, died = g.Died }),
@@ -144,7 +172,8 @@ namespace GameServer
             Broadcast(t, "sit", null, Body(u, new { player = PlayerInfo(u) }), u);
         }
 
-        /// <summary>Leaves the table: bullets in flight are refunded, the others hear "leave"; the
+        /// <summary>Leaves the table: bullets in flight are refunded, a nuke taken up and not thrown
+        /// comes back (skill_return), the seat's specials are gone, the others hear "leave"; the
         /// leaver (when it asked) gets it with isForce so it goes back to the lobby.</summary>
         void LeaveTable(User u, bool reply)
         {
@@ -152,6 +181,14 @@ namespace GameServer
             if (t == null) return;
             u.Gold += u.Bullets.Values.Sum();
             u.Bullets.Clear();
+            if (u.Bomb != 0)
+            {
+                Add(u, "item:" + u.Bomb, 1);
+                Push(u, "skill_return", null, Body(u, new { item = new { name = "item:" + u.Bomb, count = 1 } }));
+                u.Bomb = 0;
+            }
+            foreach (int fishId in t.Specials.Where(kv => kv.Value.SeatId == u.SeatId).Select(kv => kv.Key).ToList())
+                t.Specials.Remove(fishId);
             t.Seats[u.SeatId - 1] = null;
             Broadcast(t, "leave", null, Body(u, new { seatId = u.SeatId, isForce = false }));
             if (reply) Push(u, "leave", null, Body(u, new { seatId = u.SeatId, isForce = true }));
@@ -188,12 +225,12 @@ namespace GameServer
                 u.Gold -= bet;
                 u.Bullets[bulletId] = bet;
                 u.FireCount++;
-                Quest(u, "1", 1);
                 GainExp(u, t, bet);
             }
             Reply(s, "fire_response", null, new { reason, bulletId, weaponId = u.CurWeaponId, gold = reason == 0 ? bet : 0, totalGold = u.Gold });
             if (reason == 0)
                 Broadcast(t, "fire_broadcast", null, Body(u, new { seatId = u.SeatId, bulletId, x = (float?)p["x"] ?? 0, y = (float?)p["y"] ?? 0, gold = u.Gold }), u);
+            if (t != null) CheckBankrupt(s, t);
         }
 
         static long ExpToLevel(int level) => 1000L * level * level;
@@ -205,7 +242,7 @@ namespace GameServer
             {
                 u.Level++;
                 long chip = 1000L * u.Level;
-                u.Gold += chip;
+                Add(u, "user:chip", chip);
                 Broadcast(t, "lvup", null, Body(u, new { uLv = u.Level, gain = new { chip, dmd = 0 } }));
             }
         }
@@ -213,8 +250,10 @@ namespace GameServer
         /// <summary>table_call/catch {bulletId, fishId, dirx, diry}: the bullet takes its gun
         /// multiple from the fish's hit points; at 0 the fish dies and pays its multiple × that
         /// bet (catch_success, or catch_boss for a boss, to the table; a special fish first gives
-        /// its skill), with the drops (Drops). catch_failed to the shooter: reason 1 the fish lives,
-        /// 2 unknown bullet, 3 no such fish.</summary>
+        /// its skill: drill_get, drammer_get, sbomb_get, dragonplate_get, or rulaishenzhang_get,
+        /// whose catch_success waits for the palm's answer as the palm's action needs the fish),
+        /// with the drops (Drops). catch_failed to the shooter: reason 1 the fish lives, 2 unknown
+        /// bullet, 3 no such fish. Below the room's lowest bet after it, the player is bankrupt.</summary>
         void Catch(Session s, JObject p)
         {
             User u = s.User;
@@ -238,26 +277,70 @@ namespace GameServer
             long gain = KillFish(u, t, fish, bet);
             FishKind kind = fish.Kind;
             var items = Drops(u, t, kind, gain);
-            if (kind.Special != "")
-                t.Specials[fish.Id] = new Table.Special { Kind = kind, SeatId = u.SeatId, Bet = bet, WeaponId = u.CurWeaponId };
+            Table.Special sp = null;
+            if (kind.Special != "" && kind.Special != "plate")
+                t.Specials[fish.Id] = sp = new Table.Special { Kind = kind, SeatId = u.SeatId, Bet = bet, WeaponId = u.CurWeaponId };
+            JObject success = Body(u, new
+            {
+                seatId = u.SeatId, bulletId, fishId, weaponId = u.CurWeaponId, items,
+                dirx = (float?)p["dirx"] ?? 0, diry = (float?)p["diry"] ?? 0, boxId = 0,
+            });
             switch (kind.Special)
             {
                 case "drill": Broadcast(t, "drill_get", null, Body(u, new { seatId = u.SeatId, fishId })); break;
                 case "hammer": Broadcast(t, "drammer_get", null, Body(u, new { seatId = u.SeatId, fishId })); break;
-                case "palm": Broadcast(t, "rulaishenzhang_get", null, Body(u, new { seatId = u.SeatId, fishId, rounds = kind.Rounds, chip = gain })); break;
+                case "sbomb":
+                    sp.NextAt = state.Clock() + Catalog.SbombInterval;
+                    Broadcast(t, "sbomb_get", null, Body(u, new { seatId = u.SeatId, fishId, burstTimes = kind.Rounds }));
+                    break;
+                case "plate": DragonPlate(u, t, fish, bet); break;
+                case "palm":
+                    sp.Catch = success;
+                    Broadcast(t, "rulaishenzhang_get", null, Body(u, new { seatId = u.SeatId, fishId, rounds = kind.Rounds, chip = gain }));
+                    return;
+                case "boss":
+                case "phoenix":
+                    Broadcast(t, "catch_boss", null, Body(u, new
+                    {
+                        seatId = u.SeatId, fId = fishId, weaponId = u.CurWeaponId, gain, items, rounds = kind.Rounds, awake_round = 0,
+                        max_rounds = kind.Rounds, isCarrierBall = false, boxId = 0,
+                    }));
+                    BossCaught(u, kind, gain);
+                    return;
             }
-            if (kind.Special == "boss" || kind.Special == "phoenix")
-                Broadcast(t, "catch_boss", null, Body(u, new
-                {
-                    seatId = u.SeatId, fId = fishId, weaponId = u.CurWeaponId, gain, items, rounds = kind.Rounds, awake_round = 0,
-                    max_rounds = kind.Rounds, isCarrierBall = false, boxId = 0,
-                }));
-            else
-                Broadcast(t, "catch_success", null, Body(u, new
-                {
-                    seatId = u.SeatId, bulletId, fishId, weaponId = u.CurWeaponId, items,
-                    dirx = (float?)p["dirx"] ?? 0, diry = (float?)p["diry"] ?? 0, boxId = 0,
-                }));
+            Broadcast(t, "catch_success", null, success);
+        }
+
+        /// <summary>dragonplate_get {scores, index, gain}: a caught 1410's plate: its ring multiples
+        /// and grand prize (Catalog.PlateScores), the slot it stops at (rolled) and that multiple
+        /// of the catch's bet, paid with the catch.</summary>
+        void DragonPlate(User u, Table t, Table.Fish fish, int bet)
+        {
+            int index = t.Roll(-fish.Id, Catalog.PlateScores.Length);
+            long gain = (long)Catalog.PlateScores[index] * bet;
+            u.Gold += gain;
+            Broadcast(t, "dragonplate_get", null, Body(u, new { seatId = u.SeatId, fishId = fish.Id, scores = Catalog.PlateScores, index, gain }));
+        }
+
+        /// <summary>A boss caught: the LED to every player online (led_killboss: name, fish, gain)
+        /// and, to a player who has not rated the game yet, the rating's cue (game_pop_tu_cao).</summary>
+        void BossCaught(User u, FishKind kind, long gain)
+        {
+            var led = new JObject
+            {
+                ["scope"] = "hall28",
+                ["params"] = new JObject { ["name"] = u.Name, ["fishId"] = kind.Id, ["gain"] = new JObject { ["chip"] = gain.ToString() } },
+            };
+            foreach (User other in state.Online.Values.Select(s => s.User))
+                Push(other, "led", "killboss", Body(u, led));
+            RatingCue(u, 1);
+        }
+
+        /// <summary>game_pop_tu_cao {source}: where a player who has not rated the game yet may be
+        /// asked to (Rating.Source: 1 a boss, 4 the lottery).</summary>
+        void RatingCue(User u, int source)
+        {
+            if (!u.RatingRewarded) Push(u, "game", "pop_tu_cao", Body(u, new { source }));
         }
 
         /// <summary>A fish dies by the player: pays multiple × bet and counts the catch for the
@@ -267,6 +350,7 @@ namespace GameServer
             t.Kill(fish);
             long gain = (long)fish.Kind.Multiple * bet;
             u.Gold += gain;
+            Quest(u, "1", (int)Math.Min(gain, int.MaxValue));
             Quest(u, "2", 1);
             CountCatch(u);
             if (fish.Kind.Multiple >= 10) { u.LotteryFish++; u.LotteryPool += gain / 10; }
@@ -306,7 +390,7 @@ namespace GameServer
             User u = s.User;
             Table t = TableOf(u);
             int gLv = (int?)p["gLv"] ?? 0;
-            int reason = t == null || gLv > u.WeaponId || gLv < Catalog.WeaponOf(t.Room.MinWeapon) ? 1 : 0;
+            int reason = t == null || gLv > u.WeaponId || gLv < t.Room.MinWeapon ? 1 : 0;
             if (reason == 0) u.CurWeaponId = gLv;
             JObject body = Body(u, new { seatId = u.SeatId, gLv = reason == 0 ? gLv : u.CurWeaponId, reason });
             if (reason == 0) Broadcast(t, "gchg", null, body);
@@ -315,7 +399,8 @@ namespace GameServer
 
         /// <summary>table_call/gup: unlocks the weapon after the best one for its diamonds and pays
         /// its chip (Catalog.WeaponUnlock); gup to the table (reason 1, to the player only: not at
-        /// a table or nothing to unlock, 2: diamonds short).</summary>
+        /// a table or nothing to unlock, 2: diamonds short). Reaching Catalog.CannonWeapon gives
+        /// cannon 2, which the client then selects.</summary>
         void WeaponUpgrade(Session s, JObject p)
         {
             User u = s.User;
@@ -332,6 +417,7 @@ namespace GameServer
             Add(u, "user:diamond", -diamond);
             Add(u, "user:chip", chip);
             u.WeaponId = u.CurWeaponId = next;
+            if (next == Catalog.CannonWeapon && !u.Cannons.ContainsKey(2)) u.Cannons[2] = 1;
             Changed(u, "gdata");
             Broadcast(t, "gup", null, Body(u, new { seatId = u.SeatId, reason, gLv = next, consume = new { chip = 0L, dmd = (long)diamond }, gain = new { chip, dmd = 0L } }));
         }
@@ -414,14 +500,22 @@ namespace GameServer
             float x = (float?)p["x"] ?? 0, y = (float?)p["y"] ?? 0;
             Broadcast(t, name + "_shot", null, Body(u, new { seatId = u.SeatId, x, y }));
             var (count, bet) = Catalog.Bombs[item];
-            double now = state.Clock();
             int cards = u.MiniGameCards;
+            var items = BlowUp(u, t, count, bet);
+            Broadcast(t, name + "_explode", null, Body(u, new { seatId = u.SeatId, x, y, win = items.Values.Sum(), items }));
+            if (u.MiniGameCards != cards) CardInfo(u);
+        }
+
+        /// <summary>The first ordinary fish on the table, up to count, die by the player at that
+        /// bet (a nuke, a fish bomb's burst): fish id -> gain. The wallet goes out in a "chg".</summary>
+        Dictionary<string, long> BlowUp(User u, Table t, int count, int bet)
+        {
+            double now = state.Clock();
             var items = new Dictionary<string, long>();
             foreach (Table.Fish f in t.Fishes.Values.Where(f => f.Kind.Special == "" && t.Alive(f.Id, now) != null).OrderBy(f => f.Id).Take(count).ToList())
                 items[f.Id.ToString()] = KillFish(u, t, f, bet);
             u.Dirty = true;
-            Broadcast(t, name + "_explode", null, Body(u, new { seatId = u.SeatId, x, y, win = items.Values.Sum(), items }));
-            if (u.MiniGameCards != cards) CardInfo(u);
+            return items;
         }
 
         // ---- special fish skills ----
@@ -434,15 +528,23 @@ namespace GameServer
             return t.Specials.Values.FirstOrDefault(sp => sp.Kind.Special == skill && sp.SeatId == u.SeatId);
         }
 
+        /// <summary>drill_fire {fId, x, y}: the seat's drill is shot, to the table; it bores for
+        /// Catalog.DrillSeconds (reason 1, to the player only: no drill of that fish).</summary>
         void DrillFire(Session s, JObject p)
         {
             User u = s.User;
             Table t = TableOf(u);
             int fId = (int?)p["fId"] ?? 0;
-            int reason = SpecialOf(u, t, fId, "drill") == null ? 1 : 0;
+            var sp = SpecialOf(u, t, fId, "drill");
+            int reason = sp == null ? 1 : 0;
             JObject body = Body(u, new { reason, seatId = u.SeatId, drillFishId = fId, x = (float?)p["x"] ?? 0, y = (float?)p["y"] ?? 0 });
-            if (reason == 0) Broadcast(t, "drill_fire", null, body);
-            else s.Send("drill_fire", null, body);
+            if (reason != 0)
+            {
+                s.Send("drill_fire", null, body);
+                return;
+            }
+            sp.NextAt = state.Clock() + Catalog.DrillSeconds;
+            Broadcast(t, "drill_fire", null, body);
         }
 
         /// <summary>drill_hit {hitFishId, fId}: the drill kills a fish of multiple 20 or less on its
@@ -498,6 +600,8 @@ namespace GameServer
             JObject body = Body(u, fields);
             if (sp == null) { s.Send(reply, null, body); return; }
             Broadcast(t, reply, null, body);
+            if (sp.Catch != null) Broadcast(t, "catch_success", null, sp.Catch);
+            sp.Catch = null;
             if (u.MiniGameCards != cards) CardInfo(u);
             if (skill == "boss" && sp.Round >= sp.Kind.Rounds)
                 Broadcast(t, "catch_boss", null, Body(u, new
@@ -511,7 +615,7 @@ namespace GameServer
 
         /// <summary>lottery_task: after Catalog.LotteryNeedFish catches of 10x fish a draw at the
         /// grade the pool those catches filled reaches (Catalog.LotteryGrade; the reply's level
-        /// counts from 0). Reason 1: not enough catches.</summary>
+        /// counts from 0), then the rating's cue (RatingCue). Reason 1: not enough catches.</summary>
         void LotteryTask(Session s)
         {
             User u = s.User;
@@ -524,9 +628,11 @@ namespace GameServer
             int grade = Catalog.LotteryGrade(u.LotteryPool);
             int prize = 1 + u.Rng.Next(6);
             Give(u, new[] { Catalog.LotteryPrize(grade, prize) });
+            Quest(u, "4", 1);
             u.LotteryFish = 0;
             u.LotteryPool = 0;
             Broadcast(t, "lottery_task", null, Body(u, new { reason = 0, seatId = u.SeatId, reward = new { level = grade - 1, prize = "prize" + prize } }));
+            RatingCue(u, 4);
         }
 
         /// <summary>mini_game_start: a card (one per catch of a 50x fish) opens the mermaid game:

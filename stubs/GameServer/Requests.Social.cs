@@ -135,8 +135,8 @@ namespace GameServer
             u.QuestBoxes.Clear();
         }
 
-        /// <summary>Counts progress on a daily quest: "1" bullets fired, "2" fish caught, "3"
-        /// skills used, "4" shares, "5" check-ins of the activity pages.</summary>
+        /// <summary>Counts progress on a daily quest, as its text (string_quest_1..5) says: "1" gold
+        /// gained, "2" fish caught, "3" skills used, "4" lottery draws, "5" logins.</summary>
         void Quest(User u, string id, int n)
         {
             QuestDay(u);

@@ -76,7 +76,7 @@ namespace GameServer
         }
 
         /// <summary>Once a second (and whenever a test calls it): tables bring in the fish groups
-        /// due by the state's clock.</summary>
+        /// due by the state's clock, and the reliefs due are paid.</summary>
         public void Tick()
         {
             try
@@ -85,6 +85,8 @@ namespace GameServer
                 {
                     foreach (Table t in state.Tables.Values.ToList())
                         AdvanceTable(t);
+                    foreach (Session s in state.Online.Values.ToList())
+                        ReliefDue(s.User);
                 }
             }
             catch (Exception e)

@@ -36,6 +36,7 @@ namespace GameServer
         {
             state = state ?? new State();
             var cdn = new Cdn(cdnRoot);
+            state.ItemActions = cdn.ItemActions();
             var http = new HttpFront(state, cdn, httpPort);
             SocketFront socket;
             try { socket = new SocketFront(state, socketPort); }

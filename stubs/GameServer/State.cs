@@ -1,6 +1,8 @@
 // Part of the game server stand-in (not the real server): the server's own state.
 using System;
 using System.Collections.Generic;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace GameServer
 {
@@ -31,6 +33,9 @@ namespace GameServer
         /// <summary>The game id the socket replies carry.</summary>
         public int GameId = 28;
 
+        /// <summary>Each item's bag actions by client item id, read from the CDN's config/item.json.</summary>
+        public Dictionary<int, string[]> ItemActions = new Dictionary<int, string[]>();
+
         /// <summary>The players who have logged in on the socket, by sign-in token.</summary>
         public readonly Dictionary<string, User> Users = new Dictionary<string, User>();
 
@@ -40,11 +45,11 @@ namespace GameServer
         /// <summary>The rooms of "room_list".</summary>
         public readonly List<Room> Rooms = new List<Room>
         {
-            new Room { RoomId = 28001, Name = "初级场", MinGold = 0, MinWeapon = 1 },
-            new Room { RoomId = 28002, Name = "中级场", MinGold = 10000, MinWeapon = 10 },
-            new Room { RoomId = 28003, Name = "高级场", MinGold = 100000, MinWeapon = 100 },
-            new Room { RoomId = 28005, Name = "大师场", MinGold = 1000000, MinWeapon = 500 },
-            new Room { RoomId = 28006, Name = "至尊场", MinGold = 5000000, MinWeapon = 1000 },
+            new Room { RoomId = 28001, Name = "初级场", MinGold = 0, MinWeapon = 2101 },
+            new Room { RoomId = 28002, Name = "中级场", MinGold = 10000, MinWeapon = 2110 },
+            new Room { RoomId = 28003, Name = "高级场", MinGold = 100000, MinWeapon = 2119 },
+            new Room { RoomId = 28005, Name = "大师场", MinGold = 1000000, MinWeapon = 2127 },
+            new Room { RoomId = 28006, Name = "至尊场", MinGold = 5000000, MinWeapon = 2136 },
         };
 
         /// <summary>Seed of every random roll (fish hit points, lotteries, forge): the same seed
@@ -72,8 +77,8 @@ namespace GameServer
         public long NextOrderId = 1;
 
         /// <summary>Open activities ("new_activity_update") and lobby menu buttons ("menu_list").</summary>
-        public readonly List<string> Activities = new List<string> { "artifact", "peal_present_gift", "monopoly", "theme_task" };
-        public readonly List<string> Menus = new List<string> { "btn_help", "btn_code", "btn_setting", "btn_mail", "btn_notice" };
+        public List<string> Activities = new List<string> { "artifact", "peal_present_gift", "monopoly", "theme_task" };
+        public List<string> Menus = new List<string> { "btn_help", "btn_code", "btn_setting", "btn_mail", "btn_notice" };
 
         /// <summary>Game configs ("game_get_game_config").</summary>
         public readonly Dictionary<int, string> VipDesc = new Dictionary<int, string>
@@ -90,11 +95,11 @@ namespace GameServer
         public string RatingUrl = "http://127.0.0.1/rating";
         public long RatingChip = 2000;
 
-        /// <summary>Arena rooms ("match_list"): entered with 100000 gold and the 1000x weapon.</summary>
+        /// <summary>Arena rooms ("match_list"): entered with 100000 gold and the 1000x weapon (2136).</summary>
         public readonly List<Room> Arenas = new List<Room>
         {
-            new Room { RoomId = 28010, Name = "arena_day", Type = "day", MinGold = 100000, MinWeapon = 1000 },
-            new Room { RoomId = 28011, Name = "arena_week", Type = "week", MinGold = 100000, MinWeapon = 1000 },
+            new Room { RoomId = 28010, Name = "arena_day", Type = "day", MinGold = 100000, MinWeapon = 2136 },
+            new Room { RoomId = 28011, Name = "arena_week", Type = "week", MinGold = 100000, MinWeapon = 2136 },
         };
 
         /// <summary>Newbie 3-day gift claims by everyone (the LED list), newest last.</summary>
@@ -105,7 +110,13 @@ namespace GameServer
         public string HallNotice = "";
 
         /// <summary>The flap-face notices ("game_flap_your_face" after each hall notice request).</summary>
-        public readonly List<string> FlapNotices = new List<string>();
+        public List<string> FlapNotices = new List<string>();
+
+        /// <summary>The hall's switches in the game data: the newer shop (isNewStoreOpen), the newer
+        /// first-charge offer (isNewRechargeOpen), the penny offer (penny_type: 0 none, 1 the
+        /// one-yuan first charge, 2 the special offer) and the festival check-in (activityCheckin).</summary>
+        public bool NewStoreOpen = true, NewRechargeOpen;
+        public int PennyType, ActivityCheckin;
 
         /// <summary>The achievement system switch (game data "achievement_open").</summary>
         public bool AchievementOpen = true;
@@ -122,13 +133,28 @@ namespace GameServer
 
         public Room FindRoom(int roomId) => Rooms.Find(r => r.RoomId == roomId) ?? Arenas.Find(r => r.RoomId == roomId);
 
+        /// <summary>The experience a new player starts with (0: a newcomer, whom the lobby sends to the tutorial).</summary>
+        public long NewPlayerExp;
+
+        /// <summary>A new player's state over the defaults: User fields by name (a dictionary such
+        /// as Items adds its entries), e.g. {"Conch": 500, "Items": {"13727": 2}}.</summary>
+        public JObject NewPlayer;
+
+        /// <summary>
+        /// A state file (the server's --state FILE): {"player": a new player's state (NewPlayer),
+        /// "hall": fields of this state by name, e.g. {"Activities": ["magicbox"], "HallNotice": "..."}}.
+        /// </summary>
+        public void Apply(JObject file)
+        {
+            NewPlayer = file["player"] as JObject;
+            if (file["hall"] is JObject hall)
+                JsonConvert.PopulateObject(hall.ToString(), this, new JsonSerializerSettings { ObjectCreationHandling = ObjectCreationHandling.Replace });
+        }
+
         /// <summary>
         /// The player of a sign-in token, made on first use: a numeric token is the user id
         /// (the SDK stand-in issues it so), any other token gets the next free id.
         /// </summary>
-        /// <summary>The experience a new player starts with (0: a newcomer, whom the lobby sends to the tutorial).</summary>
-        public long NewPlayerExp;
-
         public User Login(string token)
         {
             if (Users.TryGetValue(token, out User user))
@@ -144,6 +170,8 @@ namespace GameServer
                 Id = user.NextMailId++, Time = Now, Text = "欢迎来到捕鱼世界！",
                 Assets = new[] { Reward.Chip(5000), Reward.Item(13106, 1) },
             });
+            if (NewPlayer != null)
+                JsonConvert.PopulateObject(NewPlayer.ToString(), user);
             Users[token] = user;
             return user;
         }
@@ -152,10 +180,11 @@ namespace GameServer
     public sealed class Room
     {
         /// <summary>Fish hit points are the fish multiple times this (the room's usual bet).</summary>
-        public int HpScale => Math.Max(1, MinWeapon);
+        public int HpScale => Catalog.WeaponMultiple(MinWeapon);
         public int RoomId;
         public string Name;
         public long MinGold;
+        /// <summary>The lowest weapon (id) the room takes.</summary>
         public int MinWeapon;
         /// <summary>Arena type ("day", "week"); null for a fishing room.</summary>
         public string Type;

@@ -32,7 +32,7 @@ namespace GameServer
         }
 
         /// <summary>A special fish caught: the seat may now use its skill (drill, hammer, palm,
-        /// boss rounds) at the bet it was caught with.</summary>
+        /// boss rounds; a fish bomb bursts by itself) at the bet it was caught with.</summary>
         public sealed class Special
         {
             public FishKind Kind;
@@ -42,6 +42,10 @@ namespace GameServer
             public int Round;
             /// <summary>Chip paid by its explosions so far.</summary>
             public long Total;
+            /// <summary>Server time of its next timed step (the drill's end, a bomb's next burst; 0: none).</summary>
+            public double NextAt;
+            /// <summary>The catch_success held back until the skill's answer (the palm).</summary>
+            public Newtonsoft.Json.Linq.JObject Catch;
         }
 
         public const int SeatCount = 4;

@@ -77,9 +77,13 @@ namespace GameServer
         /// <summary>Module red dots that were reported seen.</summary>
         public readonly HashSet<string> TipsSeen = new HashSet<string>();
 
-        /// <summary>Bankruptcy relief: the day counted and the times used that day.</summary>
+        /// <summary>Bankruptcy relief: the day counted and the times used that day; bankrupt in a
+        /// room (gold under its lowest bet, bkrpt sent); the server time a relief counting down
+        /// is due (0: none).</summary>
         public long BenefitDay;
         public int BenefitUsed;
+        public bool Bankrupt;
+        public double ReliefAt;
 
         /// <summary>Real-money and exchange orders by order id; gift store purchases by product and
         /// period ("perDay:20000"); month card days left.</summary>
