@@ -80,7 +80,8 @@ namespace GameServer
         }
 
         /// <summary>game_data, once as the fish game's (28) and once as the hall's (9999), which
-        /// adds the lobby popup flags: the first login of the day, and the notice to open.</summary>
+        /// adds the lobby popup flags: the first login of the day, and the notice to open. The
+        /// shop switches and the festival check-in are the hall's (State).</summary>
         void GameData(Session s)
         {
             User u = s.User;
@@ -95,9 +96,10 @@ namespace GameServer
                 artifact = u.Artifacts.Where(kv => kv.Value > 0).Select(kv => kv.Key.ToString()),
                 artifact_detail = u.Artifacts.ToDictionary(kv => kv.Key.ToString(), kv => kv.Value),
                 firstRecharge = new { isFirstRecharged = u.RechargeTotal > 0, reward = 0 },
-                penny = firstCharge > 0 ? 1 : 0, firstRechargeBuyTimes = firstCharge,
+                penny = firstCharge > 0 ? 1 : 0, firstRechargeBuyTimes = firstCharge, penny_type = state.PennyType,
                 luck_roulette_pids = u.WheelOpen ? Catalog.Products.Where(pr => pr.Type == Catalog.Chip).Select(pr => pr.Id) : Enumerable.Empty<string>(),
-                certificationStatus = u.Verified, isNewStoreOpen = true, isNewWeaponForgeOpen = 1,
+                certificationStatus = u.Verified, isNewStoreOpen = state.NewStoreOpen, isNewRechargeOpen = state.NewRechargeOpen,
+                isNewWeaponForgeOpen = 1, activityCheckin = state.ActivityCheckin,
                 laserSaleStatus = true, canChatWithFriends = true, isShowGrowUPFund = !u.GrowthFund,
                 lotteryFishNum = u.LotteryFish, lotteryPool = u.LotteryPool,
                 is_need_new_user_guide = u.Exp == 0 ? 1 : 0, isNeedNewUserGuide = u.Exp == 0,
