@@ -24,12 +24,12 @@ namespace Tests
 
         /// <summary>Logs player 10001 in as a guest by the login view's clicks and waits for the lobby.</summary>
         /// <summary>Logs in as a guest and runs until the lobby is up, or until the given condition holds.</summary>
-        static Harness LogIn(Action<User> setup = null, Action<State> state = null, Func<bool> until = null)
+        static Harness LogIn(Action<User> setup = null, Action<State> state = null, Func<bool> until = null, string stateFile = null)
         {
             const string L = P + "login/";
             Me.ForceLogout();
             Global.userList = null;
-            var h = new Harness(s => { var u = s.Login("10001"); u.Exp = 100; setup?.Invoke(u); state?.Invoke(s); });
+            var h = new Harness(stateFile != null ? Harness.StateFile(stateFile) : s => { var u = s.Login("10001"); u.Exp = 100; setup?.Invoke(u); state?.Invoke(s); });
             h.Launch();
             Assert.True(h.LogInAsGuest());
             Assert.True(h.RunUntil(until ?? (() => Global.currentScene == "lobby" && GameObject.Find("Canvas/loading") == null
@@ -182,7 +182,7 @@ namespace Tests
         [Fact]
         public void TwoEggsOfOneStarMergeOnTheMergeTab()
         {
-            using var h = LogIn(u => u.Items[13726] = 2);
+            using var h = LogIn(stateFile: "player.json");
             OpenHatch(h, "");
             const string S = "hatch_main/anchor/synthesizeTab/";
             Click("hatch_main/anchor/toggles/toggle2");
@@ -230,7 +230,7 @@ namespace Tests
         [Fact]
         public void SpinTheLuckyWheelAndGetTheGoldOfTheServersResult()
         {
-            using var h = LogIn(u => { u.WheelOpen = true; u.Conch = 70; u.Vip = 2; });
+            using var h = LogIn(stateFile: "hall.json");
             OpenWheelFromTheShop(h);
             Assert.True(h.RunUntil(() => Label(W + "wheel/ring1/slot0/text") == "130%"));
             Assert.Equal("60万", Label(W + "right/purchaseGold"));
@@ -241,7 +241,7 @@ namespace Tests
             Click("message_box/anchor/btn_ok");
             Assert.True(h.RunUntil(() => Server(h, u => u.WheelRound) >= 0 && ActivityLuckyWheelModel.activityStep == 2));
             int bonus = Server(h, u => u.WheelBonus);
-            long gold = 600000L * (100 + bonus) / 100 + 12000;
+            long gold = 600000L * (100 + bonus) / 100;
             h.Frames(30);
             Click(W + "wheel/btnStart");
             Assert.True(h.RunUntil(() => Find(W + "result").activeSelf && Label(W + "result/buyMultiple") != ""));
@@ -389,7 +389,7 @@ namespace Tests
         [Fact]
         public void OpenTheMagicBoxAndSpinItsDailyTry()
         {
-            using var h = LogIn(state: s => s.Activities.Add("magicbox"));
+            using var h = LogIn(stateFile: "hall.json");
             Assert.True(h.RunUntil(() => UnityEngine.Object.FindObjectOfType<MagicBoxButton>() != null));
             Assert.True(HostInput.Click(Path(UnityEngine.Object.FindObjectOfType<MagicBoxButton>().transform)));
             const string M = "activity_magicbox/anchor/";

@@ -20,11 +20,11 @@ namespace Tests
         /// into the lobby. setup changes the server's player (10001, the guest's id) before that;
         /// it has played before (exp), so the lobby does not start the tutorial.
         /// </summary>
-        static Harness LogIn(Action<GameServer.User> setup = null)
+        static Harness LogIn(Action<GameServer.User> setup = null, string stateFile = null)
         {
             const string login = "Canvas/Popup/login/";
             Me.ForceLogout();
-            var h = new Harness(s => { var u = s.Login("10001"); u.Exp = 100; setup?.Invoke(u); });
+            var h = new Harness(stateFile != null ? Harness.StateFile(stateFile) : s => { var u = s.Login("10001"); u.Exp = 100; setup?.Invoke(u); });
             h.Launch();
             Assert.True(h.LogInAsGuest());
             Assert.True(h.RunUntil(() => Global.currentScene == "lobby" && HostInput.Find("Canvas/Popup") != null));
@@ -138,7 +138,7 @@ namespace Tests
         [Fact]
         public void PhoneCardIsExchangedForTheTypedNumber()
         {
-            using var h = LogIn(u => u.Items[13701] = 1);
+            using var h = LogIn(stateFile: "player.json");
             OpenBag(h);
             ClickCell(3701);
 
@@ -167,6 +167,31 @@ namespace Tests
             Assert.True(h.RunUntil(() => Weapon.inst.gunCrgId == 2));
             Assert.Equal("已装备", Text(GunPath + "btn/text"));
             lock (h.Server.State.SyncRoot) Assert.Equal(2, h.Server.State.FindUser(Me.userId).GunCrgId);
+        }
+
+        /// <summary>The bag's boxes and cannon items (the state file's bag): a wing box gives its
+        /// wing, the artifact piece box pieces, a cannon item its cannon.</summary>
+        [Fact]
+        public void BoxesAndCannonItemsGiveWhatTheyHold()
+        {
+            using var h = LogIn(stateFile: "player.json");
+            OpenBag(h);
+            ClickCell(3621);
+            Assert.Equal("天使之翼礼盒", Text(BagPath + "detail/item_name"));
+            Assert.True(HostInput.Click(BagPath + "detail/btn_left"));
+            Assert.True(h.RunUntil(() => BoxShows("成功使用翅膀礼盒") && Count(3621) == 0));
+            lock (h.Server.State.SyncRoot) Assert.True(h.Server.State.FindUser(Me.userId).Wings.ContainsKey(3601));
+
+            ClickCell(3558);
+            Assert.True(HostInput.Click(BagPath + "detail/btn_left"));
+            Assert.True(h.RunUntil(() => Count(3557) > 0 && HostInput.Find("Canvas/Popup/reward_5") != null));
+            Assert.Equal(ServerCount(h, 13557), Count(3557));
+            Assert.Equal(0, Count(3558));
+
+            ClickCell(3513);
+            Assert.True(HostInput.Click(BagPath + "detail/btn_left"));
+            Assert.True(h.RunUntil(() => Count(3513) == 0));
+            lock (h.Server.State.SyncRoot) Assert.True(h.Server.State.FindUser(Me.userId).Cannons.ContainsKey(3));
         }
 
         [Fact]

@@ -56,13 +56,13 @@ namespace Tests
             }, 3000);
         }
 
-        /// <summary>A live fish well inside the screen, or null.</summary>
-        static FishView FishOnScreen()
+        /// <summary>A live fish (of that kind, when given) well inside the screen, or null.</summary>
+        static FishView FishOnScreen(int resId = 0)
         {
             foreach (FishView f in GameView.inst.GetComponentsInChildren<FishView>())
             {
                 Vector2 ui = GameView.inst.GetFishPosUI(f.fishId);
-                if (GameView.inst.GetFishByFishId(f.fishId) == f
+                if (GameView.inst.GetFishByFishId(f.fishId) == f && (resId == 0 || f.fishResId == resId)
                     && Mathf.Abs(ui.x) < Position.halfUIWidth - 80 && Mathf.Abs(ui.y) < Position.halfUIHeight - 80)
                     return f;
             }
@@ -94,7 +94,7 @@ namespace Tests
 
         static long ServerGold(GameServer.State state)
         {
-            lock (state.SyncRoot) return state.Users.Values.Single().Gold;
+            lock (state.SyncRoot) return state.FindUser(Me.userId).Gold;
         }
 
         [Fact]

@@ -37,6 +37,13 @@ namespace Tests
             SceneManager.LoadTable(Path.Combine(AppContext.BaseDirectory, "Assets", "Scenes.txt"));
         }
 
+        /// <summary>A server state read from an example state file (stubs/GameServer/examples), as
+        /// ./start --state FILE reads it.</summary>
+        public static Action<GameServer.State> StateFile(string example)
+        {
+            return s => s.Apply(Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "examples", example))));
+        }
+
         void OnLog(string text, string stack, LogType type)
         {
             lock (Log) Log.Add(type + ": " + text);

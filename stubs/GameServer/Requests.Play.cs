@@ -565,7 +565,8 @@ namespace GameServer
 
         /// <summary>The explosions of the caught specials (drill, hammer, palm, boss rounds,
         /// phoenix): every listed ordinary fish still alive dies and pays its multiple × the bet
-        /// the special was caught with. The special is used up (a boss after its last round).</summary>
+        /// the special was caught with; the wallet follows in a "chg". The special is used up (a
+        /// boss after its last round).</summary>
         void Explode(Session s, JObject p, string skill, string reply)
         {
             User u = s.User;
@@ -582,6 +583,7 @@ namespace GameServer
                         gains[id] = KillFish(u, t, f, sp.Bet);
                 sp.Round++;
                 sp.Total += gains.Values.Sum();
+                u.Dirty = true;
                 Quest(u, "3", 1);
                 if (sp.Round >= Math.Max(1, sp.Kind.Rounds))
                     t.Specials.Remove(fId);
