@@ -22,13 +22,13 @@ namespace Tests
         /// Start → guest login through the login view → lobby → the game scene of the room, as
         /// LobbyModeNew's room buttons enter it (Logic.EnterRoom; the lobby view is not there
         /// yet). The guest is the server's player 10001, past the newbie guide (the lobby would
-        /// start it); player may change it further.
+        /// start it); player may change it further, or an example state file makes it.
         /// </summary>
-        static Harness EnterRoom(int roomId = 28001, Action<GameServer.User> player = null)
+        static Harness EnterRoom(int roomId = 28001, Action<GameServer.User> player = null, string stateFile = null)
         {
             const string login = "Canvas/Popup/login/";
             Me.ForceLogout();
-            var h = new Harness(s =>
+            var h = new Harness(stateFile != null ? Harness.StateFile(stateFile) : s =>
             {
                 GameServer.User u = s.Login("10001");
                 u.Exp = 100;
@@ -582,6 +582,64 @@ namespace Tests
                 PlayerPrefs.DeleteKey("quality_level");
                 PlayerPrefs.DeleteKey("fps_level");
             }
+        }
+
+        static GameServer.User ServerUser(Harness h) => h.Server.State.FindUser(Me.userId);
+
+        /// <summary>Holds the touch on the fish on screen until the condition holds.</summary>
+        static bool FireAtFishUntil(Harness h, Func<bool> condition)
+        {
+            try
+            {
+                Input.SetMouseButton(0, true);
+                return Wait(h, () =>
+                {
+                    FishView f = FishOnScreen();
+                    if (f != null) Aim(GameView.inst.GetFishPosUI(f.fishId));
+                    return condition();
+                });
+            }
+            finally
+            {
+                Input.ResetInputAxes();
+            }
+        }
+
+        [Fact]
+        public void UnlockingWeapon2114GivesCannon2AndTheSeatTakesIt()
+        {
+            using var h = EnterRoom(stateFile: "player.json");
+            Press("btnWeaponUpgrade");
+            Assert.True(Wait(h, () => Me.weaponId == 2114 && Game.players.me.cannonId == 2));
+            Assert.True(Wait(h, () => { lock (h.Server.State.SyncRoot) return ServerUser(h).GunCrgId == 2; }));
+        }
+
+        /// <summary>Shots give experience, whose level-up chip reaches the seat's gold; catches
+        /// count the gold won towards the daily task, whose row the lobby then shows done.</summary>
+        [Fact]
+        public void TheLevelUpsGoldAndTheDailyTasksGoldWonComeFromPlay()
+        {
+            using var h = EnterRoom(stateFile: "player.json");
+            Assert.True(FireAtFishUntil(h, () => Me.level == 2));
+            Assert.True(FireAtFishUntil(h, () => { lock (h.Server.State.SyncRoot) return ServerUser(h).Quests.TryGetValue("1", out int v) && v >= 500; }));
+            Assert.True(Wait(h, () => HandlerPlayerProperty.inst.evtLists.Count == 0 && HandlerPlayerProperty.inst.gold == ServerGold(h.Server.State)));
+
+            NetSender.LeaveGame();
+            Assert.True(h.RunUntil(() => Global.currentScene == "lobby" && GameObject.Find("Canvas/loading") == null));
+            Assert.True(HostInput.Click("Canvas/UI/lobby/btn_task"));
+            Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/daily_task/anchor/list/task_1/finish") is GameObject done && done.activeSelf));
+        }
+
+        /// <summary>Seated with less gold than the room's lowest bet: bankrupt (the dole's button
+        /// shows), and the relief comes after its countdown.</summary>
+        [Fact]
+        public void ABankruptSeatGetsTheDoleAndTheRelief()
+        {
+            using var h = EnterRoom(stateFile: "broke.json");
+            Assert.True(Wait(h, () => Benefit.isBankrupt));
+            Assert.True(Wait(h, () => GameObject.Find("dole_btn") != null));
+            Assert.True(Wait(h, () => HostInput.Find("Canvas/Popup/reward_5") != null));
+            Assert.True(Wait(h, () => HandlerPlayerProperty.inst.gold == ServerGold(h.Server.State) && ServerGold(h.Server.State) >= 3000));
         }
 }
 }

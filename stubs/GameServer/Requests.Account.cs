@@ -272,11 +272,18 @@ namespace GameServer
             return today < born.AddYears(age) ? age - 1 : age;
         }
 
-        /// <summary>fish_benefits_yesterday_send: the relief a broke player gets on login
-        /// (BenefitTimes a day); chip 0 when none is due.</summary>
+        /// <summary>fish_benefits_yesterday_send (the lobby asks on entry): a relief that fell due
+        /// while the player was away (ReliefDue pays the others); chip 0 when none.</summary>
         void LoginBenefit(Session s, JObject p)
         {
-            Reply(s, "fish_benefits", "yesterday_send", new { chip = Relief(s.User) });
+            User u = s.User;
+            long chip = 0;
+            if (u.ReliefAt > 0 && u.ReliefAt <= state.Clock())
+            {
+                u.ReliefAt = 0;
+                chip = Relief(u);
+            }
+            Reply(s, "fish_benefits", "yesterday_send", new { chip });
         }
 
         long Relief(User u)
@@ -296,8 +303,8 @@ namespace GameServer
 
         static long ReliefChip(User u) => Catalog.BenefitChip + 1000L * u.Vip;
 
-        /// <summary>After a shot: gold under the room's lowest bet makes the player bankrupt (once
-        /// until it has that gold again): bkrpt to the table; a relief counts down
+        /// <summary>On sitting and after a shot: gold under the room's lowest bet makes the player
+        /// bankrupt (once until it has that gold again): bkrpt to the table; a relief counts down
         /// (fish_benefits_countdown) while the day's reliefs last, else fish_benefits_useup; the
         /// dole gifts are offered (game_discount_gift_bkrpt).</summary>
         void CheckBankrupt(Session s, Table t)

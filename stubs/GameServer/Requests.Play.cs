@@ -136,7 +136,8 @@ namespace GameServer
 
         /// <summary>Seats the player at a table of the room with a free seat (a new table when
         /// none): quick_start, table_info and miniGame_info to it, sit to the others. The gun
-        /// starts at the best unlocked weapon; an arena gives its bullets.</summary>
+        /// starts at the best unlocked weapon; an arena gives its bullets. A player without the
+        /// room's lowest bet is bankrupt there (CheckBankrupt).</summary>
         void Sit(Session s, Room room)
         {
             User u = s.User;
@@ -159,6 +160,7 @@ namespace GameServer
             u.Bomb = 0;
             u.ArenaScore = 0;
             u.ArenaBullets = room.Type != null ? Catalog.ArenaBullets : 0;
+            u.Bankrupt = false;
             Reply(s, "quick_start", null, new { reason = 0, roomId = room.RoomId, tableId = t.TableId, seatId = u.SeatId });
             Reply(s, "table_info", null, new
             {
@@ -170,6 +172,7 @@ namespace GameServer
             });
             CardInfo(u);
             Broadcast(t, "sit", null, Body(u, new { player = PlayerInfo(u) }), u);
+            CheckBankrupt(s, t);
         }
 
         /// <summary>Leaves the table: bullets in flight are refunded, a nuke taken up and not thrown
