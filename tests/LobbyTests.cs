@@ -177,5 +177,48 @@ namespace Tests
             Assert.True(h.RunUntil(() => Global.currentScene == "game"));
             Assert.True(File.Exists(Path.Combine(h.Persistent, Global.cdnVer, "game3", "pack.txt")));
         }
-    }
+    
+        /// <summary>Rooms above the player's weapon show their lock; a room shows its own sea (the
+        /// long room id of table_info picks the background).</summary>
+        [Fact]
+        public void RoomsAboveTheWeaponAreLockedAndEachRoomHasItsSea()
+        {
+            using var h = new Harness(Harness.StateFile("player.json"));
+            LogIn(h);
+            Assert.True(h.RunUntil(InLobby));
+            Assert.False(HostInput.Find(Mode + "room2/lock").activeSelf);
+            Assert.True(HostInput.Find(Mode + "room3/lock").activeSelf);
+
+            Assert.True(HostInput.Click(Mode + "room2"));
+            Assert.True(h.RunUntil(() => Game.playing && HostInput.Find("Root3D/scene_bg_2") != null));
+            Assert.Null(HostInput.Find("Root3D/scene_bg_1"));
+        }
+
+        [Fact]
+        public void UnreadMailAndTheDaysCheckInLightTheMenusDot()
+        {
+            using var h = Player(exp: 120);
+            LogIn(h);
+            Assert.True(h.RunUntil(() => InLobby() && HostInput.Find("Canvas/UI/lobby/noticeMenu/dot").activeSelf));
+            Assert.True(GameNotify.Inst.GetNotify("message") && GameNotify.Inst.GetNotify("checkin"));
+        }
+
+        /// <summary>The hall's open activities and the achievements show their lobby buttons; the
+        /// menu's notice shows the hall's notice.</summary>
+        [Fact]
+        public void TheHallsActivitiesAndNoticeShowInTheLobby()
+        {
+            using var h = new Harness(Harness.StateFile("hall.json"));
+            LogIn(h);
+            Assert.True(h.RunUntil(() => InLobby() && GameObject.Find("btnMagicBox") != null && Hall.notice_url != ""));
+            foreach (string button in new[] { "btnLuckyStrike", "btnHuntShark", "btnMonster", "btnAchievement", "festival_btn" })
+                Assert.True(GameObject.Find(button) != null, button);
+
+            Assert.True(HostInput.Click("Canvas/UI/lobby/btn_menu"));
+            Assert.True(HostInput.Click("Canvas/UI/lobby/menu/list/btn_notice"));
+            Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/notice") != null));
+            h.Frames(1);
+            Assert.Equal("今晚24点停服维护一小时", Text("Canvas/Popup/notice/anchor/text"));
+        }
+}
 }
