@@ -455,7 +455,8 @@ namespace Tests
             Assert.True(HostInput.Click(window + "btnContinue"));
 
             // The prize card shows what the server gave (its level counts from 0), and once it
-            // has flown to the seat the shown gold and diamonds are the server's.
+            // has flown to the seat the shown gold and diamonds are the server's; the draw was
+            // the server's cue for the rating window.
             GameServer.Reward prize = GameServer.Catalog.LotteryPrize(task.reward.level + 1, int.Parse(task.reward.prize.Substring(5)));
             Assert.True(Wait(h, () => GameObject.Find("Canvas/View/lottery_card") != null));
             Assert.Equal(Utils.MoneyFormat(prize.Count), GameObject.Find("Canvas/View/lottery_card/num").GetComponent<UnityEngine.UI.Text>().text);
@@ -466,6 +467,7 @@ namespace Tests
                 Assert.Equal(user.Gold, HandlerPlayerProperty.inst.gold);
                 Assert.Equal(user.Diamond, HandlerPlayerProperty.inst.diamond);
             }
+            Assert.True(Wait(h, () => GameObject.Find("Canvas/Popup/rating") != null));
         }
 
         [Fact]

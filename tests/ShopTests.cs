@@ -23,11 +23,12 @@ namespace Tests
         /// on the server first: a returning player, so the lobby is not left for the tutorial, and
         /// no lucky-wheel activity, whose views are another job's); account sets the player up.
         /// </summary>
-        static Harness LogIn(out GameServer.User user, Action<GameServer.User> account = null)
+        static Harness LogIn(out GameServer.User user, Action<GameServer.User> account = null, string stateFile = null)
         {
             GameServer.User made = null;
             var h = new Harness(s =>
             {
+                if (stateFile != null) Harness.StateFile(stateFile)(s);
                 made = s.Login("10001");
                 made.Exp = 1000;
                 made.WheelOpen = false;
@@ -98,8 +99,8 @@ namespace Tests
         [Fact]
         public void BuyingGoldWithVouchersShowsTheServersBalance()
         {
-            using var h = LogIn(out var user, u => u.Conch = 100);
-            Assert.Equal(100, HandlerPlayerProperty.inst.conch);
+            using var h = LogIn(out var user, stateFile: "player.json");
+            Assert.Equal(500, HandlerPlayerProperty.inst.conch);
             long goldBefore = Locked(h, () => user.Gold);
 
             Shop.ShowWindow("chip");
@@ -110,7 +111,7 @@ namespace Tests
             LastBox().btnOk.Press();
 
             Assert.True(h.RunUntil(() => Boxes(string.Format(Config.Str("string_jinbihaoqi"), Locked(h, () => user.Gold) - goldBefore)) == 1
-                && HandlerPlayerProperty.inst.conch == 100 - product.price));
+                && HandlerPlayerProperty.inst.conch == 500 - product.price));
             Assert.True(h.RunUntil(() => HandlerPlayerProperty.inst.gold == Locked(h, () => user.Gold)));
             Assert.Equal(Locked(h, () => user.Conch), HandlerPlayerProperty.inst.conch);
             Assert.True(Locked(h, () => user.Gold) > goldBefore);
@@ -181,51 +182,32 @@ namespace Tests
             Assert.True(content.GetChild(index).GetComponent<ShopGiftItem>().soldOut.activeSelf);
         }
 
-        [Fact]
-        public void ShowWindowOffersTheFirstChargeBeforeTheShop()
+        /// <summary>The shop's way in from the lobby's gold follows the hall's switches: the newer
+        /// first charge before the newer shop, or the penny offer before the old shop (closing the
+        /// offer goes on to the shop).</summary>
+        [Theory]
+        [InlineData("first_charge.json", typeof(FirstChargeNewer), "newer_shop")]
+        [InlineData("old_shop.json", typeof(FirstCharge), "shop")]
+        public void TheHallsOfferComesBeforeItsShop(string stateFile, Type offer, string shop)
         {
-            using var h = new Harness();
-            h.Launch();
-            Assert.True(h.RunUntil(() => Global.currentScene == "login"));
-            var data = ShopData.inst;
-            ActivityLuckyWheelModel.activityStep = 0;
-            try
-            {
-                data.isNewerFirstCharge = true;
-                data.isBuyNewerFirstCharge = false;
-                Shop.ShowWindow("diamond");
-                data.isNewerFirstCharge = false;
-                data.pennyType = 2;
-                data.isPenny = 0;
-                Shop.ShowWindow("diamond");
-                data.pennyType = 1;
-                Shop.ShowWindow("diamond");
-                data.isNewStoreOpen = false;
-                Shop.ShowWindow("diamond", false);
-                data.pennyType = 0;
-                data.isNewStoreOpen = true;
-                Shop.ShowWindow("diamond");
-                h.Frames(1);
+            using var h = LogIn(out _, stateFile: stateFile);
+            Assert.True(HostInput.Click("Canvas/UI/lobby/gold"));
+            Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/charge") is GameObject c && c.GetComponent(offer) != null));
+            Assert.True(HostInput.Click("Canvas/Popup/charge/anchor/btn_close"));
+            Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/" + shop) != null && HostInput.Find("Canvas/Popup/charge") == null));
+        }
 
-                Assert.Equal("diamond", UnityEngine.Object.FindObjectOfType<FirstChargeNewer>().shopType);
-                Assert.Equal("chip", UnityEngine.Object.FindObjectOfType<FirstChargeCtrl>().shopType);
-                var penny = UnityEngine.Object.FindObjectsOfType<FirstCharge>().Single(f => !(f is FirstChargeCtrl));
-                Assert.Equal("diamond", penny.shopType);
-                Assert.Single(UnityEngine.Object.FindObjectsOfType<Shop>());
-                Assert.Equal(NewerShop.ShopType.Diamond, NewerShop.shopType);
-
-                // Closing the penny offer goes on to the shop it was opened for.
-                data.isNewStoreOpen = false;
-                penny.OnBtnClose();
-                h.Frames(1);
-                Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<Shop>().Length);
-            }
-            finally
-            {
-                data.isNewerFirstCharge = false;
-                data.pennyType = 0;
-                data.isNewStoreOpen = false;
-            }
+        /// <summary>The shop's VIP bar: the yuan recharged, of the next level's.</summary>
+        [Fact]
+        public void TheShopsVipBarCountsTheYuanRecharged()
+        {
+            using var h = LogIn(out _, stateFile: "player.json");
+            Assert.True(HostInput.Click("Canvas/UI/lobby/gold"));
+            Assert.True(h.RunUntil(() => HostInput.Find(ShopPath + "vip/info/text_pro") != null));
+            h.Frames(1);
+            Assert.Equal("VIP3", HostInput.Find(ShopPath + "vip/info/text_cur_vip").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Equal("100/300", HostInput.Find(ShopPath + "vip/info/text_pro").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Equal("200", HostInput.Find(ShopPath + "vip/info/text_more_charge").GetComponent<UnityEngine.UI.Text>().text);
         }
 
         [Fact]
