@@ -617,7 +617,8 @@ namespace Tests
         }
 
         /// <summary>Shots give experience, whose level-up chip reaches the seat's gold; catches
-        /// count the gold won towards the daily task, whose row the lobby then shows done.</summary>
+        /// count the gold won towards the daily task, which the lobby's task list then has done
+        /// (with the day's login, 40 active).</summary>
         [Fact]
         public void TheLevelUpsGoldAndTheDailyTasksGoldWonComeFromPlay()
         {
@@ -628,8 +629,11 @@ namespace Tests
 
             NetSender.LeaveGame();
             Assert.True(h.RunUntil(() => Global.currentScene == "lobby" && GameObject.Find("Canvas/loading") == null));
-            Assert.True(HostInput.Click("Canvas/UI/lobby/btn_task"));
-            Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/daily_task/anchor/list/task_1/finish") is GameObject done && done.activeSelf));
+            // The task window's ask (DailyTaskView.Start): a second task window in one run meets the
+            // engine stand-in's shared-field fault (issue 16), and SocialTests opens it.
+            NetSender.SendFishMsg("daily_quest", "update");
+            Assert.True(h.RunUntil(() => ActivityDailyTask.inst.items.Exists(i => i.id == 1 && i.finish)));
+            Assert.Equal(40, ActivityDailyTask.inst.activeValue);
         }
 
         /// <summary>Seated with less gold than the room's lowest bet: bankrupt (the dole's button

@@ -212,7 +212,7 @@ namespace GameServer
         /// <summary>table_call/fire {bulletId, x, y}: takes the gun multiple in gold for the bullet
         /// (reason 1: gold short, 2: bullet id in use, 3: not at a table, 4: too many bullets in
         /// flight, 5: no arena bullets left); fire_response to the shooter, fire_broadcast to the
-        /// table.</summary>
+        /// table; then a player left under the room's lowest bet is bankrupt (CheckBankrupt).</summary>
         void Fire(Session s, JObject p)
         {
             User u = s.User;
@@ -256,7 +256,7 @@ namespace GameServer
         /// its skill: drill_get, drammer_get, sbomb_get, dragonplate_get, or rulaishenzhang_get,
         /// whose catch_success waits for the palm's answer as the palm's action needs the fish),
         /// with the drops (Drops). catch_failed to the shooter: reason 1 the fish lives, 2 unknown
-        /// bullet, 3 no such fish. Below the room's lowest bet after it, the player is bankrupt.</summary>
+        /// bullet, 3 no such fish.</summary>
         void Catch(Session s, JObject p)
         {
             User u = s.User;
