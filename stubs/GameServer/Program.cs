@@ -2,16 +2,18 @@
 using System;
 using System.IO;
 using System.Threading;
+using Newtonsoft.Json.Linq;
 
 namespace GameServer
 {
     public static class Program
     {
         /// <summary>
-        /// GameServer [--http-port N] [--socket-port N] [--cdn DIR] [--sign-key KEY] [--new-player-exp N] [--privacy-version V] [--robots N]
+        /// GameServer [--http-port N] [--socket-port N] [--cdn DIR] [--sign-key KEY] [--new-player-exp N] [--privacy-version V] [--robots N] [--state FILE]
         /// Defaults: HTTP port 8090, socket port 8091 (0 = a free port), the "cdn" folder beside
         /// the executable, the State's sign key, no robots (--robots: seated at each table a player
-        /// opens). Runs until killed.
+        /// opens). --state reads a state file (State.Apply: a new player's state and the hall's
+        /// flags). Runs until killed.
         /// </summary>
         public static int Main(string[] args)
         {
@@ -22,6 +24,7 @@ namespace GameServer
             long newPlayerExp = 0;
             string privacyVersion = null;
             int robots = 0;
+            string stateFile = null;
             for (int i = 0; i < args.Length; i++)
             {
                 string a = args[i];
@@ -33,9 +36,10 @@ namespace GameServer
                 else if (a == "--privacy-version" && next != null) { privacyVersion = next; i++; }
                 else if (a == "--new-player-exp" && next != null && long.TryParse(next, out long exp) && exp >= 0) { newPlayerExp = exp; i++; }
                 else if (a == "--robots" && next != null && int.TryParse(next, out int r) && r >= 0) { robots = r; i++; }
+                else if (a == "--state" && next != null && File.Exists(next)) { stateFile = next; i++; }
                 else
                 {
-                    Console.Error.WriteLine("usage: GameServer [--http-port N] [--socket-port N] [--cdn DIR] [--sign-key KEY] [--new-player-exp N] [--privacy-version V] [--robots N]");
+                    Console.Error.WriteLine("usage: GameServer [--http-port N] [--socket-port N] [--cdn DIR] [--sign-key KEY] [--new-player-exp N] [--privacy-version V] [--robots N] [--state FILE]");
                     return 2;
                 }
             }
@@ -45,6 +49,7 @@ namespace GameServer
             if (privacyVersion != null) state.PrivacyVersion = privacyVersion;
             state.NewPlayerExp = newPlayerExp;
             state.Robots = robots;
+            if (stateFile != null) state.Apply(JObject.Parse(File.ReadAllText(stateFile)));
             Server server = Server.Start(httpPort, cdnRoot, state, socketPort);
             Console.WriteLine("GameServer listening on http://127.0.0.1:" + server.HttpPort + "/ and socket 127.0.0.1:" + server.SocketPort);
             Console.Out.Flush();

@@ -425,7 +425,7 @@ namespace GameServer
 
         // ---- arena ----
 
-        int ArenaReason(User u, Room r) => r == null ? 3 : Catalog.WeaponMultiple(u.WeaponId) < r.MinWeapon ? 7 : u.Gold < r.MinGold ? 8 : 0;
+        int ArenaReason(User u, Room r) => r == null ? 3 : u.WeaponId < r.MinWeapon ? 7 : u.Gold < r.MinGold ? 8 : 0;
 
         /// <summary>An arena's match today: open from 9:00 to midnight, free; no scores are kept.</summary>
         JObject ArenaMatch(Room r) => JObject.FromObject(new
