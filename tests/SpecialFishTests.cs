@@ -22,7 +22,8 @@ namespace Tests
         /// </summary>
         static Harness EnterRoomAt(string grpId)
         {
-            int index = Array.IndexOf(Catalog.Groups.Keys.ToArray(), grpId);
+            // A group out of the cycle comes second (as --groups brings it).
+            int index = Array.IndexOf(Catalog.Cycle, grpId);
             Me.ForceLogout();
             Global.userList = null;
             var h = new Harness(s =>
@@ -31,7 +32,8 @@ namespace Tests
                 u.Exp = 100;
                 u.WeaponId = 2133;
                 u.Gold = 100000000;
-                var t = new GameServer.Table(s.FindRoom(28001), s.NextTableId++, s.Clock() - index * Catalog.GroupInterval - 2, s.Seed);
+                var t = new GameServer.Table(s.FindRoom(28001), s.NextTableId++, s.Clock() - Math.Max(index, 1) * Catalog.GroupInterval - 2, s.Seed);
+                if (index < 0) t.Next.Enqueue(grpId);
                 s.Tables[t.TableId] = t;
             });
             try

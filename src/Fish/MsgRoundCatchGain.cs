@@ -4,14 +4,15 @@ using Newtonsoft.Json.Linq;
 namespace Fish
 {
     /// <summary>
-    /// One round of a boss fId: the round's chip and the drops of the fish it took.
+    /// One round of a boss fId: the round's chip and, per fish it took, the drops
+    /// ({"fishId": [{"name","count"}]}).
     /// </summary>
     public class MsgRoundCatchGain : MsgBase
     {
         public int fId;
         public int round;
         public long chip;
-        public List<MsgCommonItem> catchFishes;
+        public Dictionary<int, List<MsgCommonItem>> catchFishes;
 
         public MsgRoundCatchGain(JObject obj)
         {
@@ -19,7 +20,7 @@ namespace Fish
             fId = Int(result, "fId");
             round = Int(result, "round");
             chip = Long(result, "chip");
-            catchFishes = MsgJson.Items(result?.GetValue("catchFishes"));
+            catchFishes = MsgJson.FishItems(result?.GetValue("catchFishes"));
         }
     }
 }

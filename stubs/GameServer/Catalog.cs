@@ -23,6 +23,10 @@ namespace GameServer
         public string Special = "";
         /// <summary>Explosion rounds of a boss, the palm's rounds, the bursts of a fish bomb.</summary>
         public int Rounds;
+        /// <summary>A boss's round limit (0: its rounds); reaching it makes the last round the finale.</summary>
+        public int MaxRounds;
+        /// <summary>An item (server id) the catch gives.</summary>
+        public int Drop;
     }
 
     /// <summary>One fish of a group: its kind and when it enters and leaves, in seconds after the
@@ -94,13 +98,25 @@ namespace GameServer
             new FishKind { Id = 1410, Multiple = 100, Special = "plate" },
             new FishKind { Id = 1501, Multiple = 300, Special = "phoenix", Rounds = 1 },
             new FishKind { Id = 1502, Multiple = 300, Special = "boss", Rounds = 3 },
-        }.ToDictionary(k => k.Id);
+        }.Concat(Bosses.Select(b => new FishKind
+        {
+            Id = b.id, Multiple = b.multiple, Special = "boss", Rounds = b.rounds, MaxRounds = b.max, Drop = b.id == 1510 ? Laser1 : 0,
+        })).ToDictionary(k => k.Id);
+
+        /// <summary>The bosses that come only by --groups (boss_ID): id, multiple, explosion rounds
+        /// (0: its catch plays out with no rounds) and their limit (reached: the last is the finale).</summary>
+        static (int id, int multiple, int rounds, int max)[] Bosses => new[]
+        {
+            (1503, 200, 3, 3), (1504, 300, 5, 5), (1505, 200, 3, 3), (1506, 250, 3, 3), (1507, 150, 3, 3), (1508, 300, 3, 3),
+            (1510, 300, 0, 0), (1526, 300, 1, 1), (1527, 300, 3, 3), (1528, 300, 3, 3), (1529, 300, 3, 3), (1530, 400, 3, 3),
+            (1531, 400, 3, 4), (1532, 400, 3, 3), (1533, 400, 3, 3), (1535, 400, 3, 3), (1536, 500, 3, 3),
+        };
 
         static Wave[] Line(int kind, int count, double gap, double life) =>
             Enumerable.Range(0, count).Select(i => new Wave(kind, i * gap, i * gap + life)).ToArray();
 
-        /// <summary>The fish groups by id, in the order tables bring them in. The client's track of
-        /// the same id must list the same fish (fish id = the group's start id + index).</summary>
+        /// <summary>The fish groups by id. The client's track of the same id must list the same
+        /// fish (fish id = the group's start id + index).</summary>
         public static readonly Dictionary<string, Wave[]> Groups = new Dictionary<string, Wave[]>
         {
             ["group_1"] = Line(1101, 6, 1.0, 20),
@@ -114,7 +130,11 @@ namespace GameServer
             ["special_1410"] = Line(1410, 1, 0, 30),
             ["boss_1501"] = Line(1501, 1, 0, 40),
             ["boss_1502"] = Line(1502, 1, 0, 40),
-        };
+        }.Concat(Bosses.Select(b => KeyValuePair.Create("boss_" + b.id, Line(b.id, 1, 0, 40)))).ToDictionary(kv => kv.Key, kv => kv.Value);
+
+        /// <summary>The groups a table brings in turn, one every GroupInterval seconds; the other
+        /// groups come by --groups.</summary>
+        public static readonly string[] Cycle = Groups.Keys.Except(Bosses.Select(b => "boss_" + b.id)).ToArray();
 
         /// <summary>Seconds between two groups entering a table.</summary>
         public const double GroupInterval = 10;

@@ -9,11 +9,12 @@ namespace GameServer
     public static class Program
     {
         /// <summary>
-        /// GameServer [--http-port N] [--socket-port N] [--cdn DIR] [--sign-key KEY] [--new-player-exp N] [--privacy-version V] [--robots N] [--state FILE]
+        /// GameServer [--http-port N] [--socket-port N] [--cdn DIR] [--sign-key KEY] [--new-player-exp N] [--privacy-version V] [--robots N] [--state FILE] [--groups ID,...]
         /// Defaults: HTTP port 8090, socket port 8091 (0 = a free port), the "cdn" folder beside
         /// the executable, the State's sign key, no robots (--robots: seated at each table a player
         /// opens). --state reads a state file (State.Apply: a new player's state and the hall's
-        /// flags). Runs until killed.
+        /// flags). --groups: the fish groups each new table brings in right after its first one.
+        /// Runs until killed.
         /// </summary>
         public static int Main(string[] args)
         {
@@ -25,6 +26,7 @@ namespace GameServer
             string privacyVersion = null;
             int robots = 0;
             string stateFile = null;
+            string groups = null;
             for (int i = 0; i < args.Length; i++)
             {
                 string a = args[i];
@@ -37,9 +39,10 @@ namespace GameServer
                 else if (a == "--new-player-exp" && next != null && long.TryParse(next, out long exp) && exp >= 0) { newPlayerExp = exp; i++; }
                 else if (a == "--robots" && next != null && int.TryParse(next, out int r) && r >= 0) { robots = r; i++; }
                 else if (a == "--state" && next != null && File.Exists(next)) { stateFile = next; i++; }
+                else if (a == "--groups" && next != null) { groups = next; i++; }
                 else
                 {
-                    Console.Error.WriteLine("usage: GameServer [--http-port N] [--socket-port N] [--cdn DIR] [--sign-key KEY] [--new-player-exp N] [--privacy-version V] [--robots N] [--state FILE]");
+                    Console.Error.WriteLine("usage: GameServer [--http-port N] [--socket-port N] [--cdn DIR] [--sign-key KEY] [--new-player-exp N] [--privacy-version V] [--robots N] [--state FILE] [--groups ID,...]");
                     return 2;
                 }
             }
@@ -50,6 +53,7 @@ namespace GameServer
             state.NewPlayerExp = newPlayerExp;
             state.Robots = robots;
             if (stateFile != null) state.Apply(JObject.Parse(File.ReadAllText(stateFile)));
+            if (groups != null) state.FirstGroups.AddRange(groups.Split(',', StringSplitOptions.RemoveEmptyEntries));
             Server server = Server.Start(httpPort, cdnRoot, state, socketPort);
             Console.WriteLine("GameServer listening on http://127.0.0.1:" + server.HttpPort + "/ and socket 127.0.0.1:" + server.SocketPort);
             Console.Out.Flush();

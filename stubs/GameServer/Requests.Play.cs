@@ -147,6 +147,7 @@ namespace GameServer
             {
                 t = new Table(room, state.NextTableId++, state.Clock(), state.Seed);
                 state.Tables[t.TableId] = t;
+                foreach (string g in state.FirstGroups.Where(Catalog.Groups.ContainsKey)) t.Next.Enqueue(g);
                 t.Advance(state.Clock());
             }
             else AdvanceTable(t);
@@ -259,8 +260,9 @@ namespace GameServer
         /// bet (catch_success, or catch_boss for a boss, to the table; a special fish first gives
         /// its skill: drill_get, drammer_get, sbomb_get, dragonplate_get, or rulaishenzhang_get,
         /// whose catch_success waits for the palm's answer as the palm's action needs the fish),
-        /// with the drops (Drops) and the catcher's room lottery count
-        /// and pool. catch_failed to the shooter: reason 1 the fish lives, 2 unknown bullet, 3 no
+        /// with the drops (Drops, and the kind's Drop item) and the catcher's room lottery count
+        /// and pool. catch_boss counts the rounds as the client plays them (rounds + 1, each a
+        /// boss_explode), with the round limit less one (max_rounds: the finale when reached). catch_failed to the shooter: reason 1 the fish lives, 2 unknown bullet, 3 no
         /// such fish. A robot's bullet (robot_seatId) is the robot's.</summary>
         void Catch(Session s, JObject p)
         {
@@ -285,8 +287,13 @@ namespace GameServer
             long gain = KillFish(u, t, fish, bet);
             FishKind kind = fish.Kind;
             var items = Drops(u, t, kind, gain);
+            if (kind.Drop != 0)
+            {
+                Add(u, "item:" + kind.Drop, 1);
+                items.Add(new { itemId = kind.Drop - 10000, itemCount = 1L });
+            }
             Table.Special sp = null;
-            if (kind.Special != "" && kind.Special != "plate")
+            if (kind.Special != "" && kind.Special != "plate" && (kind.Special != "boss" || kind.Rounds > 0))
                 t.Specials[fish.Id] = sp = new Table.Special { Kind = kind, SeatId = u.SeatId, Bet = bet, WeaponId = u.CurWeaponId };
             JObject success = Body(u, new
             {
@@ -311,8 +318,8 @@ namespace GameServer
                 case "phoenix":
                     Broadcast(t, "catch_boss", null, Body(u, new
                     {
-                        seatId = u.SeatId, fId = fishId, weaponId = u.CurWeaponId, gain, items, rounds = kind.Rounds, awake_round = 0,
-                        max_rounds = kind.Rounds, isCarrierBall = false, boxId = 0,
+                        seatId = u.SeatId, fId = fishId, weaponId = u.CurWeaponId, gain, items, rounds = Math.Max(0, kind.Rounds - 1),
+                        awake_round = kind.Rounds, max_rounds = Math.Max(0, Math.Max(kind.Rounds, kind.MaxRounds) - 1), isCarrierBall = false, boxId = 0,
                     }));
                     BossCaught(u, kind, gain);
                     return;
@@ -574,8 +581,8 @@ namespace GameServer
 
         /// <summary>The explosions of the caught specials (drill, hammer, palm, boss rounds,
         /// phoenix): every listed ordinary fish still alive dies and pays its multiple × the bet
-        /// the special was caught with; the wallet follows in a "chg". The special is used up (a
-        /// boss after its last round).</summary>
+        /// the special was caught with (a boss round and the phoenix list each fish's drops); the
+        /// wallet follows in a "chg". The special is used up (a boss after its last round).</summary>
         void Explode(Session s, JObject p, string skill, string reply)
         {
             User u = s.User;
@@ -591,7 +598,6 @@ namespace GameServer
                     if (t.Alive(id, state.Clock()) is Table.Fish f && f.Kind.Special == "")
                         gains[id] = KillFish(u, t, f, sp.Bet);
                 sp.Round++;
-                sp.Total += gains.Values.Sum();
                 u.Dirty = true;
                 Quest(u, "3", 1);
                 if (sp.Round >= Math.Max(1, sp.Kind.Rounds))
@@ -600,12 +606,11 @@ namespace GameServer
             long gain = gains.Values.Sum();
             int weaponId = sp?.WeaponId ?? u.CurWeaponId;
             var items = gains.ToDictionary(kv => kv.Key.ToString(), kv => kv.Value);
-            var chip = new[] { new { name = "user:chip", count = gain } };
+            var catchFishes = gains.ToDictionary(kv => kv.Key.ToString(), kv => new[] { new { name = "user:chip", count = kv.Value } });
             object fields = reply switch
             {
                 "drill_explode" => new { seatId = u.SeatId, drillFishId = fId, weaponId, x = (float?)p["x"] ?? 0, y = (float?)p["y"] ?? 0, gain, items },
-                "round_catch_gain" => new { seatId = u.SeatId, fId, round = sp?.Round ?? 0, chip = gain, catchFishes = chip },
-                "fire_phoenix_dead" => new { seatId = u.SeatId, fId, round = 1, chip = gain, catchFishes = gains.ToDictionary(kv => kv.Key.ToString(), kv => new[] { new { name = "user:chip", count = kv.Value } }) },
+                "round_catch_gain" or "fire_phoenix_dead" => new { seatId = u.SeatId, fId, round = sp?.Round ?? 0, chip = gain, catchFishes },
                 _ => (object)new { seatId = u.SeatId, weaponId, gain, items },
             };
             JObject body = Body(u, fields);
@@ -614,12 +619,6 @@ namespace GameServer
             if (sp.Catch != null) Broadcast(t, "catch_success", null, sp.Catch);
             sp.Catch = null;
             if (u.MiniGameCards != cards) CardInfo(u);
-            if (skill == "boss" && sp.Round >= sp.Kind.Rounds)
-                Broadcast(t, "catch_boss", null, Body(u, new
-                {
-                    seatId = u.SeatId, fId, weaponId, gain = sp.Total, items = new[] { new { itemId = 1, itemCount = sp.Total } },
-                    rounds = 0, awake_round = 0, max_rounds = sp.Kind.Rounds, isCarrierBall = false, boxId = 0,
-                }));
         }
 
         // ---- room lottery and mini game ----

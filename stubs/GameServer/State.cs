@@ -140,6 +140,10 @@ namespace GameServer
 
         public Room FindRoom(int roomId) => Rooms.Find(r => r.RoomId == roomId) ?? Arenas.Find(r => r.RoomId == roomId);
 
+        /// <summary>The fish groups (client track ids such as "boss_1530") each new table brings in
+        /// right after its first one, before its cycle (--groups).</summary>
+        public List<string> FirstGroups = new List<string>();
+
         /// <summary>The experience a new player starts with (0: a newcomer, whom the lobby sends to the tutorial).</summary>
         public long NewPlayerExp;
 

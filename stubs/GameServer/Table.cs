@@ -40,8 +40,6 @@ namespace GameServer
             public int Bet;
             public int WeaponId;
             public int Round;
-            /// <summary>Chip paid by its explosions so far.</summary>
-            public long Total;
             /// <summary>Server time of its next timed step (the drill's end, a bomb's next burst; 0: none).</summary>
             public double NextAt;
             /// <summary>The catch_success held back until the skill's answer (the palm).</summary>
@@ -60,7 +58,10 @@ namespace GameServer
         public readonly List<Group> Groups = new List<Group>();
         public readonly Dictionary<int, Fish> Fishes = new Dictionary<int, Fish>();
         public readonly Dictionary<int, Special> Specials = new Dictionary<int, Special>();
+        /// <summary>Groups that come after the first one, before the cycle goes on (--groups).</summary>
+        public readonly Queue<string> Next = new Queue<string>();
         int nextFishId = 1;
+        /// <summary>Groups of Catalog.Cycle brought in so far.</summary>
         int groupCount;
         double nextGroupAt;
 
@@ -99,17 +100,17 @@ namespace GameServer
         /// <summary>Brings in a group now (a summoned one).</summary>
         public Group Summon(string grpId, double now) => AddGroup(grpId, Elapsed(now));
 
-        /// <summary>Brings in the groups due by now (one every Catalog.GroupInterval seconds, in
-        /// catalogue order) and forgets the groups whose fish all left or died. Returns the new ones.</summary>
+        /// <summary>Brings in the groups due by now (one every Catalog.GroupInterval seconds: the
+        /// cycle's first, those of Next, then the cycle on) and forgets the groups whose fish all
+        /// left or died. Returns the new ones.</summary>
         public List<Group> Advance(double now)
         {
             double t = Elapsed(now);
             var added = new List<Group>();
-            string[] ids = Catalog.Groups.Keys.ToArray();
             while (nextGroupAt <= t)
             {
-                added.Add(AddGroup(ids[groupCount % ids.Length], nextGroupAt));
-                groupCount++;
+                string id = groupCount > 0 && Next.Count > 0 ? Next.Dequeue() : Catalog.Cycle[groupCount++ % Catalog.Cycle.Length];
+                added.Add(AddGroup(id, nextGroupAt));
                 nextGroupAt += Catalog.GroupInterval;
             }
             foreach (Fish f in Fishes.Values.Where(f => f.Exit < t).ToList())

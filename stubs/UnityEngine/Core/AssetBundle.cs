@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.AssetBundle, TextAsset and Resources (Unity engine). A bundle is a
-// folder: a file "<name>.prefab" in it is a view (see View.cs), any other file is a text asset,
-// and art that is not there (sprites, textures, sounds...) is a blank object of the asked type.
+// folder: a file "<name>.prefab" in it is a view (see View.cs), a folder is an atlas (a blank sprite
+// for each file in it), any other file is a text asset, and art that is not there (sprites,
+// textures, sounds...) is a blank object of the asked type.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -151,6 +152,10 @@ namespace UnityEngine
         }
         public Object[] LoadAssetWithSubAssets(string name, Type type)
         {
+            // An atlas is a folder of its sprites' (empty) files: a blank sprite of each name.
+            string atlas = Path.Combine(folder, name ?? "");
+            if (Directory.Exists(atlas) && type.IsAssignableFrom(typeof(Sprite)))
+                return Array.ConvertAll(Directory.GetFiles(atlas), f => Blank(typeof(Sprite), f));
             var o = LoadAsset(name, type);
             return o == null ? new Object[0] : new[] { o };
         }
