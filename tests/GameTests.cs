@@ -715,13 +715,14 @@ namespace Tests
             Assert.Equal(40, ActivityDailyTask.inst.activeValue);
         }
 
-        /// <summary>Seated with less gold than the room's lowest bet: bankrupt (the dole's button
-        /// shows), and the relief comes after its countdown.</summary>
+        /// <summary>Seated with less gold than the room's lowest bet: bankrupt (the relief popup
+        /// and the dole's button show), and the relief comes after its countdown.</summary>
         [Fact]
         public void ABankruptSeatGetsTheDoleAndTheRelief()
         {
             using var h = EnterRoom(stateFile: "broke.json");
             Assert.True(Wait(h, () => Benefit.isBankrupt));
+            Assert.True(Wait(h, () => HostInput.Find("Canvas/Popup/benefit") != null));
             Assert.True(Wait(h, () => GameObject.Find("dole_btn") != null));
             Assert.True(Wait(h, () => HostInput.Find("Canvas/Popup/reward_5") != null));
             Assert.True(Wait(h, () => HandlerPlayerProperty.inst.gold == ServerGold(h.Server.State) && ServerGold(h.Server.State) >= 3000));

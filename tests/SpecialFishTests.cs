@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Threading;
 using Fish;
-using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 using Catalog = GameServer.Catalog;
@@ -18,11 +17,11 @@ namespace Tests
     {
         /// <summary>
         /// Logs in and enters the first room at a table that began so long ago that the server's
-        /// group grpId has just come in; the gun kills any fish in one shot.
+        /// group grpId has just come in, or, for a group out of the cycle, at a new table that
+        /// brings it in after its first (as --groups does); the gun kills any fish in one shot.
         /// </summary>
-        static Harness EnterRoomAt(string grpId)
+        static Harness EnterRoomAt(string grpId, int robots = 0)
         {
-            // A group out of the cycle comes second (as --groups brings it).
             int index = Array.IndexOf(Catalog.Cycle, grpId);
             Me.ForceLogout();
             Global.userList = null;
@@ -32,8 +31,13 @@ namespace Tests
                 u.Exp = 100;
                 u.WeaponId = 2133;
                 u.Gold = 100000000;
-                var t = new GameServer.Table(s.FindRoom(28001), s.NextTableId++, s.Clock() - Math.Max(index, 1) * Catalog.GroupInterval - 2, s.Seed);
-                if (index < 0) t.Next.Enqueue(grpId);
+                s.Robots = robots;
+                if (index < 0)
+                {
+                    s.FirstGroups.Add(grpId);
+                    return;
+                }
+                var t = new GameServer.Table(s.FindRoom(28001), s.NextTableId++, s.Clock() - index * Catalog.GroupInterval - 2, s.Seed);
                 s.Tables[t.TableId] = t;
             });
             try
@@ -134,7 +138,7 @@ namespace Tests
         {
             using var h = EnterRoomAt("special_1401");
             using var explode = new Heard<MsgDrillExplode>("drill_explode");
-            int crab = Catch(h, 1401);
+            Catch(h, 1401);
             var drill = Effect<GameEffectDrill>(h);
             Shown(h, drill, "crab_ztp");
             Assert.True(Game.play.isSkillDrill);
@@ -147,9 +151,8 @@ namespace Tests
             Input.SetMouseButton(0, false);
             Shown(h, drill, "drill_bullet_1");
 
-            // The server ends its energy (the stand-in sends no drill_over yet): it slows, explodes,
-            // asks for the gain, and the turntable shows what the server sent.
-            NetCenter.Dispatch(JObject.Parse("{\"cmd\":\"drill_over\",\"result\":{\"seatId\":" + Game.seatId + ",\"drillFishId\":" + crab + "}}"));
+            // The server ends its energy after its time (drill_over): it slows, explodes, asks for
+            // the gain, and the turntable shows what the server sent.
             Transform turntable = Shown(h, drill, "gold_drill_turntable");
             Assert.Equal(Utils.GetGainNumberString(explode.Msg.gain), Label(turntable));
             Assert.False(Game.play.isSkillDrill);
@@ -159,9 +162,9 @@ namespace Tests
         [Fact]
         public void HammerStrikesAndShowsTheServersGain()
         {
-            using var h = EnterRoomAt("special_1402");
+            using var h = EnterRoomAt("special_1403");
             using var fire = new Heard<MsgHammerFire>("drammer_fire");
-            Catch(h, 1402);
+            Catch(h, 1403);
             var hammer = Effect<GameEffectHammer>(h);
             Shown(h, hammer, "effect_shandian");
             Transform turntable = Shown(h, hammer, "gold_hammer_turntable");
@@ -198,6 +201,104 @@ namespace Tests
             var bigwin = Effect<GameEffectBigwin>(h);
             Assert.NotNull(dead.Msg);
             Assert.Equal(caught.Msg.gain, bigwin.gain);
+            NoException(h);
+        }
+
+        /// <summary>A boss of --groups: its warning shows as it comes; caught, the LED tells
+        /// everyone, each of its rounds asks the server for the fish it blew up, whose chip the
+        /// panel counts up to, and the big win shows the catch's gain.</summary>
+        [Fact]
+        public void BossWarnsPlaysItsRoundsAndShowsTheServersGain()
+        {
+            using var h = EnterRoomAt("boss_1503");
+            using var caught = new Heard<MsgCatchBoss>("catch_boss");
+            using var round = new Heard<MsgRoundCatchGain>("round_catch_gain");
+            Assert.True(Wait(h, () => HostInput.Find("Canvas/Popup/boss_coming_1503") != null));
+            Catch(h, 1503);
+            Assert.Contains(Me.name, Label(Shown(h, GameObject.Find("Canvas/View").GetComponent<LedView>(), "led")));
+            var boss = Effect<GameEffectFish1503>(h);
+            TextMesh panel = Shown(h, boss, "panel_1503/panel_round_rolling_number").GetComponent<GameEffectBossPanelRoundGain>().text;
+            var bigwin = Effect<GameEffectBigwin>(h);
+            Assert.Equal(3, round.Msg.round);
+            Assert.Equal(Utils.GetGainNumberString(round.Msg.chip), panel.text);
+            Assert.Equal(caught.Msg.gain, bigwin.gain);
+            lock (h.Server.State.SyncRoot) Assert.Empty(h.Server.State.Tables.Values.Single().Specials);
+            NoException(h);
+        }
+
+        [Fact]
+        public void FishBombBurstsAndShowsEachGain()
+        {
+            using var h = EnterRoomAt("special_1402");
+            int bursts = 0;
+            Action<object> onBurst = _ => bursts++;
+            NetCenter.Listen("sbomb_burst", onBurst);
+            try
+            {
+                Catch(h, 1402);
+                var bomb = Effect<GameEffectBomb>(h);
+                Shown(h, bomb, "explode_ztp_jinbi");
+                Assert.True(Wait(h, () => bomb == null));
+                Assert.Equal(3, bursts);
+            }
+            finally
+            {
+                NetCenter.Ignore("sbomb_burst", onBurst);
+            }
+            NoException(h);
+        }
+
+        [Fact]
+        public void DragonPlateStopsAtTheServersSlotAndCountsItsGain()
+        {
+            using var h = EnterRoomAt("special_1410");
+            using var plate = new Heard<MsgDragonPlate>("dragonplate_get");
+            Catch(h, 1410);
+            var effect = Effect<GameEffectFishDragonPlate>(h);
+            TextMesh gain = Shown(h, effect, "1410_plate/rollingNumber").GetComponentInChildren<TextMesh>(true);
+            Assert.True(Wait(h, () => gain.text == Utils.GetGainNumberString(plate.Msg.gain)));
+            NoException(h);
+        }
+
+        /// <summary>The robot's weapon comes due now (its timer's wait cut short).</summary>
+        static void WeaponDue(Harness h, string weapon)
+        {
+            lock (h.Server.State.SyncRoot)
+            {
+                GameServer.User robot = h.Server.State.Tables.Values.Single().Players.Single(u => u.RobotHost != 0);
+                int i = robot.Weapons.FindIndex(w => w.weapon == weapon);
+                robot.Weapons[i] = (0, weapon);
+            }
+        }
+
+        /// <summary>A robot this client hosts takes up its nuke: the client throws it for the
+        /// robot and the fish the server blew up die.</summary>
+        [Fact]
+        public void HostedRobotsNukeBlowsUpTheServersFish()
+        {
+            using var h = EnterRoomAt("group_1", robots: 1);
+            using var explode = new Heard<MsgNbombExplode>("nbomb_explode");
+            WeaponDue(h, "nbomb_use");
+            var nbomb = Effect<GameEffectNbomb>(h);
+            Assert.True(Wait(h, () => explode.Msg != null && nbomb == null));
+            Assert.NotEmpty(explode.Msg.items);
+            Assert.All(explode.Msg.items.Keys, id => Assert.Null(GameView.inst.GetFishByFishId(id)));
+            NoException(h);
+        }
+
+        /// <summary>A robot's laser, fired by the server: its beam shows from the robot's seat
+        /// and the fish it went through die.</summary>
+        [Fact]
+        public void RobotsLaserShowsAndKillsTheFishItWentThrough()
+        {
+            using var h = EnterRoomAt("group_1", robots: 1);
+            using var hit = new Heard<MsgLaserHit>("laser_penetrate");
+            using var end = new Heard<MsgLaserEnd>("laser_release");
+            WeaponDue(h, "laser_use");
+            var laser = Effect<GameEffectLaser>(h);
+            Shown(h, laser, "laser_beam");
+            Assert.True(Wait(h, () => end.Msg != null && laser == null));
+            Assert.Null(GameView.inst.GetFishByFishId(hit.Msg.fId));
             NoException(h);
         }
 

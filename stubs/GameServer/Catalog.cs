@@ -351,6 +351,13 @@ namespace GameServer
             ["storm_use"] = (13104, 30), ["nbomb_use"] = (13110, 0), ["supper_nbomb_use"] = (13126, 0),
         };
 
+        /// <summary>A robot's weapons, in seconds after it sat: the nukes (as the skills above)
+        /// and the laser (Requests.RobotWeapons).</summary>
+        public static readonly (double after, string weapon)[] RobotWeapons = { (10, "nbomb_use"), (20, "supper_nbomb_use"), (30, "laser_use") };
+
+        /// <summary>The laser skill (the client's laser cannon 2905) and the fish its shot kills.</summary>
+        public const int LaserSkill = 2905, LaserFish = 4;
+
         /// <summary>The group the magic lamp summons.</summary>
         public const string SummonGroup = "group_4";
 

@@ -19,7 +19,7 @@ namespace GameServer
             On("table_call/catch", Catch);
             On("table_call/gchg", ChangeMultiple);
             On("table_call/gup", WeaponUpgrade);
-            foreach (string skill in Catalog.Skills.Keys) On("table_call/" + skill, (s, p) => UseSkill(s, skill));
+            foreach (string skill in Catalog.Skills.Keys) On("table_call/" + skill, (s, p) => UseSkill(s, p, skill));
             On("table_call/focus_fish", (s, p) => LockFish(s, p, "focus_fish"));
             On("table_call/storm_fish", (s, p) => LockFish(s, p, "storm_fish"));
             On("table_call/laser_shot", LaserShot);
@@ -46,7 +46,7 @@ namespace GameServer
 
         /// <summary>The table's time goes on: a freeze that is due ends (freeze_release), lock and
         /// fury skills that are due end (focus_release, storm_release), so do the specials' timed
-        /// steps (SpecialDue), and the groups due come in.</summary>
+        /// steps (SpecialDue) and the robots' weapons (RobotWeapons), and the groups due come in.</summary>
         void AdvanceTable(Table t)
         {
             double now = state.Clock();
@@ -71,6 +71,7 @@ namespace GameServer
             }
             foreach (var kv in t.Specials.Where(kv => kv.Value.NextAt > 0 && kv.Value.NextAt <= now).ToList())
                 SpecialDue(t, kv.Key, kv.Value, now);
+            RobotWeapons(t, now);
             var added = t.Advance(now);
             if (added.Count > 0 && first != null) AddGroups(t, first, added);
         }
@@ -445,10 +446,10 @@ namespace GameServer
         /// (reason 1: not at a table, 2: diamonds short; these to the player only). Lock and fury
         /// last their time (focus_release, storm_release); the freeze stops the table's fish
         /// (frozenTime, then freeze_release); the magic lamp brings in its group; a nuke waits for
-        /// its shot.</summary>
-        void UseSkill(Session s, string skill)
+        /// its shot. A hosted robot's (robot_seatId) is the robot's.</summary>
+        void UseSkill(Session s, JObject p, string skill)
         {
-            User u = s.User;
+            User u = Actor(s.User, p);
             Table t = TableOf(u);
             var (item, seconds) = Catalog.Skills[skill];
             int price = Catalog.ItemPrices[item];
@@ -506,10 +507,10 @@ namespace GameServer
         /// to the table) and blows up the first ordinary fish on the table up to its count, each
         /// paying its multiple × the nuke's bet (Catalog.Bombs): nbomb_explode /
         /// supper_nbomb_explode {seatId, x, y, win, items: fish id -> gain}. Nothing without a nuke
-        /// of that kind taken up.</summary>
+        /// of that kind taken up. A hosted robot's (robot_seatId) is the robot's.</summary>
         void BombShot(Session s, JObject p, int item, string name)
         {
-            User u = s.User;
+            User u = Actor(s.User, p);
             Table t = TableOf(u);
             if (t == null || u.Bomb != item) return;
             u.Bomb = 0;
@@ -581,8 +582,9 @@ namespace GameServer
 
         /// <summary>The explosions of the caught specials (drill, hammer, palm, boss rounds,
         /// phoenix): every listed ordinary fish still alive dies and pays its multiple × the bet
-        /// the special was caught with (a boss round and the phoenix list each fish's drops); the
-        /// wallet follows in a "chg". The special is used up (a boss after its last round).</summary>
+        /// the special was caught with (a boss round and the phoenix list each fish's drops, and
+        /// the chip of its rounds so far, which the round panel counts up to); the wallet follows
+        /// in a "chg". The special is used up (a boss after its last round).</summary>
         void Explode(Session s, JObject p, string skill, string reply)
         {
             User u = s.User;
@@ -598,6 +600,7 @@ namespace GameServer
                     if (t.Alive(id, state.Clock()) is Table.Fish f && f.Kind.Special == "")
                         gains[id] = KillFish(u, t, f, sp.Bet);
                 sp.Round++;
+                sp.Total += gains.Values.Sum();
                 u.Dirty = true;
                 Quest(u, "3", 1);
                 if (sp.Round >= Math.Max(1, sp.Kind.Rounds))
@@ -610,7 +613,7 @@ namespace GameServer
             object fields = reply switch
             {
                 "drill_explode" => new { seatId = u.SeatId, drillFishId = fId, weaponId, x = (float?)p["x"] ?? 0, y = (float?)p["y"] ?? 0, gain, items },
-                "round_catch_gain" or "fire_phoenix_dead" => new { seatId = u.SeatId, fId, round = sp?.Round ?? 0, chip = gain, catchFishes },
+                "round_catch_gain" or "fire_phoenix_dead" => new { seatId = u.SeatId, fId, round = sp?.Round ?? 0, chip = sp?.Total ?? 0, catchFishes },
                 _ => (object)new { seatId = u.SeatId, weaponId, gain, items },
             };
             JObject body = Body(u, fields);

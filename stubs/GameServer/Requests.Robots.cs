@@ -8,9 +8,10 @@ namespace GameServer
     public sealed partial class Requests
     {
         /// <summary>State.Robots robots take free seats of a table that a player opened (sit to
-        /// the table, with that player's gun); that player's client hosts them: game_send_robot_info
-        /// names them and game_send_robot_fire_msg has each fire every half second. Their shots and
-        /// catches come from the host with their seat (Actor); they leave with the host.</summary>
+        /// the table, with that player's gun, a nuke, a super nuke and a laser); that player's
+        /// client hosts them: game_send_robot_info names them and game_send_robot_fire_msg has each
+        /// fire every half second. Their shots, catches and nukes come from the host with their
+        /// seat (Actor); their weapons come on a timer (RobotWeapons); they leave with the host.</summary>
         void SeatRobots(Table t, User host)
         {
             var seated = new JArray();
@@ -22,6 +23,12 @@ namespace GameServer
                     UserId = id, Name = "渔夫" + id, Exp = 100, Gold = 100000, RobotHost = host.UserId,
                     WeaponId = host.CurWeaponId, CurWeaponId = host.CurWeaponId, Rng = new System.Random(state.Seed ^ id),
                 };
+                foreach (var (after, weapon) in Catalog.RobotWeapons)
+                {
+                    r.Weapons.Add((state.Clock() + after, weapon));
+                    if (Catalog.Skills.TryGetValue(weapon, out var skill)) r.Items[skill.item] = r.ItemCount(skill.item) + 1;
+                }
+                r.Items[Catalog.Laser1] = 1;
                 r.SeatId = t.FreeSeat();
                 t.Seats[r.SeatId - 1] = r;
                 r.RoomId = t.Room.RoomId;

@@ -40,6 +40,8 @@ namespace GameServer
             public int Bet;
             public int WeaponId;
             public int Round;
+            /// <summary>Chip paid by its explosions so far.</summary>
+            public long Total;
             /// <summary>Server time of its next timed step (the drill's end, a bomb's next burst; 0: none).</summary>
             public double NextAt;
             /// <summary>The catch_success held back until the skill's answer (the palm).</summary>

@@ -13,6 +13,8 @@ namespace GameServer
         public int UserId;
         /// <summary>For a robot (not in State.Users): the player whose client fires for it.</summary>
         public int RobotHost;
+        /// <summary>A robot's weapons to come: server time and skill (Requests.RobotWeapons).</summary>
+        public readonly List<(double at, string weapon)> Weapons = new List<(double, string)>();
         public string Name;
         public int Sex;
         public string Purl = "";
