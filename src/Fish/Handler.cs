@@ -4713,7 +4713,7 @@ namespace Fish
         void OnMsgRoundCatchGain(object obj)
         {
             MsgRoundCatchGain msg = (MsgRoundCatchGain)obj;
-            List<MsgCommonItem> catchFishes = msg.catchFishes;
+            Dictionary<int, List<MsgCommonItem>> catchFishes = msg.catchFishes;
             EventCenter.Trigger("boss_catch_round", msg.fId, msg.round, msg.chip, msg.catchFishes);
         }
 

@@ -62,6 +62,20 @@ namespace Fish
             return items;
         }
 
+        /// <summary>
+        /// The reward lists of the fish a skill or a boss round took, by fish id.
+        /// </summary>
+        public static Dictionary<int, List<MsgCommonItem>> ItemsByFish(JToken token)
+        {
+            var fishes = new Dictionary<int, List<MsgCommonItem>>();
+            if (token is JObject obj)
+            {
+                foreach (var fish in obj)
+                    fishes[int.Parse(fish.Key)] = Items(fish.Value);
+            }
+            return fishes;
+        }
+
         public static MsgCommonItem Item(JToken r)
         {
             if (r == null || r.Type != JTokenType.Object)

@@ -13,7 +13,7 @@ namespace Fish
         public int fId;
         public int round;
         public long chip;
-        public Dictionary<int, List<MsgCommonItem>> catchFishes = new Dictionary<int, List<MsgCommonItem>>();
+        public Dictionary<int, List<MsgCommonItem>> catchFishes;
 
         public MsgPhoenixExplode(JObject obj)
         {
@@ -22,11 +22,7 @@ namespace Fish
             fId = Int(result, "fId");
             round = Int(result, "round");
             chip = Long(result, "chip");
-            if (result?.GetValue("catchFishes") is JObject fishes)
-            {
-                foreach (var fish in fishes)
-                    catchFishes[int.Parse(fish.Key)] = MsgJson.Items(fish.Value);
-            }
+            catchFishes = MsgJson.ItemsByFish(result?.GetValue("catchFishes"));
         }
     }
 }

@@ -11,7 +11,7 @@ namespace Fish
         public int fId;
         public int round;
         public long chip;
-        public List<MsgCommonItem> catchFishes;
+        public Dictionary<int, List<MsgCommonItem>> catchFishes;
 
         public MsgRoundCatchGain(JObject obj)
         {
@@ -19,7 +19,7 @@ namespace Fish
             fId = Int(result, "fId");
             round = Int(result, "round");
             chip = Long(result, "chip");
-            catchFishes = MsgJson.Items(result?.GetValue("catchFishes"));
+            catchFishes = MsgJson.ItemsByFish(result?.GetValue("catchFishes"));
         }
     }
 }
