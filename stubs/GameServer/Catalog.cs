@@ -94,7 +94,7 @@ namespace GameServer
             new FishKind { Id = 1410, Multiple = 100, Special = "plate" },
             new FishKind { Id = 1501, Multiple = 300, Special = "phoenix", Rounds = 1 },
             new FishKind { Id = 1502, Multiple = 300, Special = "boss", Rounds = 3 },
-        }.ToDictionary(k => k.Id);
+        }.Concat(EventFish()).ToDictionary(k => k.Id);
 
         static Wave[] Line(int kind, int count, double gap, double life) =>
             Enumerable.Range(0, count).Select(i => new Wave(kind, i * gap, i * gap + life)).ToArray();
@@ -358,5 +358,65 @@ namespace GameServer
 
         /// <summary>Bullets a player gets on entering an arena.</summary>
         public const int ArenaBullets = 500;
+
+        // ---- room events: the golden pig, the gods of wealth, the bull, the Nian monster ----
+
+        /// <summary>The fish of the room events (joined to Fish): the golden pig, the gods of
+        /// wealth 1512 and 1534 and the bull 1525 (bosses whose multiple grows with the hits, see
+        /// BossValue), the Nian monster (its hit points are its own, NianStageHp).</summary>
+        static FishKind[] EventFish() => new[]
+        {
+            new FishKind { Id = 1509, Multiple = 100 },
+            new FishKind { Id = 1512, Multiple = 300, Special = "boss" },
+            new FishKind { Id = 1525, Multiple = 300, Special = "boss", Rounds = 1 },
+            new FishKind { Id = 1534, Multiple = 300, Special = "boss" },
+            new FishKind { Id = 1601, Special = "nian" },
+        };
+
+        /// <summary>The groups the room events bring in (not in the tables' rotation).</summary>
+        public static readonly Dictionary<string, Wave[]> EventGroups = new Dictionary<string, Wave[]>
+        {
+            ["golden_pig"] = Line(1509, 1, 0, 40),
+            ["boss_1512"] = Line(1512, 1, 0, 40),
+            ["boss_1525"] = Line(1525, 1, 0, 40),
+            ["boss_1534"] = Line(1534, 1, 0, 40),
+            ["bignian_01"] = Line(1601, 1, 0, 60),
+        };
+
+        /// <summary>A table's events come again every EventCycle seconds of its time: the second
+        /// of the cycle each group comes in. The Nian monster, while "bignian2018" is open, is
+        /// announced at NianReadyAt, comes at NianAt, and its players are warned NianWarn seconds
+        /// before it leaves.</summary>
+        public const double EventCycle = 180, NianReadyAt = 10, NianAt = 20, NianWarn = 10;
+        public static readonly (double at, string grpId)[] EventTimes =
+        {
+            (20, "golden_pig"), (30, "boss_1512"), (40, "boss_1525"), (100, "boss_1534"),
+        };
+
+        /// <summary>The golden pig's pool at its start (× the room's bet; each bullet on the pig
+        /// adds its bet), and the slot's six symbols: the percent of the pool each pays (three
+        /// alike pay double).</summary>
+        public const long PigPool = 50000;
+        public static readonly int[] PigSymbolPercent = { 30, 20, 15, 10, 8, 5 };
+
+        /// <summary>A god of wealth's or the bull's value starts at its multiple and grows by the
+        /// bets (in the room's bet) that hit it, up to BossMaxValue; a god of wealth's level
+        /// rises at each of WealthLevels.</summary>
+        public const int BossMaxValue = 5000;
+        public static readonly int[] WealthLevels = { 1000, 2000, 4000 };
+
+        /// <summary>The Nian monster's three stages of hit points (× the room's bet), the multiple
+        /// of the bet a broken stage pays its breaker, and what every player who hurt it gets
+        /// when it dies (also the "big_nian" game config).</summary>
+        public const long NianStageHp = 300;
+        public const int NianStageMultiple = 100;
+        public static readonly Reward[] NianRewards = { Reward.Chip(1000000), Reward.Item(SuperBomb, 1) };
+
+        /// <summary>In an arena (the competition), a fish of CompetitionMultiple or more drops a
+        /// competition item for each CompetitionMultiple of its multiple, up to CompetitionMaxDrop.</summary>
+        public const int CompetitionItem = 13301, CompetitionMultiple = 10, CompetitionMaxDrop = 5;
+
+        /// <summary>The pinball's (pro) balls a pearl task of balls gives.</summary>
+        public const int PearlPinballBalls = 5;
     }
 }

@@ -204,7 +204,7 @@ namespace GameServer
                 case "vip_desc": r["configs"] = JObject.FromObject(state.VipDesc); break;
                 case "display_gun_crg": r["guns"] = new JArray(state.DisplayGuns); break;
                 case "display_wing": r["wings"] = new JArray(Catalog.Wings); break;
-                case "big_nian": r["nianRewards"] = List(new[] { Reward.Chip(1000000), Reward.Item(Catalog.SuperBomb, 1) }); break;
+                case "big_nian": r["nianRewards"] = List(Catalog.NianRewards); break;
             }
             Reply(s, "game", "get_game_config", r);
         }

@@ -107,7 +107,10 @@ namespace GameServer
         }
 
         static int PearlsNeeded(int task) => 10 * task;
-        static Reward[] PearlRewards(int task) => new[] { Reward.Chip(20000L * task), Reward.Item(Catalog.Laser1, 1) };
+        /// <summary>What a pearl task pays: every second task the pinball's balls ("gangzhu"), the
+        /// others chip and a laser.</summary>
+        static Reward[] PearlRewards(int task) => task % 2 == 0 ? new[] { new Reward("gangzhu", Catalog.PearlPinballBalls) }
+            : new[] { Reward.Chip(20000L * task), Reward.Item(Catalog.Laser1, 1) };
 
         object PearlTask(User u) => new
         {
@@ -472,9 +475,20 @@ namespace GameServer
 
         const long NianHp = 10000000;
 
+        /// <summary>A player's hunt-shark day moves on to today: the damage of its last day is
+        /// yesterday's when that was yesterday.</summary>
+        void CnyRollDay(User u)
+        {
+            if (u.CnyDay == state.Today) return;
+            u.CnyYesterdayDamage = u.CnyDay == state.Today - 1 ? u.CnyDayDamage : 0;
+            u.CnyDayDamage = 0;
+            u.CnyDay = state.Today;
+        }
+
         void CnyInfo(Session s)
         {
             User u = s.User;
+            foreach (User x in state.Users.Values) CnyRollDay(x);
             long damage = state.Users.Values.Sum(x => x.CnyDayDamage);
             Reply(s, "game", "enterCNYDefend", new
             {
@@ -485,7 +499,11 @@ namespace GameServer
             });
         }
 
-        List<User> CnyRanked(Func<User, long> score) => state.Users.Values.Where(x => score(x) > 0).OrderByDescending(score).ThenBy(x => x.UserId).ToList();
+        List<User> CnyRanked(Func<User, long> score)
+        {
+            foreach (User x in state.Users.Values) CnyRollDay(x);
+            return state.Users.Values.Where(x => score(x) > 0).OrderByDescending(score).ThenBy(x => x.UserId).ToList();
+        }
 
         void CnyRank(Session s)
         {
@@ -507,8 +525,9 @@ namespace GameServer
                 res = new
                 {
                     nowTs = state.Now, ownRank = ranked.IndexOf(s.User) + 1, ownScore = s.User.CnyDayDamage,
-                    nowRanks = ranked.Select(x => new { un = x.Name, score = x.CnyDayDamage }), ysRanks = new object[0],
-                    everydaySuperRewardForClientShow = ranked.Select((x, i) => new { name = "user:chip", count = 200000 / (i + 1) }),
+                    nowRanks = ranked.Select(x => new { un = x.Name, score = x.CnyDayDamage }),
+                    ysRanks = CnyRanked(x => x.CnyYesterdayDamage).Take(10).Select(x => new { un = x.Name, score = x.CnyYesterdayDamage }),
+                    everydaySuperRewardForClientShow = Enumerable.Range(1, 10).Select(i => new { name = "user:chip", count = 200000 / i }),
                 },
             });
         }

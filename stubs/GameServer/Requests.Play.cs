@@ -73,6 +73,7 @@ namespace GameServer
                 SpecialDue(t, kv.Key, kv.Value, now);
             var added = t.Advance(now);
             if (added.Count > 0 && first != null) AddGroups(t, first, added);
+            RoomEvents(t, now);
         }
 
         /// <summary>A special's timed step: the drill's time ends (drill_over; it then explodes
@@ -171,6 +172,7 @@ namespace GameServer
                 players = t.Players.Select(PlayerInfo),
             });
             CardInfo(u);
+            EventInfo(u, t);
             Broadcast(t, "sit", null, Body(u, new { player = PlayerInfo(u) }), u);
             if (t.Players.Count() == 1) SeatRobots(t, u);
             CheckBankrupt(s, t);
@@ -276,13 +278,16 @@ namespace GameServer
                 return;
             }
             u.Bullets.Remove(bulletId);
+            if (reason == 0 && NianHit(u, t, fish, bet)) return;
             if (reason == 0 && (fish.Hp -= bet) > 0) reason = 1;
             if (reason != 0)
             {
+                if (reason == 1) EventHit(u, t, fish, bet);
                 Reply(s, "catch_failed", null, new { reason, fishId, bulletId });
                 return;
             }
             long gain = KillFish(u, t, fish, bet);
+            gain += EventCatch(u, t, fish, bet);
             FishKind kind = fish.Kind;
             var items = Drops(u, t, kind, gain);
             Table.Special sp = null;
@@ -365,6 +370,7 @@ namespace GameServer
             if (fish.Kind.Multiple >= 10) { u.LotteryFish++; u.LotteryPool += gain / 10; }
             if (fish.Kind.Multiple >= Catalog.CardFishMultiple) u.MiniGameCards++;
             if (t.Room.Type != null) u.ArenaScore += fish.Kind.Multiple;
+            CnyRollDay(u);
             u.CnyDamage += gain;
             u.CnyDayDamage += gain;
             u.Bump("theme_catch");
@@ -600,12 +606,12 @@ namespace GameServer
             long gain = gains.Values.Sum();
             int weaponId = sp?.WeaponId ?? u.CurWeaponId;
             var items = gains.ToDictionary(kv => kv.Key.ToString(), kv => kv.Value);
-            var chip = new[] { new { name = "user:chip", count = gain } };
+            var catchFishes = gains.ToDictionary(kv => kv.Key.ToString(), kv => new[] { new { name = "user:chip", count = kv.Value } });
             object fields = reply switch
             {
                 "drill_explode" => new { seatId = u.SeatId, drillFishId = fId, weaponId, x = (float?)p["x"] ?? 0, y = (float?)p["y"] ?? 0, gain, items },
-                "round_catch_gain" => new { seatId = u.SeatId, fId, round = sp?.Round ?? 0, chip = gain, catchFishes = chip },
-                "fire_phoenix_dead" => new { seatId = u.SeatId, fId, round = 1, chip = gain, catchFishes = gains.ToDictionary(kv => kv.Key.ToString(), kv => new[] { new { name = "user:chip", count = kv.Value } }) },
+                "round_catch_gain" => new { seatId = u.SeatId, fId, round = sp?.Round ?? 0, chip = gain, catchFishes },
+                "fire_phoenix_dead" => new { seatId = u.SeatId, fId, round = 1, chip = gain, catchFishes },
                 _ => (object)new { seatId = u.SeatId, weaponId, gain, items },
             };
             JObject body = Body(u, fields);

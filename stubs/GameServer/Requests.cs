@@ -170,6 +170,7 @@ namespace GameServer
                 case "user:diamond": u.Diamond += count; break;
                 case "user:conch": u.Conch += count; break;
                 case "user:medal": u.Medal += count; break;
+                case "gangzhu": u.BallsPro += (int)count; break;
                 default:
                     int id = ItemId(name);
                     if (id == 0) return;

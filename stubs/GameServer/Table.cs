@@ -12,7 +12,7 @@ namespace GameServer
     /// the table and the fish id, so the same seed gives the same fish. Times are seconds after the
     /// table started; the table's clock stops while its fish are frozen. Seats are numbered 1-4.
     /// </summary>
-    public sealed class Table
+    public sealed partial class Table
     {
         public sealed class Group
         {
@@ -121,7 +121,7 @@ namespace GameServer
         Group AddGroup(string grpId, double enT)
         {
             var group = new Group { GrpId = grpId, StartId = nextFishId, EnT = enT };
-            Wave[] waves = Catalog.Groups[grpId];
+            Wave[] waves = Catalog.Groups.GetValueOrDefault(grpId) ?? Catalog.EventGroups[grpId];
             for (int i = 0; i < waves.Length; i++)
             {
                 FishKind kind = Catalog.Fish[waves[i].Kind];

@@ -131,8 +131,8 @@ namespace GameServer
         /// <summary>Newbie 3-day gift: days claimed (0-based day index).</summary>
         public readonly List<int> ThreeDayTaken = new List<int>();
 
-        /// <summary>Hunt-shark (CNY) damage today and in total, firecrackers.</summary>
-        public long CnyDamage, CnyDayDamage;
+        /// <summary>Hunt-shark (CNY) damage on day CnyDay, the day before it and in total, firecrackers.</summary>
+        public long CnyDamage, CnyDayDamage, CnyYesterdayDamage, CnyDay;
         public int Firecrackers, BigFirecrackers;
 
         /// <summary>Room lottery progress and mini-game cards.</summary>
