@@ -34,6 +34,13 @@ namespace Tests
                 var t = new GameServer.Table(s.FindRoom(28001), s.NextTableId++, s.Clock() - index * Catalog.GroupInterval - 2, s.Seed);
                 s.Tables[t.TableId] = t;
             });
+            return EnterRoom(h);
+        }
+
+        /// <summary>Starts, logs in as a guest and enters the first room (or the table the buttons
+        /// of the way lead to); inLobby runs on the server's state once the lobby shows.</summary>
+        internal static Harness EnterRoom(Harness h, Action<GameServer.State> inLobby = null, params string[] way)
+        {
             try
             {
                 h.Launch();
@@ -41,7 +48,10 @@ namespace Tests
                 const string room1 = "Canvas/UI/lobby_mode_new/list/room1";
                 Assert.True(h.RunUntil(() => Global.currentScene == "lobby" && GameObject.Find("Canvas/loading") == null
                     && HostInput.Find(room1) != null));
-                Assert.True(HostInput.Click(room1));
+                if (inLobby != null)
+                    lock (h.Server.State.SyncRoot) inLobby(h.Server.State);
+                foreach (string button in way.Length > 0 ? way : new[] { room1 })
+                    Assert.True(h.RunUntil(() => HostInput.Click(button)));
                 Assert.True(h.RunUntil(() => Game.playing && GameObject.Find("Canvas/loading") == null));
                 return h;
             }
@@ -53,16 +63,16 @@ namespace Tests
         }
 
         /// <summary>Frames with a little real time each (fish and the drill move on the wall clock).</summary>
-        static bool Wait(Harness h, Func<bool> condition, int frames = 3000) =>
+        internal static bool Wait(Harness h, Func<bool> condition, int frames = 3000) =>
             h.RunUntil(() => { Thread.Sleep(5); return condition(); }, frames);
 
-        static void Aim(Vector2 ui)
+        internal static void Aim(Vector2 ui)
         {
             Input.mousePosition = new Vector3((ui.x / Position.uiWidth + 0.5f) * Screen.width, (ui.y / Position.uiHeight + 0.5f) * Screen.height, 0);
         }
 
         /// <summary>Holds the fire on the fish of that kind until it is caught; returns its id.</summary>
-        static int Catch(Harness h, int fishResId)
+        internal static int Catch(Harness h, int fishResId)
         {
             FishView Target() => GameView.inst.GetComponentsInChildren<FishView>().FirstOrDefault(f => f.fishResId == fishResId
                 && GameView.inst.GetFishByFishId(f.fishId) == f && Mathf.Abs(GameView.inst.GetFishPosUI(f.fishId).x) < Position.halfUIWidth - 100
@@ -88,7 +98,7 @@ namespace Tests
         }
 
         /// <summary>The last message of that name the client received while it was listened to.</summary>
-        sealed class Heard<T> : IDisposable where T : class
+        internal sealed class Heard<T> : IDisposable where T : class
         {
             readonly string name;
             public T Msg;
@@ -104,15 +114,15 @@ namespace Tests
             public void Dispose() => NetCenter.Ignore(name, OnMsg);
         }
 
-        static void NoException(Harness h)
+        internal static void NoException(Harness h)
         {
             lock (h.Log) Assert.DoesNotContain(h.Log, l => l.StartsWith("Exception") || l.StartsWith("Error"));
         }
 
-        static string Label(Transform t) => t.GetComponentInChildren<UnityEngine.UI.Text>(true).text;
+        internal static string Label(Transform t) => t.GetComponentInChildren<UnityEngine.UI.Text>(true).text;
 
         /// <summary>Waits for the effect of that type.</summary>
-        static T Effect<T>(Harness h) where T : Component
+        internal static T Effect<T>(Harness h) where T : Component
         {
             T effect = null;
             Assert.True(Wait(h, () => (effect = UnityEngine.Object.FindObjectOfType<T>()) != null));
@@ -120,7 +130,7 @@ namespace Tests
         }
 
         /// <summary>Waits for the view of that name under the effect.</summary>
-        static Transform Shown(Harness h, Component effect, string name)
+        internal static Transform Shown(Harness h, Component effect, string name)
         {
             Transform t = null;
             Assert.True(Wait(h, () => (t = effect.transform.Find(name)) != null));
