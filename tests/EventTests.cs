@@ -144,11 +144,8 @@ namespace Tests
         {
             Me.ForceLogout();
             Global.userList = null;
-            using var h = EnterRoom(new Harness(Harness.StateFile("events.json")), s =>
+            using var h = EnterRoom(new Harness(Harness.StateFile("arena.json")), s =>
             {
-                GameServer.User u = s.Users.Values.First();
-                u.WeaponId = 2136;
-                u.Gold = 100000000;
                 var t = new GameServer.Table(s.FindRoom(28010), s.NextTableId++, s.Clock() - 22, s.Seed);
                 s.Tables[t.TableId] = t;
             }, "Canvas/UI/dock_lobby/left/1/arena_btn", "Canvas/Popup/arena_main/anchor/btn_enter");
@@ -191,6 +188,7 @@ namespace Tests
             Assert.True(HostInput.Click(Rank + "hurt/btn_yesterday"));
             Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/yesterday") != null));
             Assert.Equal(damage, ActivityHuntShark.inst.yesterday.Single().score);
+            NoException(h);
         }
 
         const string Rank = "Canvas/Popup/rank/anchor/";
