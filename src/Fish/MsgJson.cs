@@ -63,9 +63,9 @@ namespace Fish
         }
 
         /// <summary>
-        /// The drops of each fish a skill took: {"fishId": [{"name","count"}]}.
+        /// The reward lists of the fish a skill or a boss round took, by fish id.
         /// </summary>
-        public static Dictionary<int, List<MsgCommonItem>> FishItems(JToken token)
+        public static Dictionary<int, List<MsgCommonItem>> ItemsByFish(JToken token)
         {
             var fishes = new Dictionary<int, List<MsgCommonItem>>();
             if (token is JObject obj)

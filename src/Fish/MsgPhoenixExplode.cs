@@ -22,7 +22,7 @@ namespace Fish
             fId = Int(result, "fId");
             round = Int(result, "round");
             chip = Long(result, "chip");
-            catchFishes = MsgJson.FishItems(result?.GetValue("catchFishes"));
+            catchFishes = MsgJson.ItemsByFish(result?.GetValue("catchFishes"));
         }
     }
 }

@@ -74,6 +74,7 @@ namespace GameServer
             RobotWeapons(t, now);
             var added = t.Advance(now);
             if (added.Count > 0 && first != null) AddGroups(t, first, added);
+            RoomEvents(t, now);
         }
 
         /// <summary>A special's timed step: the drill's time ends (drill_over; it then explodes
@@ -173,6 +174,7 @@ namespace GameServer
                 players = t.Players.Select(PlayerInfo),
             });
             CardInfo(u);
+            EventInfo(u, t);
             Broadcast(t, "sit", null, Body(u, new { player = PlayerInfo(u) }), u);
             if (t.Players.Count() == 1) SeatRobots(t, u);
             CheckBankrupt(s, t);
@@ -279,13 +281,16 @@ namespace GameServer
                 return;
             }
             u.Bullets.Remove(bulletId);
+            if (reason == 0 && NianHit(u, t, fish, bet)) return;
             if (reason == 0 && (fish.Hp -= bet) > 0) reason = 1;
             if (reason != 0)
             {
+                if (reason == 1) EventHit(u, t, fish, bet);
                 Reply(s, "catch_failed", null, new { reason, fishId, bulletId });
                 return;
             }
             long gain = KillFish(u, t, fish, bet);
+            gain += EventCatch(u, t, fish, bet);
             FishKind kind = fish.Kind;
             var items = Drops(u, t, kind, gain);
             if (kind.Drop != 0)
@@ -373,6 +378,7 @@ namespace GameServer
             if (fish.Kind.Multiple >= 10) { u.LotteryFish++; u.LotteryPool += gain / 10; }
             if (fish.Kind.Multiple >= Catalog.CardFishMultiple) u.MiniGameCards++;
             if (t.Room.Type != null) u.ArenaScore += fish.Kind.Multiple;
+            CnyRollDay(u);
             u.CnyDamage += gain;
             u.CnyDayDamage += gain;
             u.Bump("theme_catch");
@@ -613,7 +619,8 @@ namespace GameServer
             object fields = reply switch
             {
                 "drill_explode" => new { seatId = u.SeatId, drillFishId = fId, weaponId, x = (float?)p["x"] ?? 0, y = (float?)p["y"] ?? 0, gain, items },
-                "round_catch_gain" or "fire_phoenix_dead" => new { seatId = u.SeatId, fId, round = sp?.Round ?? 0, chip = sp?.Total ?? 0, catchFishes },
+                "round_catch_gain" => new { seatId = u.SeatId, fId, round = sp?.Round ?? 0, chip = sp?.Total ?? 0, catchFishes },
+                "fire_phoenix_dead" => new { seatId = u.SeatId, fId, round = 1, chip = gain, catchFishes },
                 _ => (object)new { seatId = u.SeatId, weaponId, gain, items },
             };
             JObject body = Body(u, fields);
