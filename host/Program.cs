@@ -105,7 +105,7 @@ static class Program
 
     static void Click(string path)
     {
-        if (!HostInput.Click(path)) Console.WriteLine("host: nothing to click at " + path);
+        if (!HostInput.Click(path)) Console.WriteLine("host: no click reached " + path);
     }
 
     static void TypeInto(string path, string text)

@@ -34,6 +34,7 @@ namespace Tests
             Assert.True(h.LogInAsGuest());
             Assert.True(h.RunUntil(until ?? (() => Global.currentScene == "lobby" && GameObject.Find("Canvas/loading") == null
                 && HostInput.Find("Canvas/UI/lobby") != null)));
+            if (until == null) h.CloseLobbyNotices();
             return h;
         }
 

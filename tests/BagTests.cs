@@ -28,7 +28,7 @@ namespace Tests
             h.Launch();
             Assert.True(h.LogInAsGuest());
             Assert.True(h.RunUntil(() => Global.currentScene == "lobby" && HostInput.Find("Canvas/Popup") != null));
-            h.Frames(5);
+            h.CloseLobbyNotices();
             return h;
         }
 
@@ -238,6 +238,7 @@ namespace Tests
             ClickCell(3101);
             Assert.True(HostInput.Click(BagPath + "detail/btn_left"));
             Assert.True(BoxShows("道具数量已达上限"));
+            Assert.True(h.CloseMessageBox());
 
             ClickCell(3103);
             Assert.True(HostInput.Click(BagPath + "detail/btn_left"));
@@ -245,6 +246,7 @@ namespace Tests
             Assert.Equal("10", Text("Canvas/bag_buy/anchor/cost"));
             Assert.True(HostInput.Click("Canvas/bag_buy/anchor/btn_ok"));
             Assert.True(h.RunUntil(() => BoxShows("购买成功") && Count(3103) == 3));
+            Assert.True(h.CloseMessageBox());
 
             Assert.True(HostInput.Click(BagPath + "detail/btn_left"));
             for (int i = 0; i < 2; i++) HostInput.Click("Canvas/bag_buy/anchor/btn_add");
@@ -263,14 +265,17 @@ namespace Tests
             ClickCell(3113);
             HostInput.Click(BagPath + "detail/btn_left");
             Assert.True(BoxShows("您的黄水晶不足10个"));
+            Assert.True(h.CloseMessageBox());
 
             ClickCell(3110);
             HostInput.Click(BagPath + "detail/btn_right");
             Assert.True(BoxShows("您的核弹不足10个"));
+            Assert.True(h.CloseMessageBox());
 
             ClickCell(3511);
             HostInput.Click(BagPath + "detail/btn_left");
             Assert.True(h.RunUntil(() => BoxShows("恭喜您解锁了此绝版炮台") && Bag.inst.GetItemInfoById(3511) == null));
+            Assert.True(h.CloseMessageBox());
 
             ClickCell(3554);
             HostInput.Click(BagPath + "detail/btn_left");
@@ -294,11 +299,13 @@ namespace Tests
             levels.GetChild(2).GetComponent<Toggle>().Press();
             HostInput.Click(GunPath + "btn");
             Assert.True(BoxShows("请先升到2阶"));
+            Assert.True(h.CloseMessageBox());
 
             levels.GetChild(1).GetComponent<Toggle>().Press();
             Assert.Equal("升阶", Text(GunPath + "btn/text"));
             HostInput.Click(GunPath + "btn");
             Assert.True(h.RunUntil(() => BoxShows("升阶成功，当前2阶")));
+            Assert.True(h.CloseMessageBox());
             Assert.True(h.RunUntil(() => Count(3115) == 0));
 
             levels.GetChild(2).GetComponent<Toggle>().Press();

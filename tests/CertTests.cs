@@ -20,6 +20,7 @@ namespace Tests
         const string Cert = "Canvas/Popup/certification/anchor/";
         const string Tip = "Canvas/Popup/auth_limit_tip1/anchor/";
         const string Adult = "110105199003071239";
+        const string Room1 = "Canvas/UI/lobby_mode_new/list/room1";
 
         static SDKInterface Sdk => Framework4Unity.Instance.sdkInterface;
 
@@ -102,9 +103,13 @@ namespace Tests
             Assert.Equal(30003, Certificate.inst.loginLimitCode);
             Assert.False(HostInput.Find(Cert + "btn_close").activeSelf);
             h.Frames(1);   // the window hooks its fields up in Start
+            // The window's mask covers the lobby: a click on a room does not reach it.
+            Assert.False(HostInput.Click(Room1));
 
             Certify(h, "张三", Adult);
             Assert.True(Certificate.inst.isCertification);
+            Assert.True(HostInput.Click(Room1));
+            Assert.True(h.RunUntil(() => Global.currentScene == "game"));
         }
 
         [Fact]
@@ -150,6 +155,7 @@ namespace Tests
             Engine.ApplicationPause(true);
             Engine.ApplicationPause(false);
             Assert.True(h.RunUntil(() => HostInput.Describe("Canvas/Popup").Contains("需要完成评分才能领奖哦！")));
+            Assert.True(h.CloseMessageBox());
             Assert.NotNull(HostInput.Find(Main));
 
             // More than 5 s away (the window measures it on the real clock).
@@ -225,7 +231,7 @@ namespace Tests
             h.Launch();
             Assert.True(h.LogInAsGuest());
             Assert.True(h.RunUntil(() => h.Logged("Scene loaded: lobby")));
-            h.Frames(2);
+            h.CloseLobbyNotices();
         }
 
         // ---- resources

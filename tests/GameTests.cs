@@ -37,7 +37,7 @@ namespace Tests
             h.Launch();
             Assert.True(h.LogInAsGuest());
             Assert.True(h.RunUntil(() => Global.currentScene == "lobby"));
-            h.Frames(5);
+            h.CloseLobbyNotices();
             Assert.Equal("lobby", Global.currentScene);
 
             Logic.EnterRoom(roomId);

@@ -68,6 +68,34 @@ namespace Tests
                 && HostInput.Click(login + "LoginView/LoginButtons/btnRight");
         }
 
+        /// <summary>
+        /// In the lobby after a login: the lobby's notice queue opens its windows one after another
+        /// over the lobby (for the server stand-in's players: the real-name window of one back from
+        /// the guide, the three-day gift, the check-in); closes each as the player does, until
+        /// none has come for a while.
+        /// </summary>
+        public void CloseLobbyNotices()
+        {
+            for (int quiet = 0, frames = 0; quiet < 300 && frames < 3000; quiet++, frames++)
+            {
+                Engine.Frame(Step);
+                System.Threading.Thread.Sleep(1);
+                foreach (var window in new[] { "certification", "3day_gift", "sign_in" })
+                    if (HostInput.Find("Canvas/Popup/" + window) != null)
+                    {
+                        HostInput.Click("Canvas/Popup/" + window + "/anchor/btn_close");
+                        quiet = 0;
+                    }
+            }
+        }
+
+        /// <summary>Presses a button of the message box, which covers what is under it until it has gone.</summary>
+        public bool CloseMessageBox(string button = "btn_ok")
+        {
+            return HostInput.Click("Canvas/Popup/message_box/anchor/" + button)
+                && RunUntil(() => HostInput.Find("Canvas/Popup/message_box") == null);
+        }
+
         /// <summary>Runs frames until the condition holds (at most about ten seconds of frames).</summary>
         public bool RunUntil(Func<bool> condition, int maxFrames = 3000)
         {

@@ -70,6 +70,7 @@ namespace Tests
             using var h = Player(exp: 120);
             LogIn(h);
             Assert.True(h.RunUntil(InLobby));
+            h.CloseLobbyNotices();
             Assert.True(HostInput.Find(Mode + "room2/download_waiting").activeSelf);
 
             Assert.True(HostInput.Click(Mode + "room2"));
@@ -87,6 +88,7 @@ namespace Tests
             using var h = Player(exp: 120);
             LogIn(h);
             Assert.True(h.RunUntil(InLobby));
+            h.CloseLobbyNotices();
             Assert.True(HostInput.Click("Canvas/UI/lobby/btn_quick_start"));
             Assert.True(h.RunUntil(() => Game.playing && RoomOf(h) != 0));
 
@@ -109,6 +111,7 @@ namespace Tests
             using var h = Player(exp: 120, more: u => u.WeaponId = 2113);
             LogIn(h);
             Assert.True(h.RunUntil(InLobby));
+            h.CloseLobbyNotices();
             Assert.True(HostInput.Click(Mode + "room1"));
             Assert.True(h.RunUntil(() => Game.playing && RoomOf(h) == 28001 && HostInput.Find("Canvas/RootUI/dock_game/bottom/2/btnWeaponUpgrade") != null));
 
@@ -135,11 +138,14 @@ namespace Tests
             using var h = Player(exp: 120, more: u => u.Vip = 3);
             LogIn(h);
             Assert.True(h.RunUntil(InLobby));
+            h.CloseLobbyNotices();
             ShareMgr.inst.shareInfo = null;
 
             Assert.True(HostInput.Click("Canvas/UI/lobby/btn_share"));
             Assert.True(HostInput.Click("Canvas/Popup/share/anchor/btn_share"));
             Assert.True(h.RunUntil(() => ShareMgr.inst.shareInfo != null));
+            Assert.True(HostInput.Click("Canvas/Popup/share/anchor/btn_close"));
+            Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/share") == null));
 
             Assert.True(HostInput.Click("Canvas/UI/dock_lobby/bottom/2/btnHelp"));
             Assert.True(h.Logged("SDK: ShowElva 1 vip 3"));
@@ -170,6 +176,7 @@ namespace Tests
                 }));
             }
             Assert.True(h.RunUntil(InLobby));
+            h.CloseLobbyNotices();
 
             Assert.True(HostInput.Click("Canvas/UI/lobby/btn_back"));
             Assert.True(h.RunUntil(() => HostInput.Click("Canvas/Popup/message_box/anchor/btn_ok")));
@@ -216,6 +223,7 @@ namespace Tests
             using var h = Player(exp: 120);
             LogIn(h);
             Assert.True(h.RunUntil(InLobby));
+            h.CloseLobbyNotices();
             string cdn = Global.localCdnUrl;
             Global.localCdnUrl = "http://127.0.0.1:1/cdn/";
             try

@@ -213,6 +213,7 @@ namespace Tests
 
             Click("StartView/btnPlay");
             Assert.True(Shows("请阅读并同意《用户协议》和《隐私政策》"));
+            Assert.True(h.CloseMessageBox());
             Click("privacy/toggle");
             Click("StartView/btnPlay");
             AssertInLobbyAsServerPlayer(h);
@@ -249,6 +250,7 @@ namespace Tests
             Type("StartView/AccountUpgrade/vcode", "12");
             Click("StartView/AccountUpgrade/btnOk");
             Assert.True(Shows("验证码输入错误"));
+            Assert.True(h.CloseMessageBox());
 
             Type("StartView/AccountUpgrade/vcode", Sdk.lastSmsCode);
             Click("StartView/AccountUpgrade/btnOk");
@@ -281,10 +283,12 @@ namespace Tests
             Click("AccountPanel/Password/btnForget");
             Type("AccountPanel/Reset/mobile", "13800002222");
             Type("AccountPanel/Reset/passwd", "123456");
+            Assert.True(h.CloseMessageBox());
             string before = Sdk.lastSmsCode;
             Click("AccountPanel/Reset/sendBtn");
             h.Frames(2);
             Assert.True(Shows("新密码必须包含字母和数字，6-20字符"));
+            Assert.True(h.CloseMessageBox());
             Assert.Equal(before, Sdk.lastSmsCode);
 
             Type("AccountPanel/Reset/passwd", "new222x");
@@ -306,15 +310,19 @@ namespace Tests
             Assert.True(h.RunUntil(() => Find("LoginView/LoginButtons").activeSelf));
             Click("LoginView/LoginButtons/btnRight");
             Assert.True(Shows("请阅读并同意《用户协议》和《隐私政策》"));
+            Assert.True(h.CloseMessageBox());
 
             Click("privacy/toggle");
             Click("LoginView/LoginButtons/btnLeft");
             string before = Sdk.lastSmsCode;
             Type("AccountPanel/Vcode/mobile", "2380000");
+            Assert.True(h.CloseMessageBox());
             Click("AccountPanel/Vcode/sendBtn");
+            Assert.True(h.CloseMessageBox());
             Click("AccountPanel/Vcode/btnLogin");
             h.Frames(2);
             Assert.True(Shows("手机号码格式不正确"));
+            Assert.True(h.CloseMessageBox());
             Assert.Equal(before, Sdk.lastSmsCode);
 
             Click("AccountPanel/Vcode/btnPassword");
@@ -365,7 +373,7 @@ namespace Tests
             using var h = Start();
             Click("PrivacyTip/normal/btnDisagree");
             Assert.True(Shows("是否退出游戏？"));
-            Assert.True(HostInput.Click("Canvas/Popup/message_box/anchor/btn_cancel"));
+            Assert.True(h.CloseMessageBox("btn_cancel"));
 
             Assert.True(Find("LoginView/LoginButtons").activeSelf);
             Assert.Equal(0, PlayerPrefs.GetInt("userAgreePrivacy", 0));

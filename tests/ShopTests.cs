@@ -46,6 +46,7 @@ namespace Tests
                 Assert.True(h.RunUntil(() => Global.currentScene == "lobby" && giftStore));
                 NetSender.SendNewShopData();
                 Assert.True(h.RunUntil(() => ShopData.inst.chipList.Count > 0));
+                h.CloseLobbyNotices();
             }
             finally
             {

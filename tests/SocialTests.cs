@@ -126,7 +126,7 @@ namespace Tests
         /// Player 10001 (老王, not new) as the server knows it after setup, logged in as a guest
         /// through the login view, in the lobby.
         /// </summary>
-        static Harness Lobby(Action<GameServer.User> setup = null)
+        static Harness Lobby(Action<GameServer.User> setup = null, bool closeNotices = true)
         {
             Me.ForceLogout();
             Global.userList = null;
@@ -138,6 +138,7 @@ namespace Tests
                 h.Launch();
                 Assert.True(h.LogInAsGuest());
                 Assert.True(h.RunUntil(() => Global.currentScene == "lobby" && HostInput.Find("Canvas/loading") == null));
+                if (closeNotices) h.CloseLobbyNotices();
                 return h;
             }
             catch
@@ -263,7 +264,7 @@ namespace Tests
         public void StartUpPopupsComeInTheQueueOrder()
         {
             // A new account (3-day gift) with a month card (check-in and member reward).
-            using var h = Lobby(u => u.MemCardDays = 30);
+            using var h = Lobby(u => u.MemCardDays = 30, closeNotices: false);
             Assert.True(h.RunUntil(() => HostInput.Find(Popup + "3day_gift") != null));
             Assert.Null(HostInput.Find(Popup + "sign_in"));
 

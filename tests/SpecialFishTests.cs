@@ -41,6 +41,7 @@ namespace Tests
                 const string room1 = "Canvas/UI/lobby_mode_new/list/room1";
                 Assert.True(h.RunUntil(() => Global.currentScene == "lobby" && GameObject.Find("Canvas/loading") == null
                     && HostInput.Find(room1) != null));
+                h.CloseLobbyNotices();
                 Assert.True(HostInput.Click(room1));
                 Assert.True(h.RunUntil(() => Game.playing && GameObject.Find("Canvas/loading") == null));
                 return h;

@@ -1,8 +1,10 @@
 // Part of the Unity engine stand-in, not Unity API: the user's way in. The host's typed commands
 // and the tests go through these: find an object by its path of names from a root, press the
-// control on it, type into its input field, or describe what it shows.
+// control on it, type into its input field, or describe what it shows. A press or a touch reaches
+// its object only where no UI drawn over it catches the pointer, as Unity's raycasts (CaughtBy).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 
@@ -42,12 +44,13 @@ namespace UnityEngine
 
         /// <summary>
         /// Presses the button, toggle or field at path; an active object without one is touched
-        /// instead (TouchAt). False when there is nothing at path to press or touch.
+        /// instead (TouchAt). False when there is nothing at path to press or touch, or when UI
+        /// drawn over it catches the click (logged).
         /// </summary>
         public static bool Click(string path)
         {
             var go = Find(path);
-            if (go == null) return false;
+            if (go == null || Caught(go, path)) return false;
             foreach (var c in go.GetComponents<Component>())
             {
                 var press = c.GetType().GetMethod("Press", System.Type.EmptyTypes);
@@ -97,7 +100,7 @@ namespace UnityEngine
         public static bool Type(string path, string text)
         {
             var go = Find(path);
-            if (go == null) return false;
+            if (go == null || Caught(go, path)) return false;
             foreach (var c in go.GetComponents<Component>())
             {
                 var endEdit = c.GetType().GetMethod("EndEdit", new[] { typeof(bool) });
@@ -109,6 +112,69 @@ namespace UnityEngine
                 return true;
             }
             return false;
+        }
+
+        static bool Caught(GameObject go, string path)
+        {
+            var by = CaughtBy(go);
+            if (by == null) return false;
+            Debug.Log("HostInput: " + path + " is covered by " + PathOf(by.transform) + ", which takes the click");
+            return true;
+        }
+
+        /// <summary>
+        /// The UI that catches a click on go before it does, or null: the topmost graphic drawn
+        /// over go (roots by their canvas's sorting order, then the hierarchy, later children on
+        /// top) that takes the pointer (active, enabled, raycastTarget, no CanvasGroup above it that
+        /// lets raycasts through). Nothing is laid out here, so the only areas known are those that
+        /// fill their parent (anchors from 0 to 1): such a graphic covers its parent's area, and so
+        /// on up to an object that holds go, or to a root (the screen). A graphic within go hands
+        /// the click on to go, as Unity's events go up to their handler.
+        /// </summary>
+        static GameObject CaughtBy(GameObject go)
+        {
+            if (!go.activeInHierarchy) return null;
+            bool passed = false;
+            GameObject top = null;
+            foreach (var root in Engine.Roots().OrderBy(SortingOrder)) Walk(root.transform, go.transform, true, ref passed, ref top);
+            return top;
+        }
+
+        static int SortingOrder(GameObject root)
+        {
+            var canvas = root.GetComponent<Canvas>();
+            return canvas != null ? canvas.sortingOrder : 0;
+        }
+
+        static void Walk(Transform t, Transform target, bool blocks, ref bool passed, ref GameObject top)
+        {
+            if (!t.gameObject.activeSelf) return;
+            if (t == target)
+            {
+                passed = true;
+                return;
+            }
+            var group = t.GetComponent<CanvasGroup>();
+            if (group != null && group.enabled && !group.blocksRaycasts) blocks = false;
+            var g = t.GetComponent<UI.Graphic>();
+            if (passed && blocks && g != null && g.Raycast(Vector2.zero, null) && Covers(t, target)) top = t.gameObject;
+            foreach (var c in t.children.ToArray()) Walk(c, target, blocks, ref passed, ref top);
+        }
+
+        static bool Covers(Transform t, Transform target)
+        {
+            for (; t is RectTransform r && r.anchorMin == Vector2.zero && r.anchorMax == Vector2.one; t = t.parent)
+            {
+                if (t.parent == null || t.parent.parent == null) return true;
+                for (var a = target; a != null; a = a.parent)
+                    if (a == t.parent) return true;
+            }
+            return false;
+        }
+
+        static string PathOf(Transform t)
+        {
+            return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
         }
 
         static readonly string[] Shown = { "text", "isOn", "value", "interactable", "sprite", "fillAmount" };

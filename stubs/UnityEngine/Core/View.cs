@@ -9,9 +9,10 @@
 // that no script has sets a property of an engine component of the node (an input field's
 // "textComponent", a text's "text"). "events" wires an event of the node's components (a button's
 // onClick, a toggle's onValueChanged...) to a method of the script on the target path, with an
-// optional fixed argument, as Unity's inspector does. Art is not drawn, so a serialized field that
-// the view leaves empty gets a blank object of its type: a child named after the field (an
-// existing one with that name is used), a blank sprite, texture or sound, an empty list or text.
+// optional fixed argument, as Unity's inspector does. "stretch": true makes the node fill its
+// parent (anchors from 0 to 1, as a popup's full-screen mask). Art is not drawn, so a serialized
+// field that the view leaves empty gets a blank object of its type: a child named after the field
+// (an existing one with that name is used), a blank sprite, texture or sound, an empty list or text.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -36,7 +37,8 @@ namespace UnityEngine
         /// Creates a scene's objects from its line in the scene table: objects separated by ";",
         /// each "path[#tag][:Script,Script]" with "/" between names, e.g.
         /// "Canvas:Fish.SceneLogin,Fish.UI;Canvas/Popup:Fish.UIPopup". They are made like a view,
-        /// so their empty serialized fields get blank objects.
+        /// so their empty serialized fields get blank objects; each fills its parent (the scene's
+        /// layers fill the screen).
         /// </summary>
         public static List<GameObject> Scene(string spec)
         {
@@ -47,6 +49,7 @@ namespace UnityEngine
                 string[] parts = item.Split(':', 2);
                 string[] pathTag = parts[0].Split('#', 2);
                 var node = Node(pathTag[0], roots, nodes);
+                node["stretch"] = true;
                 if (pathTag.Length > 1) node["tag"] = pathTag[1];
                 if (parts.Length > 1) node["scripts"] = new JArray(parts[1].Split(',', StringSplitOptions.TrimEntries));
             }
@@ -94,6 +97,12 @@ namespace UnityEngine
             go.isAsset = true;
             go.fromView = true;
             go.ReplaceTransform(new RectTransform());
+            if ((bool?)node["stretch"] == true)
+            {
+                var rt = (RectTransform)go.transform;
+                rt.anchorMin = Vector2.zero;
+                rt.anchorMax = Vector2.one;
+            }
             if (parent != null) go.transform.SetParentRaw(parent);
             go.activeSelfRaw = (bool?)node["active"] ?? true;
             if (node["tag"] != null) go.tag = (string)node["tag"];
