@@ -113,6 +113,40 @@ namespace Tests
         }
 
         [Fact]
+        public void TheSdksOwnRealNameViewBlocksTheGameUntilTheSdkVerifiesThePlayer()
+        {
+            const string View = "SDKAuthView/";
+            using var h = new Harness(s => s.Login("10001").Exp = 100);
+            string setting = Global.realNameSdk;
+            Global.realNameSdk = "other";   // as ./start --set realNameSdk=other
+            try
+            {
+                LogIn(h);
+                ClickCertButton(h);
+                Assert.NotNull(HostInput.Find(View + "mask"));
+                Assert.Null(HostInput.Find("Canvas/Popup/certification"));
+                Assert.False(HostInput.Click(Room1));
+
+                HostInput.Type(View + "name", "张三");
+                HostInput.Type(View + "id", "110105199003071230");
+                HostInput.Click(View + "btn_ok");
+                h.Frames(2);
+                Assert.NotNull(HostInput.Find(View + "mask"));
+                Assert.False(Certificate.inst.isCertification);
+
+                HostInput.Type(View + "id", Adult);
+                HostInput.Click(View + "btn_ok");
+                Assert.True(h.RunUntil(() => HostInput.Find(View + "mask") == null && Certificate.inst.isCertification));
+                Assert.True(HostInput.Click(Room1));
+                Assert.True(h.RunUntil(() => Global.currentScene == "game"));
+            }
+            finally
+            {
+                Global.realNameSdk = setting;
+            }
+        }
+
+        [Fact]
         public void RechargeLimitTipSendsTheUncertifiedPlayerToCertify()
         {
             using var h = new Harness(s => s.Login("10001").Exp = 100);

@@ -3,7 +3,7 @@
 // later through the game's own events (SdkEvents). The token it hands out is the user id string,
 // which the game server stand-in takes as the user key. Payments answer unpaid (cancelled) unless
 // a test itself sets payAnswer; SMS codes are not sent anywhere: the latest one is logged and
-// kept in lastSmsCode.
+// kept in lastSmsCode. The SDK's own real-name view is SdkAuthView.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -33,6 +33,7 @@ namespace Fish
         int currentUserId;
         int session;
         bool exitAnswered;
+        SdkAuthView authView;
         readonly Dictionary<string, string> smsCodes = new Dictionary<string, string>();
         readonly System.Random random = new System.Random();
 
@@ -255,14 +256,22 @@ namespace Fish
                 return;
             }
             SdkAccounts.Update(currentUserId, r => { r["name"] = name.Trim(); r["idCard"] = idCard; });
+            if (authView != null)
+                UnityEngine.Object.Destroy(authView.gameObject);
             SdkEvents.Raise("do_useridentify_success", new JObject { ["age"] = age });
             SdkEvents.Raise("check_useridentify_success", IdentifyState(currentUserId));
         }
 
-        /// <summary>The SDK's own real-name form; this stand-in has none to show.</summary>
+        /// <summary>
+        /// The SDK's own real-name view (SdkAuthView) for a signed-in player not yet verified: over
+        /// the whole game, which it keeps blocked until DoUserIdentify verifies the player.
+        /// </summary>
         public void showSDKAuthView(string sdk)
         {
-            Debug.Log("SDK: real-name form of '" + sdk + "' is not available here");
+            if (authView != null || currentUserId == 0 || (string)SdkAccounts.Get(currentUserId)["idCard"] != "")
+                return;
+            Note("real-name view (" + sdk + ") over the game until the player is verified");
+            authView = SdkAuthView.Show(this);
         }
 
         // ---- payment
