@@ -121,8 +121,9 @@ namespace Tests
             Global.realNameSdk = "other";   // as ./start --set realNameSdk=other
             try
             {
+                // The first login of the day opens the real-name step of the lobby's start-up
+                // popups: here the SDK's own view.
                 LogIn(h);
-                ClickCertButton(h);
                 Assert.NotNull(HostInput.Find(View + "mask"));
                 Assert.Null(HostInput.Find("Canvas/Popup/certification"));
                 Assert.False(HostInput.Click(Room1));

@@ -22,14 +22,15 @@ namespace Tests
         /// Start → guest login through the login view → lobby → the game scene of the room, as
         /// LobbyModeNew's room buttons enter it (Logic.EnterRoom; the lobby view is not there
         /// yet). The guest is the server's player 10001, past the newbie guide (the lobby would
-        /// start it); player may change it further.
+        /// start it); player may change it further, or an example state file makes it.
         /// </summary>
-        static Harness EnterRoom(int roomId = 28001, Action<GameServer.User> player = null)
+        static Harness EnterRoom(int roomId = 28001, Action<GameServer.User> player = null, int robots = 0, string stateFile = null)
         {
             const string login = "Canvas/Popup/login/";
             Me.ForceLogout();
-            var h = new Harness(s =>
+            var h = new Harness(stateFile != null ? Harness.StateFile(stateFile) : s =>
             {
+                s.Robots = robots;
                 GameServer.User u = s.Login("10001");
                 u.Exp = 100;
                 player?.Invoke(u);
@@ -56,13 +57,13 @@ namespace Tests
             }, 3000);
         }
 
-        /// <summary>A live fish well inside the screen, or null.</summary>
-        static FishView FishOnScreen()
+        /// <summary>A live fish well inside the screen (of that kind or a later one), or null.</summary>
+        static FishView FishOnScreen(int minResId = 0)
         {
             foreach (FishView f in GameView.inst.GetComponentsInChildren<FishView>())
             {
                 Vector2 ui = GameView.inst.GetFishPosUI(f.fishId);
-                if (GameView.inst.GetFishByFishId(f.fishId) == f
+                if (GameView.inst.GetFishByFishId(f.fishId) == f && f.fishResId >= minResId
                     && Mathf.Abs(ui.x) < Position.halfUIWidth - 80 && Mathf.Abs(ui.y) < Position.halfUIHeight - 80)
                     return f;
             }
@@ -94,7 +95,7 @@ namespace Tests
 
         static long ServerGold(GameServer.State state)
         {
-            lock (state.SyncRoot) return state.Users.Values.Single().Gold;
+            lock (state.SyncRoot) return state.FindUser(Me.userId).Gold;
         }
 
         [Fact]
@@ -276,21 +277,26 @@ namespace Tests
         }
 
         /// <summary>
-        /// The server names this client the host of a robot at the table (RobotModel, started with
-        /// the table view): that robot's shots are this client's to send; one hosted elsewhere is not.
+        /// The server seats a robot at the table this client opened and names this client its host
+        /// (RobotModel, started with the table view): the robot's shots go from here and are paid
+        /// from its gold, not the player's.
         /// </summary>
         [Fact]
-        public void RobotsThisClientHostsAreItsOwn()
+        public void RobotsThisClientHostsShootOnTheirOwnGold()
         {
-            using var h = EnterRoom();
-            lock (h.Server.State.SyncRoot)
+            using var h = EnterRoom(robots: 1);
+            GameServer.State state = h.Server.State;
+            GameServer.User robot;
+            lock (state.SyncRoot) robot = state.Tables.Values.Single().Players.Single(p => p.RobotHost == Me.userId);
+            Assert.True(Wait(h, () => RobotModel.isMyRobot(robot.SeatId)));
+            long gold = ServerGold(state);
+
+            Assert.True(Wait(h, () =>
             {
-                var session = h.Server.State.Online[Me.userId];
-                session.Send("game", "send_robot_info", new JObject { ["userId"] = 10999, ["robot_info"] = new JArray(new JObject { ["robot_id"] = 20002, ["seat_id"] = 3 }) });
-                session.Send("game", "send_robot_info", new JObject { ["userId"] = Me.userId, ["robot_info"] = new JArray(new JObject { ["robot_id"] = 20001, ["seat_id"] = 2 }) });
-            }
-            Assert.True(Wait(h, () => RobotModel.isMyRobot(20001)));
-            Assert.False(RobotModel.isMyRobot(20002));
+                lock (state.SyncRoot) return robot.FireCount > 2 && SeatText(robot.SeatId, "gold").text == robot.Gold.ToString();
+            }));
+            Assert.Equal(gold, ServerGold(state));
+            lock (state.SyncRoot) Assert.Equal(0, state.Users.Values.Single().FireCount);
         }
 
         [Fact]
@@ -409,6 +415,7 @@ namespace Tests
             using var h = EnterRoom();
             Assert.True(HostInput.Click("Canvas/RootUI/dock_game/right/1/btnLock"));
             Assert.True(Wait(h, () => Game.play.isSkillLock));
+            Assert.True(HostInput.Find("Canvas/RootUI/dock_game/right/1/btnLock/on").activeSelf);
 
             Assert.True(Wait(h, () => FishOnScreen() != null));
             int fishId = FishOnScreen().fishId;
@@ -422,6 +429,29 @@ namespace Tests
             {
                 Input.ResetInputAxes();
             }
+        }
+
+        [Fact]
+        public void SummonPlaysItsEffectFromTheSeat()
+        {
+            using var h = EnterRoom();
+            Press("btnSummon");
+            Transform star = null;
+            Assert.True(Wait(h, () => (star = Child(GameEffect.inst.transform, "e_zhaohuan_fly")) != null));
+            h.Frames(15);
+            Assert.Equal(Vector3.zero, star.localPosition);
+            Assert.NotNull(Child(star, "e_zhaohuan_hit"));
+        }
+
+        [Fact]
+        public void RoomPearlButtonShowsTheTaskItWasSent()
+        {
+            using var h = EnterRoom();
+            // The task comes with the button's opening, before the dock makes the button.
+            Assert.True(Wait(h, () => GameObject.Find("btnPearlGift") != null));
+            Transform button = GameObject.Find("btnPearlGift").transform;
+            Assert.Equal("0/10", button.Find("precent/txt").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Equal("2万", button.Find("progress_bg/icon/txt_num").GetComponent<UnityEngine.UI.Text>().text);
         }
 
         [Fact]
@@ -455,7 +485,8 @@ namespace Tests
             Assert.True(HostInput.Click(window + "btnContinue"));
 
             // The prize card shows what the server gave (its level counts from 0), and once it
-            // has flown to the seat the shown gold and diamonds are the server's.
+            // has flown to the seat the shown gold and diamonds are the server's; the draw was
+            // the server's cue for the rating window.
             GameServer.Reward prize = GameServer.Catalog.LotteryPrize(task.reward.level + 1, int.Parse(task.reward.prize.Substring(5)));
             Assert.True(Wait(h, () => GameObject.Find("Canvas/View/lottery_card") != null));
             Assert.Equal(Utils.MoneyFormat(prize.Count), GameObject.Find("Canvas/View/lottery_card/num").GetComponent<UnityEngine.UI.Text>().text);
@@ -466,6 +497,7 @@ namespace Tests
                 Assert.Equal(user.Gold, HandlerPlayerProperty.inst.gold);
                 Assert.Equal(user.Diamond, HandlerPlayerProperty.inst.diamond);
             }
+            Assert.True(Wait(h, () => GameObject.Find("Canvas/Popup/rating") != null));
         }
 
         [Fact]
@@ -508,17 +540,45 @@ namespace Tests
         [Fact]
         public void LotteryWindowShowsTheBonusFishUntilEnoughAreCaught()
         {
-            using var h = EnterRoom();
+            // One bonus fish (10x and more) short of a draw.
+            using var h = EnterRoom(player: u => u.LotteryFish = 49);
             Press("btnLottery");
             Assert.True(Wait(h, () => GameObject.Find("Canvas/Popup/lottery") != null));
             h.Frames(2);
             const string window = "Canvas/Popup/lottery/anchor/";
 
-            // No bonus fish yet: the window counts them and offers the fish book instead of a draw.
+            // Not enough: the window counts them and offers the fish book instead of a draw.
             Assert.NotNull(GameObject.Find(window + "unenough"));
-            Assert.Equal("0/50", GameObject.Find(window + "unenough/sliderText").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Equal("49/50", GameObject.Find(window + "unenough/sliderText").GetComponent<UnityEngine.UI.Text>().text);
             Assert.True(HostInput.Click(window + "btnMain"));
             Assert.True(Wait(h, () => GameObject.Find("Canvas/Popup/fish_book/anchor/pages/page1") != null));
+            Assert.True(HostInput.Click("Canvas/Popup/fish_book/anchor/btnClose"));
+            Assert.True(HostInput.Click(window + "btnClose"));
+            Assert.True(Wait(h, () => GameObject.Find("Canvas/Popup/lottery") == null));
+
+            // The summoned group has 12x, 20x and 50x fish; locked on one, the bullets catch it.
+            Press("btnSummon");
+            Press("btnLock");
+            FishView bonus = null;
+            Assert.True(Wait(h, () => (bonus = FishOnScreen(1107)) != null && Game.play.isSkillLock));
+            try
+            {
+                Aim(GameView.inst.GetFishPosUI(bonus.fishId));
+                Input.SetMouseButton(0, true);
+                Assert.True(Wait(h, () => GameView.inst.GetFishByFishId(bonus.fishId) == null));
+            }
+            finally
+            {
+                Input.ResetInputAxes();
+            }
+            Assert.True(Wait(h, () => Lottery.inst.lotteryFishNum == 50));
+
+            // The catch's count reaches the window: the draw is offered.
+            Assert.True(Wait(h, () => GameObject.Find("Canvas/Popup/lottery") == null));
+            Press("btnLottery");
+            Assert.True(Wait(h, () => GameObject.Find("Canvas/Popup/lottery") != null));
+            h.Frames(2);
+            Assert.Equal(Config.Str("string_dianjichoujiang"), GameObject.Find(window + "btnMain/text").GetComponent<UnityEngine.UI.Text>().text);
         }
 
         [Fact]
@@ -604,6 +664,68 @@ namespace Tests
                 PlayerPrefs.DeleteKey("quality_level");
                 PlayerPrefs.DeleteKey("fps_level");
             }
+        }
+
+        static GameServer.User ServerUser(Harness h) => h.Server.State.FindUser(Me.userId);
+
+        /// <summary>Holds the touch on the fish on screen until the condition holds.</summary>
+        static bool FireAtFishUntil(Harness h, Func<bool> condition)
+        {
+            try
+            {
+                Input.SetMouseButton(0, true);
+                return Wait(h, () =>
+                {
+                    FishView f = FishOnScreen();
+                    if (f != null) Aim(GameView.inst.GetFishPosUI(f.fishId));
+                    return condition();
+                });
+            }
+            finally
+            {
+                Input.ResetInputAxes();
+            }
+        }
+
+        [Fact]
+        public void UnlockingWeapon2114GivesCannon2AndTheSeatTakesIt()
+        {
+            using var h = EnterRoom(stateFile: "player.json");
+            Press("btnWeaponUpgrade");
+            Assert.True(Wait(h, () => Me.weaponId == 2114 && Game.players.me.cannonId == 2));
+            Assert.True(Wait(h, () => { lock (h.Server.State.SyncRoot) return ServerUser(h).GunCrgId == 2; }));
+        }
+
+        /// <summary>Shots give experience, whose level-up chip reaches the seat's gold; catches
+        /// count the gold won towards the daily task, which the lobby's task list then has done
+        /// (with the day's login, 40 active).</summary>
+        [Fact]
+        public void TheLevelUpsGoldAndTheDailyTasksGoldWonComeFromPlay()
+        {
+            using var h = EnterRoom(stateFile: "player.json");
+            Assert.True(FireAtFishUntil(h, () => Me.level == 2));
+            Assert.True(FireAtFishUntil(h, () => { lock (h.Server.State.SyncRoot) return ServerUser(h).Quests.TryGetValue("1", out int v) && v >= 500; }));
+            Assert.True(Wait(h, () => HandlerPlayerProperty.inst.evtLists.Count == 0 && HandlerPlayerProperty.inst.gold == ServerGold(h.Server.State)));
+
+            NetSender.LeaveGame();
+            Assert.True(h.RunUntil(() => Global.currentScene == "lobby" && GameObject.Find("Canvas/loading") == null));
+            // The task window's ask (DailyTaskView.Start): a second task window in one run meets the
+            // engine stand-in's shared-field fault (issue 16), and SocialTests opens it.
+            NetSender.SendFishMsg("daily_quest", "update");
+            Assert.True(h.RunUntil(() => ActivityDailyTask.inst.items.Exists(i => i.id == 1 && i.finish)));
+            Assert.Equal(40, ActivityDailyTask.inst.activeValue);
+        }
+
+        /// <summary>Seated with less gold than the room's lowest bet: bankrupt (the dole's button
+        /// shows), and the relief comes after its countdown.</summary>
+        [Fact]
+        public void ABankruptSeatGetsTheDoleAndTheRelief()
+        {
+            using var h = EnterRoom(stateFile: "broke.json");
+            Assert.True(Wait(h, () => Benefit.isBankrupt));
+            Assert.True(Wait(h, () => GameObject.Find("dole_btn") != null));
+            Assert.True(Wait(h, () => HostInput.Find("Canvas/Popup/reward_5") != null));
+            Assert.True(Wait(h, () => HandlerPlayerProperty.inst.gold == ServerGold(h.Server.State) && ServerGold(h.Server.State) >= 3000));
         }
 }
 }

@@ -38,6 +38,13 @@ namespace Tests
             SceneManager.LoadTable(Path.Combine(AppContext.BaseDirectory, "Assets", "Scenes.txt"));
         }
 
+        /// <summary>A server state read from an example state file (stubs/GameServer/examples), as
+        /// ./start --state FILE reads it.</summary>
+        public static Action<GameServer.State> StateFile(string example)
+        {
+            return s => s.Apply(Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "examples", example))));
+        }
+
         void OnLog(string text, string stack, LogType type)
         {
             lock (Log) Log.Add(type + ": " + text);
@@ -69,10 +76,10 @@ namespace Tests
         }
 
         /// <summary>
-        /// In the lobby after a login: the lobby's notice queue opens its windows one after another
-        /// over the lobby (for the server stand-in's players: the real-name window of one back from
-        /// the guide, the three-day gift, the check-in); closes each as the player does, until
-        /// none has come for a while.
+        /// In the lobby after a login: the lobby's start-up popups open one after another over the
+        /// lobby (for the server stand-in's players: the real-name window, the hall notice, the
+        /// festival check-in, the three-day gift, the check-in); closes each as the player does,
+        /// until none has come for a while.
         /// </summary>
         public void CloseLobbyNotices()
         {
@@ -80,7 +87,7 @@ namespace Tests
             {
                 Engine.Frame(Step);
                 System.Threading.Thread.Sleep(1);
-                foreach (var window in new[] { "certification", "3day_gift", "sign_in" })
+                foreach (var window in new[] { "certification", "notice", "festival_main", "3day_gift", "sign_in" })
                     if (HostInput.Find("Canvas/Popup/" + window) != null)
                     {
                         HostInput.Click("Canvas/Popup/" + window + "/anchor/btn_close");

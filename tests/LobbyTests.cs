@@ -12,6 +12,7 @@ namespace Tests
     public class LobbyTests
     {
         const string Mode = "Canvas/UI/lobby_mode_new/list/";
+        const string Menu = "Canvas/RootUI/dock_game/leftEdge/1/btnMenu";
 
         /// <summary>The server's player 10001, the SDK's first guest on a fresh device, with a weapon of multiple 50
         /// (unless more changes it).</summary>
@@ -90,10 +91,11 @@ namespace Tests
             Assert.True(h.RunUntil(InLobby));
             h.CloseLobbyNotices();
             Assert.True(HostInput.Click("Canvas/UI/lobby/btn_quick_start"));
-            Assert.True(h.RunUntil(() => Game.playing && RoomOf(h) != 0));
+            Assert.True(h.RunUntil(() => Game.playing && RoomOf(h) != 0 && HostInput.Find(Menu) != null));
 
-            // The game's own exit path (the first commit has no exit control for it in C#).
-            NetSender.LeaveGame();
+            // The room menu's leave entry.
+            Assert.True(HostInput.Click(Menu));
+            Assert.True(HostInput.Click(Menu + "/menu/btn_leave"));
 
             Assert.True(h.RunUntil(InLobby));
             Assert.Equal(0, RoomOf(h));
@@ -126,6 +128,40 @@ namespace Tests
             Assert.Equal("game", Global.currentScene);
             Assert.False(RoomList.inst.autoQuickStart);
             Assert.Equal(lobbies, Count(h, "Scene loaded: lobby"));
+        }
+
+        /// <summary>
+        /// The lobby's arena button asks for the match, whose window's enter goes to the game for
+        /// it; the server seats only a player with the 1000x gun and 100000 gold, else the reason
+        /// shows and its box goes back to the lobby.
+        /// </summary>
+        [Fact]
+        public void ArenaWindowEntersTheMatchByTheServersRules()
+        {
+            const string arena = "Canvas/Popup/arena_main/anchor/";
+            using var h = Player(exp: 120, gold: 50000, more: u => u.WeaponId = 2136);
+            LogIn(h);
+            Assert.True(h.RunUntil(() => InLobby() && HostInput.Find("Canvas/UI/dock_lobby/left/1/arena_btn") != null));
+            h.CloseLobbyNotices();
+            Assert.True(HostInput.Click("Canvas/UI/dock_lobby/left/1/arena_btn"));
+            Assert.True(h.RunUntil(() => HostInput.Find(arena + "rank")?.GetComponent<UnityEngine.UI.Text>().text == "-"));
+            Assert.True(HostInput.Click(arena + "btn_yesterday"));
+            Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/arena_yesterday") != null));
+            Assert.True(HostInput.Click("Canvas/Popup/arena_yesterday/anchor/btn_close"));
+            Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/arena_yesterday") == null));
+
+            Assert.True(HostInput.Click(arena + "btn_enter"));
+            Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/message_box/anchor/btn_ok") != null));
+            Assert.Contains("100000", Text("Canvas/Popup/message_box/anchor/text_content"));
+            Assert.True(HostInput.Click("Canvas/Popup/message_box/anchor/btn_ok"));
+            Assert.True(h.RunUntil(InLobby));
+
+            lock (h.Server.State.SyncRoot) h.Server.State.Users["10001"].Gold = 100000;
+            Assert.True(HostInput.Click("Canvas/UI/dock_lobby/left/1/arena_btn"));
+            Assert.True(h.RunUntil(() => HostInput.Find(arena + "btn_enter") != null));
+            Assert.True(HostInput.Click(arena + "btn_enter"));
+            Assert.True(h.RunUntil(() => Game.playing && RoomOf(h) == 28010));
+            Assert.True(Arena.inArena);
         }
 
         /// <summary>
@@ -242,5 +278,50 @@ namespace Tests
             Assert.True(h.RunUntil(() => Global.currentScene == "game"));
             Assert.True(File.Exists(Path.Combine(h.Persistent, Global.cdnVer, "game3", "pack.txt")));
         }
-    }
+    
+        /// <summary>Rooms above the player's weapon show their lock; a room shows its own sea (the
+        /// long room id of table_info picks the background).</summary>
+        [Fact]
+        public void RoomsAboveTheWeaponAreLockedAndEachRoomHasItsSea()
+        {
+            using var h = new Harness(Harness.StateFile("player.json"));
+            LogIn(h);
+            Assert.True(h.RunUntil(InLobby));
+            h.CloseLobbyNotices();
+            Assert.False(HostInput.Find(Mode + "room2/lock").activeSelf);
+            Assert.True(HostInput.Find(Mode + "room3/lock").activeSelf);
+
+            Assert.True(HostInput.Click(Mode + "room2"));
+            Assert.True(h.RunUntil(() => Game.playing && HostInput.Find("Root3D/scene_bg_2") != null));
+            Assert.Null(HostInput.Find("Root3D/scene_bg_1"));
+        }
+
+        [Fact]
+        public void UnreadMailAndTheDaysCheckInLightTheMenusDot()
+        {
+            using var h = Player(exp: 120);
+            LogIn(h);
+            Assert.True(h.RunUntil(() => InLobby() && HostInput.Find("Canvas/UI/lobby/noticeMenu/dot").activeSelf));
+            Assert.True(GameNotify.Inst.GetNotify("message") && GameNotify.Inst.GetNotify("checkin"));
+        }
+
+        /// <summary>The hall's open activities and the achievements show their lobby buttons; the
+        /// menu's notice shows the hall's notice.</summary>
+        [Fact]
+        public void TheHallsActivitiesAndNoticeShowInTheLobby()
+        {
+            using var h = new Harness(Harness.StateFile("hall.json"));
+            LogIn(h);
+            Assert.True(h.RunUntil(() => InLobby() && GameObject.Find("btnMagicBox") != null && Hall.notice_url != ""));
+            h.CloseLobbyNotices();
+            foreach (string button in new[] { "btnLuckyStrike", "btnHuntShark", "btnMonster", "btnAchievement", "festival_btn" })
+                Assert.True(GameObject.Find(button) != null, button);
+
+            Assert.True(HostInput.Click("Canvas/UI/lobby/btn_menu"));
+            Assert.True(HostInput.Click("Canvas/UI/lobby/menu/list/btn_notice"));
+            Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/notice") != null));
+            h.Frames(1);
+            Assert.Equal("今晚24点停服维护一小时", Text("Canvas/Popup/notice/anchor/text"));
+        }
+}
 }

@@ -126,12 +126,12 @@ namespace Tests
         /// Player 10001 (老王, not new) as the server knows it after setup, logged in as a guest
         /// through the login view, in the lobby.
         /// </summary>
-        static Harness Lobby(Action<GameServer.User> setup = null, bool closeNotices = true)
+        static Harness Lobby(Action<GameServer.User> setup = null, string notice = "", bool closeNotices = true)
         {
             Me.ForceLogout();
             Global.userList = null;
             LobbyPopNotice.inst.Release();
-            var h = new Harness(s => { var u = s.Login("10001"); u.Name = "老王"; u.Exp = 100; setup?.Invoke(u); });
+            var h = new Harness(s => { s.HallNotice = notice; var u = s.Login("10001"); u.Name = "老王"; u.Exp = 100; setup?.Invoke(u); });
             const string V = "Canvas/Popup/login/";
             try
             {
@@ -226,15 +226,17 @@ namespace Tests
         [Fact]
         public void PlayerClaimsTheFirstDailyTaskBox()
         {
-            // Quest 1 (500 shots) is done today: 20 activity, enough for box 1.
+            // Quest 1 (500 gold gained) is done today, so is quest 5 by the login: 40 activity,
+            // enough for boxes 1 and 2.
             using var h = Lobby(u => { u.QuestDay = DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400; u.Quests["1"] = 500; });
             long gold = OnServer(h, u => u.Gold);
             Click(L + "btn_task");
             const string T = Popup + "daily_task/anchor/";
             Assert.True(h.RunUntil(() => Active(T + "boxes/box1/ready")));
-            Assert.Equal("20", Text(T + "active"));
-            Assert.True(Active(T + "list/task_1/finish"));
-            Assert.False(Active(T + "boxes/box2/ready"));
+            Assert.Equal("40", Text(T + "active"));
+            Assert.True(Active(T + "list/task_1/finish") && Active(T + "list/task_5/finish"));
+            Assert.True(Active(T + "boxes/box2/ready"));
+            Assert.False(Active(T + "boxes/box3/ready"));
 
             Click(T + "boxes/box1");
             Assert.True(h.RunUntil(() => Active(T + "boxes/box1/got")));
@@ -261,17 +263,33 @@ namespace Tests
         }
 
         [Fact]
-        public void StartUpPopupsComeInTheQueueOrder()
+        public void StartUpPopupsComeInTheQueueOrderInTheLobbyOnly()
         {
-            // A new account (3-day gift) with a month card (check-in and member reward).
-            using var h = Lobby(u => u.MemCardDays = 30, closeNotices: false);
-            Assert.True(h.RunUntil(() => HostInput.Find(Popup + "3day_gift") != null));
+            // The first login of the day (certification, the hall notice) of a new account (3-day
+            // gift) with a month card (check-in and member reward).
+            using var h = Lobby(u => u.MemCardDays = 30, "维护公告", closeNotices: false);
+            Assert.True(h.RunUntil(() => HostInput.Find(Popup + "certification") != null));
+            Assert.Null(HostInput.Find(Popup + "notice"));
+
+            Click(Popup + "certification/anchor/btn_close");
+            Assert.True(h.RunUntil(() => HostInput.Find(Popup + "certification") == null && HostInput.Find(Popup + "notice") != null
+                && Text(Popup + "notice/anchor/text") == "维护公告"));
+            Click(Popup + "notice/anchor/btn_close");
+            Assert.True(h.RunUntil(() => HostInput.Find(Popup + "notice") == null && HostInput.Find(Popup + "3day_gift") != null));
+
+            // Going to a room while one is open does not move the queue on there (the game's own
+            // way in, as the room buttons go: the window's mask covers them).
+            Logic.EnterRoom(28001);
+            Assert.True(h.RunUntil(() => Game.playing && HostInput.Find("Canvas/RootUI/dock_game/leftEdge/1/btnMenu") != null));
+            h.Frames(30);
             Assert.Null(HostInput.Find(Popup + "sign_in"));
 
-            Click(Popup + "3day_gift/anchor/btn_close");
-            Assert.True(h.RunUntil(() => HostInput.Find(Popup + "3day_gift") == null && HostInput.Find(Popup + "sign_in") != null));
-            Click(Popup + "sign_in/anchor/btn_close");
-            Assert.True(h.RunUntil(() => HostInput.Find(Popup + "sign_in") == null && HostInput.Find(Popup + "member_reward") != null));
+            // Back in the lobby the queue starts again without the popups already queued once.
+            Click("Canvas/RootUI/dock_game/leftEdge/1/btnMenu");
+            Click("Canvas/RootUI/dock_game/leftEdge/1/btnMenu/menu/btn_leave");
+            Assert.True(h.RunUntil(() => Global.currentScene == "lobby" && HostInput.Find(Popup + "member_reward") != null));
+            Assert.Null(HostInput.Find(Popup + "certification"));
+            Assert.Null(HostInput.Find(Popup + "notice"));
         }
 
         [Fact]
