@@ -147,6 +147,44 @@ namespace Tests
             }
         }
 
+        /// <summary>
+        /// The server knows the age the SDK verified: a minor's order over the cap for that age
+        /// is refused before it reaches the SDK, with the message of its code.
+        /// </summary>
+        [Theory]
+        [InlineData(14, 98, "根据国家新闻出版署《关于防止未成年人沉迷网络游戏的通知》要求，您的充值金额已达上限，无法继续充值")]
+        [InlineData(6, 6, "根据国家新闻出版署《关于防止未成年人沉迷网络游戏的通知》要求，您未满18周岁，无法进行充值")]
+        public void AMinorsOrderIsRefusedWithTheLimitOfTheVerifiedAge(int age, int yuan, string message)
+        {
+            const string Content = "Canvas/Popup/newer_shop/anchor/scroll/Viewport/Content/";
+            using var h = new Harness(s => s.Login("10001").Exp = 100);
+            LogIn(h);
+            ClickCertButton(h);
+            Certify(h, "李小明", IdCard(DateTime.Today.AddYears(-age)));
+            Assert.True(HostInput.Click("Canvas/UI/lobby/gold"));
+            h.Frames(1);
+            Assert.True(HostInput.Click("Canvas/Popup/newer_shop/anchor/tabs/btn_coupon"));
+            string item = null;
+            Assert.True(h.RunUntil(() => (item = ItemPath()) != null));
+
+            Assert.True(HostInput.Click(item));
+            Assert.True(h.RunUntil(() => UnityEngine.Object.FindObjectsOfType<MessageBox>().Any(b => b.textContent.text == message)));
+            Assert.False(h.Logged("SDK: order"));
+
+            // The path of the item of that price: the N-th of the shop's items.
+            string ItemPath()
+            {
+                int n = 0;
+                foreach (Transform c in HostInput.Find(Content).transform)
+                {
+                    if (c.GetComponent<NewerShopItem>() is NewerShopItem i && ShopData.inst.GetProduct(i.id).price == yuan)
+                        return Content + c.name + "[" + n + "]/btn_item";
+                    if (c.name == "newer_shop_item") n++;
+                }
+                return null;
+            }
+        }
+
         [Fact]
         public void RechargeLimitTipSendsTheUncertifiedPlayerToCertify()
         {

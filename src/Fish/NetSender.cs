@@ -162,10 +162,10 @@ namespace Fish
             SendFishMsg("module_tip", "report", "module", module);
         }
 
-        /// <summary>game_certificationReward</summary>
+        /// <summary>game_certificationReward, with the age the SDK's identity check verified.</summary>
         public static void CertificationReward()
         {
-            GameMsg("certificationReward");
+            GameMsg("certificationReward", "age", Me.authenAge);
         }
 
         /// <summary>game_bindPhoneReward</summary>

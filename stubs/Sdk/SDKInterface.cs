@@ -258,8 +258,9 @@ namespace Fish
             SdkAccounts.Update(currentUserId, r => { r["name"] = name.Trim(); r["idCard"] = idCard; });
             if (authView != null)
                 UnityEngine.Object.Destroy(authView.gameObject);
-            SdkEvents.Raise("do_useridentify_success", new JObject { ["age"] = age });
+            // The new state (verified, age, limits) first, then the answer to the form.
             SdkEvents.Raise("check_useridentify_success", IdentifyState(currentUserId));
+            SdkEvents.Raise("do_useridentify_success", new JObject { ["age"] = age });
         }
 
         /// <summary>
