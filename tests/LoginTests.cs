@@ -14,12 +14,12 @@ namespace Tests
 
         static SDKInterface Sdk => Framework4Unity.Instance.sdkInterface;
 
-        /// <summary>Starts the program and waits for the login view; the server knows player 10001 as 老王.</summary>
+        /// <summary>Starts the program and waits for the login view; the server knows player 10001 as 老王, past the guide.</summary>
         static Harness Start(int level = 1)
         {
             Me.ForceLogout();
             Global.userList = null;
-            var h = new Harness(s => { var u = s.Login("10001"); u.Name = "老王"; u.Gold = 123456; u.Level = level; });
+            var h = new Harness(s => { var u = s.Login("10001"); u.Name = "老王"; u.Gold = 123456; u.Level = level; u.Exp = 100; });
             h.Launch();
             Assert.True(h.RunUntil(() => HostInput.Find(V + "PrivacyTip")?.activeSelf == true));
             return h;
@@ -68,6 +68,7 @@ namespace Tests
 
         static void LogOutOfTheLobby(Harness h)
         {
+            h.CloseLobbyNotices();
             Assert.True(HostInput.Click("Canvas/UI/lobby/btn_back"));
             Assert.True(HostInput.Click("Canvas/Popup/message_box/anchor/btn_ok"));
             Assert.True(h.RunUntil(() => Global.currentScene == "login" && Find("LoginView") != null));
