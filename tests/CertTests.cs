@@ -20,6 +20,7 @@ namespace Tests
         const string Cert = "Canvas/Popup/certification/anchor/";
         const string Tip = "Canvas/Popup/auth_limit_tip1/anchor/";
         const string Adult = "110105199003071239";
+        const string Room1 = "Canvas/UI/lobby_mode_new/list/room1";
 
         static SDKInterface Sdk => Framework4Unity.Instance.sdkInterface;
 
@@ -95,10 +96,6 @@ namespace Tests
             using var h = new Harness(s => s.Login("10001").Exp = 100);
             LogIn(h);
             Assert.True(Certificate.leftTime > 3500);
-            // The first login of the day opened it (the start-up queue); the player closes it.
-            Assert.True(h.RunUntil(() => HostInput.Find(Cert + "btn_close") != null));
-            HostInput.Click(Cert + "btn_close");
-            Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/certification") == null));
 
             // The guest's hour of trial is over: the SDK's next check says it must certify.
             SdkAccounts.Update(Me.userId, r => r["created"] = SdkAccounts.Now() - 3600);
@@ -106,9 +103,86 @@ namespace Tests
             Assert.Equal(30003, Certificate.inst.loginLimitCode);
             Assert.False(HostInput.Find(Cert + "btn_close").activeSelf);
             h.Frames(1);   // the window hooks its fields up in Start
+            // The window's mask covers the lobby: a click on a room does not reach it.
+            Assert.False(HostInput.Click(Room1));
 
             Certify(h, "张三", Adult);
             Assert.True(Certificate.inst.isCertification);
+            Assert.True(HostInput.Click(Room1));
+            Assert.True(h.RunUntil(() => Global.currentScene == "game"));
+        }
+
+        [Fact]
+        public void TheSdksOwnRealNameViewBlocksTheGameUntilTheSdkVerifiesThePlayer()
+        {
+            const string View = "SDKAuthView/";
+            using var h = new Harness(s => s.Login("10001").Exp = 100);
+            string setting = Global.realNameSdk;
+            Global.realNameSdk = "other";   // as ./start --set realNameSdk=other
+            try
+            {
+                // The first login of the day opens the real-name step of the lobby's start-up
+                // popups: here the SDK's own view.
+                LogIn(h);
+                Assert.NotNull(HostInput.Find(View + "mask"));
+                Assert.Null(HostInput.Find("Canvas/Popup/certification"));
+                Assert.False(HostInput.Click(Room1));
+
+                HostInput.Type(View + "name", "张三");
+                HostInput.Type(View + "id", "110105199003071230");
+                HostInput.Click(View + "btn_ok");
+                h.Frames(2);
+                Assert.NotNull(HostInput.Find(View + "mask"));
+                Assert.False(Certificate.inst.isCertification);
+
+                HostInput.Type(View + "id", Adult);
+                HostInput.Click(View + "btn_ok");
+                Assert.True(h.RunUntil(() => HostInput.Find(View + "mask") == null && Certificate.inst.isCertification));
+                Assert.True(HostInput.Click(Room1));
+                Assert.True(h.RunUntil(() => Global.currentScene == "game"));
+            }
+            finally
+            {
+                Global.realNameSdk = setting;
+            }
+        }
+
+        /// <summary>
+        /// The server knows the age the SDK verified: a minor's order over the cap for that age
+        /// is refused before it reaches the SDK, with the message of its code.
+        /// </summary>
+        [Theory]
+        [InlineData(14, 98, "根据国家新闻出版署《关于防止未成年人沉迷网络游戏的通知》要求，您的充值金额已达上限，无法继续充值")]
+        [InlineData(6, 6, "根据国家新闻出版署《关于防止未成年人沉迷网络游戏的通知》要求，您未满18周岁，无法进行充值")]
+        public void AMinorsOrderIsRefusedWithTheLimitOfTheVerifiedAge(int age, int yuan, string message)
+        {
+            const string Content = "Canvas/Popup/newer_shop/anchor/scroll/Viewport/Content/";
+            using var h = new Harness(s => s.Login("10001").Exp = 100);
+            LogIn(h);
+            ClickCertButton(h);
+            Certify(h, "李小明", IdCard(DateTime.Today.AddYears(-age)));
+            Assert.True(HostInput.Click("Canvas/UI/lobby/gold"));
+            h.Frames(1);
+            Assert.True(HostInput.Click("Canvas/Popup/newer_shop/anchor/tabs/btn_coupon"));
+            string item = null;
+            Assert.True(h.RunUntil(() => (item = ItemPath()) != null));
+
+            Assert.True(HostInput.Click(item));
+            Assert.True(h.RunUntil(() => UnityEngine.Object.FindObjectsOfType<MessageBox>().Any(b => b.textContent.text == message)));
+            Assert.False(h.Logged("SDK: order"));
+
+            // The path of the item of that price: the N-th of the shop's items.
+            string ItemPath()
+            {
+                int n = 0;
+                foreach (Transform c in HostInput.Find(Content).transform)
+                {
+                    if (c.GetComponent<NewerShopItem>() is NewerShopItem i && ShopData.inst.GetProduct(i.id).price == yuan)
+                        return Content + c.name + "[" + n + "]/btn_item";
+                    if (c.name == "newer_shop_item") n++;
+                }
+                return null;
+            }
         }
 
         [Fact]
@@ -154,6 +228,7 @@ namespace Tests
             Engine.ApplicationPause(true);
             Engine.ApplicationPause(false);
             Assert.True(h.RunUntil(() => HostInput.Describe("Canvas/Popup").Contains("需要完成评分才能领奖哦！")));
+            Assert.True(h.CloseMessageBox());
             Assert.NotNull(HostInput.Find(Main));
 
             // More than 5 s away (the window measures it on the real clock).
@@ -229,7 +304,7 @@ namespace Tests
             h.Launch();
             Assert.True(h.LogInAsGuest());
             Assert.True(h.RunUntil(() => h.Logged("Scene loaded: lobby")));
-            h.Frames(2);
+            h.CloseLobbyNotices();
         }
 
         // ---- resources

@@ -71,6 +71,7 @@ namespace Tests
             using var h = Player(exp: 120);
             LogIn(h);
             Assert.True(h.RunUntil(InLobby));
+            h.CloseLobbyNotices();
             Assert.True(HostInput.Find(Mode + "room2/download_waiting").activeSelf);
 
             Assert.True(HostInput.Click(Mode + "room2"));
@@ -88,6 +89,7 @@ namespace Tests
             using var h = Player(exp: 120);
             LogIn(h);
             Assert.True(h.RunUntil(InLobby));
+            h.CloseLobbyNotices();
             Assert.True(HostInput.Click("Canvas/UI/lobby/btn_quick_start"));
             Assert.True(h.RunUntil(() => Game.playing && RoomOf(h) != 0 && HostInput.Find(Menu) != null));
 
@@ -111,6 +113,7 @@ namespace Tests
             using var h = Player(exp: 120, more: u => u.WeaponId = 2113);
             LogIn(h);
             Assert.True(h.RunUntil(InLobby));
+            h.CloseLobbyNotices();
             Assert.True(HostInput.Click(Mode + "room1"));
             Assert.True(h.RunUntil(() => Game.playing && RoomOf(h) == 28001 && HostInput.Find("Canvas/RootUI/dock_game/bottom/2/btnWeaponUpgrade") != null));
 
@@ -139,10 +142,13 @@ namespace Tests
             using var h = Player(exp: 120, gold: 50000, more: u => u.WeaponId = 2136);
             LogIn(h);
             Assert.True(h.RunUntil(() => InLobby() && HostInput.Find("Canvas/UI/dock_lobby/left/1/arena_btn") != null));
+            h.CloseLobbyNotices();
             Assert.True(HostInput.Click("Canvas/UI/dock_lobby/left/1/arena_btn"));
             Assert.True(h.RunUntil(() => HostInput.Find(arena + "rank")?.GetComponent<UnityEngine.UI.Text>().text == "-"));
             Assert.True(HostInput.Click(arena + "btn_yesterday"));
             Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/arena_yesterday") != null));
+            Assert.True(HostInput.Click("Canvas/Popup/arena_yesterday/anchor/btn_close"));
+            Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/arena_yesterday") == null));
 
             Assert.True(HostInput.Click(arena + "btn_enter"));
             Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/message_box/anchor/btn_ok") != null));
@@ -168,11 +174,14 @@ namespace Tests
             using var h = Player(exp: 120, more: u => u.Vip = 3);
             LogIn(h);
             Assert.True(h.RunUntil(InLobby));
+            h.CloseLobbyNotices();
             ShareMgr.inst.shareInfo = null;
 
             Assert.True(HostInput.Click("Canvas/UI/lobby/btn_share"));
             Assert.True(HostInput.Click("Canvas/Popup/share/anchor/btn_share"));
             Assert.True(h.RunUntil(() => ShareMgr.inst.shareInfo != null));
+            Assert.True(HostInput.Click("Canvas/Popup/share/anchor/btn_close"));
+            Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/share") == null));
 
             Assert.True(HostInput.Click("Canvas/UI/dock_lobby/bottom/2/btnHelp"));
             Assert.True(h.Logged("SDK: ShowElva 1 vip 3"));
@@ -203,6 +212,7 @@ namespace Tests
                 }));
             }
             Assert.True(h.RunUntil(InLobby));
+            h.CloseLobbyNotices();
 
             Assert.True(HostInput.Click("Canvas/UI/lobby/btn_back"));
             Assert.True(h.RunUntil(() => HostInput.Click("Canvas/Popup/message_box/anchor/btn_ok")));
@@ -249,6 +259,7 @@ namespace Tests
             using var h = Player(exp: 120);
             LogIn(h);
             Assert.True(h.RunUntil(InLobby));
+            h.CloseLobbyNotices();
             string cdn = Global.localCdnUrl;
             Global.localCdnUrl = "http://127.0.0.1:1/cdn/";
             try
@@ -276,6 +287,7 @@ namespace Tests
             using var h = new Harness(Harness.StateFile("player.json"));
             LogIn(h);
             Assert.True(h.RunUntil(InLobby));
+            h.CloseLobbyNotices();
             Assert.False(HostInput.Find(Mode + "room2/lock").activeSelf);
             Assert.True(HostInput.Find(Mode + "room3/lock").activeSelf);
 
@@ -301,6 +313,7 @@ namespace Tests
             using var h = new Harness(Harness.StateFile("hall.json"));
             LogIn(h);
             Assert.True(h.RunUntil(() => InLobby() && GameObject.Find("btnMagicBox") != null && Hall.notice_url != ""));
+            h.CloseLobbyNotices();
             foreach (string button in new[] { "btnLuckyStrike", "btnHuntShark", "btnMonster", "btnAchievement", "festival_btn" })
                 Assert.True(GameObject.Find(button) != null, button);
 

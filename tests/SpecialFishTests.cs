@@ -48,6 +48,7 @@ namespace Tests
                 const string room1 = "Canvas/UI/lobby_mode_new/list/room1";
                 Assert.True(h.RunUntil(() => Global.currentScene == "lobby" && GameObject.Find("Canvas/loading") == null
                     && HostInput.Find(room1) != null));
+                h.CloseLobbyNotices();
                 if (inLobby != null)
                     lock (h.Server.State.SyncRoot) inLobby(h.Server.State);
                 foreach (string button in way.Length > 0 ? way : new[] { room1 })
