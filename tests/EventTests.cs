@@ -107,7 +107,8 @@ namespace Tests
             using var h = EnterRoomBefore(20, u => u.WeaponId = 2110);
             Assert.True(Wait(h, () => Shows("Canvas/View/big_monster_hp/hp") == "900"));
             // One shot of the 10x gun hurts it; a minute later it has gone.
-            FishView nian = UnityEngine.Object.FindObjectOfType<FishView1601>();
+            FishView nian = null;
+            Assert.True(Wait(h, () => (nian = UnityEngine.Object.FindObjectOfType<FishView1601>()) != null));
             Assert.True(Wait(h, () => Mathf.Abs(GameView.inst.GetFishPosUI(nian.fishId).x) < Position.halfUIWidth - 100));
             Aim(GameView.inst.GetFishPosUI(nian.fishId));
             Input.SetMouseButton(0, true);

@@ -96,10 +96,13 @@ namespace Tests
             }
         }
 
-        /// <summary>Presses a button of the message box, which covers what is under it until it has gone.</summary>
+        /// <summary>
+        /// Presses a button of the message box (once no request's waiting mask covers it), which
+        /// covers what is under it until it has gone.
+        /// </summary>
         public bool CloseMessageBox(string button = "btn_ok")
         {
-            return HostInput.Click("Canvas/Popup/message_box/anchor/" + button)
+            return RunUntil(() => HostInput.Click("Canvas/Popup/message_box/anchor/" + button))
                 && RunUntil(() => HostInput.Find("Canvas/Popup/message_box") == null);
         }
 
