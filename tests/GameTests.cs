@@ -38,7 +38,7 @@ namespace Tests
             h.Launch();
             Assert.True(h.LogInAsGuest());
             Assert.True(h.RunUntil(() => Global.currentScene == "lobby"));
-            h.Frames(5);
+            h.CloseLobbyNotices();
             Assert.Equal("lobby", Global.currentScene);
 
             Logic.EnterRoom(roomId);
@@ -554,6 +554,7 @@ namespace Tests
             Assert.True(Wait(h, () => GameObject.Find("Canvas/Popup/fish_book/anchor/pages/page1") != null));
             Assert.True(HostInput.Click("Canvas/Popup/fish_book/anchor/btnClose"));
             Assert.True(HostInput.Click(window + "btnClose"));
+            Assert.True(Wait(h, () => GameObject.Find("Canvas/Popup/lottery") == null));
 
             // The summoned group has 12x, 20x and 50x fish; locked on one, the bullets catch it.
             Press("btnSummon");

@@ -14,12 +14,12 @@ namespace Tests
 
         static SDKInterface Sdk => Framework4Unity.Instance.sdkInterface;
 
-        /// <summary>Starts the program and waits for the login view; the server knows player 10001 as 老王.</summary>
+        /// <summary>Starts the program and waits for the login view; the server knows player 10001 as 老王, past the guide.</summary>
         static Harness Start(int level = 1)
         {
             Me.ForceLogout();
             Global.userList = null;
-            var h = new Harness(s => { var u = s.Login("10001"); u.Name = "老王"; u.Gold = 123456; u.Level = level; });
+            var h = new Harness(s => { var u = s.Login("10001"); u.Name = "老王"; u.Gold = 123456; u.Level = level; u.Exp = 100; });
             h.Launch();
             Assert.True(h.RunUntil(() => HostInput.Find(V + "PrivacyTip")?.activeSelf == true));
             return h;
@@ -68,6 +68,7 @@ namespace Tests
 
         static void LogOutOfTheLobby(Harness h)
         {
+            h.CloseLobbyNotices();
             Assert.True(HostInput.Click("Canvas/UI/lobby/btn_back"));
             Assert.True(HostInput.Click("Canvas/Popup/message_box/anchor/btn_ok"));
             Assert.True(h.RunUntil(() => Global.currentScene == "login" && Find("LoginView") != null));
@@ -213,6 +214,7 @@ namespace Tests
 
             Click("StartView/btnPlay");
             Assert.True(Shows("请阅读并同意《用户协议》和《隐私政策》"));
+            Assert.True(h.CloseMessageBox());
             Click("privacy/toggle");
             Click("StartView/btnPlay");
             AssertInLobbyAsServerPlayer(h);
@@ -249,6 +251,7 @@ namespace Tests
             Type("StartView/AccountUpgrade/vcode", "12");
             Click("StartView/AccountUpgrade/btnOk");
             Assert.True(Shows("验证码输入错误"));
+            Assert.True(h.CloseMessageBox());
 
             Type("StartView/AccountUpgrade/vcode", Sdk.lastSmsCode);
             Click("StartView/AccountUpgrade/btnOk");
@@ -281,10 +284,12 @@ namespace Tests
             Click("AccountPanel/Password/btnForget");
             Type("AccountPanel/Reset/mobile", "13800002222");
             Type("AccountPanel/Reset/passwd", "123456");
+            Assert.True(h.CloseMessageBox());
             string before = Sdk.lastSmsCode;
             Click("AccountPanel/Reset/sendBtn");
             h.Frames(2);
             Assert.True(Shows("新密码必须包含字母和数字，6-20字符"));
+            Assert.True(h.CloseMessageBox());
             Assert.Equal(before, Sdk.lastSmsCode);
 
             Type("AccountPanel/Reset/passwd", "new222x");
@@ -306,15 +311,19 @@ namespace Tests
             Assert.True(h.RunUntil(() => Find("LoginView/LoginButtons").activeSelf));
             Click("LoginView/LoginButtons/btnRight");
             Assert.True(Shows("请阅读并同意《用户协议》和《隐私政策》"));
+            Assert.True(h.CloseMessageBox());
 
             Click("privacy/toggle");
             Click("LoginView/LoginButtons/btnLeft");
             string before = Sdk.lastSmsCode;
             Type("AccountPanel/Vcode/mobile", "2380000");
+            Assert.True(h.CloseMessageBox());
             Click("AccountPanel/Vcode/sendBtn");
+            Assert.True(h.CloseMessageBox());
             Click("AccountPanel/Vcode/btnLogin");
             h.Frames(2);
             Assert.True(Shows("手机号码格式不正确"));
+            Assert.True(h.CloseMessageBox());
             Assert.Equal(before, Sdk.lastSmsCode);
 
             Click("AccountPanel/Vcode/btnPassword");
@@ -365,7 +374,7 @@ namespace Tests
             using var h = Start();
             Click("PrivacyTip/normal/btnDisagree");
             Assert.True(Shows("是否退出游戏？"));
-            Assert.True(HostInput.Click("Canvas/Popup/message_box/anchor/btn_cancel"));
+            Assert.True(h.CloseMessageBox("btn_cancel"));
 
             Assert.True(Find("LoginView/LoginButtons").activeSelf);
             Assert.Equal(0, PlayerPrefs.GetInt("userAgreePrivacy", 0));

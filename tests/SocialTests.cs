@@ -126,7 +126,7 @@ namespace Tests
         /// Player 10001 (老王, not new) as the server knows it after setup, logged in as a guest
         /// through the login view, in the lobby.
         /// </summary>
-        static Harness Lobby(Action<GameServer.User> setup = null, string notice = "")
+        static Harness Lobby(Action<GameServer.User> setup = null, string notice = "", bool closeNotices = true)
         {
             Me.ForceLogout();
             Global.userList = null;
@@ -138,6 +138,7 @@ namespace Tests
                 h.Launch();
                 Assert.True(h.LogInAsGuest());
                 Assert.True(h.RunUntil(() => Global.currentScene == "lobby" && HostInput.Find("Canvas/loading") == null));
+                if (closeNotices) h.CloseLobbyNotices();
                 return h;
             }
             catch
@@ -266,7 +267,7 @@ namespace Tests
         {
             // The first login of the day (certification, the hall notice) of a new account (3-day
             // gift) with a month card (check-in and member reward).
-            using var h = Lobby(u => u.MemCardDays = 30, "维护公告");
+            using var h = Lobby(u => u.MemCardDays = 30, "维护公告", closeNotices: false);
             Assert.True(h.RunUntil(() => HostInput.Find(Popup + "certification") != null));
             Assert.Null(HostInput.Find(Popup + "notice"));
 
@@ -276,8 +277,9 @@ namespace Tests
             Click(Popup + "notice/anchor/btn_close");
             Assert.True(h.RunUntil(() => HostInput.Find(Popup + "notice") == null && HostInput.Find(Popup + "3day_gift") != null));
 
-            // Going to a room while one is open does not move the queue on there.
-            Click("Canvas/UI/lobby_mode_new/list/room1");
+            // Going to a room while one is open does not move the queue on there (the game's own
+            // way in, as the room buttons go: the window's mask covers them).
+            Logic.EnterRoom(28001);
             Assert.True(h.RunUntil(() => Game.playing && HostInput.Find("Canvas/RootUI/dock_game/leftEdge/1/btnMenu") != null));
             h.Frames(30);
             Assert.Null(HostInput.Find(Popup + "sign_in"));
