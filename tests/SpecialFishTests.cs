@@ -307,9 +307,22 @@ namespace Tests
             using var end = new Heard<MsgLaserEnd>("laser_release");
             WeaponDue(h, "laser_use");
             var laser = Effect<GameEffectLaser>(h);
-            Shown(h, laser, "laser_beam");
-            Assert.True(Wait(h, () => end.Msg != null && laser == null));
-            Assert.Null(GameView.inst.GetFishByFishId(hit.Msg.fId));
+            // Its shot at once, before the robot's bullets have caught every fish it could go through.
+            WeaponDue(h, "laser_shot");
+            // The release may come in the shot's frame and take the beam with the effect: seen as it fires.
+            bool beam = false;
+            Action<object[]> fired = a => beam |= laser.transform.Find("laser_beam") != null;
+            EventCenter.Listen("laser_fire", fired);
+            try
+            {
+                Assert.True(Wait(h, () => end.Msg != null && laser == null));
+            }
+            finally
+            {
+                EventCenter.Ignore("laser_fire", fired);
+            }
+            Assert.True(beam);
+            Assert.True(Wait(h, () => GameView.inst.GetFishByFishId(hit.Msg.fId) == null));
             NoException(h);
         }
 
