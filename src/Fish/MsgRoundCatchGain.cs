@@ -4,7 +4,8 @@ using Newtonsoft.Json.Linq;
 namespace Fish
 {
     /// <summary>
-    /// One round of a boss fId: the round's chip and the drops of the fish it took.
+    /// One round of a boss fId: the round's chip and, per fish it took, the drops
+    /// ({"fishId": [{"name","count"}]}).
     /// </summary>
     public class MsgRoundCatchGain : MsgBase
     {

@@ -19,7 +19,7 @@ namespace GameServer
             On("table_call/catch", Catch);
             On("table_call/gchg", ChangeMultiple);
             On("table_call/gup", WeaponUpgrade);
-            foreach (string skill in Catalog.Skills.Keys) On("table_call/" + skill, (s, p) => UseSkill(s, skill));
+            foreach (string skill in Catalog.Skills.Keys) On("table_call/" + skill, (s, p) => UseSkill(s, p, skill));
             On("table_call/focus_fish", (s, p) => LockFish(s, p, "focus_fish"));
             On("table_call/storm_fish", (s, p) => LockFish(s, p, "storm_fish"));
             On("table_call/laser_shot", LaserShot);
@@ -46,7 +46,7 @@ namespace GameServer
 
         /// <summary>The table's time goes on: a freeze that is due ends (freeze_release), lock and
         /// fury skills that are due end (focus_release, storm_release), so do the specials' timed
-        /// steps (SpecialDue), and the groups due come in.</summary>
+        /// steps (SpecialDue) and the robots' weapons (RobotWeapons), and the groups due come in.</summary>
         void AdvanceTable(Table t)
         {
             double now = state.Clock();
@@ -71,6 +71,7 @@ namespace GameServer
             }
             foreach (var kv in t.Specials.Where(kv => kv.Value.NextAt > 0 && kv.Value.NextAt <= now).ToList())
                 SpecialDue(t, kv.Key, kv.Value, now);
+            RobotWeapons(t, now);
             var added = t.Advance(now);
             if (added.Count > 0 && first != null) AddGroups(t, first, added);
             RoomEvents(t, now);
@@ -148,6 +149,7 @@ namespace GameServer
             {
                 t = new Table(room, state.NextTableId++, state.Clock(), state.Seed);
                 state.Tables[t.TableId] = t;
+                foreach (string g in state.FirstGroups.Where(Catalog.Groups.ContainsKey)) t.Next.Enqueue(g);
                 t.Advance(state.Clock());
             }
             else AdvanceTable(t);
@@ -261,8 +263,9 @@ namespace GameServer
         /// bet (catch_success, or catch_boss for a boss, to the table; a special fish first gives
         /// its skill: drill_get, drammer_get, sbomb_get, dragonplate_get, or rulaishenzhang_get,
         /// whose catch_success waits for the palm's answer as the palm's action needs the fish),
-        /// with the drops (Drops) and the catcher's room lottery count
-        /// and pool. catch_failed to the shooter: reason 1 the fish lives, 2 unknown bullet, 3 no
+        /// with the drops (Drops, and the kind's Drop item) and the catcher's room lottery count
+        /// and pool. catch_boss counts the rounds as the client plays them (rounds + 1, each a
+        /// boss_explode), with the round limit less one (max_rounds: the finale when reached). catch_failed to the shooter: reason 1 the fish lives, 2 unknown bullet, 3 no
         /// such fish. A robot's bullet (robot_seatId) is the robot's.</summary>
         void Catch(Session s, JObject p)
         {
@@ -290,8 +293,13 @@ namespace GameServer
             gain += EventCatch(u, t, fish, bet);
             FishKind kind = fish.Kind;
             var items = Drops(u, t, kind, gain);
+            if (kind.Drop != 0)
+            {
+                Add(u, "item:" + kind.Drop, 1);
+                items.Add(new { itemId = kind.Drop - 10000, itemCount = 1L });
+            }
             Table.Special sp = null;
-            if (kind.Special != "" && kind.Special != "plate")
+            if (kind.Special != "" && kind.Special != "plate" && (kind.Special != "boss" || kind.Rounds > 0))
                 t.Specials[fish.Id] = sp = new Table.Special { Kind = kind, SeatId = u.SeatId, Bet = bet, WeaponId = u.CurWeaponId };
             JObject success = Body(u, new
             {
@@ -316,8 +324,8 @@ namespace GameServer
                 case "phoenix":
                     Broadcast(t, "catch_boss", null, Body(u, new
                     {
-                        seatId = u.SeatId, fId = fishId, weaponId = u.CurWeaponId, gain, items, rounds = kind.Rounds, awake_round = 0,
-                        max_rounds = kind.Rounds, isCarrierBall = false, boxId = 0,
+                        seatId = u.SeatId, fId = fishId, weaponId = u.CurWeaponId, gain, items, rounds = Math.Max(0, kind.Rounds - 1),
+                        awake_round = kind.Rounds, max_rounds = Math.Max(0, Math.Max(kind.Rounds, kind.MaxRounds) - 1), isCarrierBall = false, boxId = 0,
                     }));
                     BossCaught(u, kind, gain);
                     return;
@@ -444,10 +452,10 @@ namespace GameServer
         /// (reason 1: not at a table, 2: diamonds short; these to the player only). Lock and fury
         /// last their time (focus_release, storm_release); the freeze stops the table's fish
         /// (frozenTime, then freeze_release); the magic lamp brings in its group; a nuke waits for
-        /// its shot.</summary>
-        void UseSkill(Session s, string skill)
+        /// its shot. A hosted robot's (robot_seatId) is the robot's.</summary>
+        void UseSkill(Session s, JObject p, string skill)
         {
-            User u = s.User;
+            User u = Actor(s.User, p);
             Table t = TableOf(u);
             var (item, seconds) = Catalog.Skills[skill];
             int price = Catalog.ItemPrices[item];
@@ -505,10 +513,10 @@ namespace GameServer
         /// to the table) and blows up the first ordinary fish on the table up to its count, each
         /// paying its multiple × the nuke's bet (Catalog.Bombs): nbomb_explode /
         /// supper_nbomb_explode {seatId, x, y, win, items: fish id -> gain}. Nothing without a nuke
-        /// of that kind taken up.</summary>
+        /// of that kind taken up. A hosted robot's (robot_seatId) is the robot's.</summary>
         void BombShot(Session s, JObject p, int item, string name)
         {
-            User u = s.User;
+            User u = Actor(s.User, p);
             Table t = TableOf(u);
             if (t == null || u.Bomb != item) return;
             u.Bomb = 0;
@@ -521,13 +529,13 @@ namespace GameServer
             if (u.MiniGameCards != cards) CardInfo(u);
         }
 
-        /// <summary>The first ordinary fish on the table, up to count, die by the player at that
+        /// <summary>The first ordinary fish on the screen, up to count, die by the player at that
         /// bet (a nuke, a fish bomb's burst): fish id -> gain. The wallet goes out in a "chg".</summary>
         Dictionary<string, long> BlowUp(User u, Table t, int count, int bet)
         {
             double now = state.Clock();
             var items = new Dictionary<string, long>();
-            foreach (Table.Fish f in t.Fishes.Values.Where(f => f.Kind.Special == "" && t.Alive(f.Id, now) != null).OrderBy(f => f.Id).Take(count).ToList())
+            foreach (Table.Fish f in t.Fishes.Values.Where(f => f.Kind.Special == "" && t.Alive(f.Id, now) != null && f.Enter <= t.Elapsed(now)).OrderBy(f => f.Id).Take(count).ToList())
                 items[f.Id.ToString()] = KillFish(u, t, f, bet);
             u.Dirty = true;
             return items;
@@ -580,8 +588,9 @@ namespace GameServer
 
         /// <summary>The explosions of the caught specials (drill, hammer, palm, boss rounds,
         /// phoenix): every listed ordinary fish still alive dies and pays its multiple × the bet
-        /// the special was caught with; the wallet follows in a "chg". The special is used up (a
-        /// boss after its last round).</summary>
+        /// the special was caught with (a boss round and the phoenix list each fish's drops, and
+        /// the chip of its rounds so far, which the round panel counts up to); the wallet follows
+        /// in a "chg". The special is used up (a boss after its last round).</summary>
         void Explode(Session s, JObject p, string skill, string reply)
         {
             User u = s.User;
@@ -610,7 +619,7 @@ namespace GameServer
             object fields = reply switch
             {
                 "drill_explode" => new { seatId = u.SeatId, drillFishId = fId, weaponId, x = (float?)p["x"] ?? 0, y = (float?)p["y"] ?? 0, gain, items },
-                "round_catch_gain" => new { seatId = u.SeatId, fId, round = sp?.Round ?? 0, chip = gain, catchFishes },
+                "round_catch_gain" => new { seatId = u.SeatId, fId, round = sp?.Round ?? 0, chip = sp?.Total ?? 0, catchFishes },
                 "fire_phoenix_dead" => new { seatId = u.SeatId, fId, round = 1, chip = gain, catchFishes },
                 _ => (object)new { seatId = u.SeatId, weaponId, gain, items },
             };
@@ -620,12 +629,6 @@ namespace GameServer
             if (sp.Catch != null) Broadcast(t, "catch_success", null, sp.Catch);
             sp.Catch = null;
             if (u.MiniGameCards != cards) CardInfo(u);
-            if (skill == "boss" && sp.Round >= sp.Kind.Rounds)
-                Broadcast(t, "catch_boss", null, Body(u, new
-                {
-                    seatId = u.SeatId, fId, weaponId, gain = sp.Total, items = new[] { new { itemId = 1, itemCount = sp.Total } },
-                    rounds = 0, awake_round = 0, max_rounds = sp.Kind.Rounds, isCarrierBall = false, boxId = 0,
-                }));
         }
 
         // ---- room lottery and mini game ----
