@@ -458,7 +458,7 @@ namespace Tests
         public void LotteryDrawShowsAndPaysThePrizeTheServerGave()
         {
             // 50 bonus fish caught and a pool of grade 2 (from 20000).
-            using var h = EnterRoom(player: u => { u.LotteryFish = 50; u.LotteryPool = 30000; });
+            using var h = EnterRoom(stateFile: "lottery.json");
             MsgLotteryTask task = null;
             Action<object> onTask = m => task = (MsgLotteryTask)m;
             Press("btnLottery");
