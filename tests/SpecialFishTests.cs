@@ -311,8 +311,11 @@ namespace Tests
             WeaponDue(h, "laser_shot");
             // The release may come in the shot's frame and take the beam with the effect: seen as it fires.
             bool beam = false;
+            int died = 0;
             Action<object[]> fired = a => beam |= laser.transform.Find("laser_beam") != null;
+            Action<object[]> caught = a => { if ((int)a[0] == 4) died = (int)a[3]; };
             EventCenter.Listen("laser_fire", fired);
+            EventCenter.Listen("catch_success", caught);
             try
             {
                 Assert.True(Wait(h, () => end.Msg != null && laser == null));
@@ -320,9 +323,12 @@ namespace Tests
             finally
             {
                 EventCenter.Ignore("laser_fire", fired);
+                EventCenter.Ignore("catch_success", caught);
             }
             Assert.True(beam);
-            Assert.True(Wait(h, () => GameView.inst.GetFishByFishId(hit.Msg.fId) == null));
+            // Each fish it went through dies as a laser's catch (a fish the client has yet to
+            // bring on screen is not there to fall).
+            Assert.Equal(hit.Msg.fId, died);
             NoException(h);
         }
 
