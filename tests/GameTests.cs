@@ -498,6 +498,8 @@ namespace Tests
                 Assert.Equal(user.Diamond, HandlerPlayerProperty.inst.diamond);
             }
             Assert.True(Wait(h, () => GameObject.Find("Canvas/Popup/rating") != null));
+            // The count starts again from none, as the server's.
+            Assert.Equal(0, Lottery.inst.lotteryFishNum);
         }
 
         [Fact]

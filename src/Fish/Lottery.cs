@@ -18,6 +18,12 @@ namespace Fish
         /// <summary>The lottery set open now ("game_update_lottery_types").</summary>
         public string lotteryType;
 
+        Lottery()
+        {
+            // The local player's draw empties the count and the pool on the server.
+            EventCenter.Listen("lottery_result", arr => Update(0, 0));
+        }
+
         public void SetLotteryData(MsgGameData msg)
         {
             lotteryFishNum = msg.gdata.lotteryFishNum;
