@@ -172,7 +172,7 @@ namespace Tests
             using var h = LogIn(u => u.Pits[1] = new Pit { Egg = 13728, Start = DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 2000, Seconds = 1800 });
             Assert.True(HostInput.Click("Canvas/UI/lobby_mode_new/list/room1"));
             Assert.True(h.RunUntil(() => Game.playing && UnityEngine.Object.FindObjectOfType<GameEffectEggDrop>() != null));
-            Assert.True(HostInput.Click(Path(UnityEngine.Object.FindObjectOfType<GameEffectEggDrop>().transform.parent)));
+            Assert.True(HostInput.Click(HostInput.PathOf(UnityEngine.Object.FindObjectOfType<GameEffectEggDrop>().transform.parent)));
             Assert.True(h.RunUntil(() => Find(T + "pits/pit1/emptyPit/labTime") is GameObject t && t.GetComponent<Text>().text == "可孵化"));
             Assert.True(Find(T + "pits/pit1/emptyPit/stars/star3").activeSelf);
             Assert.False(Hatch.Instance.isShowWindow);
@@ -375,15 +375,13 @@ namespace Tests
             var button = UnityEngine.Object.FindObjectOfType<PearlGiftBtn>();
             Assert.Equal(10, (int)PearlGiftData.inst.msgPearlGiftTaskInfo.taskInfo.require_peal_count);
 
-            Assert.True(HostInput.Click(Path(button.transform.Find("progress_bg/img_icon_bg"))));
+            Assert.True(HostInput.Click(HostInput.PathOf(button.transform.Find("progress_bg/img_icon_bg"))));
             Assert.True(h.RunUntil(() => Find("reward_5") != null));
             Assert.Equal("20000", Label("reward_5/anchor/bg/1/num"));
             Assert.Equal(2, Server(h, u => u.PearlTask));
             Assert.Equal(0, Server(h, u => u.Pearls));
             Assert.Equal(20, PearlGiftData.inst.msgPearlGiftTaskInfo.taskInfo.require_peal_count);
         }
-
-        static string Path(Transform t) => t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
 
         // ---- magic box ----
 
@@ -392,7 +390,7 @@ namespace Tests
         {
             using var h = LogIn(stateFile: "hall.json");
             Assert.True(h.RunUntil(() => UnityEngine.Object.FindObjectOfType<MagicBoxButton>() != null));
-            Assert.True(HostInput.Click(Path(UnityEngine.Object.FindObjectOfType<MagicBoxButton>().transform)));
+            Assert.True(HostInput.Click(HostInput.PathOf(UnityEngine.Object.FindObjectOfType<MagicBoxButton>().transform)));
             const string M = "activity_magicbox/anchor/";
             Assert.True(h.RunUntil(() => Find(M + "slotTimes") is GameObject t && t.GetComponent<Text>().text == "1"));
             Assert.Equal("x2000", Label(M + "grid/box1/num"));

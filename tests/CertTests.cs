@@ -270,13 +270,8 @@ namespace Tests
         {
             CertificationButton button = null;
             Assert.True(h.RunUntil(() => (button = UnityEngine.Object.FindObjectOfType<CertificationButton>()) != null));
-            Assert.True(HostInput.Click(PathOf(button.transform)));
+            Assert.True(HostInput.Click(HostInput.PathOf(button.transform)));
             h.Frames(2);
-        }
-
-        static string PathOf(Transform t)
-        {
-            return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
         }
 
         /// <summary>An 18-digit ID number of someone born on that day, with its check character.</summary>

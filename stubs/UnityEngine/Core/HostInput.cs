@@ -172,7 +172,8 @@ namespace UnityEngine
             return false;
         }
 
-        static string PathOf(Transform t)
+        /// <summary>The path of names from its root that Find, Click and Type take.</summary>
+        public static string PathOf(Transform t)
         {
             return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
         }
