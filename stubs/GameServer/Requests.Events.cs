@@ -20,13 +20,16 @@ namespace GameServer
             Push(u, "goldenPigInfo", null, Body(u, new { goldenPigState = t.PigFish != 0 ? 1 : 0, lotteryPool = Digits(t.PigPool) }));
             foreach (int fishId in t.Values.Keys) SendValue(u, t, fishId);
             if (!state.Activities.Contains(NianActivity)) return;
-            long stage = Catalog.NianStageHp * t.Room.HpScale;
+            long stage = NianStage(t);
             Push(u, "bigNianInfo", null, Body(u, new
             {
                 bigNianHp = t.NianFish != 0 ? t.NianHp : 3 * stage, bigNianLeftTs = (int)NianLeft(t, state.Clock()), bigNianOpen = true,
                 bigNianStat = t.NianFish != 0 ? 2 : t.NianReady ? 1 : 0, bigNianVersion = 1, stageHpInfo = new[] { stage, stage, stage },
             }));
         }
+
+        /// <summary>The hit points of each of the Nian monster's three stages at the table's bet.</summary>
+        static long NianStage(Table t) => Catalog.NianStageHp * t.Room.HpScale;
 
         /// <summary>The pool as the title shows it: its digits.</summary>
         static string[] Digits(long n) => n.ToString().Select(c => c.ToString()).ToArray();
@@ -87,7 +90,7 @@ namespace GameServer
             }
             if (Due(Catalog.NianAt) && t.NianFish == 0)
             {
-                long stage = Catalog.NianStageHp * t.Room.HpScale;
+                long stage = NianStage(t);
                 Table.Group g = t.Summon("bignian_01", now);
                 t.NianReady = false;
                 t.NianFish = g.StartId;
@@ -165,7 +168,7 @@ namespace GameServer
         bool NianHit(User u, Table t, Table.Fish fish, int bet)
         {
             if (fish.Id != t.NianFish) return false;
-            long stage = Catalog.NianStageHp * t.Room.HpScale;
+            long stage = NianStage(t);
             long before = t.NianHp;
             t.NianHp = Math.Max(0, before - bet);
             t.NianDamage[u.UserId] = t.NianDamage.GetValueOrDefault(u.UserId) + (before - t.NianHp);

@@ -265,8 +265,9 @@ namespace GameServer
         /// whose catch_success waits for the palm's answer as the palm's action needs the fish),
         /// with the drops (Drops, and the kind's Drop item) and the catcher's room lottery count
         /// and pool. catch_boss counts the rounds as the client plays them (rounds + 1, each a
-        /// boss_explode), with the round limit less one (max_rounds: the finale when reached). catch_failed to the shooter: reason 1 the fish lives, 2 unknown bullet, 3 no
-        /// such fish. A robot's bullet (robot_seatId) is the robot's.</summary>
+        /// boss_explode), with the round limit less one (max_rounds: the finale when reached).
+        /// catch_failed to the shooter: reason 1 the fish lives, 2 unknown bullet, 3 no such fish.
+        /// A robot's bullet (robot_seatId) is the robot's.</summary>
         void Catch(Session s, JObject p)
         {
             User u = Actor(s.User, p);
