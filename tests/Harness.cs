@@ -79,11 +79,12 @@ namespace Tests
         /// In the lobby after a login: the lobby's start-up popups open one after another over the
         /// lobby (for the server stand-in's players: the real-name window, the hall notice, the
         /// festival check-in, the three-day gift, the check-in); closes each as the player does,
-        /// until none has come for a while.
+        /// until none has come for a while (300 frames and a second).
         /// </summary>
         public void CloseLobbyNotices()
         {
-            for (int quiet = 0, frames = 0; quiet < 300 && frames < 3000; quiet++, frames++)
+            var lastClosed = DateTime.UtcNow;
+            for (int quiet = 0, frames = 0; (quiet < 300 || DateTime.UtcNow < lastClosed.AddSeconds(1)) && frames < 6000; quiet++, frames++)
             {
                 Engine.Frame(Step);
                 System.Threading.Thread.Sleep(1);
@@ -92,6 +93,7 @@ namespace Tests
                     {
                         HostInput.Click("Canvas/Popup/" + window + "/anchor/btn_close");
                         quiet = 0;
+                        lastClosed = DateTime.UtcNow;
                     }
             }
         }
@@ -106,10 +108,16 @@ namespace Tests
                 && RunUntil(() => HostInput.Find("Canvas/Popup/message_box") == null);
         }
 
-        /// <summary>Runs frames until the condition holds (at most about ten seconds of frames).</summary>
+        /// <summary>Runs frames until the condition holds: at most maxFrames frames, or more while
+        /// the wall clock has not yet run thirty seconds (the server's replies come in real time,
+        /// which a busy machine stretches).</summary>
         public bool RunUntil(Func<bool> condition, int maxFrames = 3000)
         {
-            return Engine.RunUntil(condition, maxFrames, Step);
+            var deadline = DateTime.UtcNow.AddSeconds(30);
+            while (!Engine.RunUntil(condition, maxFrames, Step))
+                if (DateTime.UtcNow > deadline)
+                    return false;
+            return true;
         }
 
         public void Frames(int n)
