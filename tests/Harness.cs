@@ -78,23 +78,42 @@ namespace Tests
         /// <summary>
         /// In the lobby after a login: the lobby's start-up popups open one after another over the
         /// lobby (for the server stand-in's players: the real-name window, the hall notice, the
-        /// festival check-in, the three-day gift, the check-in); closes each as the player does,
-        /// until none has come for a while (300 frames and a second).
+        /// festival check-in, the three-day gift, the check-in), each after a reply of the server;
+        /// closes each as the player does. Each round asks the server for its change notes
+        /// (update_notify), whose reply comes after those of every request sent before it, and runs
+        /// 30 frames more. It is done after two rounds in a row in which no popup came and nothing
+        /// else was asked.
         /// </summary>
         public void CloseLobbyNotices()
         {
-            var lastClosed = DateTime.UtcNow;
-            for (int quiet = 0, frames = 0; (quiet < 300 || DateTime.UtcNow < lastClosed.AddSeconds(1)) && frames < 6000; quiet++, frames++)
+            bool answered = false;
+            Action<object> onAnswer = _ => answered = true;
+            NetCenter.Listen("update_notify", onAnswer);
+            try
             {
-                Engine.Frame(Step);
-                System.Threading.Thread.Sleep(1);
-                foreach (var window in new[] { "certification", "notice", "festival_main", "3day_gift", "sign_in" })
-                    if (HostInput.Find("Canvas/Popup/" + window) != null)
+                for (int quiet = 0, rounds = 0; quiet < 2 && rounds < 100; rounds++)
+                {
+                    int asked = Server.Socket.Requests.Received;
+                    bool closed = false;
+                    int after = 0;
+                    answered = false;
+                    NetSender.UpdateNotify();
+                    RunUntil(() =>
                     {
-                        HostInput.Click("Canvas/Popup/" + window + "/anchor/btn_close");
-                        quiet = 0;
-                        lastClosed = DateTime.UtcNow;
-                    }
+                        foreach (var window in new[] { "certification", "notice", "festival_main", "3day_gift", "sign_in" })
+                            if (HostInput.Find("Canvas/Popup/" + window) != null)
+                            {
+                                HostInput.Click("Canvas/Popup/" + window + "/anchor/btn_close");
+                                closed = true;
+                            }
+                        return answered && ++after >= 30;
+                    });
+                    quiet = !closed && Server.Socket.Requests.Received == asked + 1 ? quiet + 1 : 0;
+                }
+            }
+            finally
+            {
+                NetCenter.Ignore("update_notify", onAnswer);
             }
         }
 

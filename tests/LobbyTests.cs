@@ -234,6 +234,8 @@ namespace Tests
             LogIn(h);
             Assert.True(h.RunUntil(() => Global.currentScene == "guide"));
             h.Server.Socket.Dispose();
+            // What the server sent before it closed (the lobby's replies, its game data) is handled first.
+            Assert.True(h.RunUntil(() => h.Logged("connection lost")));
 
             SceneLobby.autoPlayedState = false;
             GuideManager.inst.SetGuideStep(0);

@@ -32,10 +32,16 @@ namespace GameServer
             AddGuide();
         }
 
+        int received;
+
+        /// <summary>How many requests have come in so far, answered or not.</summary>
+        public int Received => System.Threading.Volatile.Read(ref received);
+
         void On(string key, Action<Session, JObject> handler) => table[key] = handler;
 
         public void Handle(Session session, JObject msg)
         {
+            System.Threading.Interlocked.Increment(ref received);
             string cmd = (string)msg["cmd"];
             JObject p = msg["params"] as JObject ?? new JObject();
             string action = (string)p["action"];
