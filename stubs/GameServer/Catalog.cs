@@ -383,8 +383,22 @@ namespace GameServer
         /// <summary>Coins of the mermaid game (one witch, two mermaids, the rest gold).</summary>
         public const int MiniGameCoins = 12;
 
-        /// <summary>Bullets a player gets on entering an arena.</summary>
-        public const int ArenaBullets = 500;
+        /// <summary>The arena's day rewards (the client's config/competition_reward.json, whose tiers
+        /// ArenaEnd reads): the chip of ranks 1, 2, 3, 4-10, 11-50 and 51-100.</summary>
+        static readonly (int lastRank, long chip)[] arenaRewards = { (1, 500000), (2, 300000), (3, 200000), (10, 100000), (50, 50000), (100, 20000) };
+
+        public static Reward? ArenaReward(int rank) =>
+            arenaRewards.Where(x => rank >= 1 && rank <= x.lastRank).Select(x => (Reward?)Reward.Chip(x.chip)).FirstOrDefault();
+
+        /// <summary>The arena score's bonus (percent) of a forged weapon: the forge's score_multiple
+        /// (the client's forge.json), 1 for each weapon past the forge weapon.</summary>
+        public static int ArenaWeaponAdd(int weaponId) => System.Math.Max(0, System.Math.Min(weaponId, MaxWeapon) - ForgeWeapon);
+
+        /// <summary>An arena match's time-limited task (tlmt_task_*): its id, the seconds after the
+        /// player sat that it is ready, then starts, and how long it runs (the score caught while
+        /// it runs counts twice). Players are warned this many seconds before the match's end.</summary>
+        public const int ArenaTask = 1;
+        public const double ArenaTaskReady = 30, ArenaTaskStart = 35, ArenaTaskSeconds = 30, ArenaWarn = 600;
 
         // ---- room events: the golden pig, the gods of wealth, the bull, the Nian monster ----
 

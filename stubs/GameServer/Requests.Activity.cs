@@ -36,8 +36,8 @@ namespace GameServer
             On("match/reward_list", ArenaRewardList);
             On("match/info", ArenaInfo);
             On("match/enter", ArenaEnter);
-            On("match/famous", (s, p) => Reply(s, "match", "famous", new { roomId = (int?)p["roomId"] ?? 0, lst = new JArray() }));
-            On("match/info_ystd", (s, p) => Reply(s, "match", "info_ystd", new { roomId = (int?)p["roomId"] ?? 0, score = 0, rank = 0, nm = "", s = 0, rkLst = new JArray() }));
+            On("match/famous", ArenaFamous);
+            On("match/info_ystd", ArenaYesterday);
             On("game/enterCNYDefend", (s, p) => CnyInfo(s));
             On("table_call2/enterCNYDefend", (s, p) => CnyInfo(s));
             On("game/getCNYRank", (s, p) => CnyRank(s));
@@ -430,35 +430,132 @@ namespace GameServer
 
         int ArenaReason(User u, Room r) => r == null ? 3 : u.WeaponId < r.MinWeapon ? 7 : u.Gold < r.MinGold ? 8 : 0;
 
-        /// <summary>An arena's match today: open from 9:00 to midnight, free; no scores are kept.</summary>
-        JObject ArenaMatch(Room r) => JObject.FromObject(new
-        {
-            type = r.Type, score = 0, rank = 0, state = 1,
-            stime = (int)(state.Today * 86400 + 9 * 3600), etime = (int)((state.Today + 1) * 86400), fee = 0,
-        });
+        /// <summary>Each player's total of an arena's matches on each day: the day, the player, its
+        /// latest name and the total.</summary>
+        IEnumerable<(long day, int uid, string nm, int s)> ArenaTotals(int roomId) =>
+            state.ArenaResults.Where(r => r.RoomId == roomId).GroupBy(r => (r.Day, r.UserId))
+                .Select(g => (g.Key.Day, g.Key.UserId, g.Last().Name, g.Sum(r => r.Score)));
 
+        /// <summary>An arena's ranking of a day: the players' totals, highest first.</summary>
+        List<(long day, int uid, string nm, int s)> ArenaRanking(int roomId, long day) =>
+            ArenaTotals(roomId).Where(x => x.day == day).OrderByDescending(x => x.s).ThenBy(x => x.uid).ToList();
+
+        /// <summary>The player's rank (0: not ranked) and total in a ranking.</summary>
+        static (int rank, int score) RankOf(List<(long day, int uid, string nm, int s)> ranking, User u)
+        {
+            int i = ranking.FindIndex(x => x.uid == u.UserId);
+            return i < 0 ? (0, 0) : (i + 1, ranking[i].s);
+        }
+
+        static JArray RankList(List<(long day, int uid, string nm, int s)> ranking) =>
+            JArray.FromObject(ranking.Take(10).Select((x, i) => new { rk = i + 1, x.s, x.nm }));
+
+        /// <summary>The Monday of a day's week, and a day as the windows show it.</summary>
+        static long WeekOf(long day) => day - (day + 3) % 7;
+        static string DayText(long day) => DateTimeOffset.FromUnixTimeSeconds(day * 86400).ToString("MM.dd");
+
+        /// <summary>An arena's weekly champions, newest week first: the best day's total of each
+        /// week, from the days before today.</summary>
+        IEnumerable<(long week, (long day, int uid, string nm, int s) best)> ArenaKings(int roomId) =>
+            ArenaTotals(roomId).Where(x => x.day < state.Today).GroupBy(x => WeekOf(x.day)).OrderByDescending(g => g.Key)
+                .Select(g => (g.Key, g.OrderByDescending(x => x.s).ThenBy(x => x.uid).First()));
+
+        /// <summary>This week's champion so far ({nm, s}), or null.</summary>
+        JObject WeekChampion(int roomId) => ArenaKings(roomId).Where(k => k.week == WeekOf(state.Today))
+            .Select(k => new JObject { ["nm"] = k.best.nm, ["s"] = k.best.s }).FirstOrDefault();
+
+        /// <summary>An arena's match today: open from 9:00 to midnight, free; the player's total
+        /// and rank among the day's players.</summary>
+        JObject ArenaMatch(Room r, User u)
+        {
+            var (rank, score) = RankOf(ArenaRanking(r.RoomId, state.Today), u);
+            return JObject.FromObject(new
+            {
+                type = r.Type, score, rank, state = 1,
+                stime = (int)(state.Today * 86400 + 9 * 3600), etime = (int)((state.Today + 1) * 86400), fee = 0,
+            });
+        }
+
+        /// <summary>The player's arena days that are over, newest first, with its rank.</summary>
+        IEnumerable<(Room room, long day, int rank)> ArenaDaysOver(User u) => state.Arenas
+            .SelectMany(r => ArenaTotals(r.RoomId).Where(x => x.uid == u.UserId && x.day < state.Today)
+                .Select(x => (r, x.day, RankOf(ArenaRanking(r.RoomId, x.day), u).rank)))
+            .OrderByDescending(x => x.day).ToList();
+
+        /// <summary>match/reward_list: the arenas' matches today (goto) and the player's days over
+        /// (lst): the rank, that day's hours, the matches played and the rank's reward (rwx).</summary>
         void ArenaRewardList(Session s, JObject p)
         {
             User u = s.User;
             var go = state.Arenas.Select(r =>
             {
-                JObject m = ArenaMatch(r);
+                JObject m = ArenaMatch(r, u);
                 m["canEnter"] = ArenaReason(u, r) == 0;
                 return m;
             });
-            Reply(s, "match", "reward_list", new JObject { ["goto"] = new JArray(go), ["lst"] = new JArray() });
+            var lst = ArenaDaysOver(u).Select(x =>
+            {
+                var rwx = new JObject();
+                if (Catalog.ArenaReward(x.rank) is Reward w) rwx[w.Name] = w.Count;
+                return JObject.FromObject(new
+                {
+                    x.rank, stime = x.day * 86400 + 9 * 3600, etime = (x.day + 1) * 86400, type = x.room.Type, roomId = x.room.RoomId.ToString(),
+                    times = state.ArenaResults.Count(a => a.RoomId == x.room.RoomId && a.Day == x.day && a.UserId == u.UserId),
+                    instId = x.room.RoomId + "_" + x.day, rwx,
+                });
+            });
+            Reply(s, "match", "reward_list", new JObject { ["goto"] = new JArray(go), ["lst"] = new JArray(lst) });
+        }
+
+        /// <summary>The rewards of the player's ranks on days over (Catalog.ArenaReward) that are
+        /// not paid yet: paid, and told (match_reward).</summary>
+        void ArenaPay(User u)
+        {
+            var paid = new List<Reward>();
+            foreach (var (room, day, rank) in ArenaDaysOver(u))
+                if (Catalog.ArenaReward(rank) is Reward w && u.Counter("arena_paid_" + room.RoomId + "_" + day) == 0)
+                {
+                    u.Bump("arena_paid_" + room.RoomId + "_" + day);
+                    paid.Add(w);
+                }
+            if (paid.Count > 0) Push(u, "match", "reward", Body(u, new { reason = 0, reward = Give(u, paid) }));
         }
 
         /// <summary>match/info {roomId}: that arena's match (the first arena for another id), with
-        /// an empty ranking; the client opens the arena window on it.</summary>
+        /// the day's ranking and the week's champion; the client opens the arena window on it.
+        /// The rewards of days over are paid first.</summary>
         void ArenaInfo(Session s, JObject p)
         {
+            ArenaPay(s.User);
             Room r = state.Arenas.Find(a => a.RoomId == ((int?)p["roomId"] ?? 0)) ?? state.Arenas[0];
-            JObject m = ArenaMatch(r);
+            JObject m = ArenaMatch(r, s.User);
             m["roomId"] = r.RoomId;
             m["svTime"] = state.Now;
-            m["rkLst"] = new JArray();
+            m["rkLst"] = RankList(ArenaRanking(r.RoomId, state.Today));
+            if (WeekChampion(r.RoomId) is JObject cp) m["weekCp"] = cp;
             Reply(s, "match", "info", m);
+        }
+
+        /// <summary>match/famous {roomId}: the arena's weekly champions (ArenaKings).</summary>
+        void ArenaFamous(Session s, JObject p)
+        {
+            int roomId = (int?)p["roomId"] ?? 0;
+            var lst = ArenaKings(roomId).Select(k => new
+            {
+                k.best.nm, k.best.uid, k.best.s, wks = DayText(k.week), wke = DayText(k.week + 6), purl = state.FindUser(k.best.uid)?.Purl ?? "",
+            });
+            Reply(s, "match", "famous", new { roomId, lst });
+        }
+
+        /// <summary>match/info_ystd {roomId}: the player's total and rank yesterday, yesterday's
+        /// ranking, and the week's champion (nm, s).</summary>
+        void ArenaYesterday(Session s, JObject p)
+        {
+            int roomId = (int?)p["roomId"] ?? 0;
+            var ranking = ArenaRanking(roomId, state.Today - 1);
+            var (rank, score) = RankOf(ranking, s.User);
+            JObject cp = WeekChampion(roomId);
+            Reply(s, "match", "info_ystd", new { roomId, score, rank, nm = (string)cp?["nm"] ?? "", s = (int?)cp?["s"] ?? 0, rkLst = RankList(ranking) });
         }
 
         /// <summary>match/enter {roomId}: seats the player at an arena table (reason 3: no such
@@ -469,6 +566,58 @@ namespace GameServer
             int reason = ArenaReason(s.User, r);
             if (reason != 0) Reply(s, "match", "enter", new { reason });
             else Sit(s, r);
+        }
+
+        /// <summary>An arena table's matches go on: each player's time-limited task takes its next
+        /// step when due; the player is warned of the match's end (match_end_notify: the minutes
+        /// left); the match ends once its bullets are used up and none is in flight, or, unfinished,
+        /// at the day's midnight (ArenaEnd).</summary>
+        void ArenaDue(Table t, double now)
+        {
+            foreach (User u in t.Players.Where(x => x.Match != null).ToList())
+            {
+                Match m = u.Match;
+                bool over = u.ArenaBullets == 0 && u.Bullets.Count == 0;
+                if (over ? m.TaskStep == 2 : m.TaskStep < 3 && now >= m.TaskAt) ArenaTask(u, m, now);
+                long end = (m.Day + 1) * 86400;
+                if (!m.Warned && now >= end - Catalog.ArenaWarn)
+                {
+                    m.Warned = true;
+                    Push(u, "match", "end_notify", Body(u, new { minutesLeft = (int)Math.Ceiling((end - now) / 60) }));
+                }
+                if (over || now >= end) ArenaEnd(u, t, over ? 0 : 1);
+            }
+        }
+
+        /// <summary>The time-limited task's next step (cmd and action tlmt_task_ready, _start,
+        /// _finish: taskId, timeLong, and at the finish the score caught while it ran, which then
+        /// counts once more).</summary>
+        void ArenaTask(User u, Match m, double now)
+        {
+            string action = new[] { "tlmt_task_ready", "tlmt_task_start", "tlmt_task_finish" }[m.TaskStep];
+            int score = 0;
+            if (m.TaskStep == 1) m.TaskScore = u.ArenaScore;
+            if (m.TaskStep == 2) u.ArenaScore += score = u.ArenaScore - m.TaskScore;
+            Push(u, action, action, Body(u, new { taskId = Catalog.ArenaTask, score, timeLong = (int)Catalog.ArenaTaskSeconds }));
+            m.TaskAt = now + (++m.TaskStep == 1 ? Catalog.ArenaTaskStart - Catalog.ArenaTaskReady : Catalog.ArenaTaskSeconds);
+        }
+
+        /// <summary>A player's arena match ends (match_result). Reason 0, its bullets used up: its
+        /// score with the bonuses of VIP (5% a level), the forged weapon and the artifacts (5% a
+        /// level) is the day's result, and the player leaves the table; 1, the day's match time
+        /// over first: unfinished, no result (the client's box then leaves). rank, totalScore and
+        /// topScore: the player's place, total and best match in the day's ranking.</summary>
+        void ArenaEnd(User u, Table t, int reason)
+        {
+            Match m = u.Match;
+            u.Match = null;
+            int roomId = t.Room.RoomId, vipAdd = 5 * u.Vip, weaponAdd = Catalog.ArenaWeaponAdd(u.WeaponId), artifactAdd = u.Artifacts.Values.Sum(l => 5 * l);
+            if (reason == 0)
+                state.ArenaResults.Add(new ArenaResult { Day = m.Day, RoomId = roomId, UserId = u.UserId, Name = u.Name, Score = u.ArenaScore * (100 + vipAdd + weaponAdd + artifactAdd) / 100 });
+            var (rank, totalScore) = RankOf(ArenaRanking(roomId, m.Day), u);
+            int topScore = state.ArenaResults.Where(r => r.RoomId == roomId && r.Day == m.Day && r.UserId == u.UserId).Select(r => r.Score).DefaultIfEmpty().Max();
+            Push(u, "match", "result", Body(u, new { roomId, reason, rank, score = u.ArenaScore, vipAdd, weaponAdd, artifactAdd, totalScore, topScore }));
+            if (reason == 0) LeaveTable(u, false);
         }
 
         // ---- hunt the shark (CNY) ----

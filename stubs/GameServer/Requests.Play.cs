@@ -46,7 +46,8 @@ namespace GameServer
 
         /// <summary>The table's time goes on: a freeze that is due ends (freeze_release), lock and
         /// fury skills that are due end (focus_release, storm_release), so do the specials' timed
-        /// steps (SpecialDue) and the robots' weapons (RobotWeapons), and the groups due come in.</summary>
+        /// steps (SpecialDue) and the robots' weapons (RobotWeapons), and the groups due come in; an
+        /// arena's matches go on (ArenaDue).</summary>
         void AdvanceTable(Table t)
         {
             double now = state.Clock();
@@ -75,6 +76,7 @@ namespace GameServer
             var added = t.Advance(now);
             if (added.Count > 0 && first != null) AddGroups(t, first, added);
             RoomEvents(t, now);
+            ArenaDue(t, now);
         }
 
         /// <summary>A special's timed step: the drill's time ends (drill_over; it then explodes
@@ -162,7 +164,8 @@ namespace GameServer
             u.FocusEnd = u.StormEnd = 0;
             u.Bomb = 0;
             u.ArenaScore = 0;
-            u.ArenaBullets = room.Type != null ? Catalog.ArenaBullets : 0;
+            u.ArenaBullets = room.Type != null ? state.ArenaBullets : 0;
+            u.Match = room.Type != null ? new Match { Day = state.Today, TaskAt = state.Clock() + Catalog.ArenaTaskReady } : null;
             u.Bankrupt = false;
             Reply(s, "quick_start", null, new { reason = 0, roomId = room.RoomId, tableId = t.TableId, seatId = u.SeatId });
             Reply(s, "table_info", null, new

@@ -109,6 +109,11 @@ namespace GameServer
             new Room { RoomId = 28011, Name = "arena_week", Type = "week", MinGold = 100000, MinWeapon = 2136 },
         };
 
+        /// <summary>Bullets a player gets for an arena match, and the matches played to their end
+        /// (a state file may hold earlier ones).</summary>
+        public int ArenaBullets = 500;
+        public List<ArenaResult> ArenaResults = new List<ArenaResult>();
+
         /// <summary>Newbie 3-day gift claims by everyone (the LED list), newest last.</summary>
         public readonly List<(string name, string reward)> ThreeDayLeds = new List<(string, string)>();
 
@@ -153,13 +158,16 @@ namespace GameServer
 
         /// <summary>
         /// A state file (the server's --state FILE): {"player": a new player's state (NewPlayer),
-        /// "hall": fields of this state by name, e.g. {"Activities": ["magicbox"], "HallNotice": "..."}}.
+        /// "hall": fields of this state by name, e.g. {"Activities": ["magicbox"], "HallNotice": "..."}}; an
+        /// arena result's Day of 0 or less counts from today (-1: yesterday).
         /// </summary>
         public void Apply(JObject file)
         {
             NewPlayer = file["player"] as JObject;
             if (file["hall"] is JObject hall)
                 JsonConvert.PopulateObject(hall.ToString(), this, new JsonSerializerSettings { ObjectCreationHandling = ObjectCreationHandling.Replace });
+            foreach (ArenaResult r in ArenaResults)
+                if (r.Day <= 0) r.Day += Today;
         }
 
         /// <summary>
@@ -199,5 +207,14 @@ namespace GameServer
         public int MinWeapon;
         /// <summary>Arena type ("day", "week"); null for a fishing room.</summary>
         public string Type;
+    }
+
+    /// <summary>An arena match played to its end: the day (unix day) and room, the player and
+    /// the score with its bonuses.</summary>
+    public sealed class ArenaResult
+    {
+        public long Day;
+        public int RoomId, UserId, Score;
+        public string Name;
     }
 }

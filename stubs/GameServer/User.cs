@@ -162,6 +162,8 @@ namespace GameServer
         public int Bomb;
         /// <summary>Score and bullets left in an arena.</summary>
         public int ArenaScore, ArenaBullets;
+        /// <summary>The arena match being played (null when none).</summary>
+        public Match Match;
 
         /// <summary>Counters of the small activities (lucky strike draws, peaches, theme tokens
         /// and tasks, baicaishen...), by name.</summary>
@@ -219,5 +221,16 @@ namespace GameServer
         public int[] Wins;
         public readonly List<int> Drawn = new List<int>();
         public int Total;
+    }
+
+    /// <summary>A player's arena match: its day (it ends at that day's midnight), whether the
+    /// player was warned of the end, the time-limited task's step (0 to come, 1 ready, 2
+    /// running, 3 done), when its next step is due and the score when it started.</summary>
+    public sealed class Match
+    {
+        public long Day;
+        public bool Warned;
+        public int TaskStep, TaskScore;
+        public double TaskAt;
     }
 }
