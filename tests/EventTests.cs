@@ -160,6 +160,43 @@ namespace Tests
             NoException(h);
         }
 
+        /// <summary>
+        /// An arena match from arena.json (100 bullets, two players' results today) ends when its
+        /// bullets are used up: the end window shows the score the server counted and its rank among
+        /// the day's players, and the arena window then holds them.
+        /// </summary>
+        [Fact]
+        public void ArenaMatchEndsWhenItsBulletsAreUsedUpWithItsRankOfTheDay()
+        {
+            Me.ForceLogout();
+            Global.userList = null;
+            using var h = EnterRoom(new Harness(Harness.StateFile("arena.json")), null,
+                "Canvas/UI/dock_lobby/left/1/arena_btn", "Canvas/Popup/arena_main/anchor/btn_enter");
+            using var result = new Heard<MsgArenaMatchResult>("match_result");
+            const string end = "Canvas/Popup/arena_end/anchor/", main = "Canvas/Popup/arena_main/anchor/";
+            try
+            {
+                Aim(Vector2.zero);
+                Input.SetMouseButton(0, true);
+                Assert.True(Wait(h, () => HostInput.Find(end + "btnClose") != null, 20000));
+            }
+            finally
+            {
+                Input.ResetInputAxes();
+            }
+            int score = result.Msg.score, rank = 1 + new[] { 1500, 20 }.Count(s => s > score);
+            lock (h.Server.State.SyncRoot)
+                Assert.Equal(score, h.Server.State.ArenaResults.Single(r => r.UserId == Me.userId).Score);
+            Assert.True(score > 0);
+            Assert.Equal((0, rank.ToString(), score.ToString()), (result.Msg.reason, Shows(end + "rank"), Shows(end + "totalScore")));
+
+            Assert.True(HostInput.Click(end + "btnClose"));
+            Assert.True(h.RunUntil(() => Global.currentScene == "lobby" && HostInput.Click("Canvas/UI/dock_lobby/left/1/arena_btn")));
+            Assert.True(h.RunUntil(() => Shows(main + "rank") == rank.ToString()));
+            Assert.Equal(score.ToString(), Shows(main + "score"));
+            NoException(h);
+        }
+
         [Fact]
         public void HuntSharkRanksCountTheDamageOfTodayAndYesterday()
         {
