@@ -197,6 +197,30 @@ namespace Tests
             NoException(h);
         }
 
+        /// <summary>A match still played at the day's end is told of it (the nearly-end banner with
+        /// the minutes left) and at midnight ends unfinished: the box goes back to the lobby and
+        /// no result joins the day's ranking.</summary>
+        [Fact]
+        public void ArenaMatchUnfinishedAtMidnightEndsWithoutAResult()
+        {
+            Me.ForceLogout();
+            Global.userList = null;
+            using var h = EnterRoom(new Harness(Harness.StateFile("arena.json")), s =>
+            {
+                Func<double> clock = s.Clock;
+                double shift = (s.Today + 1) * 86400 - 20 - clock();
+                s.Clock = () => clock() + shift;
+            }, "Canvas/UI/dock_lobby/left/1/arena_btn", "Canvas/Popup/arena_main/anchor/btn_enter");
+            Assert.True(Wait(h, () => UnityEngine.Object.FindObjectOfType<ArenaNearlyEnd>()?.textMinute.text == "1"));
+            Assert.True(Wait(h, () => HostInput.Find("Canvas/Popup/message_box/anchor/btn_ok") != null, 20000));
+            Assert.Contains("24:00", HostInput.Find("Canvas/Popup/message_box/anchor/text_content").GetComponent<TMPro.TMP_Text>().text);
+            Assert.True(HostInput.Click("Canvas/Popup/message_box/anchor/btn_ok"));
+            Assert.True(h.RunUntil(() => Global.currentScene == "lobby"));
+            lock (h.Server.State.SyncRoot)
+                Assert.DoesNotContain(h.Server.State.ArenaResults, r => r.UserId == Me.userId);
+            NoException(h);
+        }
+
         [Fact]
         public void HuntSharkRanksCountTheDamageOfTodayAndYesterday()
         {
