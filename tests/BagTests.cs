@@ -233,6 +233,23 @@ namespace Tests
             Assert.Equal(new[] { false, true, false }, items.Select(i => i._selectLight.gameObject.activeSelf));
         }
 
+        /// <summary>A wing box used from the bag: the wing tab shows its wing held at once, with no
+        /// new login (the server follows the box with the wings held).</summary>
+        [Fact]
+        public void WingFromABoxShowsHeldInTheWingTab()
+        {
+            using var h = LogIn(u => u.Items[13621] = 1);
+            OpenBag(h);
+            ClickCell(3621);
+            Assert.True(HostInput.Click(BagPath + "detail/btn_left"));
+            Assert.True(h.RunUntil(() => BoxShows("成功使用翅膀礼盒")));
+            Assert.True(h.CloseMessageBox());
+            OpenEquip(h);
+            Assert.True(HostInput.Click("Canvas/Popup/gun/anchor/tabs/btn_wing"));
+            var items = HostInput.Find("Canvas/Popup/gun/anchor/wing/list/content").GetComponentsInChildren<WingItem>();
+            Assert.Equal(new[] { false, true, true }, items.Select(i => i._lock.gameObject.activeSelf));
+        }
+
         // ---- rules ----
 
         [Fact]

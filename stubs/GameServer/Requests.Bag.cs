@@ -219,7 +219,8 @@ namespace GameServer
         }
 
         /// <summary>use_wing_box {itemId}: adds the box's days to its wing, or makes it permanent
-        /// (code 1: no box, 2: the wing is already permanent).</summary>
+        /// (code 1: no box, 2: the wing is already permanent); the wings held follow
+        /// (game_update_wing_info).</summary>
         void WingBox(Session s, JObject p)
         {
             User u = s.User;
@@ -234,6 +235,7 @@ namespace GameServer
                 u.Wings[box.wing] = box.days == 0 ? 0 : Math.Max(state.Now, u.Wings.TryGetValue(box.wing, out long e) ? e : 0) + box.days * 86400L;
             }
             Reply(s, "game", "use_wing_box", new { code, wingId = code == 0 ? box.wing : 0 });
+            if (code == 0) WingInfo(s);
         }
 
         void WingInfo(Session s)
