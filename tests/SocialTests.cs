@@ -211,6 +211,33 @@ namespace Tests
             Assert.Equal(1, OnServer(h, u => u.CheckinDays.Count));
         }
 
+        /// <summary>The menu's dot goes off once the mail's gift is received and the day checked
+        /// in, with no new login (the server sends the red dots that changed).</summary>
+        [Fact]
+        public void MenusDotGoesOffAfterTheMailsGiftAndTheCheckIn()
+        {
+            using var h = Lobby();
+            const string Dot = L + "noticeMenu/dot";
+            Assert.True(h.RunUntil(() => Active(Dot)));
+            Click(L + "btn_menu");
+            Click(L + "menu/list/btn_mail");
+            const string M = Popup + "mail/anchor/";
+            Assert.True(h.RunUntil(() => Active(M + "list/mail_1")));
+            Click(M + "list/mail_1");
+            Click(M + "detail/btn_receive");
+            Assert.True(h.RunUntil(() => !Active(M + "list/mail_1/gift")));
+            Click(M + "btn_close");
+            Assert.True(h.RunUntil(() => HostInput.Find(Popup + "mail") == null));
+            Click(L + "btn_menu");
+            Assert.True(Active(Dot));
+
+            Click(L + "btn_sign");
+            const string S = Popup + "sign_in/anchor/";
+            Assert.True(h.RunUntil(() => HostInput.Find(S + "btn_checkin") != null));
+            Click(S + "btn_checkin");
+            Assert.True(h.RunUntil(() => !Active(Dot)));
+        }
+
         /// <summary>The next check-in's reward, only shown, leaves the gold as the server has it.</summary>
         [Fact]
         public void ShownCheckInRewardLeavesTheGoldAsTheServerHasIt()

@@ -1,6 +1,7 @@
 // Part of the game server stand-in (not the real server): login, profile, session upkeep, lobby
 // configs, real-name rewards, relief, share and rating.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
@@ -209,22 +210,40 @@ namespace GameServer
             Reply(s, "game", "get_game_config", r);
         }
 
-        /// <summary>The module red dots, under the names the client reads: count of things waiting
-        /// (mail, check-in, daily boxes, ripe eggs); report stays true until the module was reported
-        /// seen.</summary>
-        void ModuleTips(Session s, string action)
+        /// <summary>The counts of the red dots each player was last sent, by user id.</summary>
+        readonly Dictionary<int, string> tipsSent = new Dictionary<int, string>();
+
+        /// <summary>The module red dots' counts, under the names the client reads: things waiting
+        /// (mail, check-in, daily boxes, ripe eggs).</summary>
+        (string name, int count)[] TipCounts(User u)
         {
-            User u = s.User;
             long now = state.Now;
-            var counts = new (string name, int count)[]
+            return new (string name, int count)[]
             {
                 ("message", u.Mails.Count(m => !m.Read || (!m.Received && m.Assets.Length > 0))),
                 ("checkin", CheckedToday(u) ? 0 : 1),
                 ("dailyTask", QuestBoxesReady(u)),
                 ("egg_collect", u.Pits.Values.Count(pit => pit.Egg > 0 && now >= pit.Start + pit.Seconds)),
             };
+        }
+
+        /// <summary>The module red dots (TipCounts); report stays true until the module was
+        /// reported seen.</summary>
+        void ModuleTips(Session s, string action)
+        {
+            User u = s.User;
+            var counts = TipCounts(u);
+            tipsSent[u.UserId] = string.Join(",", counts.Select(c => c.count));
             var notifyList = counts.Select(c => new { name = c.name, type = 1, count = c.count, report = c.count > 0 && !u.TipsSeen.Contains(c.name) });
             Reply(s, "module_tip", action, new { notifyList });
+        }
+
+        /// <summary>After a request and each second: module_tip_update once a dot's count has
+        /// changed from what the player was last sent (a check-in, a mail's gift, an egg ripe).</summary>
+        void TipsDue(Session s)
+        {
+            if (tipsSent.TryGetValue(s.User.UserId, out string sent) && sent != string.Join(",", TipCounts(s.User).Select(c => c.count)))
+                ModuleTips(s, "update");
         }
 
         void ModuleTipReport(Session s, JObject p)

@@ -13,7 +13,8 @@ namespace GameServer
     /// request has no action). A method gets the request's "params" and sends its replies
     /// through the session; it runs under State.SyncRoot. Unknown requests are logged and get no
     /// answer. Every reply's result carries gameId and userId. When a request changed the
-    /// player's wallet or bag, a "chg" with the new totals follows its reply.
+    /// player's wallet or bag, a "chg" with the new totals follows its reply, and when it changed
+    /// a red dot's count, a module_tip_update.
     /// </summary>
     public sealed partial class Requests
     {
@@ -61,7 +62,7 @@ namespace GameServer
                 lock (state.SyncRoot)
                 {
                     handler(session, p);
-                    if (session.User != null) Flush(session.User);
+                    if (session.User != null) { Flush(session.User); TipsDue(session); }
                 }
             }
             catch (Exception e)
@@ -84,7 +85,7 @@ namespace GameServer
         }
 
         /// <summary>Once a second (and whenever a test calls it): tables bring in the fish groups
-        /// due by the state's clock, and the reliefs due are paid.</summary>
+        /// due by the state's clock, the reliefs due are paid and the red dots changed are sent.</summary>
         public void Tick()
         {
             try
@@ -94,7 +95,10 @@ namespace GameServer
                     foreach (Table t in state.Tables.Values.ToList())
                         AdvanceTable(t);
                     foreach (Session s in state.Online.Values.ToList())
+                    {
                         ReliefDue(s.User);
+                        TipsDue(s);
+                    }
                 }
             }
             catch (Exception e)
