@@ -326,6 +326,24 @@ namespace Tests
             Assert.True(Wait(h, () => Bullets() == 0));
         }
 
+        /// <summary>A client whose clock has fallen 10 s behind the server's is put right by the
+        /// table's next fish sync: its clock and its fish follow the server's again.</summary>
+        [Fact]
+        public void FishSyncPutsRightAClockFallenBehindTheServers()
+        {
+            using var h = EnterRoom();
+            GameServer.State s = h.Server.State;
+            lock (s.SyncRoot)
+            {
+                Func<double> clock = s.Clock;
+                s.Clock = () => clock() + 10;
+            }
+            Assert.True(Wait(h, () => h.Logged("Sync Time Diff")));
+            double server;
+            lock (s.SyncRoot) server = s.Clock();
+            Assert.InRange(Utils.GetServerNowTime() / 1000.0 - server, -1, 1);
+        }
+
         [Fact]
         public void FishManagerQueuesFishByEntryTimeAndDropsDeadGoneAndDeleted()
         {

@@ -139,6 +139,10 @@ namespace GameServer
         /// <summary>Seconds between two groups entering a table.</summary>
         public const double GroupInterval = 10;
 
+        /// <summary>Seconds between a table's game_fish_sync: the client puts its clock and fish
+        /// right when they are more than this behind (or ahead of) the server's.</summary>
+        public const double FishSyncInterval = 5;
+
         /// <summary>Diamond price of the bag items that can be bought (server id).</summary>
         public static readonly Dictionary<int, int> ItemPrices = new Dictionary<int, int>
         {

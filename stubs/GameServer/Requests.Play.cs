@@ -46,7 +46,8 @@ namespace GameServer
 
         /// <summary>The table's time goes on: a freeze that is due ends (freeze_release), lock and
         /// fury skills that are due end (focus_release, storm_release), so do the specials' timed
-        /// steps (SpecialDue) and the robots' weapons (RobotWeapons), and the groups due come in.</summary>
+        /// steps (SpecialDue) and the robots' weapons (RobotWeapons), and the groups due come in;
+        /// every Catalog.FishSyncInterval the table's clock and groups go out (game_fish_sync).</summary>
         void AdvanceTable(Table t)
         {
             double now = state.Clock();
@@ -75,7 +76,14 @@ namespace GameServer
             var added = t.Advance(now);
             if (added.Count > 0 && first != null) AddGroups(t, first, added);
             RoomEvents(t, now);
+            if (first == null || now < t.SyncAt) return;
+            t.SyncAt = now + Catalog.FishSyncInterval;
+            Broadcast(t, "game", "fish_sync", Body(first, new { nowServerTime = now, frozenTime = t.FrozenAt, groups = GroupList(t) }));
         }
+
+        /// <summary>The table's groups as table_info and game_fish_sync carry them: track, first
+        /// fish id, enter time, the fish of it that died.</summary>
+        static object GroupList(Table t) => t.Groups.Select(g => new { grpId = g.GrpId, fishesStartId = g.StartId, enT = g.EnT, died = g.Died });
 
         /// <summary>A special's timed step: the drill's time ends (drill_over; it then explodes
         /// where the client reports), or a fish bomb bursts (sbomb_burst: loc counts the bursts,
@@ -170,7 +178,7 @@ namespace GameServer
                 roomId = LongRoomId(t), tableId = t.TableId, seatId = u.SeatId, minGunLevel = room.MinWeapon,
                 isNewbiePlayer = u.Exp == 0, fireCount = u.FireCount, nowServerTime = state.Clock(), tStartTime = t.StartTime,
                 frozenTime = t.FrozenAt, lotteryFishNum = u.LotteryFish, lotteryPool = u.LotteryPool,
-                groups = t.Groups.Select(g => new { grpId = g.GrpId, fishesStartId = g.StartId, enT = g.EnT, died = g.Died }),
+                groups = GroupList(t),
                 players = t.Players.Select(PlayerInfo),
             });
             CardInfo(u);

@@ -55,6 +55,8 @@ namespace GameServer
         public readonly double StartTime;
         /// <summary>Server time the current freeze began and is due to end (0: not frozen).</summary>
         public double FrozenAt, FreezeEnd;
+        /// <summary>Server time of the table's next game_fish_sync.</summary>
+        public double SyncAt;
         readonly int seed;
         public readonly User[] Seats = new User[SeatCount];
         public readonly List<Group> Groups = new List<Group>();
