@@ -237,6 +237,22 @@ namespace Tests
             NoException(h);
         }
 
+        /// <summary>The fish a boss's round blew up are published (killedFishes): none is left on
+        /// the screen or waiting to come on.</summary>
+        [Fact]
+        public void BossRoundsFishAreGoneFromTheScreenAndTheQueue()
+        {
+            using var h = EnterRoomAt("boss_1503");
+            using var killed = new Heard<MsgKilledFishes>("killedFishes");
+            Catch(h, 1503);
+            Assert.True(Wait(h, () => killed.Msg != null));
+            Assert.NotEmpty(killed.Msg.fishes);
+            lock (h.Server.State.SyncRoot)
+                Assert.All(killed.Msg.fishes, id => Assert.False(h.Server.State.Tables.Values.Single().Fishes.ContainsKey(id)));
+            Assert.All(killed.Msg.fishes, id => Assert.True(GameView.inst.GetFishByFishId(id) == null && Game.fishManager.GetByFishId(id) == null));
+            NoException(h);
+        }
+
         [Fact]
         public void FishBombBurstsAndShowsEachGain()
         {

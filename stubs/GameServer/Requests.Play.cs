@@ -599,7 +599,9 @@ namespace GameServer
         /// phoenix): every listed ordinary fish still alive dies and pays its multiple × the bet
         /// the special was caught with (a boss round and the phoenix list each fish's drops, and
         /// the chip of its rounds so far, which the round panel counts up to); the wallet follows
-        /// in a "chg". The special is used up (a boss after its last round).</summary>
+        /// in a "chg". The special is used up (a boss after its last round). A boss round and the
+        /// phoenix then publish the fish they removed (killedFishes), which a client deletes from
+        /// those it has yet to bring on too.</summary>
         void Explode(Session s, JObject p, string skill, string reply)
         {
             User u = s.User;
@@ -635,6 +637,8 @@ namespace GameServer
             JObject body = Body(u, fields);
             if (sp == null) { s.Send(reply, null, body); return; }
             Broadcast(t, reply, null, body);
+            if ((skill == "boss" || skill == "phoenix") && gains.Count > 0)
+                Broadcast(t, "killedFishes", null, Body(u, new { fishes = gains.Keys }));
             if (sp.Catch != null) Broadcast(t, "catch_success", null, sp.Catch);
             sp.Catch = null;
             if (u.MiniGameCards != cards) CardInfo(u);
