@@ -198,6 +198,21 @@ namespace Tests
             Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/" + shop) != null && HostInput.Find("Canvas/Popup/charge") == null));
         }
 
+        /// <summary>The newer first charge bought with vouchers gives its cannon, to which the
+        /// window changes the player.</summary>
+        [Fact]
+        public void FirstChargeGivesTheCannonItChangesTo()
+        {
+            using var h = LogIn(out var user, stateFile: "first_charge.json");
+            Assert.True(HostInput.Click("Canvas/UI/lobby/gold"));
+            Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/charge") != null));
+            h.Frames(2);
+            Assert.True(HostInput.Click("Canvas/Popup/charge/anchor/btn_buy"));
+            Assert.True(h.CloseMessageBox());
+            Assert.True(h.RunUntil(() => Weapon.inst.gunCrgId == 100));
+            Assert.Equal(100, Locked(h, () => user.GunCrgId));
+        }
+
         /// <summary>The shop's VIP bar: the yuan recharged, of the next level's.</summary>
         [Fact]
         public void TheShopsVipBarCountsTheYuanRecharged()

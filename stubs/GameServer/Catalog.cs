@@ -198,8 +198,11 @@ namespace GameServer
         /// and the bag item that unlocks it.</summary>
         public static readonly Dictionary<int, int[]> CannonCosts = new Dictionary<int, int[]>
         {
-            [1] = new int[0], [2] = new[] { 10, 20 }, [3] = new[] { 10, 20 },
+            [1] = new int[0], [2] = new[] { 10, 20 }, [3] = new[] { 10, 20 }, [FirstChargeCannon] = new int[0],
         };
+        /// <summary>The cannon the first charge (the penny pack) gives, which the client's
+        /// FirstChargeNewer changes to once it is bought.</summary>
+        public const int FirstChargeCannon = 100;
         public static readonly Dictionary<int, int> CannonItems = new Dictionary<int, int> { [2] = 13511, [3] = 13513 };
 
         /// <summary>Egg tier (1..7) -> hatch seconds, conch to hatch at once, reward.</summary>

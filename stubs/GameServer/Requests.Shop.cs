@@ -186,8 +186,8 @@ namespace GameServer
         /// seconds; 0 without the card).</summary>
         long AutoFireEnd(User u) => u.MemCardDays > 0 ? (state.Today + u.MemCardDays) * 86400 : 0;
 
-        /// <summary>Gives a product's goods; returns chip, content2 and the artifact addition as the
-        /// delivery replies carry them.</summary>
+        /// <summary>Gives a product's goods (the penny pack its cannon too); returns chip, content2
+        /// and the artifact addition as the delivery replies carry them.</summary>
         JObject Deliver(User u, Product pr, string orderId)
         {
             if (pr.Limit != null) u.GiftBought[GiftKey(pr)] = Bought(u, pr) + 1;
@@ -202,6 +202,7 @@ namespace GameServer
                     Push(u, "game", "update_auto_fire_end_ts", Body(u, new { auto_fire_end_ts = AutoFireEnd(u) }));
                     break;
                 case Catalog.GrowthFund: u.GrowthFund = true; Changed(u, "gdata"); break;
+                case Catalog.Pnnney: u.Cannons.TryAdd(Catalog.FirstChargeCannon, 1); Changed(u, "gdata"); break;
                 case Catalog.BruptGift: u.DolePending = pr.Id; content.Clear(); break;
             }
             Give(u, content);
