@@ -139,6 +139,10 @@ namespace GameServer
         /// <summary>Seconds between two groups entering a table.</summary>
         public const double GroupInterval = 10;
 
+        /// <summary>Seconds between a table's game_fish_sync: the client puts its clock and fish
+        /// right when they are more than this behind (or ahead of) the server's.</summary>
+        public const double FishSyncInterval = 5;
+
         /// <summary>Diamond price of the bag items that can be bought (server id).</summary>
         public static readonly Dictionary<int, int> ItemPrices = new Dictionary<int, int>
         {
@@ -194,8 +198,11 @@ namespace GameServer
         /// and the bag item that unlocks it.</summary>
         public static readonly Dictionary<int, int[]> CannonCosts = new Dictionary<int, int[]>
         {
-            [1] = new int[0], [2] = new[] { 10, 20 }, [3] = new[] { 10, 20 },
+            [1] = new int[0], [2] = new[] { 10, 20 }, [3] = new[] { 10, 20 }, [FirstChargeCannon] = new int[0],
         };
+        /// <summary>The cannon the first charge (the penny pack) gives, which the client's
+        /// FirstChargeNewer changes to once it is bought.</summary>
+        public const int FirstChargeCannon = 100;
         public static readonly Dictionary<int, int> CannonItems = new Dictionary<int, int> { [2] = 13511, [3] = 13513 };
 
         /// <summary>Egg tier (1..7) -> hatch seconds, conch to hatch at once, reward.</summary>

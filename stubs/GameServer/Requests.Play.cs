@@ -47,7 +47,8 @@ namespace GameServer
         /// <summary>The table's time goes on: a freeze that is due ends (freeze_release), lock and
         /// fury skills that are due end (focus_release, storm_release), so do the specials' timed
         /// steps (SpecialDue) and the robots' weapons (RobotWeapons), and the groups due come in; an
-        /// arena's matches go on (ArenaDue).</summary>
+        /// arena's matches go on (ArenaDue); every Catalog.FishSyncInterval the table's clock and
+        /// groups go out (game_fish_sync).</summary>
         void AdvanceTable(Table t)
         {
             double now = state.Clock();
@@ -77,7 +78,14 @@ namespace GameServer
             if (added.Count > 0 && first != null) AddGroups(t, first, added);
             RoomEvents(t, now);
             ArenaDue(t, now);
+            if (first == null || now < t.SyncAt) return;
+            t.SyncAt = now + Catalog.FishSyncInterval;
+            Broadcast(t, "game", "fish_sync", Body(first, new { nowServerTime = now, frozenTime = t.FrozenAt, groups = GroupList(t) }));
         }
+
+        /// <summary>The table's groups as table_info and game_fish_sync carry them: track, first
+        /// fish id, enter time, the fish of it that died.</summary>
+        static object GroupList(Table t) => t.Groups.Select(g => new { grpId = g.GrpId, fishesStartId = g.StartId, enT = g.EnT, died = g.Died });
 
         /// <summary>A special's timed step: the drill's time ends (drill_over; it then explodes
         /// where the client reports), or a fish bomb bursts (sbomb_burst: loc counts the bursts,
@@ -173,7 +181,7 @@ namespace GameServer
                 roomId = LongRoomId(t), tableId = t.TableId, seatId = u.SeatId, minGunLevel = room.MinWeapon,
                 isNewbiePlayer = u.Exp == 0, fireCount = u.FireCount, nowServerTime = state.Clock(), tStartTime = t.StartTime,
                 frozenTime = t.FrozenAt, lotteryFishNum = u.LotteryFish, lotteryPool = u.LotteryPool,
-                groups = t.Groups.Select(g => new { grpId = g.GrpId, fishesStartId = g.StartId, enT = g.EnT, died = g.Died }),
+                groups = GroupList(t),
                 players = t.Players.Select(PlayerInfo),
             });
             CardInfo(u);
@@ -594,7 +602,9 @@ namespace GameServer
         /// phoenix): every listed ordinary fish still alive dies and pays its multiple × the bet
         /// the special was caught with (a boss round and the phoenix list each fish's drops, and
         /// the chip of its rounds so far, which the round panel counts up to); the wallet follows
-        /// in a "chg". The special is used up (a boss after its last round).</summary>
+        /// in a "chg". The special is used up (a boss after its last round). A boss round and the
+        /// phoenix then publish the fish they removed (killedFishes), which a client deletes from
+        /// those it has yet to bring on too.</summary>
         void Explode(Session s, JObject p, string skill, string reply)
         {
             User u = s.User;
@@ -630,6 +640,8 @@ namespace GameServer
             JObject body = Body(u, fields);
             if (sp == null) { s.Send(reply, null, body); return; }
             Broadcast(t, reply, null, body);
+            if ((skill == "boss" || skill == "phoenix") && gains.Count > 0)
+                Broadcast(t, "killedFishes", null, Body(u, new { fishes = gains.Keys }));
             if (sp.Catch != null) Broadcast(t, "catch_success", null, sp.Catch);
             sp.Catch = null;
             if (u.MiniGameCards != cards) CardInfo(u);
