@@ -126,12 +126,12 @@ namespace Tests
         /// Player 10001 (老王, not new) as the server knows it after setup, logged in as a guest
         /// through the login view, in the lobby.
         /// </summary>
-        static Harness Lobby(Action<GameServer.User> setup = null, string notice = "", bool closeNotices = true)
+        static Harness Lobby(Action<GameServer.User> setup = null, string notice = "", bool closeNotices = true, Action<GameServer.State> hall = null)
         {
             Me.ForceLogout();
             Global.userList = null;
             LobbyPopNotice.inst.Release();
-            var h = new Harness(s => { s.HallNotice = notice; var u = s.Login("10001"); u.Name = "老王"; u.Exp = 100; setup?.Invoke(u); });
+            var h = new Harness(s => { s.HallNotice = notice; hall?.Invoke(s); var u = s.Login("10001"); u.Name = "老王"; u.Exp = 100; setup?.Invoke(u); });
             const string V = "Canvas/Popup/login/";
             try
             {
@@ -290,6 +290,20 @@ namespace Tests
             Assert.True(h.RunUntil(() => Global.currentScene == "lobby" && HostInput.Find(Popup + "member_reward") != null));
             Assert.Null(HostInput.Find(Popup + "certification"));
             Assert.Null(HostInput.Find(Popup + "notice"));
+        }
+
+        [Fact]
+        public void StartUpPopupsGoOnAfterTheFestivalCheckInAndTheMemberReward()
+        {
+            using var h = Lobby(u => u.MemCardDays = 30, closeNotices: false, hall: s => { s.ActivityCheckin = 1; s.FlapNotices.Add("新春活动开启"); });
+            foreach (string window in new[] { "festival_main", "certification", "3day_gift", "sign_in", "member_reward" })
+            {
+                Assert.True(h.RunUntil(() => HostInput.Find(Popup + window) != null), window);
+                Click(Popup + window + "/anchor/btn_close");
+                Assert.True(h.RunUntil(() => HostInput.Find(Popup + window) == null));
+            }
+            // The last entry, the flap face, downloads the activity group and marks the flap seen.
+            Assert.True(h.RunUntil(() => NoticeFlapData.inst.FlapUserId == Me.userId));
         }
 
         [Fact]
