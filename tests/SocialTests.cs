@@ -172,6 +172,19 @@ namespace Tests
         }
 
         [Fact]
+        public void PlayerPicksAHeadInTheProfile()
+        {
+            using var h = Lobby();
+            Click(L + "head");
+            Assert.True(h.RunUntil(() => HostInput.Find(Popup + "user_info") != null));
+            Click(Popup + "user_info/anchor/heads/head_2");
+
+            Assert.True(h.RunUntil(() => Me.headUrl == "head_2"));
+            Assert.Equal("head_2", HostInput.Find(L + "head").GetComponent<Image>().sprite?.name);
+            Assert.Equal("head_2", HostInput.Find(Popup + "user_info/anchor/head").GetComponent<Image>().sprite?.name);
+        }
+
+        [Fact]
         public void PlayerReadsTheWelcomeMailAndClaimsItsGift()
         {
             using var h = Lobby();
