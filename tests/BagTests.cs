@@ -217,6 +217,19 @@ namespace Tests
             Assert.Equal(Config.GetWeapon(2137).multiple.ToString(), Text(forge + "cur_weapon"));
         }
 
+        /// <summary>The forge tab opens the weapon promotion while its countdown runs: over the equip
+        /// window, so its buy button is reached (an unverified player gets the payment tip).</summary>
+        [Fact]
+        public void WeaponPromotionOpensOverTheEquipWindow()
+        {
+            using var h = LogIn(u => u.WeaponId = 2136);
+            Assert.True(HostInput.Click("Canvas/UI/lobby/btn_gun"));
+            Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/weapon_promotion") != null));
+
+            Assert.True(HostInput.Click("Canvas/Popup/weapon_promotion/anchor/btn_buy"));
+            Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/auth_limit_tip1/anchor/recharge_limit")?.activeSelf == true));
+        }
+
         /// <summary>The equip window's wing tab lists the game's wings (WingItem, issue 16), the held
         /// ones unlocked; a press selects one.</summary>
         [Fact]
