@@ -207,6 +207,9 @@ namespace Tests
             OpenEquip(h);
             const string forge = "Canvas/Popup/gun/anchor/forge/";
             Assert.NotNull(HostInput.Find(forge));
+            // The forge tab's weapon promotion opens over the equip window.
+            Assert.True(h.RunUntil(() => HostInput.Click("Canvas/Popup/weapon_promotion/anchor/btn_close")));
+            Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/weapon_promotion") == null));
 
             Assert.True(HostInput.Click(forge + "raw"));
             Assert.True(HostInput.Click(forge + "btn_forge"));
