@@ -169,6 +169,23 @@ namespace Tests
             lock (h.Server.State.SyncRoot) Assert.Equal(2, h.Server.State.FindUser(Me.userId).GunCrgId);
         }
 
+        /// <summary>A cannon's tier list marks the tier held (the first), and a press on the next one
+        /// selects it.</summary>
+        [Fact]
+        public void CannonTierListMarksTheTierHeld()
+        {
+            using var h = LogIn(u => u.Cannons[2] = 1);
+            Assert.True(HostInput.Click("Canvas/UI/lobby/btn_gun"));
+            Assert.True(h.RunUntil(() => HostInput.Find(GunPath + "list/content/gun_item") != null));
+            Assert.True(HostInput.Click(GunPath + "list/content/gun_item[" + Weapon.allGunList.IndexOf(2) + "]"));
+            var levels = HostInput.Find(GunPath + "levels/content").transform;
+            bool[] Marks() => Enumerable.Range(0, levels.childCount).Select(i => levels.GetChild(i).GetComponent<Toggle>().isOn).ToArray();
+            Assert.Equal(new[] { true, false, false }, Marks());
+
+            Assert.True(HostInput.Click(GunPath + "levels/content/level(Clone)[0]"));
+            Assert.Equal(new[] { false, true, false }, Marks());
+        }
+
         /// <summary>The bag's boxes and cannon items (the state file's bag): a wing box gives its
         /// wing, the artifact piece box pieces, a cannon item its cannon.</summary>
         [Fact]

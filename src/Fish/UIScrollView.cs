@@ -1,10 +1,12 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Fish
 {
     /// <summary>
     /// The content node of a scroll list. Its first child is the item template: Copy(0) shows the
-    /// template itself, Copy(n) makes a copy of it; Clear removes the copies and hides the template.
+    /// template itself, Copy(n) makes a copy of it (its toggles off); Clear removes the copies and
+    /// hides the template.
     /// </summary>
     public class UIScrollView : MonoBehaviour
     {
@@ -37,7 +39,14 @@ namespace Fish
                 original.SetActive(true);
                 return original;
             }
+            // Copied while hidden and its toggles turned off before it shows: a copy of a toggle
+            // left on would take the mark of its group from the template.
+            bool shown = original.activeSelf;
+            original.SetActive(false);
             var go = Instantiate(original, transform);
+            original.SetActive(shown);
+            foreach (var toggle in go.GetComponentsInChildren<Toggle>(true))
+                toggle.SetIsOnWithoutNotify(false);
             go.SetActive(true);
             go.transform.SetSiblingIndex(Mathf.Min(index, transform.childCount - 1));
             return go;
