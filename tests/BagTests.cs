@@ -169,6 +169,23 @@ namespace Tests
             lock (h.Server.State.SyncRoot) Assert.Equal(2, h.Server.State.FindUser(Me.userId).GunCrgId);
         }
 
+        /// <summary>A cannon's tier list marks the tier held (the first), and a press on the next one
+        /// selects it.</summary>
+        [Fact]
+        public void CannonTierListMarksTheTierHeld()
+        {
+            using var h = LogIn(u => u.Cannons[2] = 1);
+            Assert.True(HostInput.Click("Canvas/UI/lobby/btn_gun"));
+            Assert.True(h.RunUntil(() => HostInput.Find(GunPath + "list/content/gun_item") != null));
+            Assert.True(HostInput.Click(GunPath + "list/content/gun_item[" + Weapon.allGunList.IndexOf(2) + "]"));
+            var levels = HostInput.Find(GunPath + "levels/content").transform;
+            bool[] Marks() => Enumerable.Range(0, levels.childCount).Select(i => levels.GetChild(i).GetComponent<Toggle>().isOn).ToArray();
+            Assert.Equal(new[] { true, false, false }, Marks());
+
+            Assert.True(HostInput.Click(GunPath + "levels/content/level(Clone)[0]"));
+            Assert.Equal(new[] { false, true, false }, Marks());
+        }
+
         /// <summary>The bag's boxes and cannon items (the state file's bag): a wing box gives its
         /// wing, the artifact piece box pieces, a cannon item its cannon.</summary>
         [Fact]
@@ -207,6 +224,9 @@ namespace Tests
             OpenEquip(h);
             const string forge = "Canvas/Popup/gun/anchor/forge/";
             Assert.NotNull(HostInput.Find(forge));
+            // The forge tab's weapon promotion opens over the equip window.
+            Assert.True(h.RunUntil(() => HostInput.Click("Canvas/Popup/weapon_promotion/anchor/btn_close")));
+            Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/weapon_promotion") == null));
 
             Assert.True(HostInput.Click(forge + "raw"));
             Assert.True(HostInput.Click(forge + "btn_forge"));
@@ -215,6 +235,19 @@ namespace Tests
             Assert.True(h.RunUntil(() => Count(3111) == 0 && Count(3115) == 0));
             Assert.True(HostInput.Click(forge + "btn_skip"));
             Assert.Equal(Config.GetWeapon(2137).multiple.ToString(), Text(forge + "cur_weapon"));
+        }
+
+        /// <summary>The forge tab opens the weapon promotion while its countdown runs: over the equip
+        /// window, so its buy button is reached (an unverified player gets the payment tip).</summary>
+        [Fact]
+        public void WeaponPromotionOpensOverTheEquipWindow()
+        {
+            using var h = LogIn(u => u.WeaponId = 2136);
+            Assert.True(HostInput.Click("Canvas/UI/lobby/btn_gun"));
+            Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/weapon_promotion") != null));
+
+            Assert.True(HostInput.Click("Canvas/Popup/weapon_promotion/anchor/btn_buy"));
+            Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/auth_limit_tip1/anchor/recharge_limit")?.activeSelf == true));
         }
 
         /// <summary>The equip window's wing tab lists the game's wings (WingItem, issue 16), the held
