@@ -112,6 +112,29 @@ namespace Tests
             Assert.True(h.RunUntil(() => Global.currentScene == "game"));
         }
 
+        /// <summary>At a table the trial's end opens one certification window, which cannot be
+        /// closed and covers the seat's dock; once certified it is gone and the reward paid.</summary>
+        [Fact]
+        public void TheTrialsEndAtATableOpensOneCertificationWindow()
+        {
+            using var h = new Harness(s => s.Login("10001").Exp = 100);
+            LogIn(h);
+            long gold = Me.HandlerGetGold();
+            Assert.True(HostInput.Click(Room1));
+            Assert.True(h.RunUntil(() => Game.playing && GameObject.Find("Canvas/loading") == null));
+
+            SdkAccounts.Update(Me.userId, r => r["created"] = SdkAccounts.Now() - 3600);
+            Assert.True(Engine.RunUntil(() => HostInput.Find(Cert + "step1") is GameObject p && p.activeSelf, 400, 1f));
+            Assert.Single(UnityEngine.Object.FindObjectsOfType<Certification>());
+            Assert.False(HostInput.Find(Cert + "btn_close").activeSelf);
+            h.Frames(1);   // the window hooks its fields up in Start
+            Assert.False(HostInput.Click("Canvas/RootUI/dock_game/top/1/certification_btn"));
+
+            Certify(h, "张三", Adult);
+            Assert.True(Certificate.inst.isCertification);
+            Assert.True(h.RunUntil(() => HandlerPlayerProperty.inst.gold == gold + 10000));
+        }
+
         [Fact]
         public void TheSdksOwnRealNameViewBlocksTheGameUntilTheSdkVerifiesThePlayer()
         {
