@@ -231,7 +231,7 @@ namespace Tests
         [Fact]
         public void SpinTheLuckyWheelAndGetTheGoldOfTheServersResult()
         {
-            using var h = LogIn(stateFile: "hall.json");
+            using var h = LogIn(u => { u.WheelOpen = true; u.Conch = 100; });
             OpenWheelFromTheShop(h);
             Assert.True(h.RunUntil(() => Label(W + "wheel/ring1/slot0/text") == "130%"));
             Assert.Equal("60万", Label(W + "right/purchaseGold"));

@@ -135,6 +135,17 @@ namespace Tests
             Assert.True(h.RunUntil(() => HandlerPlayerProperty.inst.gold == gold + 10000));
         }
 
+        /// <summary>A state file does not verify the player: only the certification request the
+        /// game sends after the SDK's check does.</summary>
+        [Fact]
+        public void AStateFileDoesNotPassTheRealNameLock()
+        {
+            using var h = new Harness(s => s.Apply(JObject.Parse("{\"player\": {\"Exp\": 100, \"Verified\": true, \"Age\": 30}}")));
+            LogIn(h);
+            Assert.False(Certificate.inst.isCertification);
+            Assert.False(h.Server.State.FindUser(Me.userId).Verified);
+        }
+
         [Fact]
         public void TheSdksOwnRealNameViewBlocksTheGameUntilTheSdkVerifiesThePlayer()
         {

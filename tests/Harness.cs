@@ -127,6 +127,24 @@ namespace Tests
                 && RunUntil(() => HostInput.Find("Canvas/Popup/message_box") == null);
         }
 
+        /// <summary>A real-money purchase, as only a test makes one: the billing stand-in answers
+        /// the order the action makes paid, and the server delivers it.</summary>
+        public bool PayFor(Action order)
+        {
+            var sdk = Framework4Unity.Instance.sdkInterface;
+            sdk.payAnswer = SDKInterface.PayAnswer.Paid;
+            try
+            {
+                order();
+                return RunUntil(() => sdk.paidOrders.Count > 0) && Server.DeliverPaidOrder(Me.userId, (string)sdk.paidOrders[^1]["orderId"]);
+            }
+            finally
+            {
+                sdk.payAnswer = SDKInterface.PayAnswer.Cancelled;
+                sdk.paidOrders.Clear();
+            }
+        }
+
         /// <summary>Runs frames until the condition holds: at most maxFrames frames, or more while
         /// the wall clock has not yet run thirty seconds (the server's replies come in real time,
         /// which a busy machine stretches).</summary>

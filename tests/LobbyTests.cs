@@ -298,6 +298,24 @@ namespace Tests
             Assert.Null(HostInput.Find("Root3D/scene_bg_1"));
         }
 
+        /// <summary>A state file sets nothing that only a real-money purchase gives (vouchers, VIP,
+        /// the month card, the wheel); its other fields stay.</summary>
+        [Fact]
+        public void AStateFileGivesNothingThatOnlyAPurchaseGives()
+        {
+            using var h = new Harness(s => s.Apply(Newtonsoft.Json.Linq.JObject.Parse(
+                "{\"player\": {\"Exp\": 100, \"Gold\": 200000, \"conch\": 500, \"Vip\": 3, \"RechargeTotal\": 100, \"MemCardDays\": 30, \"WheelOpen\": true}}")));
+            ActivityLuckyWheelModel.activityStep = 0;
+            LogIn(h);
+            Assert.True(h.RunUntil(InLobby));
+            h.CloseLobbyNotices();
+            Assert.Equal(200000, HandlerPlayerProperty.inst.gold);
+            Assert.Equal(0, HandlerPlayerProperty.inst.conch);
+            Assert.Equal(0, Me.vipLevel);
+            Assert.Equal(0, Me.monthMemRemainDays);
+            Assert.Equal(0, ActivityLuckyWheelModel.activityStep);
+        }
+
         [Fact]
         public void UnreadMailAndTheDaysCheckInLightTheMenusDot()
         {

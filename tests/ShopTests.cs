@@ -100,11 +100,14 @@ namespace Tests
         [Fact]
         public void BuyingGoldWithVouchersShowsTheServersBalance()
         {
-            using var h = LogIn(out var user, stateFile: "player.json");
-            Assert.Equal(500, HandlerPlayerProperty.inst.conch);
+            using var h = LogIn(out var user, u => u.Verified = true, stateFile: "player.json");
+            Shop.ShowWindow("conch");
+            h.Frames(1);
+            Assert.True(h.PayFor(() => Item(6).btnItem.Press()));
+            Assert.True(h.RunUntil(() => HandlerPlayerProperty.inst.conch == 60) && h.CloseMessageBox());
             long goldBefore = Locked(h, () => user.Gold);
 
-            Shop.ShowWindow("chip");
+            Assert.True(HostInput.Click(ShopPath + "tabs/btn_gold"));
             h.Frames(1);
             var product = ShopData.inst.GetProduct(Items()[0].id);
             Items()[0].btnItem.Press();
@@ -112,7 +115,7 @@ namespace Tests
             LastBox().btnOk.Press();
 
             Assert.True(h.RunUntil(() => Boxes(string.Format(Config.Str("string_jinbihaoqi"), Locked(h, () => user.Gold) - goldBefore)) == 1
-                && HandlerPlayerProperty.inst.conch == 500 - product.price));
+                && HandlerPlayerProperty.inst.conch == 60 - product.price));
             Assert.True(h.RunUntil(() => HandlerPlayerProperty.inst.gold == Locked(h, () => user.Gold)));
             Assert.Equal(Locked(h, () => user.Conch), HandlerPlayerProperty.inst.conch);
             Assert.True(Locked(h, () => user.Gold) > goldBefore);
@@ -198,17 +201,22 @@ namespace Tests
             Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/" + shop) != null && HostInput.Find("Canvas/Popup/charge") == null));
         }
 
-        /// <summary>The shop's VIP bar: the yuan recharged, of the next level's.</summary>
+        /// <summary>The shop's VIP bar: the yuan recharged (a paid ¥98 pack), of the next level's.</summary>
         [Fact]
         public void TheShopsVipBarCountsTheYuanRecharged()
         {
-            using var h = LogIn(out _, stateFile: "player.json");
+            using var h = LogIn(out _, u => u.Verified = true);
             Assert.True(HostInput.Click("Canvas/UI/lobby/gold"));
             Assert.True(h.RunUntil(() => HostInput.Find(ShopPath + "vip/info/text_pro") != null));
+            Assert.True(HostInput.Click(ShopPath + "tabs/btn_coupon"));
             h.Frames(1);
-            Assert.Equal("VIP3", HostInput.Find(ShopPath + "vip/info/text_cur_vip").GetComponent<UnityEngine.UI.Text>().text);
-            Assert.Equal("100/300", HostInput.Find(ShopPath + "vip/info/text_pro").GetComponent<UnityEngine.UI.Text>().text);
-            Assert.Equal("200", HostInput.Find(ShopPath + "vip/info/text_more_charge").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.True(h.PayFor(() => Item(98).btnItem.Press()) && h.CloseMessageBox());
+            NetSender.UpdateNotify();   // the new udata, as the lobby asks for it when it starts
+            Assert.True(h.RunUntil(() => Me.vipLevel == 2) && HostInput.Click(ShopPath + "tabs/btn_gold"));
+            h.Frames(1);
+            Assert.Equal("VIP2", HostInput.Find(ShopPath + "vip/info/text_cur_vip").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Equal("98/100", HostInput.Find(ShopPath + "vip/info/text_pro").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Equal("2", HostInput.Find(ShopPath + "vip/info/text_more_charge").GetComponent<UnityEngine.UI.Text>().text);
         }
 
         [Fact]

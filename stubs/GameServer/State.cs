@@ -1,6 +1,7 @@
 // Part of the game server stand-in (not the real server): the server's own state.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -160,7 +161,22 @@ namespace GameServer
             NewPlayer = file["player"] as JObject;
             if (file["hall"] is JObject hall)
                 JsonConvert.PopulateObject(hall.ToString(), this, new JsonSerializerSettings { ObjectCreationHandling = ObjectCreationHandling.Replace });
+            foreach (JProperty field in NewPlayer?.Properties().ToList() ?? new List<JProperty>())
+                if (NotFromFile.Contains(field.Name, StringComparer.OrdinalIgnoreCase))
+                {
+                    Console.Error.WriteLine("GameServer: the state file's " + field.Name + " is ignored: only the SDK's real-name check or a paid order sets it");
+                    field.Remove();
+                }
         }
+
+        /// <summary>User fields a state file does not set: the real-name state (the client reports
+        /// it after the SDK's check) and what only a real-money purchase gives (vouchers and what
+        /// they buy, VIP, recharge totals, the month card, the growth fund, the wheel, orders).</summary>
+        static readonly string[] NotFromFile =
+        {
+            "Verified", "Age", "Conch", "Vip", "RechargeTotal", "RechargeMonthTotal", "RechargeMonth", "MemCardDays", "GrowthFund",
+            "GrowthFundTaken", "WheelOpen", "WheelRound", "WheelIndex", "WheelBonus", "Orders", "GiftBought", "DolePending",
+        };
 
         /// <summary>
         /// The player of a sign-in token, made on first use: a numeric token is the user id
