@@ -149,7 +149,7 @@ namespace GameServer
         public long NewPlayerExp;
 
         /// <summary>A new player's state over the defaults: User fields by name (a dictionary such
-        /// as Items adds its entries), e.g. {"Conch": 500, "Items": {"13727": 2}}.</summary>
+        /// as Items adds its entries), e.g. {"Gold": 500, "Items": {"13727": 2}}; not NotFromFile.</summary>
         public JObject NewPlayer;
 
         /// <summary>
