@@ -730,5 +730,24 @@ namespace Tests
             Assert.True(Wait(h, () => HostInput.Find("Canvas/Popup/reward_5") != null));
             Assert.True(Wait(h, () => HandlerPlayerProperty.inst.gold == ServerGold(h.Server.State) && ServerGold(h.Server.State) >= 3000));
         }
+
+        /// <summary>The dole's gift bought with broke.json's vouchers at a bankrupt seat and drawn: the
+        /// seat holds the drawn gold back while the reward window shows it, then ends at the
+        /// server's gold.</summary>
+        [Fact]
+        public void ADoleDrawAtTheSeatEndsAtTheServersGold()
+        {
+            const string P = "Canvas/Popup/";
+            using var h = EnterRoom(stateFile: "broke.json");
+            Assert.True(Wait(h, () => HostInput.Click(P + "benefit/anchor/btn_close")));
+            Assert.True(Wait(h, () => GameObject.Find("dole_btn") is GameObject b && HostInput.Click(HostInput.PathOf(b.transform))));
+            Assert.True(Wait(h, () => HostInput.Click(P + "dole_main/anchor/left/btnBuy")));
+            Assert.True(h.CloseMessageBox());
+            Assert.True(Wait(h, () => HostInput.Find(P + "dole_win/anchor/btnGet") is GameObject b && b.activeSelf));
+            Assert.Equal("0", SeatText(Game.seatId, "gold").text);
+            Assert.True(HostInput.Click(P + "dole_win/anchor/btnGet"));
+            Assert.True(Wait(h, () => HostInput.Find(P + "dole_win") == null && HandlerPlayerProperty.inst.evtLists.Count == 0));
+            Assert.Equal(ServerGold(h.Server.State).ToString(), SeatText(Game.seatId, "gold").text);
+        }
 }
 }

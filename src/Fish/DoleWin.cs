@@ -76,7 +76,7 @@ namespace Fish
             // The 7.3 s wait covers the 1.3 s delay plus the 6 s spin.
             Invoke("Reel1End", 7.3f);
 
-            evtId = HandlerPlayerProperty.inst.RegisterPropertyEvent(60, 0, 101);
+            evtId = HandlerPlayerProperty.inst.RegisterPropertyEvent(60, DoleData.inst.win.goldTotal, 101);
         }
 
         void Reel1End()
@@ -172,7 +172,7 @@ namespace Fish
             CancelInvoke("Countdown");
 
             var myprizes = new List<MsgGiftItem>();
-            var prize = new MsgGiftItem(101, (long)DoleData.inst.win.goldTotal);
+            var prize = new MsgGiftItem(101, (long)DoleData.inst.win.goldTotal, evtId);
             myprizes.Add(prize);
             
             GameReward.Inst.ShowReward(myprizes, DoleData.inst.win.artifactAddition, true);
