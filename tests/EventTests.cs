@@ -176,7 +176,8 @@ namespace Tests
             Assert.True(h.RunUntil(() => OpenHuntShark() && Shows(Rank + "hurt/maxHurt") == damage.ToString()));
             Assert.Equal(damage.ToString(), Shows(Rank + "hero/myScore"));
 
-            // A day later today's ranking starts again and yesterday's holds the damage.
+            // A day later today's ranking starts again (the hero window shows its date) and
+            // yesterday's holds the damage.
             lock (s.SyncRoot)
             {
                 Func<double> clock = s.Clock;
@@ -186,6 +187,7 @@ namespace Tests
             Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/rank") == null));
             Assert.True(h.RunUntil(OpenHuntShark));
             Assert.True(h.RunUntil(() => Shows(Rank + "hurt/maxHurt") == "0"));
+            Assert.Equal(Shows(Rank + "hurt/month") + "月" + Shows(Rank + "hurt/day") + "日", Shows(Rank + "hero/date"));
             Assert.True(HostInput.Click(Rank + "hurt/btn_yesterday"));
             Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/yesterday") != null));
             Assert.Equal(damage, ActivityHuntShark.inst.yesterday.Single().score);

@@ -32,11 +32,14 @@ namespace Fish
         private void OnEnable()
         {
             EventCenter.Listen("update_ranking_data", OnEvtHeroRank);
+            // The date is the day ranking's, which may come after the hero ranking.
+            EventCenter.Listen("activity_cnysingdamagerank", OnEvtHeroRank);
         }
 
         private void OnDisable()
         {
             EventCenter.Ignore("update_ranking_data", OnEvtHeroRank);
+            EventCenter.Ignore("activity_cnysingdamagerank", OnEvtHeroRank);
         }
 
         // 英雄排行榜
