@@ -226,7 +226,9 @@ namespace Tests
             using var round = new Heard<MsgRoundCatchGain>("round_catch_gain");
             Assert.True(Wait(h, () => HostInput.Find("Canvas/Popup/boss_coming_1503") != null));
             Catch(h, 1503);
-            Assert.Contains(Me.name, Label(Shown(h, GameObject.Find("Canvas/View").GetComponent<LedView>(), "led")));
+            string led = Label(Shown(h, GameObject.Find("Canvas/View").GetComponent<LedView>(), "led"));
+            Assert.Contains(Me.name, led);
+            Assert.Contains("海狮", led);
             var boss = Effect<GameEffectFish1503>(h);
             TextMesh panel = Shown(h, boss, "panel_1503/panel_round_rolling_number").GetComponent<GameEffectBossPanelRoundGain>().text;
             var bigwin = Effect<GameEffectBigwin>(h);
