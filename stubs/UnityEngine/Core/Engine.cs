@@ -79,7 +79,9 @@ namespace UnityEngine
         /// <summary>Destroys every object and forgets all state, for a fresh start in the same process.</summary>
         public static void Reset()
         {
-            foreach (var go in roots.ToArray()) DestroyNow(go);
+            // Teardown can make objects (a window's OnDisable opens the next one): they go too.
+            while (roots.Count > 0)
+                foreach (var go in roots.ToArray()) DestroyNow(go);
             objects.Clear(); roots.Clear(); behaviours.Clear(); pendingStart.Clear();
             coroutines.Clear(); invokes.Clear(); pendingDestroy.Clear();
             Time.ResetClock();
