@@ -115,7 +115,7 @@ namespace GameServer
         {
             User u = s.User;
             Product pr = Catalog.FindProduct("TY28GUNGIFT001");
-            var all = new[] { "privilege_fury", "privilege_lock", "privilege_gold" };
+            var all = new[] { "狂暴特权", "锁定特权", "金币加成特权" };
             bool owned = u.Cannons.ContainsKey(2);
             Reply(s, "game", "weapon_privilege", new
             {
