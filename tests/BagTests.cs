@@ -251,7 +251,7 @@ namespace Tests
         }
 
         /// <summary>The equip window's wing tab lists the game's wings (WingItem, issue 16), the held
-        /// ones unlocked; a press selects one.</summary>
+        /// ones unlocked; a press selects one. The wing held gives the privileges of its rank.</summary>
         [Fact]
         public void WingTabListsTheWingsAndSelectsOne()
         {
@@ -262,6 +262,8 @@ namespace Tests
 
             Assert.Equal(3, items.Length);
             Assert.Equal(new[] { true, false, true }, items.Select(i => i._lock.gameObject.activeSelf));
+            // The privileges go by the wing's rank: the second wing gives the first two.
+            Assert.Equal((true, false), (Wing.inst.autoLock, Wing.inst.prolong));
             items[1].GetComponent<Button>().Press();
             Assert.Equal(new[] { false, true, false }, items.Select(i => i._selectLight.gameObject.activeSelf));
         }

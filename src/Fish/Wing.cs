@@ -6,8 +6,8 @@ namespace Fish
     /// <summary>
     /// The player's wings: which are held and until when ("game_update_wing_info"), their
     /// states, the one worn, and the wings the game shows ("display_wing"). Wing ids come from
-    /// the server offset by 10000 and are kept without it. The privileges grow with the best
-    /// wing in effect (maxWingId): from wing 1 on, faster fire; 2, auto lock; 3, a longer
+    /// the server offset by 10000 and are kept without it. The privileges grow with the rank of
+    /// the best wing in effect (maxWingId): from rank 1 on, faster fire; 2, auto lock; 3, a longer
     /// freeze; 4, immunity; 5, a stronger fury.
     /// </summary>
     public class Wing
@@ -15,7 +15,7 @@ namespace Fish
         public static Wing inst = new Wing();
 
         public int dressedWingId;
-        /// <summary>The highest wing id in effect; 0 when none.</summary>
+        /// <summary>The highest rank of the wings in effect; 0 when none.</summary>
         public int maxWingId;
 
         private readonly Dictionary<int, WingInfo> wings = new Dictionary<int, WingInfo>();
@@ -133,14 +133,16 @@ namespace Fish
             return Vector3.one;
         }
 
+        /// <summary>A wing's rank is its place in the wing config, from 1.</summary>
         void UpdateMax()
         {
             maxWingId = 0;
-            foreach (int id in wings.Keys)
+            var configs = Config.GetConfigWings();
+            for (int i = 0; i < configs.Count; i++)
             {
-                if (id > maxWingId && InEffect(id))
+                if (InEffect(configs[i].wingId))
                 {
-                    maxWingId = id;
+                    maxWingId = i + 1;
                 }
             }
         }
