@@ -179,6 +179,8 @@ namespace Tests
                 Aim(Vector2.zero);
                 Input.SetMouseButton(0, true);
                 Assert.True(Wait(h, () => HostInput.Find(end + "btnClose") != null, 20000));
+                // The shooter's own bullets count down on its panel too (fire_broadcast to the table).
+                Assert.Equal(0, UnityEngine.Object.FindObjectOfType<ArenaPlayerProperties>().curBullet);
             }
             finally
             {

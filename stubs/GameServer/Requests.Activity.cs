@@ -496,7 +496,8 @@ namespace GameServer
             var lst = ArenaDaysOver(u).Select(x =>
             {
                 var rwx = new JObject();
-                if (Catalog.ArenaReward(x.rank) is Reward w) rwx[w.Name] = w.Count;
+                // The window shows each key as the reward's name: the arena's rewards are gold.
+                if (Catalog.ArenaReward(x.rank) is Reward w) rwx["金币"] = w.Count;
                 return JObject.FromObject(new
                 {
                     x.rank, stime = x.day * 86400 + 9 * 3600, etime = (x.day + 1) * 86400, type = x.room.Type, roomId = x.room.RoomId.ToString(),

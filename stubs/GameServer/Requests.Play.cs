@@ -251,7 +251,7 @@ namespace GameServer
             }
             if (u == s.User) Reply(s, "fire_response", null, new { reason, bulletId, weaponId = u.CurWeaponId, gold = reason == 0 ? bet : 0, totalGold = u.Gold });
             if (reason == 0)
-                Broadcast(t, "fire_broadcast", null, Body(u, new { seatId = u.SeatId, bulletId, x = (float?)p["x"] ?? 0, y = (float?)p["y"] ?? 0, gold = u.Gold }), u);
+                Broadcast(t, "fire_broadcast", null, Body(u, new { seatId = u.SeatId, bulletId, x = (float?)p["x"] ?? 0, y = (float?)p["y"] ?? 0, gold = u.Gold }));
             if (t != null) CheckBankrupt(s, t);
         }
 
