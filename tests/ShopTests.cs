@@ -233,6 +233,30 @@ namespace Tests
             Assert.Equal("2", HostInput.Find(ShopPath + "vip/info/text_more_charge").GetComponent<UnityEngine.UI.Text>().text);
         }
 
+        /// <summary>A VIP player (by a paid order) under the VIP gold is filled up to it at the
+        /// next day's first login, and the lobby says so.</summary>
+        [Fact]
+        public void VipPlayerIsFilledUpAtTheNextDaysFirstLogin()
+        {
+            using var h = LogIn(out var user, u => u.Verified = true);
+            Shop.ShowWindow("conch");
+            h.Frames(1);
+            Assert.True(h.PayFor(() => Item(6).btnItem.Press()) && h.CloseMessageBox());
+            Assert.True(HostInput.Click(ShopPath + "btn_close"));
+            lock (h.Server.State.SyncRoot)
+            {
+                Func<double> clock = h.Server.State.Clock;
+                h.Server.State.Clock = () => clock() + 86400;
+            }
+            Assert.True(h.RunUntil(() => HostInput.Click("Canvas/UI/lobby/btn_back")));
+            Assert.True(h.RunUntil(() => HostInput.Click("Canvas/Popup/message_box/anchor/btn_ok")));
+            Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/login/LoginView/LoginButtons")?.activeInHierarchy == true));
+            Assert.True(HostInput.Click("Canvas/Popup/login/privacy/toggle"));
+            Assert.True(HostInput.Click("Canvas/Popup/login/LoginView/LoginButtons/btnRight"));
+            Assert.True(h.RunUntil(() => Boxes("VIP加成" + GameServer.Catalog.VipChipFloor + "金币") == 1));
+            Assert.Equal(GameServer.Catalog.VipChipFloor, Locked(h, () => user.Gold));
+        }
+
         [Fact]
         public void StoreExBuysVouchersForMoneyOnlyForCertifiedPlayersThenTheProduct()
         {

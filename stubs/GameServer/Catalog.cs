@@ -319,6 +319,9 @@ namespace GameServer
         /// <summary>VIP level by the yuan recharged in total.</summary>
         public static readonly int[] VipYuan = { 0, 6, 30, 100, 300, 1000, 3000, 10000 };
 
+        /// <summary>The gold a VIP player is filled up to at the day's first login, a VIP level.</summary>
+        public const long VipChipFloor = 50000;
+
         /// <summary>Room lottery (the client's config/lottery.json): bonus fish needed for a draw,
         /// the pool each grade needs (grade 1 at 0) and the prize of each grade: chip, diamonds,
         /// laser 1, fury, nukes, then medals (laser 4 from grade 4), doubling each grade.</summary>

@@ -64,6 +64,19 @@ namespace GameServer
             if (state.AchievementOpen) Reply(s, "game", "achievement_open", null);
         }
 
+        /// <summary>At the day's first lobby, a VIP player under Catalog.VipChipFloor a level, raised
+        /// by the artifact bonus (ArtifactAddition percent), is filled up to it: vip_addChipTo
+        /// {toNum, artifactToNum}, before the flap-face push on which the lobby shows it.</summary>
+        void VipTopUp(Session s)
+        {
+            User u = s.User;
+            long floor = Catalog.VipChipFloor * u.Vip, artifact = floor * ArtifactAddition(u) / 100;
+            if (u.Vip == 0 || u.Gold >= floor + artifact) return;
+            Add(u, "user:chip", floor + artifact - u.Gold);
+            Reply(s, "vip", "addChipTo", new { toNum = u.Gold, artifactToNum = artifact });
+            UserInfo(s);
+        }
+
         /// <summary>user_info: wallet, level and VIP; the VIP progress (vipExp of vipExpNext) in
         /// tenths of a yuan recharged, which the shops show divided by 10.</summary>
         void UserInfo(Session s)
@@ -122,6 +135,7 @@ namespace GameServer
         {
             Reply(s, "user", "hallNotice", new { notice = state.HallNotice });
             GameData(s, true);
+            if (s.User.FirstLoginToday) VipTopUp(s);
             s.User.FirstLoginToday = false;
             Reply(s, "game", "flap_your_face", new { state = state.FlapNotices.Count > 0, notice_list = state.FlapNotices });
         }
