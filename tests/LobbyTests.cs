@@ -299,12 +299,12 @@ namespace Tests
         }
 
         /// <summary>A state file sets nothing that only a real-money purchase gives (vouchers, VIP,
-        /// the month card, the wheel); its other fields stay.</summary>
+        /// the month card, the wheel's spin); its other fields stay (the wheel is offered, step 1).</summary>
         [Fact]
         public void AStateFileGivesNothingThatOnlyAPurchaseGives()
         {
             using var h = new Harness(s => s.Apply(Newtonsoft.Json.Linq.JObject.Parse(
-                "{\"player\": {\"Exp\": 100, \"Gold\": 200000, \"conch\": 500, \"Vip\": 3, \"RechargeTotal\": 100, \"MemCardDays\": 30, \"WheelOpen\": true}}")));
+                "{\"player\": {\"Exp\": 100, \"Gold\": 200000, \"conch\": 500, \"Vip\": 3, \"RechargeTotal\": 100, \"MemCardDays\": 30, \"WheelOpen\": true, \"WheelRound\": 3}}")));
             ActivityLuckyWheelModel.activityStep = 0;
             LogIn(h);
             Assert.True(h.RunUntil(InLobby));
@@ -313,7 +313,7 @@ namespace Tests
             Assert.Equal(0, HandlerPlayerProperty.inst.conch);
             Assert.Equal(0, Me.vipLevel);
             Assert.Equal(0, Me.monthMemRemainDays);
-            Assert.Equal(0, ActivityLuckyWheelModel.activityStep);
+            Assert.Equal(1, ActivityLuckyWheelModel.activityStep);
         }
 
         [Fact]

@@ -179,11 +179,11 @@ namespace GameServer
 
         /// <summary>User fields a state file does not set: the real-name state (the client reports
         /// it after the SDK's check) and what only a real-money purchase gives (vouchers and what
-        /// they buy, VIP, recharge totals, the month card, the growth fund, the wheel, orders).</summary>
+        /// they buy, VIP, recharge totals, the month card, the growth fund, the wheel's spin, orders).</summary>
         static readonly string[] NotFromFile =
         {
             "Verified", "Age", "Conch", "Vip", "RechargeTotal", "RechargeMonthTotal", "RechargeMonth", "MemCardDays", "GrowthFund",
-            "GrowthFundTaken", "WheelOpen", "WheelRound", "WheelIndex", "WheelBonus", "Orders", "GiftBought", "DolePending",
+            "GrowthFundTaken", "WheelRound", "WheelIndex", "WheelBonus", "Orders", "GiftBought", "DolePending",
         };
 
         /// <summary>
