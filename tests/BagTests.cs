@@ -250,6 +250,24 @@ namespace Tests
             Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/auth_limit_tip1/anchor/recharge_limit")?.activeSelf == true));
         }
 
+        /// <summary>The laser box and the mech heart (boss.json's bag): the box gives its laser and
+        /// gold, the heart raises cannon 2's rare gun 109.</summary>
+        [Fact]
+        public void LaserBoxAndMechHeartGiveWhatTheyHold()
+        {
+            using var h = LogIn(stateFile: "boss.json");
+            OpenBag(h);
+            ClickCell(3560);
+            Assert.True(HostInput.Click(BagPath + "detail/btn_left"));
+            Assert.True(h.RunUntil(() => Count(3106) == 1 && HostInput.Click("Canvas/Popup/reward_5/anchor/btnClose")));
+            Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/reward_5") == null && Count(3560) == 0));
+
+            ClickCell(3590);
+            Assert.True(HostInput.Click(BagPath + "detail/btn_left"));
+            Assert.True(h.RunUntil(() => BoxShows("炮台升阶成功")));
+            Assert.Equal(1, Weapon.rareGunDict["109"]);
+        }
+
         /// <summary>The equip window's wing tab lists the game's wings (WingItem, issue 16), the held
         /// ones unlocked; a press selects one. The wing held gives the privileges of its rank.</summary>
         [Fact]
