@@ -171,7 +171,8 @@ namespace Tests
         [Fact]
         public void ShareAndHelpButtonsReachTheirHandlers()
         {
-            using var h = Player(exp: 120, more: u => u.Vip = 3);
+            // Gold over the VIP gold: no fill-up box at login.
+            using var h = Player(exp: 120, more: u => { u.Vip = 3; u.Gold = 200000; });
             LogIn(h);
             Assert.True(h.RunUntil(InLobby));
             h.CloseLobbyNotices();
