@@ -716,6 +716,21 @@ namespace Tests
             Assert.True(Wait(h, () => { lock (h.Server.State.SyncRoot) return ServerUser(h).GunCrgId == 2; }));
         }
 
+        /// <summary>The room's forge button (from weapon 2136, arena.json) opens the forge, whose
+        /// raw crystals (5 a step, as the server takes) make the forge sure.</summary>
+        [Fact]
+        public void TheRoomsForgeButtonForgesTheNextWeapon()
+        {
+            using var h = EnterRoom(28002, stateFile: "arena.json");
+            Press("btnForge");
+            Assert.True(h.RunUntil(() => HostInput.Click("Canvas/Popup/weapon_promotion/anchor/btn_close")));
+            const string forge = "Canvas/Popup/gun/anchor/forge/";
+            Assert.Equal("5", HostInput.Find(forge + "raw/need").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.True(h.RunUntil(() => HostInput.Click(forge + "raw")) && HostInput.Click(forge + "btn_forge"));
+            Assert.True(Wait(h, () => Me.weaponId == 2137));
+            lock (h.Server.State.SyncRoot) Assert.Equal(2137, ServerUser(h).WeaponId);
+        }
+
         /// <summary>Shots give experience, whose level-up chip reaches the seat's gold; catches
         /// count the gold won towards the daily task, which the lobby's task list then has done
         /// (with the day's login, 40 active).</summary>
