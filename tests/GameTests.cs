@@ -731,6 +731,20 @@ namespace Tests
             lock (h.Server.State.SyncRoot) Assert.Equal(2137, ServerUser(h).WeaponId);
         }
 
+        /// <summary>A mystical egg in a pit (tier 7, cost_type "chip") shows over its player's seat
+        /// and fills with the gold the player bets there; full, the client collects it.</summary>
+        [Fact]
+        public void TheMysticalEggFillsWithTheBetsAndIsCollected()
+        {
+            using var h = EnterRoom(28002, u =>
+            {
+                (u.WeaponId, u.Gold, u.Exp, u.Level) = (2133, 10000000, 1200000, 40);
+                u.Pits[1] = new GameServer.Pit { Egg = 13732, Start = DateTimeOffset.UtcNow.ToUnixTimeSeconds(), Seconds = 4200 };
+            });
+            Assert.True(Wait(h, () => UnityEngine.Object.FindObjectOfType<HatchMystical>() != null));
+            Assert.True(FireAtFishUntil(h, () => { lock (h.Server.State.SyncRoot) return !ServerUser(h).Pits.ContainsKey(1); }));
+        }
+
         /// <summary>Shots give experience, whose level-up chip reaches the seat's gold; catches
         /// count the gold won towards the daily task, which the lobby's task list then has done
         /// (with the day's login, 40 active).</summary>

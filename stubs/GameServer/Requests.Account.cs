@@ -37,7 +37,7 @@ namespace GameServer
 
         /// <summary>bind_user {token}: loads or makes the player, then pushes what the client
         /// needs to finish its login: user_info, game_data, item_list, room_list, the red dots,
-        /// the open activities and, while the achievements are open, game_achievement_open.</summary>
+        /// the open activities, the hatch tables and, while the achievements are open, game_achievement_open.</summary>
         void Login(Session s, JObject p)
         {
             string token = (string)p["token"];
@@ -61,6 +61,7 @@ namespace GameServer
             RoomList(s);
             ModuleTips(s, "update");
             NewActivity(s);
+            HatchStatic(s);
             if (state.AchievementOpen) Reply(s, "game", "achievement_open", null);
         }
 

@@ -316,12 +316,43 @@ namespace GameServer
 
         Pit PitAt(User u, int pos) => u.Pits.TryGetValue(pos, out Pit pit) && pit.Egg > 0 ? pit : null;
 
-        long PitLeft(Pit pit) => Math.Max(0, pit.Start + pit.Seconds - state.Now);
+        long PitLeft(Pit pit) => pit.Chip >= Catalog.MysticalChip ? 0 : Math.Max(0, pit.Start + pit.Seconds - state.Now);
+
+        /// <summary>A player's mystical eggs (egg_collect_update_players): egg, sts, chip, pos.</summary>
+        object MysticalEggs(User u) => u.Pits.Where(x => x.Value.Egg > 0 && EggTier(x.Value.Egg) == Catalog.MysticalTier)
+            .Select(x => new { egg = EggCode(x.Value), sts = x.Value.Start, chip = x.Value.Chip, pos = x.Key }).ToList();
+
+        /// <summary>egg_collect_update_players {is_enter, res: user id -> mystical eggs}: on sitting
+        /// (is_enter) the sitter gets those of the table and the others the sitter's; after a shot
+        /// its bet fills the shooter's mystical eggs, and the table gets them.</summary>
+        void MysticalUpdate(User u, Table t, bool enter, long bet = 0)
+        {
+            var pits = u.Pits.Values.Where(x => x.Egg > 0 && EggTier(x.Egg) == Catalog.MysticalTier && (enter || x.Chip < Catalog.MysticalChip)).ToList();
+            if (pits.Count == 0) return;
+            foreach (Pit pit in pits) pit.Chip = Math.Min(Catalog.MysticalChip, pit.Chip + bet);
+            var mine = new JObject { [u.UserId.ToString()] = JToken.FromObject(MysticalEggs(u)) };
+            if (!enter) { Broadcast(t, "egg_collect", "update_players", Body(u, new { is_enter = false, res = mine })); return; }
+            var all = new JObject();
+            foreach (User o in t.Players) all[o.UserId.ToString()] = JToken.FromObject(MysticalEggs(o));
+            Push(u, "egg_collect", "update_players", Body(u, new { is_enter = true, res = all }));
+            Broadcast(t, "egg_collect", "update_players", Body(u, new { is_enter = true, res = mine }), u);
+        }
 
         /// <summary>get_total_info: the hatch tables (get_static_info: hatch seconds and merge cost
         /// by star, the unlock prices from the third pit on, what each egg gives) and then the
         /// pits, each with its egg and the seconds left.</summary>
         void HatchInfo(Session s)
+        {
+            User u = s.User;
+            HatchStatic(s);
+            var positions = Enumerable.Range(1, u.PitsUnlocked).Select(pos => PitAt(u, pos) is Pit pit
+                ? new { pos, egg = EggCode(pit), left = PitLeft(pit), sts = pit.Start }
+                : new { pos, egg = 0, left = 0L, sts = 0L });
+            Reply(s, "egg_collect", "get_total_info", new { code = 0, res = new { max_unlock = u.PitsUnlocked, now_ts = state.Now, sts = u.CreatedDay * 86400, ets = (u.CreatedDay + 30) * 86400, positions } });
+        }
+
+        /// <summary>get_static_info, also at login: a table's mystical eggs (HatchMystical) read it.</summary>
+        void HatchStatic(Session s)
         {
             User u = s.User;
             Reply(s, "egg_collect", "get_static_info", new
@@ -330,15 +361,12 @@ namespace GameServer
                 res = new
                 {
                     egg_drop_times = u.Counter("egg_drops"),
-                    mature = Enumerable.Range(1, Catalog.Eggs.Length).Select(t => new { star = t, cost_count = Catalog.HatchSeconds(t), cost_type = "currency", synthesize_cost = 0 }),
+                    mature = Enumerable.Range(1, Catalog.Eggs.Length).Select(t => new { star = t, cost_count = t == Catalog.MysticalTier ? Catalog.MysticalChip : Catalog.HatchSeconds(t),
+                        cost_type = t == Catalog.MysticalTier ? "chip" : "currency", synthesize_cost = 0 }),
                     unlock_prices = Enumerable.Range(3, MaxPits - 2).Select(n => new { count = UnlockConch(n) }),
                     egg_tips = Catalog.Eggs.ToDictionary(id => (id - 10000).ToString(), id => string.Join("|", Catalog.EggReward(EggTier(id)).Select(r => (r.Name == "user:chip" ? "金币" : "水晶") + "x" + r.Count + "：100%"))),
                 },
             });
-            var positions = Enumerable.Range(1, u.PitsUnlocked).Select(pos => PitAt(u, pos) is Pit pit
-                ? new { pos, egg = EggCode(pit), left = PitLeft(pit), sts = pit.Start }
-                : new { pos, egg = 0, left = 0L, sts = 0L });
-            Reply(s, "egg_collect", "get_total_info", new { code = 0, res = new { max_unlock = u.PitsUnlocked, now_ts = state.Now, sts = u.CreatedDay * 86400, ets = (u.CreatedDay + 30) * 86400, positions } });
         }
 
         /// <summary>unlock_position: opens the next pit for its conch (code 1: all open, 2: conch

@@ -187,6 +187,7 @@ namespace GameServer
             CardInfo(u);
             EventInfo(u, t);
             Broadcast(t, "sit", null, Body(u, new { player = PlayerInfo(u) }), u);
+            MysticalUpdate(u, t, true);
             if (t.Players.Count() == 1) SeatRobots(t, u);
             CheckBankrupt(s, t);
         }
@@ -230,7 +231,7 @@ namespace GameServer
         /// <summary>table_call/fire {bulletId, x, y}: takes the gun multiple in gold for the bullet
         /// (reason 1: gold short, 2: bullet id in use, 3: not at a table, 4: too many bullets in
         /// flight, 5: no arena bullets left); fire_response to the shooter, fire_broadcast to the
-        /// table; then a player left under the room's lowest bet is bankrupt (CheckBankrupt). A
+        /// table, the bet into the shooter's mystical eggs (MysticalUpdate); then a player left under the room's lowest bet is bankrupt (CheckBankrupt). A
         /// robot's shot (robot_seatId, Actor) is its own, with no fire_response.</summary>
         void Fire(Session s, JObject p)
         {
@@ -251,7 +252,10 @@ namespace GameServer
             }
             if (u == s.User) Reply(s, "fire_response", null, new { reason, bulletId, weaponId = u.CurWeaponId, gold = reason == 0 ? bet : 0, totalGold = u.Gold });
             if (reason == 0)
+            {
                 Broadcast(t, "fire_broadcast", null, Body(u, new { seatId = u.SeatId, bulletId, x = (float?)p["x"] ?? 0, y = (float?)p["y"] ?? 0, gold = u.Gold }));
+                MysticalUpdate(u, t, false, bet);
+            }
             if (t != null) CheckBankrupt(s, t);
         }
 

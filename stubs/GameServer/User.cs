@@ -210,6 +210,8 @@ namespace GameServer
         public int Egg;
         public long Start;
         public long Seconds;
+        /// <summary>The gold bet at tables since a mystical egg went in.</summary>
+        public long Chip;
     }
 
     /// <summary>A started mermaid game: the outcome under each coin and what was drawn.</summary>
