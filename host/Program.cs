@@ -41,6 +41,7 @@ static class Program
                 return 2;
             }
         }
+        Fish.SDKInterface.serviceUrl = Fish.Global.srvUrl;
         var commands = new BlockingCollection<string>();
         var reader = new Thread(() =>
         {

@@ -172,6 +172,9 @@ namespace Tests
                 HostInput.Type(View + "id", Adult);
                 HostInput.Click(View + "btn_ok");
                 Assert.True(h.RunUntil(() => HostInput.Find(View + "mask") == null && Certificate.inst.isCertification));
+                // The SDK's service told the server: the adult's orders are no longer refused.
+                lock (h.Server.State.SyncRoot)
+                    Assert.True(h.Server.State.FindUser(Me.userId) is { Verified: true, Age: >= 18 });
                 Assert.True(HostInput.Click(Room1));
                 Assert.True(h.RunUntil(() => Global.currentScene == "game"));
             }

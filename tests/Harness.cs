@@ -32,6 +32,7 @@ namespace Tests
             Application.persistentDataPath = Persistent;
             Application.logMessageReceived += OnLog;
             Global.srvUrl = "http://127.0.0.1:" + Server.HttpPort + "/";
+            SDKInterface.serviceUrl = Global.srvUrl;
             Global.localCdnUrl = Global.srvUrl + "cdn/";
             Global.privacyVersionUrl = Global.srvUrl + "agreement/ty/byVersion.json";
             Global.socketPort = Server.SocketPort;

@@ -15,7 +15,7 @@ namespace GameServer
 {
     /// <summary>
     /// Answers GET /fish3d/user/gameinfo?..., GET /fish3d/sales/getUserInfo?..., GET
-    /// /agreement/ty/byVersion.json, GET /cdn/manifest.json and GET /cdn/&lt;file&gt;.
+    /// /sdk/realname?..., GET /agreement/ty/byVersion.json, GET /cdn/manifest.json and GET /cdn/&lt;file&gt;.
     /// One request per connection (the reply says "Connection: close").
     /// </summary>
     public sealed class HttpFront : IDisposable
@@ -90,6 +90,8 @@ namespace GameServer
                 return Response.Json(GameInfo(req.Query));
             if (path == "/fish3d/sales/getUserInfo")
                 return Response.Json(SalesUserInfo.Answer(state, req.Query));
+            if (path == "/sdk/realname")
+                return Response.Json(RealName(req.Query));
             if (path == "/agreement/ty/byVersion.json")
             {
                 string site = "http://" + (req.Headers.TryGetValue("Host", out string host) ? host : "127.0.0.1") + "/agreement/ty/";
@@ -112,6 +114,24 @@ namespace GameServer
                 return new Response(200, "application/octet-stream", File.ReadAllBytes(file));
             }
             return Response.Text(404, "not found");
+        }
+
+        /// <summary>/sdk/realname?userId=N&amp;age=A: the sign-in SDK's service tells of a player its
+        /// own real-name view verified (as the game's certification request does); code 1 for a
+        /// bad id or age.</summary>
+        JObject RealName(string query)
+        {
+            var args = ParseQuery(query);
+            if (!args.TryGetValue("userId", out string id) || !int.TryParse(id, out int userId) || userId <= 0
+                || !args.TryGetValue("age", out string ageText) || !int.TryParse(ageText, out int age) || age < 0)
+                return new JObject { ["code"] = 1 };
+            lock (state.SyncRoot)
+            {
+                User u = state.FindUser(userId) ?? state.Login(userId.ToString());
+                u.Verified = true;
+                u.Age = age;
+            }
+            return new JObject { ["code"] = 0 };
         }
 
         /// <summary>

@@ -3,7 +3,8 @@
 // later through the game's own events (SdkEvents). The token it hands out is the user id string,
 // which the game server stand-in takes as the user key. Payments answer unpaid (cancelled) unless
 // a test itself sets payAnswer; SMS codes are not sent anywhere: the latest one is logged and
-// kept in lastSmsCode. The SDK's own real-name view is SdkAuthView.
+// kept in lastSmsCode. The SDK's own real-name view is SdkAuthView; a check it passes reaches the
+// game server (serviceUrl), as the SDK's own service would tell it.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -74,6 +75,14 @@ namespace Fish
         /// permissions, and signs in the account of that number.
         /// </summary>
         public static string devicePhone;
+
+        /// <summary>
+        /// The game server that the SDK's service tells of a player its real-name check verified
+        /// (its sdk/realname), or none: the host and the tests point it at the server stand-in.
+        /// </summary>
+        public static string serviceUrl;
+
+        static readonly System.Net.Http.HttpClient service = new System.Net.Http.HttpClient { Timeout = TimeSpan.FromSeconds(5) };
 
         bool pregetStarted;
 
@@ -256,6 +265,11 @@ namespace Fish
                 return;
             }
             SdkAccounts.Update(currentUserId, r => { r["name"] = name.Trim(); r["idCard"] = idCard; });
+            if (!string.IsNullOrEmpty(serviceUrl))
+            {
+                try { service.GetAsync(serviceUrl + "sdk/realname?userId=" + currentUserId + "&age=" + age).Wait(); }
+                catch (Exception e) { Debug.Log("SDK: the game server did not hear of the real-name check: " + e.Message); }
+            }
             if (authView != null)
                 UnityEngine.Object.Destroy(authView.gameObject);
             // The new state (verified, age, limits) first, then the answer to the form.
