@@ -215,6 +215,28 @@ namespace Tests
             Assert.Equal(100, Locked(h, () => user.GunCrgId));
         }
 
+        /// <summary>After the newer first charge (a paid order) the lobby's gift button opens the
+        /// newer gifts (NewerShopStateManager); the first is bought with the vouchers left.</summary>
+        [Fact]
+        public void AfterTheNewerFirstChargeTheGiftButtonSellsTheNewerGifts()
+        {
+            using var h = LogIn(out var user, u => u.Verified = true, stateFile: "first_charge.json");
+            GameObject.Find("charge_btn").GetComponent<UnityEngine.UI.Button>().Press();
+            Assert.True(h.RunUntil(() => HostInput.Find("Canvas/Popup/charge") != null));
+            h.Frames(2);
+            Assert.True(h.PayFor(() => { HostInput.Click("Canvas/Popup/charge/anchor/btn_buy"); LastBox().btnOk.Press(); }));
+            Assert.True(h.RunUntil(() => ShopData.inst.isBuyNewerFirstCharge && GameObject.Find("btnCharge") != null));
+
+            GameObject.Find("btnCharge").GetComponent<UnityEngine.UI.Button>().Press();
+            const string gift = "Canvas/Popup/newer_gift/anchor/";
+            Assert.True(h.RunUntil(() => HostInput.Find(gift + "item1") != null));
+            HostInput.Find(gift + "item1").GetComponent<UnityEngine.UI.Button>().Press();
+            HostInput.Find(gift + "item1").GetComponent<UnityEngine.UI.Button>().Press();
+            LastBox().btnOk.Press();
+            Assert.True(h.RunUntil(() => HostInput.Find(gift + "item1/sold_out").activeSelf));
+            Assert.Equal(1, Locked(h, () => user.Items[13621]));
+        }
+
         /// <summary>The shop's VIP bar: the yuan recharged (a paid ¥98 pack), of the next level's.</summary>
         [Fact]
         public void TheShopsVipBarCountsTheYuanRecharged()

@@ -4,7 +4,7 @@ namespace Fish
     /// Lobby button of the first-charge offer: shown while the offer the server turned on (the
     /// newer one, or the penny offer) is not bought yet, hidden once the charge succeeds.
     /// </summary>
-    public class DockCharge : Dock
+    public class DockCharge : DockGameUIButton
     {
         public DockCharge() : base("ui_shop", "charge_btn", Position.Top, 10, false)
         {
@@ -22,6 +22,16 @@ namespace Fish
         void OnDestroy()
         {
             EventCenter.Ignore("penny_charge_success", OnEvtChargeSuccess);
+        }
+
+        /// <summary>The newer offer opens the newer shop's next window; the penny offer opens as
+        /// the lobby's gold does.</summary>
+        protected override void OnClick()
+        {
+            if (ShopData.inst.isNewerFirstCharge)
+                DockNewerGift.ShowNewerShop();
+            else
+                Shop.ShowWindow("gift", true);
         }
 
         static bool OfferOpen()

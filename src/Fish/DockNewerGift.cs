@@ -6,9 +6,23 @@ namespace Fish
     /// Shows the newer-gift button while the first-charge offer is active, unexpired, and has at
     /// least one of its first three tiers unbought.
     /// </summary>
-    public class DockNewerGift : Dock
+    public class DockNewerGift : DockGameUIButton
     {
         public DockNewerGift() : base("ui_lobby", "btnCharge", Position.Top, 8, false) {
+        }
+
+        protected override void OnClick()
+        {
+            ShowNewerShop();
+        }
+
+        /// <summary>The newer shop's next window (NewerShopStateManager): the first charge until it
+        /// is bought, then the gifts while one is unbought, then the shop.</summary>
+        public static void ShowNewerShop()
+        {
+            var sm = new NewerShopStateManager();
+            sm.SetState(new NewerFirstChargeBuy());
+            sm.ShowNextWindow();
         }
 
         void Start()

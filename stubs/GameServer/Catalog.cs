@@ -216,6 +216,11 @@ namespace GameServer
         public static Reward[] EggReward(int tier) => new[] { Reward.Chip(20000L * tier * tier), Reward.Item(Crystals[(tier - 1) % 4], tier) };
         public static readonly int[] HatchUnlockConch = { 0, 0, 50, 100, 200 };
 
+        /// <summary>The newer gifts (newRechargeGiftInfo) after the newer first charge, each once in
+        /// its first NewerGiftDays: the wing whose box it holds.</summary>
+        public static readonly (string id, int wing)[] NewerGifts = { ("TY28NEWGIFT001", 3601), ("TY28NEWGIFT002", 3602), ("TY28NEWGIFT003", 3603) };
+        public const int NewerGiftDays = 7;
+
         public static readonly List<Product> Products = new List<Product>
         {
             Money("TY28C000610101", "60点券", Conch, 6, Reward.Conch(60)),
@@ -231,6 +236,9 @@ namespace GameServer
             Exchange("TY28DMD0000010", "100钻石", Diamond, 10, Reward.Diamond(100)),
             Exchange("TY28DMD0000050", "550钻石", Diamond, 50, Reward.Diamond(550)),
             Once(FirstCharge, "首充礼包", Pnnney, 10, Reward.Chip(60000), Reward.Item(13104, 5)),
+            Once("TY28NEWGIFT001", "新手礼包", Pnnney, 6, Reward.Item(13621, 1), Reward.Chip(60000)),
+            Once("TY28NEWGIFT002", "新手礼包", Pnnney, 30, Reward.Item(13622, 1), Reward.Chip(300000)),
+            Once("TY28NEWGIFT003", "新手礼包", Pnnney, 98, Reward.Item(13623, 1), Reward.Chip(980000)),
             Money("TY28MEMBER0030", "月卡", Member, 30, Reward.Chip(300000)),
             Money("TY28GROWUPFUND", "成长基金", GrowthFund, 98),
             Exchange("TY28GUNGIFT001", "炮台特权礼包", GunGift, 300, Reward.Item(13511, 1), Reward.Chip(100000)),

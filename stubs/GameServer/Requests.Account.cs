@@ -121,6 +121,12 @@ namespace GameServer
                 userGuideStep = GuideMission(u),
                 newUser3GiftDays = (int)Math.Max(0, 3 - (state.Today - u.CreatedDay)),
             });
+            if (state.NewRechargeOpen)
+                gdata["newRechargeGiftInfo"] = JObject.FromObject(new
+                {
+                    end_ts = (u.CreatedDay + Catalog.NewerGiftDays) * 86400,
+                    res = Catalog.NewerGifts.ToDictionary(g => g.id, g => new { buy_count = Bought(u, Catalog.FindProduct(g.id)), g.wing }),
+                });
             if (!hallOnly) Reply(s, "game", "data", new { gdata });
             var hall = (JObject)gdata.DeepClone();
             hall["fishFirst"] = u.FirstLoginToday ? 1 : 0;
