@@ -207,14 +207,14 @@ namespace GameServer
 
         /// <summary>Egg tier (1..7) -> hatch seconds, conch to hatch at once, reward.</summary>
         public static int HatchSeconds(int tier) => 600 * tier;
+        public static int HatchConch(int tier) => 5 * tier;
+        public static Reward[] EggReward(int tier) => new[] { Reward.Chip(20000L * tier * tier), Reward.Item(Crystals[(tier - 1) % 4], tier) };
+        public static readonly int[] HatchUnlockConch = { 0, 0, 50, 100, 200 };
 
         /// <summary>The mystical egg (tier 7, cost_type "chip") ripens also by the gold its player
         /// bets at tables: this much.</summary>
         public const int MysticalTier = 7;
         public const long MysticalChip = 20000;
-        public static int HatchConch(int tier) => 5 * tier;
-        public static Reward[] EggReward(int tier) => new[] { Reward.Chip(20000L * tier * tier), Reward.Item(Crystals[(tier - 1) % 4], tier) };
-        public static readonly int[] HatchUnlockConch = { 0, 0, 50, 100, 200 };
 
         /// <summary>The newer gifts (newRechargeGiftInfo) after the newer first charge, each once in
         /// its first NewerGiftDays: the wing whose box it holds.</summary>
