@@ -265,11 +265,7 @@ namespace Fish
                 return;
             }
             SdkAccounts.Update(currentUserId, r => { r["name"] = name.Trim(); r["idCard"] = idCard; });
-            if (!string.IsNullOrEmpty(serviceUrl))
-            {
-                try { service.GetAsync(serviceUrl + "sdk/realname?userId=" + currentUserId + "&age=" + age).Wait(); }
-                catch (Exception e) { Debug.Log("SDK: the game server did not hear of the real-name check: " + e.Message); }
-            }
+            TellService(currentUserId, age);
             if (authView != null)
                 UnityEngine.Object.Destroy(authView.gameObject);
             // The new state (verified, age, limits) first, then the answer to the form.
@@ -345,6 +341,9 @@ namespace Fish
             currentUserId = userId;
             exitAnswered = false;
             SdkAccounts.Remember(userId);
+            string idCard = (string)SdkAccounts.Get(userId)["idCard"] ?? "";
+            if (idCard != "")
+                TellService(userId, Age(idCard, DateTime.Now));
             string token = userId.ToString();
             PlayerPrefs.SetInt("login_userId", userId);
             PlayerPrefs.SetString("login_token", token);
@@ -365,6 +364,16 @@ namespace Fish
             SdkEvents.Raise("login_success_ret", args);
             SdkEvents.Raise("check_useridentify_success", IdentifyState(userId));
             ScheduleCheck(userId, ++session);
+        }
+
+        /// <summary>The SDK's service tells the game server (serviceUrl) of a verified player and its
+        /// age: after the check, and at each sign-in of a verified account.</summary>
+        static void TellService(int userId, int age)
+        {
+            if (string.IsNullOrEmpty(serviceUrl))
+                return;
+            try { service.GetAsync(serviceUrl + "sdk/realname?userId=" + userId + "&age=" + age).Wait(); }
+            catch (Exception e) { Debug.Log("SDK: the game server did not hear of the real-name check: " + e.Message); }
         }
 
         /// <summary>The SDK checks the real-name state again every CheckInterval seconds of the session.</summary>
