@@ -318,8 +318,10 @@ namespace GameServer
 
         long PitLeft(Pit pit) => pit.Chip >= Catalog.MysticalChip ? 0 : Math.Max(0, pit.Start + pit.Seconds - state.Now);
 
+        static bool Mystical(Pit pit) => pit.Egg > 0 && EggTier(pit.Egg) == Catalog.MysticalTier;
+
         /// <summary>A player's mystical eggs (egg_collect_update_players): egg, sts, chip, pos.</summary>
-        object MysticalEggs(User u) => u.Pits.Where(x => x.Value.Egg > 0 && EggTier(x.Value.Egg) == Catalog.MysticalTier)
+        object MysticalEggs(User u) => u.Pits.Where(x => Mystical(x.Value))
             .Select(x => new { egg = EggCode(x.Value), sts = x.Value.Start, chip = x.Value.Chip, pos = x.Key }).ToList();
 
         /// <summary>egg_collect_update_players {is_enter, res: user id -> mystical eggs}: on sitting
@@ -327,7 +329,7 @@ namespace GameServer
         /// its bet fills the shooter's mystical eggs, and the table gets them.</summary>
         void MysticalUpdate(User u, Table t, bool enter, long bet = 0)
         {
-            var pits = u.Pits.Values.Where(x => x.Egg > 0 && EggTier(x.Egg) == Catalog.MysticalTier && (enter || x.Chip < Catalog.MysticalChip)).ToList();
+            var pits = u.Pits.Values.Where(x => Mystical(x) && (enter || x.Chip < Catalog.MysticalChip)).ToList();
             if (pits.Count == 0) return;
             foreach (Pit pit in pits) pit.Chip = Math.Min(Catalog.MysticalChip, pit.Chip + bet);
             var mine = new JObject { [u.UserId.ToString()] = JToken.FromObject(MysticalEggs(u)) };

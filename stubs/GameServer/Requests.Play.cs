@@ -231,7 +231,8 @@ namespace GameServer
         /// <summary>table_call/fire {bulletId, x, y}: takes the gun multiple in gold for the bullet
         /// (reason 1: gold short, 2: bullet id in use, 3: not at a table, 4: too many bullets in
         /// flight, 5: no arena bullets left); fire_response to the shooter, fire_broadcast to the
-        /// table, the bet into the shooter's mystical eggs (MysticalUpdate); then a player left under the room's lowest bet is bankrupt (CheckBankrupt). A
+        /// table, the bet into the shooter's mystical eggs (MysticalUpdate); then a player left
+        /// under the room's lowest bet is bankrupt (CheckBankrupt). A
         /// robot's shot (robot_seatId, Actor) is its own, with no fire_response.</summary>
         void Fire(Session s, JObject p)
         {
