@@ -229,6 +229,7 @@ namespace Tests
             string led = Label(Shown(h, GameObject.Find("Canvas/View").GetComponent<LedView>(), "led"));
             Assert.Contains(Me.name, led);
             Assert.Contains("海狮", led);
+            Assert.Contains("金币！", led);
             var boss = Effect<GameEffectFish1503>(h);
             TextMesh panel = Shown(h, boss, "panel_1503/panel_round_rolling_number").GetComponent<GameEffectBossPanelRoundGain>().text;
             var bigwin = Effect<GameEffectBigwin>(h);
