@@ -732,7 +732,8 @@ namespace Tests
         }
 
         /// <summary>A mystical egg in a pit (tier 7, cost_type "chip") shows over its player's seat
-        /// and fills with the gold the player bets there; full, the client collects it.</summary>
+        /// and fills with the gold the player bets there; full, the client collects it there: the
+        /// egg opens with its rewards, whose gold the seat has at once.</summary>
         [Fact]
         public void TheMysticalEggFillsWithTheBetsAndIsCollected()
         {
@@ -743,6 +744,9 @@ namespace Tests
             });
             Assert.True(Wait(h, () => UnityEngine.Object.FindObjectOfType<HatchMystical>() != null));
             Assert.True(FireAtFishUntil(h, () => { lock (h.Server.State.SyncRoot) return !ServerUser(h).Pits.ContainsKey(1); }));
+            Assert.True(Wait(h, () => UnityEngine.Object.FindObjectOfType<HatchOpenEggCommon>() != null));
+            Assert.True(Wait(h, () => HandlerPlayerProperty.inst.evtLists.Count == 0 && SeatText(Game.seatId, "gold").text == ServerGold(h.Server.State).ToString()));
+            lock (h.Log) Assert.DoesNotContain(h.Log, l => l.StartsWith("Exception"));
         }
 
         /// <summary>Shots give experience, whose level-up chip reaches the seat's gold; catches

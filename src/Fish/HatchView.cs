@@ -8,7 +8,8 @@ namespace Fish
     /// bosses fly into it, a tap opens the hatchery) on the table, and opens the hatch window when
     /// the hatch state the tap asked for arrives (Hatch.isShowWindow). The mystical eggs of the
     /// players who come to the table (hatch_update_players, entering) show over their seats, each
-    /// filling up as the pushes come (HatchMystical).
+    /// filling up as the pushes come (HatchMystical); the player's own, once full and collected
+    /// here (egg_collect_drop), flies to the middle and opens with its rewards.
     /// </summary>
     public class HatchView : MonoBehaviour
     {
@@ -21,12 +22,16 @@ namespace Fish
         {
             EventCenter.Listen("hatch_total_info", OnEvtTotalInfo);
             EventCenter.Listen("hatch_update_players", OnEvtUpdatePlayers);
+            EventCenter.Listen("hatch_hatch_move_to_center", OnEvtMoveToCenter);
+            NetCenter.Listen("egg_collect_drop", OnMsgDrop);
         }
 
         void OnDisable()
         {
             EventCenter.Ignore("hatch_total_info", OnEvtTotalInfo);
             EventCenter.Ignore("hatch_update_players", OnEvtUpdatePlayers);
+            EventCenter.Ignore("hatch_hatch_move_to_center", OnEvtMoveToCenter);
+            NetCenter.Ignore("egg_collect_drop", OnMsgDrop);
         }
 
         void OnEvtTotalInfo(params object[] arr)
@@ -58,5 +63,29 @@ namespace Fish
                 }
             }
         }
+
+        void OnMsgDrop(object obj)
+        {
+            var msg = (MsgGetHatchReawrdsGame)obj;
+            if (msg.code != 0 || msg.userId != Me.userId)
+                return;
+            foreach (var egg in GetComponentsInChildren<HatchMystical>())
+            {
+                if (egg._userId == Me.userId && egg.mysticalEgg.pos == msg.position)
+                {
+                    drop = msg;
+                    dropEgg = egg.mysticalEgg.eggId;
+                    egg.MoveToCenter();
+                }
+            }
+        }
+
+        void OnEvtMoveToCenter(params object[] arr)
+        {
+            UIPopup.Load<HatchOpenEggCommon>("ui_hatch", "hatch_open_egg").SetReward(drop.rewards, Config.GetItemIcon(Config.GetConfigEggId(dropEgg)));
+        }
+
+        MsgGetHatchReawrdsGame drop;
+        int dropEgg;
     }
 }

@@ -121,6 +121,7 @@ namespace Fish
             { "egg_collect_unlock_position", typeof(MsgHatchUnclockPosition) },
             { "egg_collect_start_hatch", typeof(MsgStartHatch) },
             { "egg_collect_get_hatch_rewards", typeof(MsgGetHatchReawrds) },
+            { "egg_collect_drop", typeof(MsgGetHatchReawrdsGame) },
             { "egg_collect_destroy_position", typeof(MsgDelHatchPosition) },
             { "egg_collect_egg_synthesize", typeof(MsgEggSynthesize) },
             { "egg_collect_update_players", typeof(MsgHatchUpdatePlayers) },

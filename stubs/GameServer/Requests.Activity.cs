@@ -403,10 +403,12 @@ namespace GameServer
 
         /// <summary>get_hatch_rewards {position, useConch}: a ripe egg's rewards; an unripe one
         /// only with useConch, for a diamond a whole minute left and one more (code 1: empty pit,
-        /// 2: not ripe, 3: diamonds short).</summary>
+        /// 2: not ripe, 3: diamonds short). Asked in a room (inGame: a mystical egg filled there)
+        /// the reply is "drop", whose res the client always reads.</summary>
         void HatchRewards(Session s, JObject p)
         {
             User u = s.User;
+            string action = (bool?)p["inGame"] == true ? "drop" : "get_hatch_rewards";
             int pos = (int?)p["position"] ?? 0;
             Pit pit = PitAt(u, pos);
             long left = pit == null ? 0 : PitLeft(pit);
@@ -415,13 +417,13 @@ namespace GameServer
             int code = pit == null ? 1 : left > 0 && !speed ? 2 : speed && !Pay(u, Reward.Diamond(cost)) ? 3 : 0;
             if (code != 0)
             {
-                Reply(s, "egg_collect", "get_hatch_rewards", new { code });
+                Reply(s, "egg_collect", action, new { code, res = new { position = pos } });
                 return;
             }
             u.Pits.Remove(pos);
             var rewards = Catalog.EggReward(EggTier(pit.Egg));
             Give(u, rewards);
-            Reply(s, "egg_collect", "get_hatch_rewards", new
+            Reply(s, "egg_collect", action, new
             {
                 code, res = new { position = pos, egg = EggCode(pit), is_accelerate = speed, cost_diamond = speed ? cost : 0, rewards = List(rewards) },
             });
