@@ -307,10 +307,13 @@ namespace Tests
         public void HostedRobotsNukeBlowsUpTheServersFish()
         {
             using var h = EnterRoomAt("group_1", robots: 1);
+            using var use = new Heard<MsgNbombBegin>("nbomb_use");
             using var explode = new Heard<MsgNbombExplode>("nbomb_explode");
             WeaponDue(h, "nbomb_use");
-            var nbomb = Effect<GameEffectNbomb>(h);
-            Assert.True(Wait(h, () => explode.Msg != null && nbomb == null));
+            // The bomb is thrown as it is taken up; the server's explosion, which may come in that
+            // same frame, takes the effect away.
+            Assert.True(Wait(h, () => explode.Msg != null && UnityEngine.Object.FindObjectOfType<GameEffectNbomb>() == null));
+            Assert.True(use.Msg.reason == 0 && RobotModel.isMyRobot(use.Msg.seatId));
             Assert.NotEmpty(explode.Msg.items);
             Assert.All(explode.Msg.items.Keys, id => Assert.Null(GameView.inst.GetFishByFishId(id)));
             NoException(h);
