@@ -546,14 +546,15 @@ namespace GameServer
             if (u.MiniGameCards != cards) CardInfo(u);
         }
 
-        /// <summary>The first ordinary fish on the screen (in for a second at least, so that every
-        /// client has drawn it), up to count, die by the player at that bet (a nuke, a fish bomb's
-        /// burst): fish id -> gain. The wallet goes out in a "chg".</summary>
+        /// <summary>The first ordinary fish on the screen (in for half a second at least: a client
+        /// busy for a moment, as with the first load of a bomb, has not drawn one just come in), up
+        /// to count, die by the player at that bet (a nuke, a fish bomb's burst): fish id -> gain.
+        /// The wallet goes out in a "chg".</summary>
         Dictionary<string, long> BlowUp(User u, Table t, int count, int bet)
         {
             double now = state.Clock();
             var items = new Dictionary<string, long>();
-            foreach (Table.Fish f in t.Fishes.Values.Where(f => f.Kind.Special == "" && t.Alive(f.Id, now) != null && f.Enter <= t.Elapsed(now) - 1).OrderBy(f => f.Id).Take(count).ToList())
+            foreach (Table.Fish f in t.Fishes.Values.Where(f => f.Kind.Special == "" && t.Alive(f.Id, now) != null && f.Enter <= t.Elapsed(now) - 0.5).OrderBy(f => f.Id).Take(count).ToList())
                 items[f.Id.ToString()] = KillFish(u, t, f, bet);
             u.Dirty = true;
             return items;
