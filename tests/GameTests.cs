@@ -746,7 +746,7 @@ namespace Tests
             Assert.True(FireAtFishUntil(h, () => { lock (h.Server.State.SyncRoot) return !ServerUser(h).Pits.ContainsKey(1); }));
             Assert.True(Wait(h, () => UnityEngine.Object.FindObjectOfType<HatchOpenEggCommon>() != null));
             Assert.True(Wait(h, () => HandlerPlayerProperty.inst.evtLists.Count == 0 && SeatText(Game.seatId, "gold").text == ServerGold(h.Server.State).ToString()));
-            lock (h.Log) Assert.DoesNotContain(h.Log, l => l.StartsWith("Exception"));
+            SpecialFishTests.NoException(h);
         }
 
         /// <summary>Shots give experience, whose level-up chip reaches the seat's gold; catches
