@@ -37,11 +37,11 @@ namespace Fish
             artAdd.text = "" + result.artifactAdd + "%";    // 神器加成
             rank.text = "" + result.rank;                   // 排名
              
-            // No reward is shown when rank is 0 or less.
-            if (result.rank > 0)
+            // No reward is shown when rank is 0 or less, or above 100.
+            if (result.rank > 0 && result.rank <= 100)
             {
                 // Ranks 1-3 use their own reward tier, 4-10 tier 4, 11-50 tier 5 and 51-100 tier
-                // 6. Ranks above 100 keep the tier-1 default.
+                // 6. The tier-1 value is only the initial default.
                 Config.ConfigCompetitionReward reward = Config.GetArenaReward(1);
                 if (result.rank >= 1 && result.rank <= 3)
                 {
