@@ -431,8 +431,10 @@ public class Asset {
             // 非特殊资源则立即加载
             if (bundleName.StartsWith("atlas_"))
             {
-                // If the bundle fails to load, null is passed to LoadSprites.
-                LoadSprites(LoadAssetBundle(bundleName), bundleName);
+                // If the bundle fails to load, no sprites are loaded.
+                var atlasInfo = LoadAssetBundle(bundleName);
+                if (atlasInfo != null)
+                    LoadSprites(atlasInfo, bundleName);
             } 
             else
             {
@@ -753,12 +755,14 @@ public class Asset {
                 yield return StartCoroutine(assetBundleInfo.LoadEnumerator());
                 assetBundleInfo.assetBundle = assetBundleInfo.request.assetBundle;
             }
-            // On failure the empty entry stays in bundles. Later sync calls will then read a null
-            // assetBundle.
+            // On failure the empty entry is removed from bundles, so a later load tries again.
             if (assetBundleInfo.assetBundle == null)
             {
                 UnityEngine.Debug.LogWarningFormat("Load AssetBundle Failed: {0}", bundleName);
-                // On this failure and on a missing asset, the callback is never invoked.
+                bundles.Remove(bundleName);
+                // On this failure and on a missing asset, the callback receives null.
+                if (result != null)
+                    result(null);
                 yield break;
             }
         }
@@ -766,6 +770,12 @@ public class Asset {
         {
             yield return StartCoroutine(assetBundleInfo.LoadEnumerator());
             assetBundleInfo.assetBundle = assetBundleInfo.request.assetBundle;
+            if (assetBundleInfo.assetBundle == null)
+            {
+                if (result != null)
+                    result(null);
+                yield break;
+            }
         }
 
         UnityEngine.Object obj = null;
@@ -776,6 +786,8 @@ public class Asset {
             obj = request.asset;
             if (obj == null)
             {
+                if (result != null)
+                    result(null);
                 yield break;
             }
 
