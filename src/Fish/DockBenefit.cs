@@ -34,7 +34,7 @@ namespace Fish
 
         private void OnEvtShowBenefit(params object[] arr)
         {
-            if (!Benefit.isBankrupt || Benefit.bankRuptType != 0)
+            if (Benefit.isBankrupt && Benefit.bankRuptType != 0)
             {
                 Show();
             }
