@@ -65,5 +65,11 @@ namespace Fish
             EventCenter.Ignore("penny_charge_success", OnEvtChargeSuccess);
             EventCenter.Ignore("hide_new_gift_btn", OnEvtHideLobbyBtn);
         }
+
+        void OnDestroy()
+        {
+            EventCenter.Ignore("penny_charge_success", OnEvtChargeSuccess);
+            EventCenter.Ignore("hide_new_gift_btn", OnEvtHideLobbyBtn);
+        }
     }
 }
