@@ -338,8 +338,10 @@ namespace Fish
 				
 				ShowForgeEffect();
 				
-				// If the reason has no entry, TryGetValue sets info to null.
-				msg.errorInfo.TryGetValue(msg.reason, out info);
+				// If the reason has no entry, info keeps its current text.
+				string reasonInfo;
+				if (msg.errorInfo.TryGetValue(msg.reason, out reasonInfo))
+					info = reasonInfo;
 				isSuccess = false;
 				if (msg.reason == 1)
 				{
@@ -380,13 +382,14 @@ namespace Fish
 
 		void OnAddParticleStage2()
 		{
-			Vector3 worldPos = weapon.transform.localPosition;
+			Vector3 worldPos = weapon != null ? weapon.transform.localPosition : Vector3.zero;
 			
 			// Random.Range(-1, 1) with ints returns -1 or 0, so num is -1 or 1 with equal odds.
 			// This picks the direction of the shake.
 			float num = Random.Range(-1, 1) < 0 ? -1 : 1;
 			// Each 4-step cycle nets a move of (-num, -num). After 9 cycles the cannon snaps back
 			// to the position it held before the shake.
+			if (weapon != null)
 			weapon.gameObject.RunAction(
 				GAction.Sequence(
 					GAction.Repeat(
