@@ -926,10 +926,14 @@ namespace Fish
 		private List<GameObject> freezeGo = new List<GameObject>(); 
 		/// <summary>
 		/// seatId is 1-based; the slot is seatId - 1, so only seats 1 to 4 fit the array. A new
-		/// lock effect overwrites the slot without destroying what it held.
+		/// lock effect destroys what the slot held before taking its place.
 		/// </summary>
 		public void LockEffect(int seatId)
 		{
+			if (LockGo[seatId - 1] != null)
+			{
+				Destroy(LockGo[seatId - 1]);
+			}
 			LockGo[seatId - 1] = Asset.LoadPrefab(transform, "effect", "lock_common");
           
             // A null load leaves the slot null, which the unlock and fury methods already check
