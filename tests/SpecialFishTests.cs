@@ -161,6 +161,8 @@ namespace Tests
             h.Frames(1);
             Input.SetMouseButton(0, false);
             Shown(h, drill, "drill_bullet_1");
+            // The countdown goes with the shot.
+            Assert.Null(drill.transform.Find("drill_timer"));
 
             // The server ends its energy after its time (drill_over): it slows, explodes, asks for
             // the gain, and the turntable shows what the server sent.

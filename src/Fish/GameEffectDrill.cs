@@ -188,6 +188,8 @@ namespace Fish
 
             TouchEngine.Remove(listener);
             alreadyFire = true;
+            if (countdownText)
+                Destroy(countdownText.transform.parent.gameObject);
         }
 
         void OnEventDrillFire(params object[] arr)
