@@ -53,8 +53,8 @@ namespace Fish
         }
 
 		/// <summary>
-		/// A single field shared by all entries; the most recent drop begin decides whether later
-		/// drop effects play sound and count eggs.
+		/// A single field shared by all entries; each drop effect sets it before spawning its eggs,
+		/// and every egg keeps its own copy for sound and egg counting.
 		/// </summary>
 		private bool isMe;
 
@@ -70,9 +70,7 @@ namespace Fish
 				return;
 			}
 			GameEffectDrop.CatchSuccessMsg msg = (GameEffectDrop.CatchSuccessMsg)arr[0];
-			// boxId is reset on every event, and only the local player's egg drops set it again
-			// from arr[1].
-			boxId = 0;
+			// Only the local player's egg drops set boxId, from arr[1].
 			if (dic.ContainsKey(msg.fishId))
 			{
 				return;
@@ -89,6 +87,7 @@ namespace Fish
             {
                 if (msg.seatId == Game.seatId)
 				{
+					boxId = 0;
 					if (arr.Length > 1)
 					{
 						boxId = (int)arr[1];
@@ -124,15 +123,14 @@ namespace Fish
 			{
                 dotClient.SetActive(true);
 				EventCenter.Trigger(PropertyEvents.event_add_property, new object[] { msg.evtId });
-				// Only the local player's entry is removed, so entries for other seats stay and
-				// play again on a later boss end with the same id.
-				dic.Remove(id);
 			}
+			dic.Remove(id);
 			PlayDropEffect(msg);
         }
 
 		public void PlayDropEffect(GameEffectDrop.CatchSuccessMsg msg)
 		{
+			isMe = msg.seatId == Game.seatId;
 			Vector2 posDst;
 			if (msg.seatId == Game.seatId)
 			{
@@ -158,6 +156,8 @@ namespace Fish
 			float fY = UnityEngine.Random.Range(100, 300) * flag;
 
             float localFY = 0;
+            bool me = isMe;
+            int box = boxId;
 
 			Vector2 point1 = new Vector2(fY, localFY);
 
@@ -178,7 +178,7 @@ namespace Fish
 				GAction.Spawn(GAction.MoveTo(1f, dstPos).Ease(EaseType.CubicIn), GAction.ScaleTo(1f, 0, 0).Ease(EaseType.CubicIn)),
 				GAction.CallFunc(() =>
 				{
-					if (isMe)
+					if (me)
 					{
 						Hatch.Instance.eggDropCount += 1;
 						// The click guide appears only during the first 10 eggs the local player
@@ -187,7 +187,7 @@ namespace Fish
 						{
 							guide = Asset.LoadPrefab(transform, "ui_hatch", "hatch_yindao_click", true);
 						}
-						GameEffectSettleBox.GetSettleBox(boxId);
+						GameEffectSettleBox.GetSettleBox(box);
 					}
 				}),
 				GAction.RemoveSelf()
