@@ -415,8 +415,8 @@ namespace Fish
             int step = (int)GetFinalMultiple() / 30;
 
             // For example, remaining 60 with step 2 gives 29 pulses. A remaining count that is
-            // zero or negative makes the cast to uint wrap to a huge repeat count.
-            long interval = (totalScore - curScore) / step - 1L;
+            // zero or negative gives no pulses, and the counter is snapped to the total.
+            long interval = Math.Max(0L, (totalScore - curScore) / step - 1L);
 
             ComboPanel.RunAction(Sequence(
                 DelayTime(2.4f),
