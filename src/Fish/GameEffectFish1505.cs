@@ -186,14 +186,11 @@ namespace Fish
 			this.fishMask.GetComponent<MeshRenderer>().material.SetFloat("_Alpha", 1f);
 			this.fishMask.gameObject.RunAction(GAction.Sequence(new GAction[]
 			{
-				GAction.BlendTo(1f, 0f),
-				GAction.CallFunc(delegate()
-				{
-					this.UnInitBackground();
-				})
+				GAction.BlendTo(1f, 0f)
 			}));
-			// The destroy delay matches the one-second blend, so the CallFunc that restores the
-			// background can still run.
+			DOVirtual.DelayedCall(1f, this.UnInitBackground);
+			// The destroy delay matches the one-second blend; the background is restored by a timer
+			// that does not depend on the mask object.
 			UnityEngine.Object.Destroy(this.fishMask.gameObject, 1f);
 		}
 	}
