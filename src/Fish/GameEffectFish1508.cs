@@ -66,7 +66,7 @@ namespace Fish
 				GAction.DelayTime(this.roundTime - this.explodeTime - this.explodeFishDieDelayTime),
 				GAction.RemoveSelf()
 			}));
-			base.OnModelEffectFinish();
+			this.OnModelEffectFinish();
 			Audio.PlayEffect("boss_1508_bonus", false, null);
 		}
 
