@@ -160,9 +160,9 @@ namespace Fish
                 {
                     int fid2 = keys2[j];
                     Vector2 fishPos = GameView.inst.GetFishPosUI(fid2);
-                    // Only fish above and right of the line die now; each dies once, since it is
-                    // removed.
-                    if (fishPos.x > xDistance && fishPos.y > yDistance)
+                    // Only fish above the line and on its swept side die now; each dies once, since
+                    // it is removed.
+                    if ((roundCounter % 2 == 1 ? fishPos.x < xDistance : fishPos.x > xDistance) && fishPos.y > yDistance)
                     {
                         MsgCommonItem fishInfoItem = catchFishes[fid2][0];
                         EventCenter.Trigger("inner_skill_explode_fish", 3, seatId, 0, fid2, fishInfoItem.itemCount, 1f, 0, false, fishId);
