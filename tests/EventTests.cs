@@ -73,6 +73,17 @@ namespace Tests
         }
 
         [Fact]
+        public void CaughtGodOfWealthStaysForItsTurntable()
+        {
+            using var h = EnterRoomBefore(100);
+            Catch(h, 1534);
+            var god = Effect<GameEffectFish1534>(h);
+            Shown(h, god, "turntable_goldgod");
+            Assert.NotNull(god.GetComponentInChildren<FishViewGoldGod>());
+            NoException(h);
+        }
+
+        [Fact]
         public void BullsRoundTakesTheFishAroundIt()
         {
             using var h = EnterRoomBefore(40);

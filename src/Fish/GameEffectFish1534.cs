@@ -279,7 +279,7 @@ namespace Fish
 		{
 			GameEffect.inst.ScreenShakeCustomize(1.5f, 0.05f);
 			// This fish's rest scale is 100, so it pulses between 100 and 110.
-			fishView.gameObject.RunAction(GAction.Sequence(GAction.Repeat(GAction.Sequence(GAction.ScaleTo(0.033333335f, 110f, 110f, 110f), GAction.ScaleTo(0.033333335f, 100f, 100f, 100f)), 20u), GAction.RemoveSelf()));
+			fishView.gameObject.RunAction(GAction.Sequence(GAction.Repeat(GAction.Sequence(GAction.ScaleTo(0.033333335f, 110f, 110f, 110f), GAction.ScaleTo(0.033333335f, 100f, 100f, 100f)), 20u)));
 			Audio.PlayEffect("explode");
 		}
 
