@@ -64,6 +64,7 @@ namespace Fish
             this.index = index;
             this.gain = gain;
             this.fishPos = fishPos;
+            this.fishId = fishId;
 
             relativeSeat = Position.GetRelativeSeat(seatId);
             seatPos = Position.GetFirePositionUI(relativeSeat);
