@@ -42,17 +42,17 @@ namespace Fish
         }
 
         /// <summary>
-        /// step is the number of stages to roll; gains and floatNumberTimes need at least step + 1
-        /// entries, because index step is read here.
+        /// step is the number of stages to roll; gains and floatNumberTimes need at least one
+        /// entry per stage, starting from index 0, which is read here.
         /// </summary>
         public void Init(int[] gains, float[] floatNumberTimes, int step)
         {
             this.gains = gains;
             this.floatNumberTimes = floatNumberTimes;
             this.step = step;
-            // The first roll goes from preGain, which starts at 0, up to gains[step].
-            gain = gains[step];
-            floatNumberTime = floatNumberTimes[step];
+            // The first roll goes from preGain, which starts at 0, up to gains[0].
+            gain = gains[0];
+            floatNumberTime = floatNumberTimes[0];
         }
 
         void Update()
