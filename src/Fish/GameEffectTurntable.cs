@@ -57,8 +57,8 @@ namespace Fish
             InitData();
             InitNameText();
             // multiple counts the thresholds passed in InitData; it is 0 when none are passed, and
-            // that case uses the triple path.
-            if (multiple == 1)
+            // that case uses the single path.
+            if (multiple <= 1)
             {
                 SingleeGain();
             }
