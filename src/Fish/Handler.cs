@@ -955,6 +955,7 @@ namespace Fish
             {
                 NetSender.RequestMagicInfo();
                 NetSender.RequestMagicRewardList();
+                return;
             }
             AllMagicData.inst.msgMagicRewardList = msg;
             EventCenter.Trigger("MAGIC_REWARDS_LIST");
@@ -5288,7 +5289,7 @@ namespace Fish
 
                     // The bought gift is matched against gift1 by product id; otherwise it is
                     // taken as gift2.
-                    if (proId == DoleData.inst.info.gift1.prodId)
+                    if (DoleData.inst.info.gift1 != null && proId == DoleData.inst.info.gift1.prodId)
                     {
                         DoleData.inst.buyGift = DoleData.inst.info.gift1;
 
