@@ -47,9 +47,11 @@ namespace Fish {
                 InitDescList();
             }
             itemDes.text = Config.Str(cfgItem.itemDesc);
-            // Reads matureInfo even when it is null; only the odds list is skipped by the null
+            // Reads matureInfo only when it is set, as the odds list does with the null
             // check above.
-            matureLaber.text = new StringBuilder("孵化时间:").Append(GetMatureMinute(matureInfo.cost_count)).ToString();
+            if (matureInfo != null) {
+                matureLaber.text = new StringBuilder("孵化时间:").Append(GetMatureMinute(matureInfo.cost_count)).ToString();
+            }
             nameLaber.text = Config.Str(cfgItem.itemName);
             level.sprite = Asset.LoadSprite("atlas_hatch", sb.ToString());
             level.SetNativeSize();
