@@ -44,10 +44,12 @@ namespace Fish {
             // Guards against a second start, since the event can fire more than once.
             if (step1Inited)
                 return;
+            int index = GetFirstEggIndex();
+            if (index == -1)
+                return;
             step1Inited = true;
             // Saves the guide as shown, which keeps HatchMain from opening it again.
             PlayerPrefs.SetInt("hatch_guide_poped", 1);
-            int index = GetFirstEggIndex();
             // Places the hand over a 3-column grid with 100-unit cells: index 4 gives (-248, 44).
             float tx = -348 + (index % 3) * 100;
             float ty = 144 - (index / 3) * 100;
