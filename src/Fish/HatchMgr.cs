@@ -208,9 +208,8 @@ namespace Fish
                 foreach (int itemId in item.Keys)
                 {
                     Config.Item itemConfig = Config.GetItem( itemId );
-                    // Reads actions[0] without a count check, unlike InitEggItem, so an item with
-                    // no actions would throw here.
-                    if( itemConfig != null && itemConfig.actions[0].Equals("egg") )
+                    // Checks that actions is not empty before reading actions[0], like InitEggItem.
+                    if( itemConfig != null && itemConfig.actions.Length > 0 && itemConfig.actions[0].Equals("egg") )
                     {
                         isDirty = true;
                         break;
@@ -384,13 +383,14 @@ namespace Fish
         }
 
         /// <summary>
-        /// Only the first pit is checked, because the loop returns on its first iteration.
+        /// Returns true if any pit holds an egg.
         /// </summary>
         public bool isHaveEgg()
         {
            foreach (var item in hatchPits)
            {
-               return item.eggId!=0;
+               if (item.eggId!=0)
+                   return true;
            }
            return false;
         }
