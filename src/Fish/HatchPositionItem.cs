@@ -42,6 +42,7 @@ namespace Fish
             btnAcc.SetActive(false);
             if (hatchPit.eggId == 0)
             {
+                CancelInvoke("Tick");
                 btnOpen.SetActive(false);
                 eggName.sprite = Asset.LoadSprite("atlas_hatch", "hatch_vacancy");
                 eggName.SetNativeSize();
@@ -212,8 +213,8 @@ namespace Fish
                 var timeStamp = Utils.GetTimeStamp();
                 var num = hatchEndTime - timeStamp;
                 // left is written back, so later clicks and speed-up pricing use the live value.
-                // It can go negative.
-                _hatch.left = num;
+                // It stops at zero.
+                _hatch.left = Math.Max(num, 0L);
                 if (num > 0L)
                 {
                     labTime.text = Utils.FormatCountdown(num);
@@ -225,8 +226,8 @@ namespace Fish
                     labTime.text = "可孵化";
                     openEffect.SetActive(true);
                     btnAcc.SetActive(false);
-                    // The button test checks left == 0, so a negative left after expiry picks the
-                    // destruction sprite.
+                    // The button test checks left == 0, which holds after expiry since left stops
+                    // at zero.
                     btnImg.sprite = Asset.LoadSprite("atlas_hatch", (_hatch.left == 0L) ? "hatch_open" : "hatch_destruction");
                 }
             }
