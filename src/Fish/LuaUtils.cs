@@ -342,10 +342,10 @@ namespace Fish
         {
             if (_events.ContainsKey(evt))
             {
-                var list = _events[evt];
-                // The count is taken before the loop, so a callback that adds a listener during
-                // dispatch is not called this time, and one that removes a listener can push the
-                // index past the end.
+                var list = new List<LuaFunction>(_events[evt]);
+                // The loop runs over a copy, so a callback that adds a listener during
+                // dispatch is not called this time, and one that removes a listener does not
+                // disturb the loop.
                 for (int i = 0, count = list.Count; i < count; i++)
                 {
                     list[i].Call<object[]>(arr);
@@ -357,7 +357,7 @@ namespace Fish
         {
             if (_msgs.ContainsKey(cmd))
             {
-                var list = _msgs[cmd];
+                var list = new List<LuaFunction>(_msgs[cmd]);
                 for (int i = 0, count = list.Count; i < count; i++)
                 {
                     list[i].Call<object>(obj);
