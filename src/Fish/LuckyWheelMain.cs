@@ -185,7 +185,7 @@ namespace Fish
             rightRoot.transform.localPosition = new Vector3(1300f, 0f, 0f);
             luckyWheelWheel.transform.localPosition = new Vector3(0f, -100f, 0f);
             luckyWheelWheel.transform.localScale = Vector3.one;
-            rightRoot.transform.localPosition = new Vector3(1300f, 0f, 0f);
+            bottomRoot.transform.localPosition = Vector3.zero;
             effectRoot.SetActive(false);
             closeBtn.SetActive(false);
         }
