@@ -6,8 +6,7 @@ namespace Fish
 {
     /// <summary>
     /// Parses the achievement panel. Entries whose id has no Config.GetAchievement entry are
-    /// skipped, and an unknown legend id ends the constructor early, leaving achieveMains,
-    /// achieveSubs and detailsDict null.
+    /// skipped, and an unknown legend id leaves legend null.
     /// </summary>
     public class MsgAchievementInfo : MsgBase
     {
@@ -77,29 +76,28 @@ namespace Fish
             if (legendJarr != null && legendJarr.Count > 0)
             {
                 Config.ConfigAchievement config = Config.GetAchievement((string)legendJarr[0]);
-                if (config == null)
+                // An unknown legend id leaves legend null; main_list, sub_list and
+                // achievement_list are still parsed.
+                if (config != null)
                 {
-                    // This return also skips main_list, sub_list and achievement_list, so an
-                    // unknown legend id leaves every list field null.
-                    return;
+                    AchieveSub.AchieveDetail detail = new AchieveSub.AchieveDetail()
+                    {
+                        achievement_id = long.Parse((string)legendJarr[0]),
+                        achievement_point = int.Parse((string)legendJarr[1]),
+                        title = config.title,
+                        process = long.Parse((string)legendJarr[3]),
+                        total = long.Parse((string)legendJarr[4]),
+                        icon = (string)legendJarr[5],
+                        state = int.Parse((string)legendJarr[6]),
+                        desc = config.desc,
+                        completions_date = (string)legendJarr[8],
+                        count = int.Parse((string)legendJarr[9]),
+                        itemId = int.Parse((string)legendJarr[10]),
+                        subId = int.Parse((string)legendJarr[11]),
+                        longDesc = config.target,
+                    };
+                    legend = detail;
                 }
-                AchieveSub.AchieveDetail detail = new AchieveSub.AchieveDetail()
-                {
-                    achievement_id = long.Parse((string)legendJarr[0]),
-                    achievement_point = int.Parse((string)legendJarr[1]),
-                    title = config.title,
-                    process = long.Parse((string)legendJarr[3]),
-                    total = long.Parse((string)legendJarr[4]),
-                    icon = (string)legendJarr[5],
-                    state = int.Parse((string)legendJarr[6]),
-                    desc = config.desc,
-                    completions_date = (string)legendJarr[8],
-                    count = int.Parse((string)legendJarr[9]),
-                    itemId = int.Parse((string)legendJarr[10]),
-                    subId = int.Parse((string)legendJarr[11]),
-                    longDesc = config.target,
-                };
-                legend = detail;
             }
 
             // achieveMains stays null when main_list is missing or empty, so callers must check
