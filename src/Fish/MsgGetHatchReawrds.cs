@@ -63,7 +63,8 @@ namespace Fish
                 {
                     int itemType = 0;
                     int itemCount = 0;
-                    // Every key other than "count" is taken as the reward name; if an object has
+                    // A numeric key is the reward id with its value as the count; every other key
+                    // besides "count" is taken as the reward name; if an object has
                     // several such keys, the last one wins.
                     IEnumerator<KeyValuePair<string, JToken>> member = ((JObject)rewards_json[i]).GetEnumerator();
                     while (member.MoveNext())
@@ -75,7 +76,16 @@ namespace Fish
                             itemCount = (int)member.Current.Value;
                         }
                         else
-                            itemType = GetRewardId((string)member.Current.Value);
+                        {
+                            int rewardId;
+                            if (int.TryParse(name, out rewardId))
+                            {
+                                itemType = rewardId;
+                                itemCount = (int)value2;
+                            }
+                            else
+                                itemType = GetRewardId((string)member.Current.Value);
+                        }
                     }
                     // Missing fields stay 0, so an object without "count" produces a zero-count
                     // item.
