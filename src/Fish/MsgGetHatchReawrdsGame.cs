@@ -5,7 +5,7 @@ using Newtonsoft.Json.Linq;
 namespace Fish
 {
     /// <summary>
-    /// Drop reward reply; code is not checked before "res" is read, so a missing "res" throws.
+    /// Drop reward reply; when "res" is missing only the header fields and code are filled.
     /// </summary>
     public class MsgGetHatchReawrdsGame : MsgBase
     {
@@ -57,6 +57,10 @@ namespace Fish
             userId = Int(result, "userId", 0);
             code = Int(result, "code", 0);
             JObject res = (JObject)result.GetValue("res");
+            if (res == null)
+            {
+                return;
+            }
             position = Int(res, "position", 0);
             JArray rewards_json=(JArray)res.GetValue("rewards");
             if (rewards_json != null)
