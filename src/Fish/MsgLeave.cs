@@ -31,9 +31,8 @@ namespace Fish{
 			gameId = Int(result, "gameId");
 			userId = Int(result, "userId");
 			seatId = Int(result, "seatId");
-			// Reads "isForce", while the sample carries "force"; with the sample shape isForce
-			// stays false.
-			isForce = Bool(result, "isForce");
+			// Reads "force" as in the sample, and also accepts "isForce".
+			isForce = Bool(result, "force") || Bool(result, "isForce");
 		}
 
 	}
