@@ -27,9 +27,9 @@ namespace Fish
 			BagItemInfo info = Bag.inst.GetItemInfoById(consumeItemId);
 			if(info == null)
 				return false;
-			// Unlike nextLevelConsume there is no bounds check, so at max level this can index
-			// past the list.
-			return info.count >= consumes[curLevel-1];
+			// Same bounds as nextLevelConsume, so at max level there is nothing to consume
+			// and this gives false.
+			return curLevel >= 1 && curLevel < maxLevel && curLevel <= consumes.Count && info.count >= consumes[curLevel-1];
 		}
 		
 		public List<int> consumes = new List<int>();
