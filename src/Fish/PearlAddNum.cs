@@ -60,7 +60,7 @@ namespace Fish
             listAdd.Add(new AddAction(num, action));
             // The Animator being enabled marks playback in progress; new items only join the queue
             // and wait.
-            if (!_anim.enabled)
+            if (!_anim.enabled && !IsInvoking("DelayExe"))
             {
                 Invoke("DelayExe", 0.02f);
             }
