@@ -57,8 +57,8 @@ namespace Fish {
 		public PlayerInfo PlayerEnter(MsgSit msg) {
 			PlayerInfo playerInfo = new PlayerInfo(msg.player);
 			if (players.ContainsKey(playerInfo.userId)) {
+				players.Remove((long)players[playerInfo.userId].seatId);
 				players.Remove(playerInfo.userId);
-				players.Remove(playerInfo.seatId);
 			}
 			players.Add(playerInfo.userId, playerInfo);
 			players.Add(playerInfo.seatId, playerInfo);
@@ -69,8 +69,8 @@ namespace Fish {
         {
             if (players.ContainsKey(playerInfo.userId))
             {
+                players.Remove((long)players[playerInfo.userId].seatId);
                 players.Remove(playerInfo.userId);
-                players.Remove(playerInfo.seatId);
             }
             players.Add(playerInfo.userId, playerInfo);
             players.Add(playerInfo.seatId, playerInfo);
