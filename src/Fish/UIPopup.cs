@@ -66,7 +66,10 @@ namespace Fish
             // Stops before index 0 so that the mask child at the bottom is kept.
             for (int i = inst.transform.childCount - 1; i > 0; --i)
             {
-                Destroy(inst.transform.GetChild(i).gameObject);
+                var child = inst.transform.GetChild(i);
+                var prop = child.GetComponent<UIPopupProperty>();
+                if (prop != null) prop.nodeName = null;
+                Destroy(child.gameObject);
             }
             
             nodes.Clear();
@@ -97,7 +100,7 @@ namespace Fish
             nodes.Insert(i, new NodeInfo(){ nodeName = nodeName, order = pop.order, depth = pop.depth});
             // The sibling index comes from nodes, which does not count the mask child, so children
             // must stay in step with nodes.
-            pop.transform.SetSiblingIndex(i);
+            pop.transform.SetSiblingIndex(i + 1);
 
             // Each child is pushed back in z by the depths of the children before it. Example:
             // depths 0.02 and 0.03 place the children at z 0, -0.02 and -0.05.
