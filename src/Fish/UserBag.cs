@@ -62,7 +62,16 @@ namespace Fish
                 // Keeps the previous selection across rebuilds. It falls back to the first item
                 // when nothing was selected or the selected item is gone.
                 if (_curSelectItemId == 0 || Bag.inst.GetItemInfoById(_curSelectItemId) == null)
-                    curId = Bag.itemArr[0].itemId;
+                {
+                    for (int i = 0; i < Bag.itemArr.Count; i++)
+                    {
+                        if (Bag.itemArr[i] != null)
+                        {
+                            curId = Bag.itemArr[i].itemId;
+                            break;
+                        }
+                    }
+                }
                 else
                     curId = _curSelectItemId;
             }
@@ -375,7 +384,7 @@ namespace Fish
                         return;
                     }
                     // Buying is refused once the owned count reaches the configured maximum.
-                    if (item.maxNumber <= itemInfo.count)
+                    if (itemInfo != null && item.maxNumber <= itemInfo.count)
                     {
                         MessageBox.Inst.Show(Config.Str("string_daojushuliangshangxian"));
                         return;
