@@ -393,9 +393,13 @@ namespace Tests
             Global.loginTypeAuto = "360";
             try
             {
+                // The native library keeps only a pointer to the game's callback: a collection
+                // before the sign-in must not take it away.
+                Assert.IsType<WindowsInterface>(Sdk);
+                System.GC.Collect();
+                System.GC.WaitForPendingFinalizers();
                 using var h = Start();
                 AssertInLobbyAsServerPlayer(h);
-                Assert.IsType<WindowsInterface>(Sdk);
                 Assert.Equal("360100001", WindowSdkInfo.instance.userId);
             }
             finally

@@ -158,6 +158,15 @@ namespace Fish
     {
         public delegate void CallBack(string s);
         
+        private static WindowsInterface _current;
+        private static CallBack _nativeCallBack;
+        
+        [AOT.MonoPInvokeCallback(typeof(CallBack))]
+        private static void OnNativeCallBack(string msg)
+        {
+            _current.CallBackFun(msg);
+        }
+        
         
         [DllImport("JallaZo", EntryPoint = "GetDistance")]
         public static extern float GetDistance(float x1, float y1, float x2, float y2);
@@ -190,7 +199,9 @@ namespace Fish
             
             // The callback is registered before InitSDK so that any reply fired during
             // initialisation has a receiver.
-            SetCallBack(CallBackFun);
+            _current = this;
+            _nativeCallBack = OnNativeCallBack;
+            SetCallBack(_nativeCallBack);
             
             InitSDK();
         }
@@ -211,10 +222,9 @@ namespace Fish
         }
         
         /// <summary>
-        /// Marked as a P/Invoke callback so the native library can call back into managed code
-        /// under AOT builds.
+        /// Reached through the static P/Invoke callback so the native library can call back into
+        /// managed code under AOT builds.
         /// </summary>
-        [AOT.MonoPInvokeCallback(typeof(CallBack))]
         public void CallBackFun(string msg)
         {
             Debug.Log("debug  CallBackFun :" + (msg == null ? 0 : msg.Length));

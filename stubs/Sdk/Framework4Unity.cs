@@ -3,7 +3,6 @@
 // on Windows the game's own WindowsInterface (Assembly-CSharp, found by name), which reaches the
 // native PC sign-in library; elsewhere the plain SDKInterface.
 using System;
-using System.Runtime.InteropServices;
 using UnityEngine;
 
 namespace Fish
@@ -14,11 +13,6 @@ namespace Fish
 
         SDKInterface iface;
         RuntimePlatform madeFor;
-        // The callback the game handed to the native library; held so the collector keeps it.
-        static Delegate nativeCallBack;
-
-        [DllImport("JallaZo", EntryPoint = "GetCallBack")]
-        static extern IntPtr GetNativeCallBack();
 
         public static Framework4Unity Instance
         {
@@ -41,11 +35,7 @@ namespace Fish
         static SDKInterface MakeWindowsInterface()
         {
             Type type = Type.GetType("Fish.WindowsInterface, Assembly-CSharp", true);
-            var made = (SDKInterface)Activator.CreateInstance(type);
-            IntPtr callBack = GetNativeCallBack();
-            if (callBack != IntPtr.Zero)
-                nativeCallBack = Marshal.GetDelegateForFunctionPointer(callBack, type.GetNestedType("CallBack"));
-            return made;
+            return (SDKInterface)Activator.CreateInstance(type);
         }
     }
 }

@@ -28,9 +28,6 @@ float GetDistance(float x1, float y1, float x2, float y2)
 
 void SetCallBack(CallBack cb) { callback = cb; }
 
-/* Not an import of the game: lets the SDK stand-in hold on to the callback it was given. */
-CallBack GetCallBack(void) { return callback; }
-
 void InitSDK(void) { initialised = 1; }
 
 void unInitSDK(void) { initialised = 0; signedIn = 0; }
