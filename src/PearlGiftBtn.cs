@@ -253,9 +253,10 @@ public class PearlGiftBtn : MonoBehaviour {
                 precentObj.StopAllActions();
                 precentObj.RunAction(GAction.Sequence(GAction.DelayTime(3), GAction.Hide()));
             }
-            // Cancelled first so repeated refreshes never run more than one countdown timer.
-            CancelInvoke("PearlCountDownFunc");
-            InvokeRepeating("PearlCountDownFunc", 0, 1f);
+            // Started only when not already running so repeated refreshes never run more than one countdown timer.
+            if (!IsInvoking("PearlCountDownFunc")) {
+                InvokeRepeating("PearlCountDownFunc", 0, 1f);
+            }
         }
     }
     /// <summary>
