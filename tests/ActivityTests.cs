@@ -10,7 +10,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Activities (issue 12): hatching eggs, the lucky wheel, the dole wheel, the pearl gift and the
+    /// Activities: hatching eggs, the lucky wheel, the dole wheel, the pearl gift and the
     /// magic box, through their windows as a user clicks them, after logging in by the login view's
     /// clicks and the lobby's controls: the bag's "hatch" action, the shop's gold buy, the magic
     /// box's dock button, the first room (the pearl button, the egg entry). The dole button's dock

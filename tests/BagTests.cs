@@ -8,7 +8,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Issue 10: the bag (view, use, buy, sell, phone card), cannons (change, upgrade) and forge.
+    /// The bag (view, use, buy, sell, phone card), cannons (change, upgrade) and forge.
     /// </summary>
     public class BagTests
     {
@@ -268,7 +268,7 @@ namespace Tests
             Assert.Equal(1, Weapon.rareGunDict["109"]);
         }
 
-        /// <summary>The equip window's wing tab lists the game's wings (WingItem, issue 16), the held
+        /// <summary>The equip window's wing tab lists the game's wings (WingItem), the held
         /// ones unlocked; a press selects one. The wing held gives the privileges of its rank.</summary>
         [Fact]
         public void WingTabListsTheWingsAndSelectsOne()

@@ -10,7 +10,7 @@ using static Tests.SpecialFishTests;
 namespace Tests
 {
     /// <summary>
-    /// The room events of the server stand-in (issue 22): the golden pig, the gods of wealth and
+    /// The room events of the server stand-in: the golden pig, the gods of wealth and
     /// the bull, the Nian monster, the pinball balls of a pearl task, the competition drops of an
     /// arena and the hunt-shark ranks, each through the real messages and the views the game loads.
     /// </summary>

@@ -13,7 +13,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Inside a room (issue 8): firing and catching, the gun multiple, skills, chat, the lottery
+    /// Inside a room: firing and catching, the gun multiple, skills, chat, the lottery
     /// and the mini game, and the rules they rest on.
     /// </summary>
     public class GameTests
@@ -638,7 +638,7 @@ namespace Tests
         }
 
         /// <summary>A shot that takes the player to the next level opens the level-up window
-        /// (LevelUpView, issue 16) with the new level; its button closes it.</summary>
+        /// (LevelUpView) with the new level; its button closes it.</summary>
         [Fact]
         public void LevelUpOpensItsWindowWithTheNewLevel()
         {
@@ -763,7 +763,7 @@ namespace Tests
             NetSender.LeaveGame();
             Assert.True(h.RunUntil(() => Global.currentScene == "lobby" && GameObject.Find("Canvas/loading") == null));
             // The task window's ask (DailyTaskView.Start): a second task window in one run meets the
-            // engine stand-in's shared-field fault (issue 16), and SocialTests opens it.
+            // engine stand-in's shared-field fault, and SocialTests opens it.
             NetSender.SendFishMsg("daily_quest", "update");
             Assert.True(h.RunUntil(() => ActivityDailyTask.inst.items.Exists(i => i.id == 1 && i.finish)));
             Assert.Equal(40, ActivityDailyTask.inst.activeValue);

@@ -8,7 +8,7 @@ using Path = System.IO.Path;
 
 namespace Tests
 {
-    /// <summary>The lobby (issue 8): landing after login, room packs, entering and leaving rooms, the guide.</summary>
+    /// <summary>The lobby: landing after login, room packs, entering and leaving rooms, the guide.</summary>
     public class LobbyTests
     {
         const string Mode = "Canvas/UI/lobby_mode_new/list/";
@@ -103,8 +103,8 @@ namespace Tests
         }
 
         /// <summary>
-        /// Unlocking a room's weapon (2114 here) in a room opens the unlock box (UnlockFishRoomBox,
-        /// issue 16); its button leaves the table for the next room without the lobby.
+        /// Unlocking a room's weapon (2114 here) in a room opens the unlock box (UnlockFishRoomBox);
+        /// its button leaves the table for the next room without the lobby.
         /// </summary>
         [Fact]
         public void UnlockingTheNextRoomsWeaponOpensTheBoxThatGoesThere()
@@ -166,7 +166,7 @@ namespace Tests
 
         /// <summary>
         /// The lobby's share button opens the share window, whose button asks the server what to
-        /// share; the help dock opens the customer service, the VIP one from VIP 3 (issue 16).
+        /// share; the help dock opens the customer service, the VIP one from VIP 3.
         /// </summary>
         [Fact]
         public void ShareAndHelpButtonsReachTheirHandlers()

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Lobby social, profile and rewards (issue 11).</summary>
+    /// <summary>Lobby social, profile and rewards.</summary>
     public class SocialTests
     {
         const string Popup = "Canvas/Popup/";

@@ -9,7 +9,7 @@ using Catalog = GameServer.Catalog;
 namespace Tests
 {
     /// <summary>
-    /// The special fish and bosses of a room (issue 16): caught with a real shot, each plays its
+    /// The special fish and bosses of a room: caught with a real shot, each plays its
     /// effect through the views the game loads, asks the server for its explosion and shows the
     /// gain the server sent.
     /// </summary>
