@@ -5,10 +5,8 @@ using UnityEngine.UI;
 
 namespace Fish
 {
-    // Token: 0x0200146D RID: 5229
     public class HatchMystical : MonoBehaviour
     {
-        // Token: 0x06007D0F RID: 32015 RVA: 0x00372C74 File Offset: 0x00370E74
         private void OnEnable()
         {
             // Progress pushes from the shared mystery-egg broadcast are only handled while this
@@ -16,13 +14,11 @@ namespace Fish
             EventCenter.Listen("hatch_update_players", new Action<object[]>(OnEvtUpdateProgress));
         }
 
-        // Token: 0x06007D10 RID: 32016 RVA: 0x00372C8F File Offset: 0x00370E8F
         private void OnDisable()
         {
             EventCenter.Ignore("hatch_update_players", new Action<object[]>(OnEvtUpdateProgress));
         }
 
-        // Token: 0x06007D11 RID: 32017 RVA: 0x00372CAA File Offset: 0x00370EAA
         public void SetData(MysticalEgg info, long userId, int index)
         {
             mysticalEgg = info;
@@ -35,7 +31,6 @@ namespace Fish
             pro.fillAmount = 1f * info.chip / _matureInfo.cost_count;
         }
 
-        // Token: 0x06007D12 RID: 32018 RVA: 0x00372CEC File Offset: 0x00370EEC
         private void OnEvtUpdateProgress(params object[] arr)
         {
             var flag = (bool)arr[0];
@@ -71,7 +66,6 @@ namespace Fish
             }
         }
 
-        // Token: 0x06007D13 RID: 32019 RVA: 0x00372DD4 File Offset: 0x00370FD4
         public void MoveToCenter()
         {
             probg.gameObject.SetActive(false);
@@ -88,28 +82,20 @@ namespace Fish
             }), GAction.RemoveSelf()));
         }
         
-        // Token: 0x04006ED7 RID: 28375
         public Image probg;
         
-        // Token: 0x04006ED8 RID: 28376
         public Image pro;
         
-        // Token: 0x04006ED9 RID: 28377
         public MatureInfo _matureInfo;
         
-        // Token: 0x04006EDA RID: 28378
         public MysticalEgg mysticalEgg;
         
-        // Token: 0x04006EDB RID: 28379
         public long _userId;
 
-        // Token: 0x04006EDC RID: 28380
         public Animation ani;
         
-        // Token: 0x04006EDD RID: 28381
         public GameObject egg;
 
-        // Token: 0x04006EDE RID: 28382
         private bool isMature;
     }
 }

@@ -4,10 +4,8 @@ using UnityEngine.UI;
 
 namespace Fish
 {
-    // Token: 0x02001516 RID: 5398
     public class HatchOpenEggCommon : MonoBehaviour
     {
-        // Token: 0x06008666 RID: 34406 RVA: 0x003F0C66 File Offset: 0x003EEE66
         public void SetReward(List<MsgGiftItem> msgGiftItems, string icon)
         {
             // The list is kept so the lottery popup opened later receives the same rewards.
@@ -26,7 +24,6 @@ namespace Fish
             Invoke("ShowOpenLottery", 3f);
         }
 
-        // Token: 0x06008667 RID: 34407 RVA: 0x003F0CA0 File Offset: 0x003EEEA0
         private void ShowReward()
         {
             // Each branch expects list and text arrays no longer than the reward count. A count of
@@ -108,7 +105,6 @@ namespace Fish
             }
         }
 
-        // Token: 0x06008668 RID: 34408 RVA: 0x003F106C File Offset: 0x003EF26C
         private string GetIcon(int itemId)
         {
             // Ids 101 and 102 have fixed icons; any other id falls back to the gold icon when no
@@ -129,13 +125,11 @@ namespace Fish
             return "icon_gold5";
         }
 
-        // Token: 0x06008669 RID: 34409 RVA: 0x003F10C4 File Offset: 0x003EF2C4
         public void OnBtnClose()
         {
             Destroy(base.gameObject);
         }
         
-        // Token: 0x0600866A RID: 34410 RVA: 0x003F10D2 File Offset: 0x003EF2D2
         private void ShowOpenLottery()
         {
             // The wheel is always opened with egg level 1, whatever egg was opened.
@@ -143,37 +137,26 @@ namespace Fish
             Destroy(base.gameObject);
         }
         
-        // Token: 0x0400739B RID: 29595
         public Image[] list1;
 
-        // Token: 0x0400739C RID: 29596
         public Image[] list2;
 
-        // Token: 0x0400739D RID: 29597
         public Image[] list3;
 
-        // Token: 0x0400739E RID: 29598
         public Image[] list4;
 
-        // Token: 0x0400739F RID: 29599
         public Text[] text1;
 
-        // Token: 0x040073A0 RID: 29600
         public Text[] text2;
 
-        // Token: 0x040073A1 RID: 29601
         public Text[] text3;
 
-        // Token: 0x040073A2 RID: 29602
         public Text[] text4;
 
-        // Token: 0x040073A3 RID: 29603
         public Animator ani;
 
-        // Token: 0x040073A4 RID: 29604
         private List<MsgGiftItem> _msgGiftItems;
 
-        // Token: 0x040073A5 RID: 29605
         public Image egg;
     }
 }

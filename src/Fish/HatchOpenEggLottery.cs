@@ -4,10 +4,8 @@ using UnityEngine.UI;
 
 namespace Fish
 {
-    // Token: 0x02001518 RID: 5400
     public class HatchOpenEggLottery : MonoBehaviour
     {
-        // Token: 0x06008672 RID: 34418 RVA: 0x003F13C8 File Offset: 0x003EF5C8
         public void SetEggIcon(List<MsgGiftItem> msgGiftItems, int eggLevel)
         {
             // Both lookup tables are rebuilt on each call, so the Clear calls are needed to avoid
@@ -89,7 +87,6 @@ namespace Fish
             Invoke("DelayDestroy", 7f);
         }
 
-        // Token: 0x06008673 RID: 34419 RVA: 0x003F1870 File Offset: 0x003EFA70
         private string GetIcon(int itemId)
         {
             if (itemId == 101)
@@ -113,14 +110,12 @@ namespace Fish
             return "icon_gold5";
         }
 
-        // Token: 0x06008674 RID: 34420 RVA: 0x003F18E9 File Offset: 0x003EFAE9
         private void DelayDestroy()
         {
             Destroy(base.gameObject);
             GameReward.Inst.ShowReward(_msgGiftItems, null, true);
         }
 
-        // Token: 0x06008675 RID: 34421 RVA: 0x003F1909 File Offset: 0x003EFB09
         public void OnBtnClose()
         {
             // Manual close works only once isMask is set; this class never sets it.
@@ -131,76 +126,52 @@ namespace Fish
             Destroy(base.gameObject);
         }
 
-        // Token: 0x040073A7 RID: 29607
         public Image[] icons;
 
-        // Token: 0x040073A8 RID: 29608
         public Image[] icons_small;
 
-        // Token: 0x040073A9 RID: 29609
         public Transform icon_parent;
 
-        // Token: 0x040073AA RID: 29610
         public Text[] texts;
 
-        // Token: 0x040073AB RID: 29611
         private bool isMask;
 
-        // Token: 0x040073AC RID: 29612
         public GameObject labText;
 
-        // Token: 0x040073AD RID: 29613
         private List<MsgGiftItem> _msgGiftItems;
 
-        // Token: 0x040073AE RID: 29614
         public int startIndex;
 
-        // Token: 0x040073AF RID: 29615
         private readonly Dictionary<int, string[]> eggIcons = new Dictionary<int, string[]>();
 
-        // Token: 0x040073B0 RID: 29616
         private readonly Dictionary<int, int[]> rewardsDic = new Dictionary<int, int[]>();
 
-        // Token: 0x040073B1 RID: 29617
         public string[] icon1;
 
-        // Token: 0x040073B2 RID: 29618
         public string[] icon2;
 
-        // Token: 0x040073B3 RID: 29619
         public string[] icon3;
 
-        // Token: 0x040073B4 RID: 29620
         public string[] icon4;
 
-        // Token: 0x040073B5 RID: 29621
         public string[] icon5;
 
-        // Token: 0x040073B6 RID: 29622
         public string[] icon6;
 
-        // Token: 0x040073B7 RID: 29623
         public string[] icon7;
 
-        // Token: 0x040073B8 RID: 29624
         public int[] reward1;
 
-        // Token: 0x040073B9 RID: 29625
         public int[] reward2;
 
-        // Token: 0x040073BA RID: 29626
         public int[] reward3;
 
-        // Token: 0x040073BB RID: 29627
         public int[] reward4;
 
-        // Token: 0x040073BC RID: 29628
         public int[] reward5;
 
-        // Token: 0x040073BD RID: 29629
         public int[] reward6;
 
-        // Token: 0x040073BE RID: 29630
         public int[] reward7;
     }
 }

@@ -3,10 +3,8 @@ using UnityEngine;
 
 namespace Fish
 {
-    // Token: 0x02001519 RID: 5401
     public class HatchOpenEggLotteryEffect : MonoBehaviour
     {
-        // Token: 0x06008678 RID: 34424 RVA: 0x003F1937 File Offset: 0x003EFB37
         public void SetData(List<MsgGiftItem> msgGiftItems, int eggLevel)
         {
             _msgGiftItems = msgGiftItems;
@@ -15,10 +13,8 @@ namespace Fish
             lottery.SetEggIcon(_msgGiftItems, eggLevel);
         }
 
-        // Token: 0x040073C0 RID: 29632
         public HatchOpenEggLottery lottery;
 
-        // Token: 0x040073C1 RID: 29633
         private List<MsgGiftItem> _msgGiftItems;
     }
 }

@@ -4,10 +4,8 @@ using UnityEngine;
 using UnityEngine.UI;
 namespace Fish
 {
-    // Token: 0x0200151E RID: 5406
     public class HatchPositionItem : MonoBehaviour
     {
-        // Token: 0x06008690 RID: 34448 RVA: 0x003F23E0 File Offset: 0x003F05E0
         private void Awake()
         {
             // Slots start in the locked look until SetData supplies a pit.
@@ -16,24 +14,20 @@ namespace Fish
             base.transform.Find("Button").GetComponent<Button>().onClick.AddListener(OnClickPositionButton);
         }
 
-        // Token: 0x06008691 RID: 34449 RVA: 0x003F2437 File Offset: 0x003F0637
         private void OnEnable()
         {
             EventCenter.Listen("hatch_get_hatch_reward", OnEvtDelPosition);
         }
 
-        // Token: 0x06008692 RID: 34450 RVA: 0x003F244A File Offset: 0x003F064A
         private void OnDisable()
         {
             EventCenter.Ignore("hatch_get_hatch_reward", OnEvtDelPosition);
         }
 
-        // Token: 0x06008693 RID: 34451 RVA: 0x003F245D File Offset: 0x003F065D
         private void OnEvtDelPosition(params object[] arr)
         {
         }
 
-        // Token: 0x06008694 RID: 34452 RVA: 0x003F24E0 File Offset: 0x003F06E0
         public void SetData(HatchPit hatchPit)
         {
             lockImg.SetActive(false);
@@ -90,7 +84,6 @@ namespace Fish
             InvokeRepeating("Tick", 1f, 1f);
         }
 
-        // Token: 0x06008695 RID: 34453 RVA: 0x003F26B8 File Offset: 0x003F08B8
         public void OnBtnAcc()
         {
             if (_hatch != null)
@@ -102,7 +95,6 @@ namespace Fish
             }
         }
 
-        // Token: 0x06008696 RID: 34454 RVA: 0x003F26FC File Offset: 0x003F08FC
         private void SetStar(int eggId)
         {
             var num = eggId / 1000;
@@ -119,7 +111,6 @@ namespace Fish
             }
         }
 
-        // Token: 0x06008697 RID: 34455 RVA: 0x003F2750 File Offset: 0x003F0950
         private void SetLock()
         {
             emptyPit.SetActive(false);
@@ -129,7 +120,6 @@ namespace Fish
             btnImg.SetNativeSize();
         }
 
-        // Token: 0x06008698 RID: 34456 RVA: 0x003F27A9 File Offset: 0x003F09A9
         private void OnClickPositionButton()
         {
             if (_hatch == null)
@@ -150,7 +140,6 @@ namespace Fish
             }
         }
 
-        // Token: 0x06008699 RID: 34457 RVA: 0x003F27E8 File Offset: 0x003F09E8
         private void OnBtnUnclock()
         {
             // There are at most 8 slots. Unlock prices are indexed from the count minus 2, so with
@@ -164,30 +153,25 @@ namespace Fish
             UIPopup.Load<HatchBuyTip>("ui_hatch", "hatch_buy_tip", false).InitUnlock(conch_count, "unlock", 0);
         }
 
-        // Token: 0x0600869A RID: 34458 RVA: 0x003F27BB File Offset: 0x003F09BB
         private void OnBtnDestroy()
         {
             NetSender.GetDelHatchPosition(_hatch.pos);
         }
 
-        // Token: 0x0600869B RID: 34459 RVA: 0x003F285A File Offset: 0x003F0A5A
         private void OnBtnPut()
         {
         }
 
-        // Token: 0x0600869C RID: 34460 RVA: 0x003F2870 File Offset: 0x003F0A70
         private void OnBtnGetReward()
         {
             NetSender.GetHatchRewards(_hatch.pos, false);
         }
 
-        // Token: 0x0600869D RID: 34461 RVA: 0x003F2880 File Offset: 0x003F0A80
         private string GetEggIcon()
         {
             return Config.GetItemIcon(Config.GetConfigEggId(_hatch.eggId));
         }
 
-        // Token: 0x0600869E RID: 34462 RVA: 0x003F28A7 File Offset: 0x003F0AA7
         private string GetEggName()
         {
             // Non-positive ids fall back to the tier-1 name.
@@ -198,7 +182,6 @@ namespace Fish
             return string.Format("hatch_mysterious_egg_{0}", _hatch.eggId / 1000);
         }
 
-        // Token: 0x0600869F RID: 34463 RVA: 0x003F28E8 File Offset: 0x003F0AE8
         private void Tick()
         {
             if (matureInfo == null)
@@ -233,47 +216,33 @@ namespace Fish
             }
         }
         
-        // Token: 0x040073D1 RID: 29649
         [HideInInspector]
         public HatchPit _hatch;
         
-        // Token: 0x040073D7 RID: 29655
         public GameObject emptyPit;
 
-        // Token: 0x040073D8 RID: 29656
         public Image btnImg;
 
-        // Token: 0x040073D9 RID: 29657
         public Image eggName;
 
-        // Token: 0x040073DA RID: 29658
         public Image egg;
 
-        // Token: 0x040073DB RID: 29659
         public GameObject lockImg;
 
-        // Token: 0x040073DC RID: 29660
         public Image proBar;
 
-        // Token: 0x040073DD RID: 29661
         public Text labTime;
 
-        // Token: 0x040073DE RID: 29662
         public Image[] star;
 
-        // Token: 0x040073DF RID: 29663
         public long hatchEndTime;
 
-        // Token: 0x040073E0 RID: 29664
         private MatureInfo matureInfo;
 
-        // Token: 0x040073E1 RID: 29665
         public GameObject openEffect;
 
-        // Token: 0x040073E2 RID: 29666
         public GameObject btnAcc;
 
-        // Token: 0x040073E3 RID: 29667
         private GameObject btnOpen;
     }
 }

@@ -3,10 +3,8 @@ using UnityEngine.UI;
 
 namespace Fish
 {
-    // Token: 0x02001523 RID: 5411
     public class HatchQuickSynthesize : MonoBehaviour
     {
-        // Token: 0x060086AE RID: 34478 RVA: 0x003F311C File Offset: 0x003F131C
         private void ClearChild()
         {
             int childCount = tParent.childCount;
@@ -24,7 +22,6 @@ namespace Fish
             }
         }
 
-        // Token: 0x060086AF RID: 34479 RVA: 0x003F3170 File Offset: 0x003F1370
         public void InitData()
         {
             var num = 0;
@@ -61,7 +58,6 @@ namespace Fish
             }
         }
 
-        // Token: 0x060086B0 RID: 34480 RVA: 0x003F13AE File Offset: 0x003EF5AE
         public void OnBtnQuickBtnCell(int star)
         {
             // A cell click only acts while the list is open. It closes the list and starts the
@@ -78,7 +74,6 @@ namespace Fish
             });
         }
 
-        // Token: 0x060086B1 RID: 34481 RVA: 0x003F3284 File Offset: 0x003F1484
         public void OnBtnQuickSynthes()
         {
             // Opening the list recomputes the merge map before building buttons.
@@ -94,13 +89,10 @@ namespace Fish
             ClearChild();
         }
         
-        // Token: 0x040073EC RID: 29676
         public GameObject btnPrefab;
 
-        // Token: 0x040073ED RID: 29677
         public Transform tParent;
 
-        // Token: 0x040073EE RID: 29678
         private bool isFold = true;
     }
 }

@@ -3,10 +3,8 @@ using UnityEngine;
 
 namespace Fish
 {
-    // Token: 0x0200152F RID: 5423
     public class HatchRewardPie : MonoBehaviour
     {
-        // Token: 0x060086F7 RID: 34551 RVA: 0x003F4340 File Offset: 0x003F2540
         private void Start()
         {
             var array = new Vector2[]
@@ -57,7 +55,6 @@ namespace Fish
             Destroy(base.gameObject, 6f + num + goldDelayTime);
         }
 
-        // Token: 0x060086F8 RID: 34552 RVA: 0x003F37D0 File Offset: 0x003F19D0
         private GameObject Copy(int index)
         {
             // Index 0 reuses the original coin. Clones are sent to sibling 0 so they draw behind
@@ -71,22 +68,16 @@ namespace Fish
             return result;
         }
 
-        // Token: 0x04007421 RID: 29729
         public GameObject coin;
 
-        // Token: 0x04007422 RID: 29730
         public Vector2 ptFrom;
 
-        // Token: 0x04007423 RID: 29731
         public Vector2 ptTo;
 
-        // Token: 0x04007424 RID: 29732
         public float goldDelayTime;
 
-        // Token: 0x04007425 RID: 29733
         public int evtId;
 
-        // Token: 0x04007426 RID: 29734
         public float runDelayTime = 1f;
     }
 }
