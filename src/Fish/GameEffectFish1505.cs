@@ -82,7 +82,7 @@ namespace Fish
 			this._AwakeExplodeEffect();
 			// On the last round the carrier fades out and the counter disappears; NumberAdd still
 			// runs afterwards for this round.
-			if (this.roundCounter == (long)((ulong)this.round))
+			if (this.roundCounter == this.round)
 			{
 				this.carrierGo.RunAction(GAction.Sequence(new GAction[]
 				{

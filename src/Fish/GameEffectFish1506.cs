@@ -102,7 +102,7 @@ namespace Fish
 			}));
 			// The last round's model fades out 2 s after its explosion and takes the counter and
 			// bonus sound with it.
-			if (this.roundCounter == (long)((ulong)this.round))
+			if (this.roundCounter == this.round)
 			{
 				this.modelGo.RunAction(GAction.Sequence(new GAction[]
 				{

@@ -24,7 +24,7 @@ namespace Fish
 				{
 					// The last round, when roundCounter has reached round - 1, uses the final
 					// prefab.
-					if (this.roundCounter < (long)((ulong)this.round))
+					if (this.roundCounter < this.round)
 					{
 						this._ModelEffect();
 					}
@@ -127,11 +127,11 @@ namespace Fish
 			}
 			// Schedules the next normal round, then the final round, then the end effect once all
 			// rounds are done.
-			if (this.roundCounter < (long)((ulong)(this.round - 1U)))
+			if (this.roundCounter < this.round - 1U)
 			{
 				base.Invoke("_ModelEffect", num);
 			}
-			else if (this.roundCounter == (long)((ulong)(this.round - 1U)))
+			else if (this.roundCounter == this.round - 1U)
 			{
 				base.Invoke("_ModelEffectFinal", num);
 			}
@@ -141,7 +141,7 @@ namespace Fish
 			}
 			// The awake effect plays once, on the round before awakeRound, and only when
 			// awakeRound is not past the last round.
-			if (this.roundCounter == this.awakeRound - 1L && this.awakeRound <= (long)((ulong)this.round))
+			if (this.roundCounter == this.awakeRound - 1L && this.awakeRound <= this.round)
 			{
 				this.isAwake = true;
 				base.PlayAwakeEffect();
