@@ -92,14 +92,9 @@ namespace Fish
 					{
 						boxId = (int)arr[1];
 					}
-					isMe = true;
 					// Holds the property for up to 60 s until the boss end event gives the event
 					// id back through event_add_property.
 					msg.evtId = HandlerPlayerProperty.inst.RegisterPropertyEvent(60f, msg.item.itemCount, msg.item.itemId);
-				}
-				else
-				{
-					isMe = false;
 				}
 				dic.Add(msg.fishId, msg);
 			}
