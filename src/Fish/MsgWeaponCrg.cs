@@ -20,16 +20,18 @@ namespace Fish
 		/// Gives 0 at max level or out of range. For example, curLevel 2, maxLevel 4 and consumes
 		/// [10, 20, 30] give 20.
 		/// </summary>
-		public int nextLevelConsume => curLevel >= 1 && curLevel < maxLevel && curLevel <= consumes.Count ? consumes[curLevel - 1] : 0;
+		public int nextLevelConsume => HasNextLevel ? consumes[curLevel - 1] : 0;
+
+		/// <summary>Below max level, with a cost listed for the current level.</summary>
+		bool HasNextLevel => curLevel >= 1 && curLevel < maxLevel && curLevel <= consumes.Count;
 		
 		public bool CheckConsume()
 		{
 			BagItemInfo info = Bag.inst.GetItemInfoById(consumeItemId);
 			if(info == null)
 				return false;
-			// Same bounds as nextLevelConsume, so at max level there is nothing to consume
-			// and this gives false.
-			return curLevel >= 1 && curLevel < maxLevel && curLevel <= consumes.Count && info.count >= consumes[curLevel-1];
+			// At max level there is nothing to consume, and this gives false.
+			return HasNextLevel && info.count >= consumes[curLevel-1];
 		}
 		
 		public List<int> consumes = new List<int>();
