@@ -55,14 +55,7 @@ namespace Fish {
 		}
 
 		public PlayerInfo PlayerEnter(MsgSit msg) {
-			PlayerInfo playerInfo = new PlayerInfo(msg.player);
-			if (players.ContainsKey(playerInfo.userId)) {
-				players.Remove((long)players[playerInfo.userId].seatId);
-				players.Remove(playerInfo.userId);
-			}
-			players.Add(playerInfo.userId, playerInfo);
-			players.Add(playerInfo.seatId, playerInfo);
-			return playerInfo;
+			return PlayerEnter(new PlayerInfo(msg.player));
 		}
 
         public PlayerInfo PlayerEnter(PlayerInfo playerInfo)
