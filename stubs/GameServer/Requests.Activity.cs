@@ -404,7 +404,7 @@ namespace GameServer
         /// <summary>get_hatch_rewards {position, useConch}: a ripe egg's rewards; an unripe one
         /// only with useConch, for a diamond a whole minute left and one more (code 1: empty pit,
         /// 2: not ripe, 3: diamonds short). Asked in a room (inGame: a mystical egg filled there)
-        /// the reply is "drop", whose res the client always reads.</summary>
+        /// the reply is "drop".</summary>
         void HatchRewards(Session s, JObject p)
         {
             User u = s.User;
@@ -417,7 +417,7 @@ namespace GameServer
             int code = pit == null ? 1 : left > 0 && !speed ? 2 : speed && !Pay(u, Reward.Diamond(cost)) ? 3 : 0;
             if (code != 0)
             {
-                Reply(s, "egg_collect", action, new { code, res = new { position = pos } });
+                Reply(s, "egg_collect", action, new { code });
                 return;
             }
             u.Pits.Remove(pos);
