@@ -136,11 +136,13 @@ namespace Tests
             return effect;
         }
 
-        /// <summary>Waits for the view of that name under the effect.</summary>
+        /// <summary>Waits for the view of that path under the effect, among the children it has
+        /// (a view's Find makes up a child it lacks).</summary>
         internal static Transform Shown(Harness h, Component effect, string name)
         {
             Transform t = null;
-            Assert.True(Wait(h, () => (t = effect.transform.Find(name)) != null));
+            Assert.True(Wait(h, () => (t = name.Split('/').Aggregate(effect.transform,
+                (parent, part) => parent?.Cast<Transform>().FirstOrDefault(c => c.name == part))) != null));
             return t;
         }
 
