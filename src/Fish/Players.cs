@@ -62,7 +62,7 @@ namespace Fish {
         {
             if (players.ContainsKey(playerInfo.userId))
             {
-                players.Remove((long)players[playerInfo.userId].seatId);
+                players.Remove(players[playerInfo.userId].seatId);
                 players.Remove(playerInfo.userId);
             }
             players.Add(playerInfo.userId, playerInfo);
