@@ -186,6 +186,27 @@ namespace Tests
             Assert.True(content.GetChild(index).GetComponent<ShopGiftItem>().soldOut.activeSelf);
         }
 
+        /// <summary>A gift card filled again with a package that has no countdown stops the
+        /// countdown it ran, which would mark the new package sold out.</summary>
+        [Fact]
+        public void ARefilledGiftCardDropsItsOldCountdown()
+        {
+            using var h = LogIn(out _);
+            ShopData.inst.isNewStoreOpen = false;
+
+            Shop.ShowWindow("gift");
+            Assert.True(h.RunUntil(() => UnityEngine.Object.FindObjectsOfType<ShopGiftItem>().Length == ShopGiftData.inst.packages?.Count));
+            var card = UnityEngine.Object.FindObjectOfType<Shop>().gift.scrollView.transform.GetChild(0).GetComponent<ShopGiftItem>();
+            var package = ShopGiftData.inst.packages.Find(p => !p.soldOut);
+            package.countdown = 2;
+            card.SetData(package);
+            package.countdown = 0;
+            card.SetData(package);
+
+            h.Frames(120);
+            Assert.False(card.soldOut.activeSelf);
+        }
+
         /// <summary>The shop's way in from the lobby's gold follows the hall's switches: the newer
         /// first charge before the newer shop, or the penny offer before the old shop (closing the
         /// offer goes on to the shop).</summary>

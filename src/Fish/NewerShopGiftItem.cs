@@ -306,15 +306,15 @@ namespace Fish
 
 		void SetCountdown(int _seconds)
 		{
+			// Any running tick is cancelled first, so calling this again never stacks two
+			// repeating invokes nor leaves the old one running.
+			CancelInvoke("_OnCountdown");
 			if (_seconds <= 0)
 			{
 				countdown.gameObject.SetActive(false);
 				return;
 			}
 
-			// Any running tick is cancelled first, so calling this again never stacks two
-			// repeating invokes.
-			CancelInvoke("_OnCountdown");
 			seconds = _seconds;
 			countdown.gameObject.SetActive(true);
 			countdown.text = _FormatSeconds(_seconds);

@@ -333,17 +333,17 @@ namespace Fish
         }
 
         /// <summary>
-        /// A value of zero or less hides the timer. Any running countdown is cancelled before a new
-        /// one starts, so calling SetData again does not double the tick rate.
+        /// A value of zero or less hides the timer. Any running countdown is cancelled first, so
+        /// calling SetData again neither doubles the tick rate nor lets the old one run on.
         /// </summary>
         void SetCountdown(int _seconds)
         {
+            CancelInvoke("_OnCountdown");
             if (_seconds <= 0)
             {
                 countdown.gameObject.SetActive(false);
                 return;
             }
-            CancelInvoke("_OnCountdown");
             seconds = _seconds;
             countdown.gameObject.SetActive(true);
             countdown.text = _FormatSeconds(_seconds);
